@@ -1,0 +1,129 @@
+using System;
+
+using Android.Content.Res;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using Android.App;
+
+using Java.Interop;
+
+namespace Sdk.Galdalix.Widget
+{
+	[Register ("sdk/galdalix/widget/GaldalixAlertDialog", DoNotGenerateAcw=true)]
+	public partial class GaldalixAlertDialog : Android.App.AlertDialog
+	{
+		/// <summary>
+		/// Field IDs are looked up lazily, on first use, and shared by all instances.
+		/// </summary>
+		static IntPtr listener_jfieldId;
+		static IntPtr layout_jfieldId;
+		internal static IntPtr java_class_handle;
+		static IntPtr id_ctor_Landroid_content_Context_;
+		static Delegate cb_setLayout_I;
+		static IntPtr id_setLayout_I;
+		static Delegate cb_setListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_;
+		static IntPtr id_setListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_;
+
+		protected GaldalixAlertDialog (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		{
+		}
+
+		/// <summary>
+		/// Reads and writes the Java field directly, without going through any Java setter.
+		/// </summary>
+		[Register ("a")]
+		protected IAlertDialogFragmentListener Listener {
+			get {
+				if (listener_jfieldId == IntPtr.Zero)
+					listener_jfieldId = JNIEnv.GetFieldID (class_ref, "a", "Lsdk/galdalix/widget/AlertDialogFragmentListener;");
+				IntPtr __ret = JNIEnv.GetObjectField (Handle, listener_jfieldId);
+				// TransferLocalRef frees the local reference made by GetObjectField once it is
+				// wrapped.
+				return Java.Lang.Object.GetObject<IAlertDialogFragmentListener> (__ret, JniHandleOwnership.TransferLocalRef);
+			}
+			set {
+				if (listener_jfieldId == IntPtr.Zero)
+					listener_jfieldId = JNIEnv.GetFieldID (class_ref, "a", "Lsdk/galdalix/widget/AlertDialogFragmentListener;");
+				// ToLocalJniHandle makes a new local reference, so it must be deleted after the
+				// field is set. The Java field keeps its own reference.
+				IntPtr native_value = JNIEnv.ToLocalJniHandle (value);
+				try {
+					JNIEnv.SetField (Handle, listener_jfieldId, native_value);
+				} finally {
+					JNIEnv.DeleteLocalRef (native_value);
+				}
+			}
+		}
+
+		[Register ("b")]
+		protected int LayoutResource {
+			get {
+				if (layout_jfieldId == IntPtr.Zero)
+					layout_jfieldId = JNIEnv.GetFieldID (class_ref, "b", "I");
+				return JNIEnv.GetIntField (Handle, layout_jfieldId);
+			}
+			set {
+				if (layout_jfieldId == IntPtr.Zero)
+					layout_jfieldId = JNIEnv.GetFieldID (class_ref, "b", "I");
+				try {
+					// Writes the raw int. No check is made that the value names an existing layout
+					// resource.
+					JNIEnv.SetField (Handle, layout_jfieldId, value);
+				} finally {
+				}
+			}
+		}
+
+		internal static IntPtr class_ref {
+			get {
+				return JNIEnv.FindClass ("sdk/galdalix/widget/GaldalixAlertDialog", ref java_class_handle);
+			}
+		}
+
+		protected override IntPtr ThresholdClass {
+			get { return class_ref; }
+		}
+
+		protected override Type ThresholdType {
+			get { return typeof (GaldalixAlertDialog); }
+		}
+
+		static Delegate GetSetLayout_IHandler ()
+		{
+			if (cb_setLayout_I == null)
+				cb_setLayout_I = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, int>) n_SetLayout_I);
+			return cb_setLayout_I;
+		}
+
+		static void n_SetLayout_I (IntPtr jnienv, IntPtr native__this, int p0)
+		{
+			GaldalixAlertDialog __this = Java.Lang.Object.GetObject<GaldalixAlertDialog> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			__this.SetLayout (p0);
+		}
+
+		static Delegate GetSetListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_Handler ()
+		{
+			if (cb_setListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_ == null)
+				cb_setListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_SetListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_);
+			return cb_setListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_;
+		}
+
+		static void n_SetListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		{
+			GaldalixAlertDialog __this = Java.Lang.Object.GetObject<GaldalixAlertDialog> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			// The listener is wrapped without taking over the caller's reference.
+			IAlertDialogFragmentListener p0 = Java.Lang.Object.GetObject<IAlertDialogFragmentListener> (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.SetListener (p0);
+		}
+
+		/// <summary>
+		/// Builds the Java-side object that forwards listener calls to this dialog.
+		/// </summary>
+		IAlertDialogFragmentListenerImplementor __CreateIAlertDialogFragmentListenerImplementor ()
+		{
+			return new IAlertDialogFragmentListenerImplementor (this);
+		}
+	}
+}

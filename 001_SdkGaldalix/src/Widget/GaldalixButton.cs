@@ -1,0 +1,216 @@
+using System;
+
+using Android.Runtime;
+
+using Java.Interop;
+using Android.Util;
+using Android.Content;
+using Android.Views;
+using Android.Widget;
+
+namespace Sdk.Galdalix.Widget
+{
+	[Register ("sdk/galdalix/widget/GaldalixButton", DoNotGenerateAcw=true)]
+	public partial class GaldalixButton : Android.Widget.Button, Android.Views.View.IOnClickListener
+	{
+		/// <summary>
+		/// Cached ID for the callback field. It is looked up only the first time the Callback
+		/// property is used.
+		/// </summary>
+		static IntPtr callback_jfieldId;
+		internal static IntPtr java_class_handle;
+		static IntPtr id_ctor_Landroid_content_Context_;
+		static IntPtr id_ctor_Landroid_content_Context_Landroid_util_AttributeSet_;
+		static IntPtr id_ctor_Landroid_content_Context_Landroid_util_AttributeSet_I;
+		static Delegate cb_isOptedIn;
+		static IntPtr id_isOptedIn;
+		static Delegate cb_onClick_Landroid_view_View_;
+		static IntPtr id_onClick_Landroid_view_View_;
+		static Delegate cb_onVisibilityChanged_Landroid_view_View_I;
+		static IntPtr id_onVisibilityChanged_Landroid_view_View_I;
+		static Delegate cb_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_;
+		static IntPtr id_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_;
+		static Delegate cb_startLockscreen;
+		static IntPtr id_startLockscreen;
+		static Delegate cb_stopLockscreen;
+		static IntPtr id_stopLockscreen;
+
+		protected GaldalixButton (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		{
+		}
+
+		/// <summary>
+		/// Accesses the Java field directly, without going through the Java setter.
+		/// </summary>
+		[Register ("a")]
+		protected IGaldalixButtonCallback Callback {
+			get {
+				if (callback_jfieldId == IntPtr.Zero)
+					callback_jfieldId = JNIEnv.GetFieldID (class_ref, "a", "Lsdk/galdalix/widget/GaldalixButtonCallback;");
+				IntPtr __ret = JNIEnv.GetObjectField (Handle, callback_jfieldId);
+				return Java.Lang.Object.GetObject<IGaldalixButtonCallback> (__ret, JniHandleOwnership.TransferLocalRef);
+			}
+			set {
+				if (callback_jfieldId == IntPtr.Zero)
+					callback_jfieldId = JNIEnv.GetFieldID (class_ref, "a", "Lsdk/galdalix/widget/GaldalixButtonCallback;");
+				// The local reference is released in finally, even if SetField throws. The Java
+				// field holds its own reference.
+				IntPtr native_value = JNIEnv.ToLocalJniHandle (value);
+				try {
+					JNIEnv.SetField (Handle, callback_jfieldId, native_value);
+				} finally {
+					JNIEnv.DeleteLocalRef (native_value);
+				}
+			}
+		}
+
+		internal static IntPtr class_ref {
+			get {
+				return JNIEnv.FindClass ("sdk/galdalix/widget/GaldalixButton", ref java_class_handle);
+			}
+		}
+
+		protected override IntPtr ThresholdClass {
+			get { return class_ref; }
+		}
+
+		protected override Type ThresholdType {
+			get { return typeof (GaldalixButton); }
+		}
+
+		static Delegate GetIsOptedInHandler ()
+		{
+			if (cb_isOptedIn == null)
+				cb_isOptedIn = JNINativeWrapper.CreateDelegate ((Func<IntPtr, IntPtr, bool>) n_IsOptedIn);
+			return cb_isOptedIn;
+		}
+
+		static bool n_IsOptedIn (IntPtr jnienv, IntPtr native__this)
+		{
+			GaldalixButton __this = Java.Lang.Object.GetObject<GaldalixButton> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			return __this.IsOptedIn;
+		}
+
+		public virtual bool IsOptedIn {
+			[Register ("isOptedIn", "()Z", "GetIsOptedInHandler")]
+			get {
+				if (id_isOptedIn == IntPtr.Zero)
+					id_isOptedIn = JNIEnv.GetMethodID (class_ref, "isOptedIn", "()Z");
+				try {
+					// A nonvirtual call for subclasses stops a managed override of IsOptedIn from
+					// being re-entered through Java dispatch when it calls base.
+					if (GetType () == ThresholdType)
+						return JNIEnv.CallBooleanMethod (Handle, id_isOptedIn);
+					else
+						return JNIEnv.CallNonvirtualBooleanMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "isOptedIn", "()Z"));
+				} finally {
+				}
+			}
+		}
+
+		static Delegate GetOnClick_Landroid_view_View_Handler ()
+		{
+			if (cb_onClick_Landroid_view_View_ == null)
+				cb_onClick_Landroid_view_View_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_OnClick_Landroid_view_View_);
+			return cb_onClick_Landroid_view_View_;
+		}
+
+		static void n_OnClick_Landroid_view_View_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		{
+			GaldalixButton __this = Java.Lang.Object.GetObject<GaldalixButton> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			Android.Views.View p0 = Java.Lang.Object.GetObject<Android.Views.View> (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.OnClick (p0);
+		}
+
+		static Delegate GetOnVisibilityChanged_Landroid_view_View_IHandler ()
+		{
+			if (cb_onVisibilityChanged_Landroid_view_View_I == null)
+				cb_onVisibilityChanged_Landroid_view_View_I = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr, int>) n_OnVisibilityChanged_Landroid_view_View_I);
+			return cb_onVisibilityChanged_Landroid_view_View_I;
+		}
+
+		static void n_OnVisibilityChanged_Landroid_view_View_I (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int native_p1)
+		{
+			GaldalixButton __this = Java.Lang.Object.GetObject<GaldalixButton> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			Android.Views.View p0 = Java.Lang.Object.GetObject<Android.Views.View> (native_p0, JniHandleOwnership.DoNotTransfer);
+			// The int from Java is cast without any check, so a value that no ViewStates member
+			// matches passes through unchanged.
+			Android.Views.ViewStates p1 = (Android.Views.ViewStates) native_p1;
+			__this.OnVisibilityChanged (p0, p1);
+		}
+
+		static Delegate GetSetGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_Handler ()
+		{
+			if (cb_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_ == null)
+				cb_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_SetGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_);
+			return cb_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_;
+		}
+
+		static void n_SetGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		{
+			// Java keeps ownership of both references, so DoNotTransfer is used for each.
+			GaldalixButton __this = Java.Lang.Object.GetObject<GaldalixButton> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			IGaldalixButtonCallback p0 = Java.Lang.Object.GetObject<IGaldalixButtonCallback> (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.SetGaldalixCallback (p0);
+		}
+
+		static Delegate GetStartLockscreenHandler ()
+		{
+			if (cb_startLockscreen == null)
+				cb_startLockscreen = JNINativeWrapper.CreateDelegate ((Func<IntPtr, IntPtr, bool>) n_StartLockscreen);
+			return cb_startLockscreen;
+		}
+
+		static bool n_StartLockscreen (IntPtr jnienv, IntPtr native__this)
+		{
+			GaldalixButton __this = Java.Lang.Object.GetObject<GaldalixButton> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			// The bool result goes back to Java as the return value of startLockscreen.
+			return __this.StartLockscreen ();
+		}
+
+		[Register ("startLockscreen", "()Z", "GetStartLockscreenHandler")]
+		public virtual bool StartLockscreen ()
+		{
+			if (id_startLockscreen == IntPtr.Zero)
+				id_startLockscreen = JNIEnv.GetMethodID (class_ref, "startLockscreen", "()Z");
+			try {
+				// An exact-type instance dispatches normally. A subclass uses a nonvirtual call to
+				// the Java implementation so that base.StartLockscreen() does not recurse.
+				if (GetType () == ThresholdType)
+					return JNIEnv.CallBooleanMethod (Handle, id_startLockscreen);
+				else
+					return JNIEnv.CallNonvirtualBooleanMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "startLockscreen", "()Z"));
+			} finally {
+			}
+		}
+
+		static Delegate GetStopLockscreenHandler ()
+		{
+			if (cb_stopLockscreen == null)
+				cb_stopLockscreen = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr>) n_StopLockscreen);
+			return cb_stopLockscreen;
+		}
+
+		static void n_StopLockscreen (IntPtr jnienv, IntPtr native__this)
+		{
+			GaldalixButton __this = Java.Lang.Object.GetObject<GaldalixButton> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			__this.StopLockscreen ();
+		}
+
+		[Register ("stopLockscreen", "()V", "GetStopLockscreenHandler")]
+		public virtual void StopLockscreen ()
+		{
+			if (id_stopLockscreen == IntPtr.Zero)
+				id_stopLockscreen = JNIEnv.GetMethodID (class_ref, "stopLockscreen", "()V");
+			try {
+				// Same dispatch rule as StartLockscreen. A managed override that calls base
+				// reaches the Java stopLockscreen.
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_stopLockscreen);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "stopLockscreen", "()V"));
+			} finally {
+			}
+		}
+	}
+}

@@ -1,0 +1,233 @@
+using System;
+using Android.Content;
+using Android.Runtime;
+using Java.Interop;
+
+namespace Sdk.Galdalix.Widget
+{
+	/// <summary>
+	/// Binds the Java interface to this managed interface. The third argument names the invoker
+	/// type that wraps Java objects implementing it.
+	/// </summary>
+	[Register("sdk/galdalix/widget/GaldalixUnlockInterface", "", "Sdk.Galdalix.Widget.IGaldalixUnlockInterfaceInvoker")]
+	public interface IGaldalixUnlockInterface : IJavaObject
+	{
+		/// <summary>
+		/// Each connector names a static factory on the invoker. That factory supplies the delegate
+		/// Java calls when a managed class implements this interface.
+		/// </summary>
+		ContentParams ContentParams { [Register("getContentParams", "()Lsdk/galdalix/widget/ContentParams;", "GetGetContentParamsHandler:Sdk.Galdalix.Widget.IGaldalixUnlockInterfaceInvoker, Galdalix.Android")] get; }
+		[Register("onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V", "GetOnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_Handler:Sdk.Galdalix.Widget.IGaldalixUnlockInterfaceInvoker, Galdalix.Android")]
+		void OnCtaEnabledChanged(GaldalixUnlockWidgetCTA_STATUS status);
+		[Register("reportContent", "(Ljava/lang/String;Ljava/lang/String;Z)V", "GetReportContent_Ljava_lang_String_Ljava_lang_String_ZHandler:Sdk.Galdalix.Widget.IGaldalixUnlockInterfaceInvoker, Galdalix.Android")]
+		void ReportContent(string str, string str2, bool p2);
+		[Register("simpleUnlock", "()V", "GetSimpleUnlockHandler:Sdk.Galdalix.Widget.IGaldalixUnlockInterfaceInvoker, Galdalix.Android")]
+		void SimpleUnlock();
+		[Register("unlockAndEngage", "()V", "GetUnlockAndEngageHandler:Sdk.Galdalix.Widget.IGaldalixUnlockInterfaceInvoker, Galdalix.Android")]
+		void UnlockAndEngage();
+		[Register("unlockAndPerformIntent", "(Landroid/content/Intent;)V", "GetUnlockAndPerformIntent_Landroid_content_Intent_Handler:Sdk.Galdalix.Widget.IGaldalixUnlockInterfaceInvoker, Galdalix.Android")]
+		void UnlockAndPerformIntent(Intent intent);
+	}
+
+	[Register("sdk/galdalix/widget/GaldalixUnlockInterface", DoNotGenerateAcw = true)]
+	internal partial class IGaldalixUnlockInterfaceInvoker : Java.Lang.Object, IGaldalixUnlockInterface
+	{
+		/// <summary>
+		/// Global reference to the wrapped object's runtime class, not to the interface. Method IDs
+		/// below are looked up on it, so it must stay valid until Dispose.
+		/// </summary>
+		IntPtr class_ref;
+
+		static Delegate cb_getContentParams;
+		IntPtr id_getContentParams;
+		static Delegate cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_;
+		IntPtr id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_;
+		static Delegate cb_reportContent_Ljava_lang_String_Ljava_lang_String_Z;
+		IntPtr id_reportContent_Ljava_lang_String_Ljava_lang_String_Z;
+		static Delegate cb_simpleUnlock;
+		IntPtr id_simpleUnlock;
+		static Delegate cb_unlockAndEngage;
+		IntPtr id_unlockAndEngage;
+		static Delegate cb_unlockAndPerformIntent_Landroid_content_Intent_;
+		IntPtr id_unlockAndPerformIntent_Landroid_content_Intent_;
+
+		/// <summary>
+		/// Validate runs before the base constructor takes the handle. An object that does not
+		/// implement the interface throws InvalidCastException before any wrapper state exists.
+		/// </summary>
+		public IGaldalixUnlockInterfaceInvoker(IntPtr handle, JniHandleOwnership transfer) : base(Validate(handle), transfer)
+		{
+			// GetObjectClass returns a local ref that dies with the current JNI frame. Promoting
+			// it to a global ref and deleting the local keeps the class usable across calls
+			// without holding a local slot.
+			IntPtr localRef = JNIEnv.GetObjectClass(Handle);
+			class_ref = JNIEnv.NewGlobalRef(localRef);
+			JNIEnv.DeleteLocalRef(localRef);
+		}
+
+		/// <summary>
+		/// The runtime dispatches calls into Java against this class rather than the interface.
+		/// </summary>
+		protected override IntPtr ThresholdClass
+		{
+			get { return class_ref; }
+		}
+
+		protected override Type ThresholdType
+		{
+			get { return typeof(IGaldalixUnlockInterfaceInvoker); }
+		}
+
+		public static IGaldalixUnlockInterface GetObject(IntPtr handle, JniHandleOwnership transfer)
+		{
+			return GetObject<IGaldalixUnlockInterface>(handle, transfer);
+		}
+
+		static IntPtr Validate(IntPtr handle)
+		{
+			if (!JNIEnv.IsInstanceOf(handle, java_class_ref))
+			{
+				throw new InvalidCastException(string.Format("Unable to convert instance of type '{0}' to type '{1}'.",
+					JNIEnv.GetClassNameFromInstance(handle), "sdk.galdalix.widget.GaldalixUnlockInterface"));
+			}
+			return handle;
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			// Zeroing after the delete means a second Dispose skips DeleteGlobalRef, so the global
+			// ref is released at most once.
+			if (class_ref != IntPtr.Zero)
+			{
+				JNIEnv.DeleteGlobalRef(class_ref);
+			}
+			class_ref = IntPtr.Zero;
+			base.Dispose(disposing);
+		}
+
+		static Delegate GetGetContentParamsHandler()
+		{
+			// Built on first request and cached in a static, so every registration reuses one
+			// delegate. It stays rooted while native code holds a pointer to it.
+			if (cb_getContentParams == null)
+				cb_getContentParams = JNINativeWrapper.CreateDelegate((Func<IntPtr, IntPtr, IntPtr>)n_GetContentParams);
+			return cb_getContentParams;
+		}
+
+		static IntPtr n_GetContentParams(IntPtr jnienv, IntPtr native__this)
+		{
+			// DoNotTransfer because the handle belongs to the JNI call frame. The wrapper must
+			// neither take nor free it.
+			var __this = GetObject<IGaldalixUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			// Hands Java a new local ref as the method result.
+			return JNIEnv.ToLocalJniHandle((IJavaObject)__this.ContentParams);
+		}
+
+		public ContentParams ContentParams
+		{
+			get
+			{
+				// Cached per instance because class_ref is per instance. The zero check limits the
+				// lookup to the first call.
+				if (id_getContentParams == IntPtr.Zero)
+					id_getContentParams = JNIEnv.GetMethodID(class_ref, "getContentParams", "()Lsdk/galdalix/widget/ContentParams;");
+				// TransferLocalRef lets the wrapper take over, and later release, the local ref
+				// returned by CallObjectMethod.
+				return GetObject<ContentParams>(JNIEnv.CallObjectMethod(Handle, id_getContentParams), JniHandleOwnership.TransferLocalRef);
+			}
+		}
+
+		static Delegate GetOnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_Handler()
+		{
+			if (cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ == null)
+				cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ = JNINativeWrapper.CreateDelegate((Action<IntPtr, IntPtr, IntPtr>)n_OnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_);
+			return cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_;
+		}
+
+		static void n_OnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_(IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		{
+			var __this = GetObject<IGaldalixUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			// The enum argument is wrapped without taking ownership, since the Java caller still
+			// holds the reference.
+			var status = GetObject<GaldalixUnlockWidgetCTA_STATUS>(native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.OnCtaEnabledChanged(status);
+		}
+
+		static Delegate GetReportContent_Ljava_lang_String_Ljava_lang_String_ZHandler()
+		{
+			if (cb_reportContent_Ljava_lang_String_Ljava_lang_String_Z == null)
+				cb_reportContent_Ljava_lang_String_Ljava_lang_String_Z = JNINativeWrapper.CreateDelegate((Action<IntPtr, IntPtr, IntPtr, IntPtr, bool>)n_ReportContent_Ljava_lang_String_Ljava_lang_String_Z);
+			return cb_reportContent_Ljava_lang_String_Ljava_lang_String_Z;
+		}
+
+		static void n_ReportContent_Ljava_lang_String_Ljava_lang_String_Z(IntPtr jnienv, IntPtr native__this, IntPtr native_p0, IntPtr native_p1, bool p2)
+		{
+			var __this = GetObject<IGaldalixUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			// Both strings are copied into managed strings while the frame's local refs are still
+			// live.
+			string str = JNIEnv.GetString(native_p0, JniHandleOwnership.DoNotTransfer);
+			string str2 = JNIEnv.GetString(native_p1, JniHandleOwnership.DoNotTransfer);
+			__this.ReportContent(str, str2, p2);
+		}
+
+		static Delegate GetSimpleUnlockHandler()
+		{
+			if (cb_simpleUnlock == null)
+				cb_simpleUnlock = JNINativeWrapper.CreateDelegate((Action<IntPtr, IntPtr>)n_SimpleUnlock);
+			return cb_simpleUnlock;
+		}
+
+		static void n_SimpleUnlock(IntPtr jnienv, IntPtr native__this)
+		{
+			var __this = GetObject<IGaldalixUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			__this.SimpleUnlock();
+		}
+
+		public void SimpleUnlock()
+		{
+			if (id_simpleUnlock == IntPtr.Zero)
+				id_simpleUnlock = JNIEnv.GetMethodID(class_ref, "simpleUnlock", "()V");
+			JNIEnv.CallVoidMethod(Handle, id_simpleUnlock);
+		}
+
+		static Delegate GetUnlockAndEngageHandler()
+		{
+			if (cb_unlockAndEngage == null)
+				cb_unlockAndEngage = JNINativeWrapper.CreateDelegate((Action<IntPtr, IntPtr>)n_UnlockAndEngage);
+			return cb_unlockAndEngage;
+		}
+
+		static void n_UnlockAndEngage(IntPtr jnienv, IntPtr native__this)
+		{
+			var __this = GetObject<IGaldalixUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			__this.UnlockAndEngage();
+		}
+
+		public void UnlockAndEngage()
+		{
+			if (id_unlockAndEngage == IntPtr.Zero)
+				id_unlockAndEngage = JNIEnv.GetMethodID(class_ref, "unlockAndEngage", "()V");
+			JNIEnv.CallVoidMethod(Handle, id_unlockAndEngage);
+		}
+
+		static Delegate GetUnlockAndPerformIntent_Landroid_content_Intent_Handler()
+		{
+			if (cb_unlockAndPerformIntent_Landroid_content_Intent_ == null)
+				cb_unlockAndPerformIntent_Landroid_content_Intent_ = JNINativeWrapper.CreateDelegate((Action<IntPtr, IntPtr, IntPtr>)n_UnlockAndPerformIntent_Landroid_content_Intent_);
+			return cb_unlockAndPerformIntent_Landroid_content_Intent_;
+		}
+
+		static void n_UnlockAndPerformIntent_Landroid_content_Intent_(IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		{
+			var __this = GetObject<IGaldalixUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			var intent = GetObject<Intent>(native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.UnlockAndPerformIntent(intent);
+		}
+
+		/// <summary>
+		/// Resolved once, when the type is first used. Validate checks every incoming handle
+		/// against it.
+		/// </summary>
+		static IntPtr java_class_ref = JNIEnv.FindClass("sdk/galdalix/widget/GaldalixUnlockInterface");
+	}
+}

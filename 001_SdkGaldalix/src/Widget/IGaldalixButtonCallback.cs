@@ -1,0 +1,50 @@
+namespace Sdk.Galdalix.Widget
+{
+	/// <summary>
+	/// Binds this interface to the Java type named here. Java objects that implement it are wrapped
+	/// through the named invoker type, so renaming either one breaks the binding.
+	/// </summary>
+	[global::Android.Runtime.Register ("sdk/galdalix/widget/GaldalixButtonCallback", "", "Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker")]
+	public interface IGaldalixButtonCallback : global::Android.Runtime.IJavaObject
+	{
+
+		string UserDob {
+			// The connector names a handler getter on the invoker in the Galdalix.Android assembly,
+			// so renaming that assembly breaks every registration here.
+			[global::Android.Runtime.Register ("getUserDob", "()Ljava/lang/String;", "GetGetUserDobHandler:Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker, Galdalix.Android")] get;
+		}
+
+		string UserGender {
+			[global::Android.Runtime.Register ("getUserGender", "()Ljava/lang/String;", "GetGetUserGenderHandler:Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker, Galdalix.Android")] get;
+		}
+
+		string UserId {
+			[global::Android.Runtime.Register ("getUserId", "()Ljava/lang/String;", "GetGetUserIdHandler:Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker, Galdalix.Android")] get;
+		}
+
+		/// <summary>
+		/// In JNI the return code "F" means a 32-bit float, so coordinates arrive in single
+		/// precision.
+		/// </summary>
+		float UserLatitude {
+			[global::Android.Runtime.Register ("getUserLatitude", "()F", "GetGetUserLatitudeHandler:Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker, Galdalix.Android")] get;
+		}
+
+		float UserLongitude {
+			[global::Android.Runtime.Register ("getUserLongitude", "()F", "GetGetUserLongitudeHandler:Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker, Galdalix.Android")] get;
+		}
+
+		[global::Android.Runtime.Register ("onPostOptIn", "()V", "GetOnPostOptInHandler:Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker, Galdalix.Android")]
+		void OnPostOptIn ();
+
+		[global::Android.Runtime.Register ("onPostOptOut", "()V", "GetOnPostOptOutHandler:Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker, Galdalix.Android")]
+		void OnPostOptOut ();
+
+		[global::Android.Runtime.Register ("onPreOptIn", "()V", "GetOnPreOptInHandler:Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker, Galdalix.Android")]
+		void OnPreOptIn ();
+
+		[global::Android.Runtime.Register ("onPreOptOut", "()V", "GetOnPreOptOutHandler:Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker, Galdalix.Android")]
+		void OnPreOptOut ();
+
+	}
+}

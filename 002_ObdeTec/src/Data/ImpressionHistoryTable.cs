@@ -1,0 +1,22 @@
+using SQLite.Net.Attributes;
+
+namespace ObdeTec.Data
+{
+	/// <summary>
+	/// Row wrapper for an encrypted ImpressionHistory; ID -1 marks a row that has not been inserted
+	/// yet.
+	/// </summary>
+	public class ImpressionHistoryTable
+	{
+		public ImpressionHistoryTable ()
+		{
+			ID = -1;
+			Data = null;
+		}
+
+		[PrimaryKey,AutoIncrement]
+		public int ID { get;set; }
+		public bool Dirty { get; set; }
+		public byte[] Data { get; set; }
+	}
+}

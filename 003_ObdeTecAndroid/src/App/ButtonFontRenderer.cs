@@ -1,0 +1,20 @@
+using Android.Graphics;
+using Android.Text;
+using ObdeTec.Data;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace ObdeTec.Android.App
+{
+    public class ButtonFontRenderer : ButtonRenderer
+    {
+        protected override void OnElementChanged(ElementChangedEventArgs<Button> e)
+        {
+            base.OnElementChanged(e);
+            // When the control is created, every button gets the medium font, replacing any
+            // FontFamily set on the Forms element.
+            var label = (global::Android.Widget.Button)Control;
+            label.Typeface = FontManager.Instance().GetTypeFace(AppConstants.FontStagWebMedium);
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using Android.Graphics;
+using Android.Text;
+using Android.Util;
+using ObdeTec.Data;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace ObdeTec.Android.App
+{
+    public class LabelFontRenderer : LabelRenderer
+    {
+        /// <summary>
+        /// Kept from OnElementChanged so property changes can reapply the font. Expects a LabelFont
+        /// element.
+        /// </summary>
+        private LabelFont label;
+
+        protected override void OnElementChanged(ElementChangedEventArgs<Label> e)
+        {
+            base.OnElementChanged(e);
+            label = e.NewElement as LabelFont;
+            var control = (global::Android.Widget.TextView)Control;
+
+            // A null or empty FontFamily keeps the default typeface. Size is always in sp.
+            // Underline is only ever added, never cleared.
+            if (label.FontFamily != null && label.FontFamily.Length > 0)
+            {
+                control.Typeface = FontManager.Instance().GetTypeFace(label.FontFamily);
+            }
+
+            control.SetTextSize(ComplexUnitType.Sp, (float)label.FontSize);
+
+            if (label.IsUnderline)
+            {
+                control.PaintFlags |= PaintFlags.UnderlineText;
+            }
+        }
+
+        protected override void OnElementPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            base.OnElementPropertyChanged(sender, e);
+
+            var control = (global::Android.Widget.TextView)Control;
+            // Only the typeface is reapplied on each property change; size and underline are not.
+            if (label.FontFamily != null && label.FontFamily.Length > 0)
+            {
+                control.Typeface = FontManager.Instance().GetTypeFace(label.FontFamily);
+            }
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace ObdeTec.Android.App
+{
+    public class LineLimitLabelRenderer : LabelRenderer
+    {
+        protected override void OnElementChanged(ElementChangedEventArgs<Label> e)
+        {
+            base.OnElementChanged(e);
+
+            var customLabel = e.NewElement as LineLimitLabel;
+
+            if (Control != null)
+            {
+                // Text beyond LineLimit lines is cut at the end with an ellipsis. Expects a
+                // LineLimitLabel element.
+                Control.Ellipsize = global::Android.Text.TextUtils.TruncateAt.End;
+                Control.SetMaxLines(customLabel.LineLimit);
+            }
+        }
+    }
+}

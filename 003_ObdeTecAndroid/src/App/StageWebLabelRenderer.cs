@@ -1,0 +1,38 @@
+using Android.Content;
+using Android.Graphics;
+using Android.Widget;
+using ObdeTec;
+using ObdeTec.Android.App;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace ObdeTec.Android.App
+{
+	/// <summary>
+	/// Stage web label renderer.
+	/// </summary>
+	public class StageWebLabelRenderer : LabelRenderer
+	{
+		/// <summary>
+		/// Initializes a new instance of the <see cref="ObdeTec.Android.App.StageWebLabelRenderer"/> class.
+		/// </summary>
+		public StageWebLabelRenderer()
+		{
+		}
+		/// <summary>
+		/// Raises the element changed event.
+		/// </summary>
+		/// <param name="e">E.</param>
+		protected override void OnElementChanged (ElementChangedEventArgs<Xamarin.Forms.Label> e)
+		{
+			base.OnElementChanged (e);
+			StageWebLabel label = e.NewElement as StageWebLabel;
+			TextView lblText = base.Control;
+
+			Typeface tf = Typeface.CreateFromAsset (Forms.Context.Assets, AppConstants.FontStagWebMedium);
+			lblText.Typeface = tf;
+
+			lblText.TextSize = (float)label.FontSize;
+		}
+	}
+}

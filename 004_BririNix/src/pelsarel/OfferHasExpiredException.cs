@@ -1,0 +1,13 @@
+namespace pelsarel
+{
+    /// <summary>
+    /// Raised when the offer's validity period has passed.
+    /// </summary>
+    public class OfferHasExpiredException : BaseException
+    {
+        public OfferHasExpiredException() : base("Offer is expired")
+        {
+
+        }
+    }
+}
