@@ -4,6 +4,7 @@ using System.Dynamic;
 using System.Globalization;
 using System.Threading.Tasks;
 using BririNix;
+using Constants = BririNix.Constants;
 using Newtonsoft.Json;
 using System.Net;
 using System.Net.Http;
@@ -46,7 +47,7 @@ namespace pelsarel
             ProfileCreated profileCreated = null;
             try
             {
-                profileCreated = await Service.Instance.CallCustomApiAsync<ProfileCreated, ProfileRequest>(Constants.ApiEndpoints.Messages_RegisterProfile, profileRequest, HttpMethod.Post, encrypted_user_id: phoneNumberEncrypted);
+                profileCreated = await Service.Instance.CallCustomApiAsync<ProfileCreated, ProfileRequest>(Constants.ApiEndpoints.Messages_RegisterProfile, profileRequest, HttpMethod.Post, password: phoneNumberEncrypted);
             }
             catch(GenericServiceCallException e)
             {
@@ -191,7 +192,7 @@ namespace pelsarel
             string endPointPath = string.Format(Constants.ApiEndpoints.Messages_DeleteCard, user_id, cardToken);
 			try
 			{
-				return await Service.Instance.CallCustomApiAsyncDelete(endPointPath,user_id:user_id, encrypted_user_id: encrypted_user_id);
+				return await Service.Instance.CallCustomApiAsyncDelete(endPointPath,username:user_id, password: encrypted_user_id);
 			}
 			catch(GenericServiceCallException ex)
 			{
@@ -218,7 +219,7 @@ namespace pelsarel
 			try
 			{		
 				return await Service.Instance.CallCustomApiAsync<T, EnrollOfferBody>(endPointPath,
-					tokenBody, HttpMethod.Post, user_id: user_id, encrypted_user_id: encrypted_user_id); 
+					tokenBody, HttpMethod.Post, username: user_id, password: encrypted_user_id); 
 			}
 			catch(GenericServiceCallException ex)
 			{
