@@ -2,6 +2,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Android.Webkit;
 
+[assembly: ExportRenderer(typeof(ObdeTec.AffiliatesWebView), typeof(ObdeTec.Android.AffiliatesWebViewRenderer))]
+
 namespace ObdeTec.Android
 {
     public class AffiliatesWebViewRenderer : WebViewRenderer

@@ -21,7 +21,7 @@ using ObdeTec.Messaging;
 namespace ObdeTec.Android
 {
     [Service(Exported = false)]
-    public class BackgroundTask : Service
+    public class BackgroundTask : global::Android.App.Service
     {
         [Flags]
         public enum ActionFlags
@@ -95,7 +95,7 @@ namespace ObdeTec.Android
 
             // Until a phone number exists the service stays sticky but does no work and sets no
             // alarm.
-            if (App.PhoneNumber == 0)
+            if (ObdeTec.App.PhoneNumber == 0)
             {
                 return StartCommandResult.Sticky;
             }
@@ -490,7 +490,7 @@ namespace ObdeTec.Android
                     Version serverVersion = new Version(rules.AndroidClientVersion);
 
                     // get app version
-                    Version read = new Version(App.AppVersion);
+                    Version read = new Version(ObdeTec.App.AppVersion);
 
                     int compare = serverVersion.CompareTo(read);
 
@@ -499,7 +499,7 @@ namespace ObdeTec.Android
                     if (compare > 0)
                     {
                         // more recent release
-                        App.AndroidNotificationToUpdate();
+                        ObdeTec.App.AndroidNotificationToUpdate();
                     }
 
                     // Raising DataChanged sets UploadData through the observer, so the amount
@@ -516,7 +516,7 @@ namespace ObdeTec.Android
         {
             try
             {
-                NumberMigrate migrate = await NumberMigrate.Get(App.PhoneNumber);
+                NumberMigrate migrate = await NumberMigrate.Get(ObdeTec.App.PhoneNumber);
 
                 if (migrate != null)
                 {

@@ -1,6 +1,8 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(ObdeTec.BindableListView), typeof(ObdeTec.Android.BindableListViewRenderer))]
+
 namespace ObdeTec.Android
 {
     public class BindableListViewRenderer : ListViewRenderer

@@ -2,6 +2,8 @@ using System.Security.Cryptography;
 using System.Text;
 using System.IO;
 
+[assembly: Xamarin.Forms.Dependency(typeof(ObdeTec.Android.Crypto))]
+
 namespace ObdeTec.Android
 {
 	/// <summary>

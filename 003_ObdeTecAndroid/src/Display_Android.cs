@@ -1,3 +1,5 @@
+[assembly: Xamarin.Forms.Dependency(typeof(ObdeTec.Android.Display_Android))]
+
 namespace ObdeTec.Android
 {
 	public class Display_Android : IDisplay

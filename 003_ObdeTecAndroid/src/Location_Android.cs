@@ -7,6 +7,8 @@ using Android.Runtime;
 using Android.OS;
 using Android.Provider;
 
+[assembly: Xamarin.Forms.Dependency(typeof(ObdeTec.Android.Location_Android))]
+
 namespace ObdeTec.Android
 {
 	public class Location_Android : ILocation
@@ -23,7 +25,7 @@ namespace ObdeTec.Android
 	}
 
 	//  Can be started before we have a phone number
-	public class LocationHelper : Java.Lang.Object, GoogleApiClient.IConnectionCallbacks, GoogleApiClient.IOnConnectionFailedListener, ILocationListener
+	public class LocationHelper : Java.Lang.Object, GoogleApiClient.IConnectionCallbacks, GoogleApiClient.IOnConnectionFailedListener, global::Android.Gms.Location.ILocationListener
 	{
 		private GoogleApiClient apiClient;
 		/// <summary>

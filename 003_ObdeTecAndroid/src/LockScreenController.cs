@@ -391,7 +391,7 @@ namespace ObdeTec.Android
         /// Hands user details to Adenda. The parameterless constructor leaves the id "1", birth
         /// date and gender null, and the coordinates 0.
         /// </summary>
-        public class AdendaButtonCallback : Java.Lang.Object, Sdk.Galdalix.Widget.IAdendaButtonCallback
+        public class AdendaButtonCallback : Java.Lang.Object, Sdk.Galdalix.Widget.IGaldalixButtonCallback
         {
 			string userUuid = "1";
 			string dob = null;

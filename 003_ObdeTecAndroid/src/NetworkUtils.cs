@@ -9,6 +9,8 @@ using Android.Widget;
 using Java.Lang;
 using Java.Net;
 
+[assembly: Xamarin.Forms.Dependency(typeof(ObdeTec.Android.NetworkUtils))]
+
 namespace ObdeTec.Android
 {
     /// <summary>

@@ -8,8 +8,7 @@ using Android.Runtime;
 using Android.Util;
 using Android.Widget;
 
-using SQLite.Net;
-using SQLite.Net.Platform.XamarinAndroid;
+using SQLite;
 
 namespace ObdeTec.Android
 {
@@ -45,8 +44,7 @@ namespace ObdeTec.Android
                 Console.WriteLine("Found Existing DB");
             }
 
-            var plat = new SQLitePlatformAndroid();
-            var conn = new SQLite.Net.SQLiteConnection(plat, path);
+            var conn = new SQLiteConnection(path);
             // Return the database connection
 
             return conn;

@@ -6,6 +6,8 @@ using Xamarin.Forms.Platform.Android;
 using Android.Content;
 using Android.Graphics;
 
+[assembly: ExportRenderer(typeof(ObdeTec.SavingsBox), typeof(ObdeTec.Android.SavingsBoxRenderer))]
+
 namespace ObdeTec.Android
 {
 	/// <summary>

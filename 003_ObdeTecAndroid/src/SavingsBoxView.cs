@@ -11,6 +11,7 @@ using Android.Provider;
 using Android.Database;
 using Android.Util;
 using Android.Text;
+using ObdeTec.Android.App;
 
 namespace ObdeTec.Android
 {

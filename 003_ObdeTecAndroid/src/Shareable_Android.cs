@@ -1,5 +1,8 @@
 using Android.Content;
 using Xamarin.Forms;
+
+[assembly: Xamarin.Forms.Dependency(typeof(ObdeTec.Android.Shareable_Android))]
+
 namespace ObdeTec.Android
 {
     /// <summary>

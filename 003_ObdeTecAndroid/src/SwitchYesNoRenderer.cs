@@ -5,6 +5,8 @@ using Xamarin.Forms.Platform.Android;
 using Android.Graphics;
 
 
+[assembly: ExportRenderer(typeof(ObdeTec.SwitchYesNo), typeof(ObdeTec.Android.SwitchYesNoRenderer))]
+
 namespace ObdeTec.Android
 {
 	/// <summary>

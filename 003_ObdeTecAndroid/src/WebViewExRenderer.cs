@@ -7,6 +7,8 @@ using Android.Content;
 using Android.Webkit;
 using Java.Interop;
 
+[assembly: ExportRenderer(typeof(ObdeTec.WebViewEx), typeof(ObdeTec.Android.WebViewExRenderer))]
+
 namespace ObdeTec.Android
 {
 	/// <summary>

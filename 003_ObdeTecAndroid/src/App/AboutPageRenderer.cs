@@ -17,6 +17,8 @@ using Xamarin.Forms;
 
 using WebViewLib = Android.Webkit;
 
+[assembly: ExportRenderer(typeof(ObdeTec.AboutPage), typeof(ObdeTec.Android.App.AboutPageRenderer))]
+
 namespace ObdeTec.Android.App
 {
 	/// <summary>

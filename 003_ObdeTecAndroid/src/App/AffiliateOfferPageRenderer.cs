@@ -4,6 +4,8 @@ using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms;
 using System.Collections.Generic;
 
+[assembly: ExportRenderer(typeof(ObdeTec.AffiliateOfferPage), typeof(ObdeTec.Android.App.AffiliateOfferPageRenderer))]
+
 namespace ObdeTec.Android.App
 {
 	public class AffiliateOfferPageRenderer : PageRendererWithNotifcationPanel

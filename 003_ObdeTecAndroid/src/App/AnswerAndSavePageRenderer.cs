@@ -17,6 +17,8 @@ using Android.Content.Res;
 
 using System.Timers;
 
+[assembly: ExportRenderer(typeof(ObdeTec.AnswerAndSavePage), typeof(ObdeTec.Android.App.AnswerAndSavePageRenderer))]
+
 namespace ObdeTec.Android.App
 {
 	/// <summary>

@@ -4,6 +4,8 @@ using ObdeTec.Data;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(ObdeTec.ButtonFont), typeof(ObdeTec.Android.App.ButtonFontRenderer))]
+
 namespace ObdeTec.Android.App
 {
     public class ButtonFontRenderer : ButtonRenderer

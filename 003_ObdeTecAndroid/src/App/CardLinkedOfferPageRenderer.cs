@@ -4,6 +4,8 @@ using Android.Widget;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms;
 
+[assembly: ExportRenderer(typeof(ObdeTec.CardLinkedOfferPage), typeof(ObdeTec.Android.App.CardLinkedOfferPageRenderer))]
+
 namespace ObdeTec.Android.App
 {
 	public class CardLinkedOfferPageRenderer : PageRendererWithNotifcationPanel

@@ -8,6 +8,8 @@ using System;
 using Xamarin.Forms;
 using System.Timers;
 
+[assembly: ExportRenderer(typeof(ObdeTec.CardRegistrationPage), typeof(ObdeTec.Android.App.CardRegistrationPageRenderer))]
+
 namespace ObdeTec.Android.App
 {
 	public class CardRegistrationPageRenderer : PageRendererWithNotifcationPanel

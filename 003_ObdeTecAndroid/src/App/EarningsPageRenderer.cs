@@ -18,6 +18,8 @@ using Xamarin.Forms;
 using WebViewLib = Android.Webkit;
 
 
+[assembly: ExportRenderer(typeof(ObdeTec.EarningsPage), typeof(ObdeTec.Android.App.EarningsPageRenderer))]
+
 namespace ObdeTec.Android.App
 {
 	/// <summary>

@@ -3,6 +3,8 @@ using Android.App;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms;
 
+[assembly: ExportRenderer(typeof(ObdeTec.ErrorContactPage), typeof(ObdeTec.Android.App.ErrorContactPageRenderer))]
+
 namespace ObdeTec.Android.App
 {
 	public class ErrorContactPageRenderer : PageRenderer

@@ -17,6 +17,8 @@ using Android.Util;
 using System.Net.Http;
 using PollFishSDK;
 
+[assembly: Dependency(typeof(XLabs.Platform.Services.Geolocation.Geolocator))]
+
 namespace ObdeTec.Android.App
 {
     /// <summary>

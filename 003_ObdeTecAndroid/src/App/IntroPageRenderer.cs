@@ -18,6 +18,8 @@ using Xamarin.Forms;
 using WebViewLib = Android.Webkit;
 
 
+[assembly: ExportRenderer(typeof(ObdeTec.IntroPage), typeof(ObdeTec.Android.App.IntroPageRenderer))]
+
 namespace ObdeTec.Android.App
 {
 	public class IntroPageRenderer : PageRenderer

@@ -5,6 +5,8 @@ using ObdeTec.Data;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(ObdeTec.LabelFont), typeof(ObdeTec.Android.App.LabelFontRenderer))]
+
 namespace ObdeTec.Android.App
 {
     public class LabelFontRenderer : LabelRenderer

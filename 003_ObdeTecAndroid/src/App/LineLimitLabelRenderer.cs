@@ -1,6 +1,8 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(ObdeTec.LineLimitLabel), typeof(ObdeTec.Android.App.LineLimitLabelRenderer))]
+
 namespace ObdeTec.Android.App
 {
     public class LineLimitLabelRenderer : LabelRenderer

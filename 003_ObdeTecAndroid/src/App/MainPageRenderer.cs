@@ -292,7 +292,7 @@ namespace ObdeTec.Android.App
 			{
 				LayoutInflater inflater = LayoutInflater.FromContext(Context);
 				global::Android.Views.View view = inflater.Inflate(Resource.Layout.AlertDialogWithCheckBox, null);
-				var userCheck = view.FindViewById<CheckBox>(Resource.Id.checkbox);
+				var userCheck = view.FindViewById<global::Android.Widget.CheckBox>(Resource.Id.checkbox);
 				userCheck.Text = AppConstants.StrDontShowAgain;
 				if (!showCheck)
 				{

@@ -7,6 +7,8 @@ using Xamarin.Forms.Platform.Android;
 using Android.Content;
 using Android.Graphics;
 
+[assembly: ExportRenderer(typeof(ObdeTec.ProgressSwipeSave), typeof(ObdeTec.Android.App.ProgressSwipeSaveRenderer))]
+
 namespace ObdeTec.Android.App
 {
 	/// <summary>
@@ -37,7 +39,7 @@ namespace ObdeTec.Android.App
 			ProgressSwipeSave bar = (ProgressSwipeSave)Element;
 
 			// Just draw using the Android canvas and don't call base: need curved effect
-			Rect rect = new Rect();
+			global::Android.Graphics.Rect rect = new global::Android.Graphics.Rect();
 			GetDrawingRect (rect);
 
 			float cornerRadius = bar.CornerRadius;

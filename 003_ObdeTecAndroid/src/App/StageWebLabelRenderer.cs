@@ -6,6 +6,8 @@ using ObdeTec.Android.App;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(ObdeTec.StageWebLabel), typeof(ObdeTec.Android.App.StageWebLabelRenderer))]
+
 namespace ObdeTec.Android.App
 {
 	/// <summary>

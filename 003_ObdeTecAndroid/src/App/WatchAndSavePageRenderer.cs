@@ -10,10 +10,13 @@ using Android.Widget;
 using Android.Content.PM;
 using Android.Graphics;
 using System.Diagnostics;
+using Activity = Android.App.Activity;
 using Android.Graphics.Drawables;
 using Android.Text;
 using Android.Text.Style;
 using Android.Content;
+
+[assembly: ExportRenderer(typeof(ObdeTec.WatchAndSavePage), typeof(ObdeTec.Android.App.WatchAndSavePageRenderer))]
 
 namespace ObdeTec.Android.App
 {
@@ -51,7 +54,7 @@ namespace ObdeTec.Android.App
         /// Each time the page becomes visible, any pending video credit is shown and the title font
         /// is set again.
         /// </summary>
-        protected override void OnVisibilityChanged (View view, ViewStates state)
+        protected override void OnVisibilityChanged (global::Android.Views.View view, ViewStates state)
         {
             base.OnVisibilityChanged (view, state);
 
@@ -136,8 +139,8 @@ namespace ObdeTec.Android.App
             activity.RunOnUiThread (() => {
 
                 LayoutInflater factory = LayoutInflater.FromContext(this.Context);
-                View view = factory.Inflate(Resource.Layout.DataUsage, null);   
-                var userCheck = view.FindViewById<CheckBox>(Resource.Id.user_allow_cellular_data);
+                global::Android.Views.View view = factory.Inflate(Resource.Layout.DataUsage, null);   
+                var userCheck = view.FindViewById<global::Android.Widget.CheckBox>(Resource.Id.user_allow_cellular_data);
 
                 new AlertDialog.Builder (this.Context).SetMessage (message).SetView(view)
                     .SetTitle (title)

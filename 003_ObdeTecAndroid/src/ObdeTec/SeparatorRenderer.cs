@@ -8,6 +8,8 @@ using Android.Graphics;
 using Android.Runtime;
 using Android.Util;
 
+[assembly: ExportRenderer(typeof(ObdeTec.Separator), typeof(ObdeTec.SeparatorRenderer))]
+
 namespace ObdeTec
 {
 	/// <summary>
