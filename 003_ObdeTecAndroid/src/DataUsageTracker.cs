@@ -300,9 +300,9 @@ namespace ObdeTec.Android
             {
                 try
                 {
-                    // Stored as local file time and read back with FromFileTime, so both sides
-                    // must use the same conversion.
-                    date = dataLimitResetTime.ToFileTime();
+                    // Stored as UTC file time and read back with FromFileTimeUtc, so the window
+                    // end stays comparable with DateTime.UtcNow after a reload.
+                    date = dataLimitResetTime.ToFileTimeUtc();
                 }
                 catch (Exception)
                 { }
@@ -330,7 +330,7 @@ namespace ObdeTec.Android
                 {
                     // A value that cannot be converted falls back to MinValue, so the next check
                     // ends the window at once.
-                    dataLimitResetTime = DateTime.FromFileTime(date);
+                    dataLimitResetTime = DateTime.FromFileTimeUtc(date);
                 }
                 catch (Exception)
                 {
