@@ -22,8 +22,8 @@ namespace ObdeTec.Server
     {
         static readonly string[] Categories = { "settings", "cards", "cardlinkedoffer", "savings", "affiliatecategories", "affiliatedivisions", "affiliateoffer" };
 
-        static Store store;
-        static string appKey, secret, analyticsKey;
+        Store store;
+        string appKey, secret, analyticsKey;
 
         public static void Main(string[] args)
         {
@@ -42,12 +42,18 @@ namespace ObdeTec.Server
             IConfiguration config = builder.Configuration;
             if (config["urls"] == null)
                 builder.WebHost.UseUrls("http://127.0.0.1:" + (config["OBDETEC_SERVER_PORT"] ?? "5080"));
-            appKey = config["OBDETEC_SERVER_APP_KEY"] ?? "YOUR_APPLICATION_KEY";
-            secret = config["OBDETEC_SERVER_SECRET"] ?? "YOUR_ENCODED_MASTER_KEY";
-            analyticsKey = config["OBDETEC_SERVER_ANALYTICS_KEY"] ?? "YOUR_ANALYTICS_API_KEY";
-            store = new Store(Path.Combine(AppContext.BaseDirectory, "seed.json"), config["OBDETEC_SERVER_DATA"]);
-
+            var server = new Program();
+            server.appKey = config["OBDETEC_SERVER_APP_KEY"] ?? "YOUR_APPLICATION_KEY";
+            server.secret = config["OBDETEC_SERVER_SECRET"] ?? "YOUR_ENCODED_MASTER_KEY";
+            server.analyticsKey = config["OBDETEC_SERVER_ANALYTICS_KEY"] ?? "YOUR_ANALYTICS_API_KEY";
+            server.store = new Store(Path.Combine(AppContext.BaseDirectory, "seed.json"), config["OBDETEC_SERVER_DATA"]);
             var app = builder.Build();
+            server.Map(app);
+            return app;
+        }
+
+        void Map(WebApplication app)
+        {
             app.Use(async (ctx, next) =>
             {
                 if (Allowed(ctx))
@@ -85,7 +91,6 @@ namespace ObdeTec.Server
             app.MapGet("/cardlinked/register", CardForm);
             app.MapPost("/cardlinked/register", RegisterCard);
             app.MapGet("/cardlinked", ctx => Html(ctx, 200, "<p>Card registered.</p>"));
-            return app;
         }
 
         //---------------------------------------------------------------------------------------
@@ -96,7 +101,7 @@ namespace ObdeTec.Server
         /// and its Basic credentials, phone:(phone+13). The v1 user credentials are checked by the
         /// endpoints, which know the user; the metrics post carries its own key.
         /// </summary>
-        static bool Allowed(HttpContext ctx)
+        bool Allowed(HttpContext ctx)
         {
             string path = ctx.Request.Path.Value;
             var headers = ctx.Request.Headers;
@@ -118,7 +123,7 @@ namespace ObdeTec.Server
             return true;
         }
 
-        static string[] Basic(HttpContext ctx)
+        string[] Basic(HttpContext ctx)
         {
             string auth = ctx.Request.Headers["Authorization"];
             if (auth == null || !auth.StartsWith("Basic "))
@@ -139,7 +144,7 @@ namespace ObdeTec.Server
         /// The v1 user named in the path, whose Basic credentials must be user_id:encrypted id.
         /// Answers 400 user_not_found or 401 itself and returns null when it can't be used.
         /// </summary>
-        static async Task<User> V1User(HttpContext ctx)
+        async Task<User> V1User(HttpContext ctx)
         {
             User user;
             lock (store)
@@ -161,21 +166,21 @@ namespace ObdeTec.Server
         //---------------------------------------------------------------------------------------
         // Helpers
 
-        static Task Json(HttpContext ctx, JsonNode node)
+        Task Json(HttpContext ctx, JsonNode node)
         {
             ctx.Response.ContentType = "application/json; charset=utf-8";
             return ctx.Response.WriteAsync(node == null ? "null" : node.ToJsonString());
         }
 
         /// <summary>Errors are bare codes, as the client matches the whole body.</summary>
-        static Task Text(HttpContext ctx, int status, string text)
+        Task Text(HttpContext ctx, int status, string text)
         {
             ctx.Response.StatusCode = status;
             ctx.Response.ContentType = "text/plain; charset=utf-8";
             return ctx.Response.WriteAsync(text);
         }
 
-        static async Task<JsonObject> Parse(HttpContext ctx)
+        async Task<JsonObject> Parse(HttpContext ctx)
         {
             try
             {
@@ -188,7 +193,7 @@ namespace ObdeTec.Server
         }
 
         /// <summary>The body's JSON object; answers 400 itself and returns null when there is none.</summary>
-        static async Task<JsonObject> Body(HttpContext ctx)
+        async Task<JsonObject> Body(HttpContext ctx)
         {
             JsonObject body = await Parse(ctx);
             if (body == null)
@@ -196,24 +201,24 @@ namespace ObdeTec.Server
             return body;
         }
 
-        static string Route(HttpContext ctx, string name)
+        string Route(HttpContext ctx, string name)
         {
             return (string)ctx.Request.RouteValues[name];
         }
 
-        static long Now()
+        long Now()
         {
             return DateTime.UtcNow.ToFileTimeUtc();
         }
 
-        static PhoneData Phone(HttpContext ctx)
+        PhoneData Phone(HttpContext ctx)
         {
             lock (store)
                 return store.Phone((long)ctx.Items["phone"]);
         }
 
         /// <summary>Copies the body's fields over the record, leaving out the ones named.</summary>
-        static void Merge(JsonObject record, JsonObject body, params string[] keep)
+        void Merge(JsonObject record, JsonObject body, params string[] keep)
         {
             foreach (var field in body)
                 if (!keep.Contains(field.Key))
@@ -223,7 +228,7 @@ namespace ObdeTec.Server
         //---------------------------------------------------------------------------------------
         // Old API, per phone
 
-        static Task Pin(HttpContext ctx)
+        Task Pin(HttpContext ctx)
         {
             PhoneData p = Phone(ctx);
             lock (store)
@@ -234,7 +239,7 @@ namespace ObdeTec.Server
             return Json(ctx, new JsonObject { ["randompin"] = p.Pin });
         }
 
-        static Task Time(HttpContext ctx)
+        Task Time(HttpContext ctx)
         {
             DateTime now = DateTime.UtcNow;
             long client;
@@ -249,7 +254,7 @@ namespace ObdeTec.Server
             });
         }
 
-        static Task Rules(HttpContext ctx)
+        Task Rules(HttpContext ctx)
         {
             return Json(ctx, new JsonObject { ["items"] = store.SeedList("rules").DeepClone() });
         }
@@ -259,7 +264,7 @@ namespace ObdeTec.Server
         /// date is kept a whole number of periods (seed earningsPeriodMonths) after the start, and
         /// in the future.
         /// </summary>
-        static JsonObject Profile(PhoneData p, long phone)
+        JsonObject Profile(PhoneData p, long phone)
         {
             if (p.Profile == null)
             {
@@ -278,7 +283,7 @@ namespace ObdeTec.Server
             return p.Profile;
         }
 
-        static Task GetProfile(HttpContext ctx)
+        Task GetProfile(HttpContext ctx)
         {
             PhoneData p = Phone(ctx);
             lock (store)
@@ -289,7 +294,7 @@ namespace ObdeTec.Server
             }
         }
 
-        static async Task PatchProfile(HttpContext ctx)
+        async Task PatchProfile(HttpContext ctx)
         {
             JsonObject body = await Body(ctx);
             if (body == null)
@@ -303,13 +308,13 @@ namespace ObdeTec.Server
             await Json(ctx, p.Profile);
         }
 
-        static Task AllOf(HttpContext ctx, SortedDictionary<long, JsonObject> records)
+        Task AllOf(HttpContext ctx, SortedDictionary<long, JsonObject> records)
         {
             lock (store)
                 return Json(ctx, new JsonObject { ["items"] = new JsonArray(records.Values.Select(r => (JsonNode)r.DeepClone()).ToArray()) });
         }
 
-        static JsonObject NewAmount(HttpContext ctx, long earningsEndDate)
+        JsonObject NewAmount(HttpContext ctx, long earningsEndDate)
         {
             return new JsonObject
             {
@@ -320,13 +325,13 @@ namespace ObdeTec.Server
             };
         }
 
-        static JsonObject NewImpression(HttpContext ctx, long date)
+        JsonObject NewImpression(HttpContext ctx, long date)
         {
             return new JsonObject { ["date"] = date, ["impressionCount"] = 0 };
         }
 
         /// <summary>The record under the path's key, or a new empty one (not stored until patched).</summary>
-        static Task OneOf(HttpContext ctx, SortedDictionary<long, JsonObject> records, string key, Func<HttpContext, long, JsonObject> create)
+        Task OneOf(HttpContext ctx, SortedDictionary<long, JsonObject> records, string key, Func<HttpContext, long, JsonObject> create)
         {
             long ts = long.Parse(Route(ctx, "ts"));
             JsonObject record;
@@ -335,7 +340,7 @@ namespace ObdeTec.Server
         }
 
         /// <summary>Merges the body into the record under the path's key, which the body can't change.</summary>
-        static async Task PatchOne(HttpContext ctx, SortedDictionary<long, JsonObject> records, string key, Func<HttpContext, long, JsonObject> create)
+        async Task PatchOne(HttpContext ctx, SortedDictionary<long, JsonObject> records, string key, Func<HttpContext, long, JsonObject> create)
         {
             JsonObject body = await Body(ctx);
             if (body == null)
@@ -352,7 +357,7 @@ namespace ObdeTec.Server
             await Json(ctx, record);
         }
 
-        static Task LatestAmount(HttpContext ctx)
+        Task LatestAmount(HttpContext ctx)
         {
             PhoneData p = Phone(ctx);
             lock (store)
@@ -363,7 +368,7 @@ namespace ObdeTec.Server
             }
         }
 
-        static JsonObject Limit(PhoneData p)
+        JsonObject Limit(PhoneData p)
         {
             if (p.Limit == null)
                 p.Limit = new JsonObject
@@ -374,14 +379,14 @@ namespace ObdeTec.Server
             return p.Limit;
         }
 
-        static Task GetLimit(HttpContext ctx)
+        Task GetLimit(HttpContext ctx)
         {
             PhoneData p = Phone(ctx);
             lock (store)
                 return Json(ctx, Limit(p));
         }
 
-        static async Task PatchLimit(HttpContext ctx)
+        async Task PatchLimit(HttpContext ctx)
         {
             JsonObject body = await Body(ctx);
             if (body == null)
@@ -403,7 +408,7 @@ namespace ObdeTec.Server
         /// get: the pending migration to this number, else 404 (the client then has nothing to
         /// migrate); getany: the latest migration from or to it in any state.
         /// </summary>
-        static Task FindMigration(HttpContext ctx, bool pendingOnly)
+        Task FindMigration(HttpContext ctx, bool pendingOnly)
         {
             long phone = long.Parse(Route(ctx, "phone"));
             JsonObject found;
@@ -416,7 +421,7 @@ namespace ObdeTec.Server
             return Json(ctx, found);
         }
 
-        static Task MigrateNumber(HttpContext ctx)
+        Task MigrateNumber(HttpContext ctx)
         {
             JsonObject m;
             lock (store)
@@ -444,7 +449,7 @@ namespace ObdeTec.Server
             }
         }
 
-        static async Task PatchMigration(HttpContext ctx)
+        async Task PatchMigration(HttpContext ctx)
         {
             JsonObject body = await Parse(ctx);
             if (body == null || body["fromPhoneNumber"] == null || body["toPhoneNumber"] == null)
@@ -471,7 +476,7 @@ namespace ObdeTec.Server
         /// Registers an encrypted phone number, which the server can't read: the same value gives
         /// the same ids. Basic credentials are secret:value.
         /// </summary>
-        static async Task Register(HttpContext ctx)
+        async Task Register(HttpContext ctx)
         {
             JsonObject body = await Parse(ctx);
             string enc = null;
@@ -504,12 +509,12 @@ namespace ObdeTec.Server
             await Json(ctx, new JsonObject { ["user_id"] = user.UserId, ["userUuid"] = user.UserUuid });
         }
 
-        static DateTime Max(DateTime a, DateTime b)
+        DateTime Max(DateTime a, DateTime b)
         {
             return a > b ? a : b;
         }
 
-        static DateTime ChangedAt(JsonObject enrollment)
+        DateTime ChangedAt(JsonObject enrollment)
         {
             return (DateTime)enrollment["changed"];
         }
@@ -519,7 +524,7 @@ namespace ObdeTec.Server
         /// since. Affiliate offers are filtered by category, subcategory and the division nearest
         /// to lat/lng, numbered (index), and paged with skip and take.
         /// </summary>
-        static async Task Messages(HttpContext ctx)
+        async Task Messages(HttpContext ctx)
         {
             User user = await V1User(ctx);
             if (user == null)
@@ -602,7 +607,7 @@ namespace ObdeTec.Server
         }
 
         /// <summary>The id of the seed division nearest to lat/lng, or null when they aren't given.</summary>
-        static string NearestDivision(string lat, string lng)
+        string NearestDivision(string lat, string lng)
         {
             double la, ln;
             // The client formats them with its own culture, so a decimal comma may come.
@@ -617,7 +622,7 @@ namespace ObdeTec.Server
         }
 
         /// <summary>Removes the card; its enrollments that are not redeemed are cancelled.</summary>
-        static async Task DeleteCard(HttpContext ctx)
+        async Task DeleteCard(HttpContext ctx)
         {
             User user = await V1User(ctx);
             if (user == null)
@@ -650,7 +655,7 @@ namespace ObdeTec.Server
         /// Enrolls one of the user's cards in a card-linked offer (pending until the offer expires);
         /// enrolling again returns the same enrollment.
         /// </summary>
-        static async Task Enroll(HttpContext ctx)
+        async Task Enroll(HttpContext ctx)
         {
             User user = await V1User(ctx);
             if (user == null)
@@ -698,7 +703,7 @@ namespace ObdeTec.Server
                 await Json(ctx, enrollment);
         }
 
-        static async Task PushRegistration(HttpContext ctx)
+        async Task PushRegistration(HttpContext ctx)
         {
             User user = await V1User(ctx);
             if (user == null)
@@ -715,7 +720,7 @@ namespace ObdeTec.Server
             await Json(ctx, body);
         }
 
-        static async Task CustomerDetails(HttpContext ctx)
+        async Task CustomerDetails(HttpContext ctx)
         {
             User user = await V1User(ctx);
             if (user == null)
@@ -739,14 +744,14 @@ namespace ObdeTec.Server
         // The card registration pages that the app opens (settings cardLinkedRedirectUrl and
         // cardLinkedUrl): a card registered there joins the user's cards.
 
-        static Task Html(HttpContext ctx, int status, string body)
+        Task Html(HttpContext ctx, int status, string body)
         {
             ctx.Response.StatusCode = status;
             ctx.Response.ContentType = "text/html; charset=utf-8";
             return ctx.Response.WriteAsync("<html><body>" + body + "</body></html>");
         }
 
-        static Task CardForm(HttpContext ctx)
+        Task CardForm(HttpContext ctx)
         {
             return Html(ctx, 200, "<form method=\"post\" action=\"/cardlinked/register\">"
                 + "<input type=\"hidden\" name=\"uid\" value=\"" + WebUtility.HtmlEncode(ctx.Request.Query["uid"]) + "\"/>"
@@ -758,7 +763,7 @@ namespace ObdeTec.Server
         /// its last four digits encrypted as the app decodes them (key from the user's uuid and the
         /// seed's cardDigitsSalt), then goes on to cardLinkedUrl?id=token#success.
         /// </summary>
-        static async Task RegisterCard(HttpContext ctx)
+        async Task RegisterCard(HttpContext ctx)
         {
             var form = await ctx.Request.ReadFormAsync();
             string uid = form["uid"], number = ((string)form["number"] ?? "").Replace(" ", "");
@@ -792,7 +797,7 @@ namespace ObdeTec.Server
         // Metrics and weather
 
         /// <summary>Keeps the events posted, per user uuid.</summary>
-        static async Task Events(HttpContext ctx)
+        async Task Events(HttpContext ctx)
         {
             JsonObject body = await Parse(ctx);
             string uid = body == null ? null : (string)body["userUid"];
@@ -818,7 +823,7 @@ namespace ObdeTec.Server
         /// time (no forecast): temperature in kelvin (units=metric: celsius, imperial: fahrenheit),
         /// with a sky that changes through the day.
         /// </summary>
-        static Task Weather(HttpContext ctx)
+        Task Weather(HttpContext ctx)
         {
             double lat, lon;
             if (!double.TryParse(ctx.Request.Query["lat"], NumberStyles.Float, CultureInfo.InvariantCulture, out lat)
