@@ -71,6 +71,7 @@ namespace ObdeTec.Server
             app.MapGet("/api/amounts/latest", LatestAmount);
             app.MapGet("/api/amounts/{ts:long}", ctx => OneOf(ctx, Phone(ctx).Amounts, "earningsEndDate", NewAmount));
             app.MapMethods("/api/amounts/{ts:long}", new[] { "PATCH" }, ctx => PatchOne(ctx, Phone(ctx).Amounts, "earningsEndDate", NewAmount));
+            app.MapPost("/api/events", PostEvent);
             app.MapGet("/api/limit", GetLimit);
             app.MapMethods("/api/limit", new[] { "PATCH" }, PatchLimit);
             app.MapGet("/api/impressionHistory/all", ctx => AllOf(ctx, Phone(ctx).Impressions));
@@ -180,11 +181,13 @@ namespace ObdeTec.Server
             return ctx.Response.WriteAsync(text);
         }
 
+        /// <summary>The body's JSON object, sent as it is or as a JSON string holding it; else null.</summary>
         async Task<JsonObject> Parse(HttpContext ctx)
         {
             try
             {
-                return JsonNode.Parse(await new StreamReader(ctx.Request.Body).ReadToEndAsync()) as JsonObject;
+                JsonNode body = JsonNode.Parse(await new StreamReader(ctx.Request.Body).ReadToEndAsync());
+                return (body is JsonValue ? JsonNode.Parse((string)body) : body) as JsonObject;
             }
             catch (Exception)
             {
@@ -398,6 +401,21 @@ namespace ObdeTec.Server
                 store.Save();
             }
             await Json(ctx, p.Limit);
+        }
+
+        /// <summary>Keeps the phone's metadata events ({Key, Data, Type, Date}).</summary>
+        async Task PostEvent(HttpContext ctx)
+        {
+            JsonObject body = await Body(ctx);
+            if (body == null)
+                return;
+            PhoneData p = Phone(ctx);
+            lock (store)
+            {
+                p.Events.Add(body);
+                store.Save();
+            }
+            await Json(ctx, body);
         }
 
         //---------------------------------------------------------------------------------------

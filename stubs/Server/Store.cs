@@ -18,6 +18,7 @@ namespace ObdeTec.Server
         public JsonObject Limit { get; set; }
         public SortedDictionary<long, JsonObject> Impressions { get; set; } = new SortedDictionary<long, JsonObject>();
         public string Pin { get; set; }
+        public List<JsonObject> Events { get; set; } = new List<JsonObject>();
     }
 
     /// <summary>
