@@ -3,7 +3,7 @@ using System.Linq;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Xamarin.Forms;
-using SQLite.Net;
+using SQLite;
 
 namespace ObdeTec
 {

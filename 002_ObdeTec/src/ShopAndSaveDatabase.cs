@@ -1,11 +1,10 @@
-using SQLite.Net;
+using SQLite;
 using System;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Collections.Generic;
 using ObdeTec.ShopAndSave;
 using Xamarin.Forms;
-using XLabs.Serialization.Json;
 using System.Text;
 
 namespace ObdeTec

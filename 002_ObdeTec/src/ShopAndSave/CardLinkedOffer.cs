@@ -1,5 +1,5 @@
 using Xamarin.Forms;
-using SQLite.Net.Attributes;
+using SQLite;
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
