@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using System.Threading.Tasks;
 using XLabs.Ioc;
-using Xamarin;
 using ObdeTec.Data;
 using System.Linq;
 
@@ -68,6 +67,10 @@ namespace ObdeTec
 
         public static bool AppInForeground;
         public static App Application;
+        /// <summary>
+        /// The last outside link a page opened (ErrorContactPage's switch link).
+        /// </summary>
+        public string lastLink;
 
         public App()
         {

@@ -59,5 +59,17 @@ namespace ObdeTec
 		/// </summary>
 		/// <value>The thickness.</value>
 		public double Thickness { get; set; }
+
+		/// <summary>
+		/// Gets or sets the spacing before the line.
+		/// </summary>
+		/// <value>The spacing before.</value>
+		public double SpacingBefore { get; set; }
+
+		/// <summary>
+		/// Gets or sets the spacing after the line.
+		/// </summary>
+		/// <value>The spacing after.</value>
+		public double SpacingAfter { get; set; }
 	}
 }
