@@ -2,13 +2,10 @@ using System;
 using System.Net.Http;
 using System.Collections.ObjectModel;
 using Xamarin.Forms;
-using SQLite.Net;
-using XLabs.Enums;
+using SQLite;
 using System.Windows.Input;
 using System.Runtime.CompilerServices;
 using XLabs;
-
-using PelsaRel.Models;
 
 namespace ObdeTec
 {

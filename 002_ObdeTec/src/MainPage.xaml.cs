@@ -3,7 +3,7 @@ using System.Linq;
 using Xamarin.Forms;
 
 using ObdeTec.Data;
-using SQLite.Net.Attributes;
+using SQLite;
 using System.Net.NetworkInformation;
 
 namespace ObdeTec
@@ -45,10 +45,10 @@ namespace ObdeTec
 
             if (Device.OS == TargetPlatform.Android)
             {
-                // The "new" badge shows only on Android, and only while the ShopSaveInterstial bit
+                // The "new" badge shows only on Android, and only while the ShowNewOnShopAndSave bit
                 // is set in ApplicationFlags. OnTapped clears that bit once the shop row is
                 // opened.
-                showNewIcon = (AppData.AppFlags.ShopSaveInterstial == (appData.ApplicationFlags & AppData.AppFlags.ShopSaveInterstial));
+                showNewIcon = (AppData.AppFlags.ShowNewOnShopAndSave == (appData.ApplicationFlags & AppData.AppFlags.ShowNewOnShopAndSave));
             }
 
             // Bit 8 of rules.Function enables shop and save. DisplayData also reads bit 4
@@ -218,7 +218,7 @@ namespace ObdeTec
                 AppData appData = ObdeTecDatabase.Instance().GetAppData();
 
                 // Turn off the new icon
-                appData.ApplicationFlags &= ~(AppData.AppFlags.ShopSaveInterstial);
+                appData.ApplicationFlags &= ~(AppData.AppFlags.ShowNewOnShopAndSave);
                 ObdeTecDatabase.Instance().SaveAppData(appData);
 
                 // Hide the new icon imediatly

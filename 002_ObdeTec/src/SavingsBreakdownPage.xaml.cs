@@ -1,7 +1,6 @@
 using System;
 
 using Xamarin.Forms;
-using Xamarin.Forms.External.Base;
 
 namespace ObdeTec
 {
@@ -60,8 +59,10 @@ namespace ObdeTec
 
 			items.Children.Add(AddItem(AppConstants.StrAnswerAndSave, Utils.GetStringFromAmount(amount.SurveyAmount), false));
 
-			// Add shop and save earnings
-			items.Children.Add(AddItem(AppConstants.StrShopAndSave, Utils.GetStringFromAmount(shopAndSave), false));
+			// Add shop and save earnings; tapping the row opens their breakdown
+			Grid shopAndSaveRow = AddItem(AppConstants.StrShopAndSave, Utils.GetStringFromAmount(shopAndSave), true);
+			shopAndSaveRow.GestureRecognizers.Add(gesture);
+			items.Children.Add(shopAndSaveRow);
 		}
 
 		protected override void OnAppearing()
@@ -96,7 +97,7 @@ namespace ObdeTec
 				new Separator
 				{
 					Thickness = .5,
-					StrokeType = Xamarin.Forms.External.Enums.StrokeType.Solid,
+					StrokeType = StrokeType.Solid,
 					Color = Xamarin.Forms.Color.Silver,
 				}
 				, 0, 2, 1, 2);
@@ -139,7 +140,7 @@ namespace ObdeTec
 				new Separator
 				{
 					Thickness = .5,
-					StrokeType = Xamarin.Forms.External.Enums.StrokeType.Solid,
+					StrokeType = StrokeType.Solid,
 					Color = Xamarin.Forms.Color.Silver,
 				}
 				, 0, 3, 1, 2);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Xamarin.Forms;
-using Xamarin.Forms.External.Base;
 
 namespace ObdeTec
 {
@@ -115,7 +114,7 @@ namespace ObdeTec
                 new Separator
                 {
                     Thickness = .5,
-                    StrokeType = Xamarin.Forms.External.Enums.StrokeType.Solid,
+                    StrokeType = StrokeType.Solid,
                     Color = Xamarin.Forms.Color.Silver,
                 }
                 , 0, 2, 1, 2);
@@ -159,7 +158,7 @@ namespace ObdeTec
                 new Separator
                 {
                     Thickness = .5,
-                    StrokeType = Xamarin.Forms.External.Enums.StrokeType.Solid,
+                    StrokeType = StrokeType.Solid,
                     Color = Xamarin.Forms.Color.Silver,
                 }
                 , 0, 3, 1, 2);

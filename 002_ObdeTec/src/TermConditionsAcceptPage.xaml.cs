@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using XLabs.Forms.Controls;
 using XLabs.Platform.Device;
-using XLabs.Platform.Services.IO;
 using ObdeTec.Data;
 
 namespace ObdeTec
