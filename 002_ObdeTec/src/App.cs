@@ -61,7 +61,11 @@ namespace ObdeTec
         /// </summary>
         public static string RequestNavigateToPage;
 
-        public static Action<string, string, bool> LogMessage;
+        /// <summary>
+        /// isError may be left out; the platform's logger takes all three.
+        /// </summary>
+        public delegate void LogMessageHandler(string tag, string message, bool isError = false);
+        public static LogMessageHandler LogMessage;
 
         public static ISaveAndLoad SaveAndLoad;
 

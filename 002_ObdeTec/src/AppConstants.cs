@@ -460,6 +460,7 @@ namespace ObdeTec
         public static readonly string StrRegisterCardFirstHeader = "Add a Card";
         public static readonly string StrRegisterCardFirstBody = "To link this offer you must add an eligible card.";
         public static readonly string StrShare = "Share";
+        public static readonly string StrShareTest = "I'm lowering my Northwind Wireless bill with ObdeTec™.";
         public static readonly string StrFailedToLinkCard = "We were unable to link this offer. Please try a different card.";
         public static readonly string StrFailedToAddOfferToCard = "We couldn't link this offer to your card. Please check your data connection and try again.";
         /// <summary>
@@ -716,6 +717,7 @@ namespace ObdeTec
         public static readonly string MetricBillCycleComplete = "APP_BILL_CYCLE_COMPLETE";
         public static readonly string MetricUpgradedBuild = "APP_UPGRADED_BUILD";
         public static readonly string MetricDataCapReached = "APP_DATA_CAP_REACHED";
+        public static readonly string MetricResetApp = "APP_RESET";
         /// <summary>
         /// Lock-screen events carry no APP_ prefix. "ACTIVE_" events also follow their own prefix
         /// pattern.
