@@ -24,7 +24,7 @@ namespace ObdeTec
             BririNix.Service.Instance.Initialize(
                 App.PhoneNumber,
                 os + " " + App.AppVersion,
-                "https://mobile-service.example",
+                Environment.GetEnvironmentVariable("OBDETEC_SERVICE_URL") ?? "https://mobile-service.example",
                 "YOUR_APPLICATION_KEY",
                 Utils.Caesar(
                     "YOUR_ENCODED_MASTER_KEY",
@@ -95,17 +95,16 @@ namespace ObdeTec
         {
             try
             {
-                List<Data.Amount> lstAmounts = ObdeTecDatabase.Instance().GetAmounts();
+                List<Data.Amount> lstAmounts = ObdeTecDatabase.Instance().GetAmountsIfDirty();
                 if (lstAmounts != null)
                 {
                     foreach (Data.Amount localAmount in lstAmounts)
                     {
-                        // Amounts are fetched and saved one at a time, keyed by Class and Sub. If
-                        // one amount fails, the rest are still tried.
-                        if (localAmount.IsDirty())
+                        // Dirty amounts are fetched and saved one at a time, keyed by their
+                        // earnings end date. If one amount fails, the rest are still tried.
                         {
                             // Get the Amount from the cloud
-                            BririNix.Amount cloudAmount = await BririNix.Amount.Get(localAmount.Class, localAmount.Sub);
+                            BririNix.Amount cloudAmount = await BririNix.Amount.Get(localAmount.EarningsEndDate);
                             if (cloudAmount != null)
                             {
                                 // Merge the local into the cloud
@@ -114,18 +113,18 @@ namespace ObdeTec
                                 if (success)
                                 {
                                     ObdeTecDatabase.Instance().ClearDirtyAmount(localAmount);
-                                    App.LogMessage("BackgroundTask", "SendAmounts(" + localAmount.Class + ",\"" + localAmount.Sub + "\") OK");
+                                    App.LogMessage("BackgroundTask", "SendAmounts(" + localAmount.EarningsEndDate + ") OK");
                                 }
                                 else
                                 {
                                     // FAIL. LOG
-                                    App.LogMessage("BackgroundTask", "Failed to update Amount for " + localAmount.Class + ":" + localAmount.Sub, true);
+                                    App.LogMessage("BackgroundTask", "Failed to update Amount for " + localAmount.EarningsEndDate, true);
                                 }
                             }
                             else
                             {
                                 // FAIL. LOG
-                                App.LogMessage("BackgroundTask", "Failed to get Amount from server for " + localAmount.Class + ":" + localAmount.Sub, true);
+                                App.LogMessage("BackgroundTask", "Failed to get Amount from server for " + localAmount.EarningsEndDate, true);
                             }
                         }
                     }
@@ -216,7 +215,7 @@ namespace ObdeTec
                 foreach (Data.Metric item in metricsAzure)
                     metric.Events.Add(new pelsarel.Metric.EventItem { Event = item.Key, Data = item.Data, Timestamp = item.Date });
 
-                var result = await metric.PostAsync("https://analytics.example/v1/events", "YOUR_ANALYTICS_API_KEY");
+                var result = await metric.PostAsync(Environment.GetEnvironmentVariable("OBDETEC_METRICS_URL") ?? "https://analytics.example/v1/events", "YOUR_ANALYTICS_API_KEY");
                 // Local records change only after the post succeeds, so a failed post leaves every
                 // metric in the batch dirty and able to be resent.
                 if (result)
@@ -246,7 +245,7 @@ namespace ObdeTec
         {
             try
             {
-                List<Data.MetaData> metaDatasAzure = ObdeTecDatabase.Instance().GetMetas();
+                List<Data.MetaData> metaDatasAzure = ObdeTecDatabase.Instance().GetMetaData();
                 if (metaDatasAzure != null)
                 {
                     // Every stored metadata row is posted on every run. No dirty check is made,
@@ -256,12 +255,11 @@ namespace ObdeTec
                         // Save directly to the cloud. No need to pull in NuGet. No need to merge.
                         string azureItem = "{ \"Key\" : \"" + metaData.Key + "\"," +
                                             "\"Data\" : \"" + metaData.Data.Replace("\\", "").Replace("\"", "'") + "\"," +
-                                            "\"Type\" : \"" + metaData.Type + "\"," +
                                             "\"Date\" : \"" + metaData.Date + "\"}";
 
                         // A failed save is neither logged nor retried here; the loop simply moves
                         // on to the next row.
-                        bool success = await BririNix.MetaData.Save(azureItem);
+                        bool success = await ClientLog.Instance().SendMetaDataToBuddyAsync(metaData.Key, azureItem, metaData.Date);
                         if (success)
                         {
                             App.LogMessage("BackgroundTask", "SendMeta(" + metaData.Key + ") OK");
@@ -419,18 +417,15 @@ namespace ObdeTec
         {
             try
             {
-                List<Data.ImpressionHistory> lstLocalImpressions = ObdeTecDatabase.Instance().GetImpressionHistory();
+                List<Data.ImpressionHistory> lstLocalImpressions = ObdeTecDatabase.Instance().GetImpressionHistoryIfDirty();
                 if (lstLocalImpressions != null)
                 {
                     foreach (Data.ImpressionHistory localImpression in lstLocalImpressions)
                     {
-                        // The cloud record is looked up by UpcKey, RuleID and Date. The cast to
-                        // DateTimeOffset throws if Date holds no value, and that ends the whole
-                        // loop in the catch below.
-                        if (localImpression.IsDirty())
+                        // The cloud record of each dirty impression is looked up by its Date.
                         {
                             // Get the Impression from the cloud
-                            BririNix.ImpressionHistory cloudImpression = await BririNix.ImpressionHistory.Get(localImpression.UpcKey, localImpression.RuleID, (DateTimeOffset)localImpression.Date);
+                            BririNix.ImpressionHistory cloudImpression = await BririNix.ImpressionHistory.Get(localImpression.Date);
                             if (cloudImpression != null)
                             {
                                 // Merge the local into the cloud
@@ -440,19 +435,19 @@ namespace ObdeTec
                                 {
                                     // Only impressions that were saved have their dirty flag
                                     // cleared; the rest are sent again on the next run.
-                                    ObdeTecDatabase.Instance().ClearDirtyImpression(localImpression);
-                                    App.LogMessage("BackgroundTask", "SendImpression(" + localImpression.UpcKey + ", " + localImpression.RuleID + ", \"" + localImpression.Date + "\") OK");
+                                    ObdeTecDatabase.Instance().ClearDirtyImpressionHistory(localImpression);
+                                    App.LogMessage("BackgroundTask", "SendImpression(\"" + localImpression.Date + "\") OK");
                                 }
                                 else
                                 {
                                     // FAIL. LOG
-                                    App.LogMessage("BackgroundTask", "Failed to update Impression for " + localImpression.UpcKey + ", " + localImpression.RuleID + ", \"" + localImpression.Date + "\" - " + localImpression.Shown, true);
+                                    App.LogMessage("BackgroundTask", "Failed to update Impression for " + "\"" + localImpression.Date + "\" - " + localImpression.ImpressionCount, true);
                                 }
                             }
                             else
                             {
                                 // FAIL. LOG
-                                App.LogMessage("BackgroundTask", "Failed to get Amount from server for " + localImpression.UpcKey + ", " + localImpression.RuleID + ", \"" + localImpression.Date + "\" - " + localImpression.Shown, true);
+                                App.LogMessage("BackgroundTask", "Failed to get Amount from server for " + "\"" + localImpression.Date + "\" - " + localImpression.ImpressionCount, true);
                             }
                         }
                     }

@@ -91,7 +91,7 @@ namespace ObdeTec
 
                     // A pending phone number migration must reach Complete before terms can be
                     // accepted under the new number.
-                    if (n == null || n.State != pelsarel.NumberMigrate.States.Complete)
+                    if (n == null || n.State != BririNix.NumberMigrate.STATE_COMPLETE)
                     {
                         return null;
                     }
@@ -886,7 +886,7 @@ namespace ObdeTec
                     return false;
 
                 Data.AppData appData = ObdeTecDatabase.Instance().GetAppData();
-                appData.Set(profile);
+                appData.Reset();
                 
                 ObdeTecDatabase.Instance().SaveAppData(appData);
                 

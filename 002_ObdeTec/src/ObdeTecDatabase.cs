@@ -593,7 +593,7 @@ namespace ObdeTec
             }
         }
 
-        public IList<Data.Metric> GetMetrics()
+        public List<Data.Metric> GetMetrics()
         {
             lock (locker)
             {
@@ -643,7 +643,7 @@ namespace ObdeTec
             PushDataChanged();
         }
 
-        public IList<Data.MetaData> GetMetaData()
+        public List<Data.MetaData> GetMetaData()
         {
             lock (locker)
             {

@@ -200,7 +200,7 @@ namespace ObdeTec.Data
 			SwipeGoal = r.SwipeGoal;
 			VideoCredit = r.VideoCredit;
 			SurveyAdjuster = r.SurveyAdjuster;
-			RatioJALVARIAAds = r.RatioJALVARIAAds;
+			RatioJALVARIAAds = r.RatioUSCCAds;
 			RatioAOLContent = r.RatioAOLContent;
 			RatioAOLAds = r.RatioAOLAds;
 			TCVersion = r.TCVersion;
