@@ -80,5 +80,15 @@ namespace PollFishSDK.Interfaces {
 		}
 
 		IntPtr id_onPollfishSurveyCompleted_ZI;
+		public unsafe void OnPollfishSurveyCompleted (bool p0, int p1)
+		{
+			if (id_onPollfishSurveyCompleted_ZI == IntPtr.Zero)
+				id_onPollfishSurveyCompleted_ZI = JNIEnv.GetMethodID (class_ref, "onPollfishSurveyCompleted", "(ZI)V");
+			JValue* __args = stackalloc JValue [2];
+			__args [0] = new JValue (p0);
+			__args [1] = new JValue (p1);
+			JNIEnv.CallVoidMethod  (base.Handle, id_onPollfishSurveyCompleted_ZI, __args);
+		}
+
 	}
 }
