@@ -1,0 +1,266 @@
+// Stand-in for Android.OS: one UI thread (the main Looper) that the host pumps, Handler on it,
+// Bundle, Build and the few process and storage calls the app makes. No phone behind it.
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using Android.Runtime;
+
+namespace Android.OS
+{
+	public sealed class Looper
+	{
+		static readonly Looper main = new Looper ();
+		readonly List<Tuple<long, long, Action>> queue = new List<Tuple<long, long, Action>> ();
+		long seq;
+		Thread thread;
+
+		public static Looper MainLooper {
+			get { return main; }
+		}
+
+		public static Looper MyLooper ()
+		{
+			return main.IsCurrentThread ? main : null;
+		}
+
+		public static void Prepare ()
+		{
+		}
+
+		// The UI thread is the one that pumps; before anyone pumps, every thread counts as it.
+		public Thread Thread {
+			get { return thread; }
+		}
+
+		public bool IsCurrentThread {
+			get { return thread == null || thread == Thread.CurrentThread; }
+		}
+
+		static long Now {
+			get { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds (); }
+		}
+
+		public void Post (Action action, long delayMillis = 0)
+		{
+			PostAt (action, Now + Math.Max (0, delayMillis));
+		}
+
+		// Runs the action at a wall-clock time (Unix milliseconds, as AlarmManager takes).
+		public void PostAt (Action action, long atMillis)
+		{
+			lock (queue) {
+				queue.Add (Tuple.Create (atMillis, ++seq, action));
+				Monitor.PulseAll (queue);
+			}
+		}
+
+		public void Remove (Action action)
+		{
+			lock (queue)
+				queue.RemoveAll (t => t.Item3 == action);
+		}
+
+		// Runs the action now when on the UI thread, else queues it for the UI thread.
+		public void Run (Action action)
+		{
+			if (IsCurrentThread)
+				action ();
+			else
+				Post (action);
+		}
+
+		Action Next (bool wait, CancellationToken token)
+		{
+			lock (queue) {
+				while (true) {
+					Tuple<long, long, Action> first = null;
+					foreach (var t in queue)
+						if (first == null || t.Item1 < first.Item1 || (t.Item1 == first.Item1 && t.Item2 < first.Item2))
+							first = t;
+					long now = Now;
+					if (first != null && first.Item1 <= now) {
+						queue.Remove (first);
+						return first.Item3;
+					}
+					if (!wait || token.IsCancellationRequested)
+						return null;
+					int ms = first == null ? 200 : (int)Math.Min (200, first.Item1 - now);
+					Monitor.Wait (queue, Math.Max (1, ms));
+				}
+			}
+		}
+
+		// The host's pump: runs every queued action that is due, on the calling thread, which
+		// becomes the UI thread. Returns how many ran.
+		public int RunPending ()
+		{
+			thread = Thread.CurrentThread;
+			int n = 0;
+			Action a;
+			while ((a = Next (false, CancellationToken.None)) != null) {
+				Invoke (a);
+				n++;
+			}
+			return n;
+		}
+
+		// Pumps on the calling thread until the token is cancelled.
+		public void Loop (CancellationToken token)
+		{
+			thread = Thread.CurrentThread;
+			using (token.Register (() => { lock (queue) Monitor.PulseAll (queue); })) {
+				while (!token.IsCancellationRequested) {
+					var a = Next (true, token);
+					if (a != null)
+						Invoke (a);
+				}
+			}
+		}
+
+		static void Invoke (Action a)
+		{
+			try {
+				a ();
+			} catch (Exception e) {
+				Console.WriteLine ("[ui thread] unhandled: " + e);
+			}
+		}
+	}
+
+	public class Message : Java.Lang.Object
+	{
+		public int What { get; set; }
+	}
+
+	public class Handler : Java.Lang.Object
+	{
+		readonly Looper looper;
+
+		public Handler () : this (Looper.MainLooper)
+		{
+		}
+
+		public Handler (Looper looper)
+		{
+			this.looper = looper ?? Looper.MainLooper;
+		}
+
+		public Looper Looper {
+			get { return looper; }
+		}
+
+		public virtual void HandleMessage (Message msg)
+		{
+		}
+
+		public bool Post (Action action)
+		{
+			looper.Post (action);
+			return true;
+		}
+
+		public bool PostDelayed (Action action, long delayMillis)
+		{
+			looper.Post (action, delayMillis);
+			return true;
+		}
+
+		public bool SendEmptyMessageDelayed (int what, long delayMillis)
+		{
+			looper.Post (() => HandleMessage (new Message { What = what }), delayMillis);
+			return true;
+		}
+	}
+
+	public class Bundle : Java.Lang.Object
+	{
+		readonly Dictionary<string, object> values = new Dictionary<string, object> ();
+
+		public Bundle ()
+		{
+		}
+
+		public void PutString (string key, string value)
+		{
+			values [key] = value;
+		}
+
+		public string GetString (string key)
+		{
+			object v;
+			return values.TryGetValue (key, out v) ? v as string : null;
+		}
+
+		public ICollection<string> KeySet ()
+		{
+			return values.Keys;
+		}
+	}
+
+	public interface IBinder : IJavaObject
+	{
+	}
+
+	public class Binder : Java.Lang.Object, IBinder
+	{
+	}
+
+	public enum BuildVersionCodes
+	{
+		Kitkat = 19,
+		Lollipop = 21,
+		M = 23,
+	}
+
+	public static class Build
+	{
+		public static class VERSION
+		{
+			public static BuildVersionCodes SdkInt {
+				get { return BuildVersionCodes.M; }
+			}
+		}
+	}
+
+	public static class Process
+	{
+		public static int MyPid ()
+		{
+			return Environment.ProcessId;
+		}
+
+		public static void KillProcess (int pid)
+		{
+			Console.WriteLine ("[process] killed");
+			System.Environment.Exit (0);
+		}
+	}
+
+	public class PowerManager : Java.Lang.Object
+	{
+		public bool IsScreenOn {
+			get { return true; }
+		}
+
+		public bool IsInteractive {
+			get { return true; }
+		}
+	}
+
+	public static class Environment
+	{
+		public const string DirectoryDownloads = "Download";
+
+		internal static int ProcessId {
+			get { return System.Environment.ProcessId; }
+		}
+
+		// External storage is a folder under the data folder.
+		public static Java.IO.File GetExternalStoragePublicDirectory (string type)
+		{
+			var dir = System.IO.Path.Combine (Android.App.Application.DataDir, "sdcard", type);
+			System.IO.Directory.CreateDirectory (dir);
+			return new Java.IO.File (dir);
+		}
+	}
+}
