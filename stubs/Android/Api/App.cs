@@ -378,6 +378,8 @@ namespace Android.App
 			lock (stack)
 				stack.Remove (this);
 			finished = true;
+			foreach (var d in AlertDialog.Showing.Where (d => d.Context == this))
+				d.Dismiss ();
 			if (resumed) {
 				resumed = false;
 				OnPause ();

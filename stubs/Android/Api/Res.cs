@@ -172,10 +172,13 @@ namespace Android.Views
 
 		public View Inflate (int resource, ViewGroup root, bool attachToRoot)
 		{
+			// Layout files may be named in lower case (as aapt wants) or .axml (as Xamarin allows).
 			var name = Resources.NameOf (resource);
-			var path = name == null ? null : Path.Combine (Resources.Folder, name + ".xml");
-			if (path == null || !File.Exists (path))
-				throw new InflateException ("No layout for resource " + resource + " (" + name + ") under " + Resources.Folder);
+			var dir = Path.Combine (Resources.Folder, "layout");
+			var path = name == null || !Directory.Exists (dir) ? null : Directory.GetFiles (dir)
+				.FirstOrDefault (f => string.Equals (Path.GetFileNameWithoutExtension (f), name.Substring (7), StringComparison.OrdinalIgnoreCase));
+			if (path == null)
+				throw new InflateException ("No layout for resource " + resource + " (" + name + ") under " + dir);
 			var x = XDocument.Load (path).Root;
 			if (x.Name.LocalName == "merge") {
 				foreach (var child in x.Elements ())
