@@ -485,6 +485,55 @@ namespace Android.App
 		}
 	}
 
+	public class DialogFragment : Fragment
+	{
+		public DialogFragment ()
+		{
+		}
+
+		protected DialogFragment (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		{
+		}
+	}
+
+	// Handles each intent on a worker thread, one at a time, and stops when none is left.
+	public abstract class IntentService : Service
+	{
+		readonly object gate = new object ();
+		int pending;
+
+		protected IntentService ()
+		{
+		}
+
+		protected IntentService (string name)
+		{
+		}
+
+		protected abstract void OnHandleIntent (Intent intent);
+
+		public override StartCommandResult OnStartCommand (Intent intent, StartCommandFlags flags, int startId)
+		{
+			System.Threading.Interlocked.Increment (ref pending);
+			System.Threading.Tasks.Task.Run (() => {
+				lock (gate) {
+					try {
+						OnHandleIntent (intent);
+					} finally {
+						if (System.Threading.Interlocked.Decrement (ref pending) == 0)
+							StopSelf ();
+					}
+				}
+			});
+			return StartCommandResult.NotSticky;
+		}
+
+		public override IBinder OnBind (Intent intent)
+		{
+			return null;
+		}
+	}
+
 	public class Dialog : Java.Lang.Object
 	{
 		public Dialog (Context context)

@@ -36,6 +36,7 @@ namespace Android.Content
 		public const string ConnectivityService = "connectivity";
 		public const string PowerService = "power";
 		public const string InputMethodService = "input_method";
+		public const string LocationService = "location";
 
 		static readonly Dictionary<string, object> services = new Dictionary<string, object> ();
 		static readonly ContentResolver resolver = new ContentResolver ();
@@ -61,6 +62,7 @@ namespace Android.Content
 					case ConnectivityService: s = new Android.Net.ConnectivityManager (); break;
 					case PowerService: s = new PowerManager (); break;
 					case InputMethodService: s = new Android.Views.InputMethods.InputMethodManager (); break;
+					case LocationService: s = new Android.Locations.LocationManager (); break;
 					}
 					services [name] = s;
 				}
@@ -505,7 +507,6 @@ namespace Android.Content
 	{
 		readonly Dictionary<string, List<Dictionary<string, string>>> tables = new Dictionary<string, List<Dictionary<string, string>>> ();
 		readonly List<Tuple<string, bool, ContentObserver>> observers = new List<Tuple<string, bool, ContentObserver>> ();
-		long nextId;
 
 		public void RegisterContentObserver (Android.Net.Uri uri, bool notifyForDescendents, ContentObserver observer)
 		{
@@ -562,9 +563,10 @@ namespace Android.Content
 		{
 			string id;
 			lock (tables) {
+				var rows = Table (uri);
 				var row = new Dictionary<string, string> (values.Values);
-				row ["_id"] = id = (++nextId).ToString ();
-				Table (uri).Add (row);
+				row ["_id"] = id = (rows.Count == 0 ? 1 : rows.Max (r => long.Parse (r ["_id"])) + 1).ToString ();
+				rows.Add (row);
 			}
 			NotifyChange (uri, null);
 			return Android.Net.Uri.Parse (uri + "/" + id);

@@ -392,5 +392,34 @@ namespace Android.Locations
 		public string Provider { get; private set; }
 		public double Latitude { get; set; }
 		public double Longitude { get; set; }
+
+		// The phone is where ANDROID_LOCATION ("lat,lng") says, or nowhere known.
+		internal static Location FromSetting (string provider)
+		{
+			var setting = Environment.GetEnvironmentVariable ("ANDROID_LOCATION");
+			var parts = setting == null ? new string[0] : setting.Split (',');
+			if (parts.Length != 2)
+				return null;
+			return new Location (provider) {
+				Latitude = double.Parse (parts [0], System.Globalization.CultureInfo.InvariantCulture),
+				Longitude = double.Parse (parts [1], System.Globalization.CultureInfo.InvariantCulture)
+			};
+		}
+	}
+
+	public class LocationManager : Java.Lang.Object
+	{
+		public const string GpsProvider = "gps";
+		public const string NetworkProvider = "network";
+
+		public bool IsProviderEnabled (string provider)
+		{
+			return true;
+		}
+
+		public Location GetLastKnownLocation (string provider)
+		{
+			return Location.FromSetting (provider);
+		}
 	}
 }

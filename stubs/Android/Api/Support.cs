@@ -3,7 +3,6 @@
 // and the advertising id is one made up for this data folder. No phone behind it.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
@@ -203,19 +202,11 @@ namespace Android.Gms.Location
 		public static readonly Api API = new Api ();
 		public static readonly IFusedLocationProviderApi FusedLocationApi = new Fused ();
 
-		// The phone is where ANDROID_LOCATION ("lat,lng") says, or nowhere known.
 		sealed class Fused : Java.Lang.Object, IFusedLocationProviderApi
 		{
 			public Android.Locations.Location GetLastLocation (GoogleApiClient client)
 			{
-				var setting = System.Environment.GetEnvironmentVariable ("ANDROID_LOCATION");
-				var parts = setting == null ? new string[0] : setting.Split (',');
-				if (parts.Length != 2)
-					return null;
-				return new Android.Locations.Location ("fused") {
-					Latitude = double.Parse (parts [0], CultureInfo.InvariantCulture),
-					Longitude = double.Parse (parts [1], CultureInfo.InvariantCulture)
-				};
+				return Android.Locations.Location.FromSetting ("fused");
 			}
 
 			public Task RequestLocationUpdates (GoogleApiClient client, LocationRequest request, ILocationListener listener)
