@@ -3,7 +3,7 @@ using System.Linq;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Xamarin.Forms;
-using SQLite.Net;
+using SQLite;
 
 namespace ObdeTec
 {
@@ -593,7 +593,7 @@ namespace ObdeTec
             }
         }
 
-        public IList<Data.Metric> GetMetrics()
+        public List<Data.Metric> GetMetrics()
         {
             lock (locker)
             {
@@ -643,7 +643,7 @@ namespace ObdeTec
             PushDataChanged();
         }
 
-        public IList<Data.MetaData> GetMetaData()
+        public List<Data.MetaData> GetMetaData()
         {
             lock (locker)
             {
