@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using ObdeTec;
+using ObdeTec.ShopAndSave;
+using SQLite;
+using Xunit;
+
+namespace ObdeTec.Tests
+{
+    public class DatabaseTests
+    {
+        readonly string path = Path.Combine(Path.GetTempPath(), "obdetec-tests", Guid.NewGuid().ToString("N") + ".db");
+        readonly ICrypto crypto = new FormsTestPlatform();
+
+        public DatabaseTests()
+        {
+            FormsTestPlatform.Init();
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            Open(false);
+        }
+
+        void Open(bool existing)
+        {
+            ObdeTecDatabase.Destroy();
+            ObdeTecDatabase.Instance().Init(new SQLiteConnection(path), existing, crypto);
+        }
+
+        [Fact]
+        public void ProfileIsKeptAcrossRestartsAndStaysDirtyUntilSent()
+        {
+            var profile = ObdeTecDatabase.Instance().GetProfile();
+            profile.PhoneNumber = 5551230000;
+            profile.TCAcceptedVersion = 3;
+            profile.SetEarningsEndDate(new DateTime(2026, 4, 1, 0, 0, 0, DateTimeKind.Utc));
+            ObdeTecDatabase.Instance().SaveProfile(profile);
+
+            Open(true);
+            var reread = ObdeTecDatabase.Instance().GetProfile();
+            Assert.Equal(5551230000, reread.PhoneNumber);
+            Assert.Equal(3, reread.TCAcceptedVersion);
+            Assert.Equal(new DateTime(2026, 4, 1), reread.GetEarningsEndDate());
+
+            Assert.NotNull(ObdeTecDatabase.Instance().GetProfileIfDirty());
+            ObdeTecDatabase.Instance().ClearDirtyProfile(reread);
+            Assert.Null(ObdeTecDatabase.Instance().GetProfileIfDirty());
+        }
+
+        [Fact]
+        public void EachCycleHasItsOwnAmountRowAndOnlyDirtyRowsAreSent()
+        {
+            var first = ObdeTecDatabase.Instance().GetNewAmount();
+            first.EarningsEndDate = 100;
+            first.SwipeCount = 7;
+            ObdeTecDatabase.Instance().SaveAmount(first);
+            ObdeTecDatabase.Instance().ClearDirtyAmount(first);
+
+            var second = ObdeTecDatabase.Instance().GetNewAmount();
+            second.EarningsEndDate = 200;
+            ObdeTecDatabase.Instance().SaveAmount(second);
+            second.SurveyAmount = 50;
+            ObdeTecDatabase.Instance().SaveAmount(second);
+
+            Open(true);
+            Assert.Equal(2, ObdeTecDatabase.Instance().GetAmounts().Count);
+            var current = ObdeTecDatabase.Instance().GetAmount();
+            Assert.Equal(200, current.EarningsEndDate);
+            Assert.Equal(50, current.SurveyAmount);
+            var dirty = Assert.Single(ObdeTecDatabase.Instance().GetAmountsIfDirty());
+            Assert.Equal(200, dirty.EarningsEndDate);
+        }
+
+        [Fact]
+        public void ShopSavingsCountForTheCycleThatEndsOnTheSameDate()
+        {
+            var end = new DateTime(2026, 4, 1, 0, 0, 0, DateTimeKind.Utc);
+            var db = ShopAndSaveDatabase.Instance();
+            db.UpdateOrAddSavings(new Saving { SaveCycleFrom = end.AddMonths(-1), SaveCycleTo = end, Category = "cardLinkedOffers", TotalSavedCents = 100 });
+            db.UpdateOrAddSavings(new Saving { SaveCycleFrom = end.AddMonths(-1), SaveCycleTo = end, Category = "cardLinkedOffers", TotalSavedCents = 250 });
+            db.UpdateOrAddSavings(new Saving { SaveCycleFrom = end.AddMonths(-1), SaveCycleTo = end, Category = "affiliateOffers", TotalSavedCents = 50 });
+            db.UpdateOrAddSavings(new Saving { SaveCycleFrom = end, SaveCycleTo = end.AddMonths(1), Category = "affiliateOffers", TotalSavedCents = 70 });
+
+            Assert.Equal(300, db.GetCurrentBillCycleSavings(end.ToFileTimeUtc()));
+            Assert.Equal(250, db.GetCurrentBillCycleSavings(end.ToFileTimeUtc(), "cardLinkedOffers"));
+            Assert.Equal(370, db.GetTotalSavings());
+        }
+    }
+}
