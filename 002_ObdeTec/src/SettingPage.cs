@@ -67,6 +67,7 @@ namespace ObdeTec
                 displayClockCheckBox = AddCheckBox(AppConstants.StrDisplayClock, AppConstants.StrDisplayClockDetail, stackLayout, null);
                 displayClockCheckBox.Checked = appData.DisplayClock;
                 displayClockCheckBox.CheckedChanged += OnClockChanged;
+                AddChevronRow(AppConstants.StrContentSettings, AppConstants.StrContentSettingsDetail, OnContentSettingsTapped, stackLayout);
                 // The weather and clock options depend on lock-screen savings, so they start
                 // disabled when it is off.
                 if (!appData.LockScreenOn)

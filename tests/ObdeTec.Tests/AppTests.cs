@@ -35,6 +35,13 @@ namespace ObdeTec.Tests
 			ObdeTecDatabase.Instance().SaveAppData(appData);
 		}
 
+		void ShowMainPage()
+		{
+			AcceptedProfile(1);
+			SetFlags(AppData.AppFlags.None);
+			app.SetStartupPage();
+		}
+
 		Page Shown()
 		{
 			return ((NavigationPage)app.MainPage).CurrentPage;
@@ -101,9 +108,7 @@ namespace ObdeTec.Tests
 		[Fact]
 		public async Task DeepLinkOpensOffersWithCategoryAndSubcategory()
 		{
-			AcceptedProfile(1);
-			SetFlags(AppData.AppFlags.None);
-			app.SetStartupPage();
+			ShowMainPage();
 
 			App.RequestNavigateToPage = "jalvaria://deeplink.example/affiliateoffers?category=a#subcategory=b-c";
 			await app.NavigateToAsync();
@@ -123,9 +128,7 @@ namespace ObdeTec.Tests
 		[Fact]
 		public async Task DeepLinkToThePageOnTopKeepsTheRequest()
 		{
-			AcceptedProfile(1);
-			SetFlags(AppData.AppFlags.None);
-			app.SetStartupPage();
+			ShowMainPage();
 
 			App.RequestNavigateToPage = "jalvaria://deeplink.example/swipeandsave";
 			await app.NavigateToAsync();
@@ -141,9 +144,7 @@ namespace ObdeTec.Tests
 		[Fact]
 		public async Task DeepLinkToAnswerAndSaveAsksForTheSurveyTermsFirst()
 		{
-			AcceptedProfile(1);
-			SetFlags(AppData.AppFlags.None);
-			app.SetStartupPage();
+			ShowMainPage();
 
 			App.RequestNavigateToPage = "jalvaria://deeplink.example/answerandsave";
 			await app.NavigateToAsync();
