@@ -4,7 +4,6 @@ using Android.Content;
 using ObdeTec.Data;
 using ContentValues = Android.Content.ContentValues;
 using Android.Net;
-using VerifyMasterMobileSDK;
 
 namespace ObdeTec.Android
 {

@@ -8,9 +8,7 @@ using Android.Widget;
 using Android.Graphics.Drawables;
 
 using ObdeTec.Android.App;
-using ObdeTec.Android.Renderers;
 
-using JalvariaNumericUpDown;
 using Xamarin.Forms.Platform.Android;
 using Android.Graphics;
 using Xamarin.Forms;

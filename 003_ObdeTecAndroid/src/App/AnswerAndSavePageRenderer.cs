@@ -7,8 +7,6 @@ using Android.Widget;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
-using JalvariaNumericUpDown;
-
 using ObdeTec.Data;
 
 using PollFishSDK;
