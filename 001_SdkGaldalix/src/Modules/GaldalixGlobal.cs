@@ -205,6 +205,24 @@ namespace Sdk.Galdalix.Modules
 			return __ret;
 		}
 
+		[Register ("getGaldalixAdImage", "(Ljava/lang/String;)Landroid/graphics/Bitmap;", "GetGetGaldalixAdImage_Ljava_lang_String_Handler")]
+		public virtual unsafe Android.Graphics.Bitmap GetGaldalixAdImage (string p0)
+		{
+			if (id_getGaldalixAdImage_Ljava_lang_String_ == IntPtr.Zero)
+				id_getGaldalixAdImage_Ljava_lang_String_ = JNIEnv.GetMethodID (class_ref, "getGaldalixAdImage", "(Ljava/lang/String;)Landroid/graphics/Bitmap;");
+			IntPtr native_p0 = JNIEnv.NewString (p0);
+			try {
+				JValue* __args = stackalloc JValue [1];
+				__args [0] = new JValue (native_p0);
+				if (GetType () == ThresholdType)
+					return Java.Lang.Object.GetObject<Android.Graphics.Bitmap> (JNIEnv.CallObjectMethod (Handle, id_getGaldalixAdImage_Ljava_lang_String_, __args), JniHandleOwnership.TransferLocalRef);
+				else
+					return Java.Lang.Object.GetObject<Android.Graphics.Bitmap> (JNIEnv.CallNonvirtualObjectMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getGaldalixAdImage", "(Ljava/lang/String;)Landroid/graphics/Bitmap;"), __args), JniHandleOwnership.TransferLocalRef);
+			} finally {
+				JNIEnv.DeleteLocalRef (native_p0);
+			}
+		}
+
 		static Delegate GetGetSavedImage_Ljava_lang_String_Handler ()
 		{
 			if (cb_getSavedImage_Ljava_lang_String_ == null)
@@ -218,6 +236,46 @@ namespace Sdk.Galdalix.Modules
 			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
 			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.GetSavedImage (p0));
 			return __ret;
+		}
+
+		[Register ("getSavedImage", "(Ljava/lang/String;)Landroid/graphics/Bitmap;", "GetGetSavedImage_Ljava_lang_String_Handler")]
+		public virtual unsafe Android.Graphics.Bitmap GetSavedImage (string p0)
+		{
+			if (id_getSavedImage_Ljava_lang_String_ == IntPtr.Zero)
+				id_getSavedImage_Ljava_lang_String_ = JNIEnv.GetMethodID (class_ref, "getSavedImage", "(Ljava/lang/String;)Landroid/graphics/Bitmap;");
+			IntPtr native_p0 = JNIEnv.NewString (p0);
+			try {
+				JValue* __args = stackalloc JValue [1];
+				__args [0] = new JValue (native_p0);
+				if (GetType () == ThresholdType)
+					return Java.Lang.Object.GetObject<Android.Graphics.Bitmap> (JNIEnv.CallObjectMethod (Handle, id_getSavedImage_Ljava_lang_String_, __args), JniHandleOwnership.TransferLocalRef);
+				else
+					return Java.Lang.Object.GetObject<Android.Graphics.Bitmap> (JNIEnv.CallNonvirtualObjectMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getSavedImage", "(Ljava/lang/String;)Landroid/graphics/Bitmap;"), __args), JniHandleOwnership.TransferLocalRef);
+			} finally {
+				JNIEnv.DeleteLocalRef (native_p0);
+			}
+		}
+
+		[Register ("setUserLatitude", "(Landroid/content/Context;F)V", "")]
+		public static unsafe void SetUserLatitude (Android.Content.Context p0, float p1)
+		{
+			if (id_setUserLatitude_Landroid_content_Context_F == IntPtr.Zero)
+				id_setUserLatitude_Landroid_content_Context_F = JNIEnv.GetStaticMethodID (class_ref, "setUserLatitude", "(Landroid/content/Context;F)V");
+			JValue* __args = stackalloc JValue [2];
+			__args [0] = new JValue (p0);
+			__args [1] = new JValue (p1);
+			JNIEnv.CallStaticVoidMethod (class_ref, id_setUserLatitude_Landroid_content_Context_F, __args);
+		}
+
+		[Register ("setUserLongitude", "(Landroid/content/Context;F)V", "")]
+		public static unsafe void SetUserLongitude (Android.Content.Context p0, float p1)
+		{
+			if (id_setUserLongitude_Landroid_content_Context_F == IntPtr.Zero)
+				id_setUserLongitude_Landroid_content_Context_F = JNIEnv.GetStaticMethodID (class_ref, "setUserLongitude", "(Landroid/content/Context;F)V");
+			JValue* __args = stackalloc JValue [2];
+			__args [0] = new JValue (p0);
+			__args [1] = new JValue (p1);
+			JNIEnv.CallStaticVoidMethod (class_ref, id_setUserLongitude_Landroid_content_Context_F, __args);
 		}
 	}
 }

@@ -72,6 +72,16 @@ namespace Sdk.Galdalix.Widget {
 #pragma warning restore 0169
 
 		IntPtr id_onCancelButtonPressed_Ljava_lang_String_;
+		public unsafe void OnCancelButtonPressed (string p0)
+		{
+			if (id_onCancelButtonPressed_Ljava_lang_String_ == IntPtr.Zero)
+				id_onCancelButtonPressed_Ljava_lang_String_ = JNIEnv.GetMethodID (class_ref, "onCancelButtonPressed", "(Ljava/lang/String;)V");
+			IntPtr native_p0 = JNIEnv.NewString (p0);
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (native_p0);
+			JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_onCancelButtonPressed_Ljava_lang_String_, __args);
+			JNIEnv.DeleteLocalRef (native_p0);
+		}
 
 		static Delegate cb_onOkButtonPressed_Ljava_lang_String_;
 #pragma warning disable 0169
@@ -91,6 +101,16 @@ namespace Sdk.Galdalix.Widget {
 #pragma warning restore 0169
 
 		IntPtr id_onOkButtonPressed_Ljava_lang_String_;
+		public unsafe void OnOkButtonPressed (string p0)
+		{
+			if (id_onOkButtonPressed_Ljava_lang_String_ == IntPtr.Zero)
+				id_onOkButtonPressed_Ljava_lang_String_ = JNIEnv.GetMethodID (class_ref, "onOkButtonPressed", "(Ljava/lang/String;)V");
+			IntPtr native_p0 = JNIEnv.NewString (p0);
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (native_p0);
+			JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_onOkButtonPressed_Ljava_lang_String_, __args);
+			JNIEnv.DeleteLocalRef (native_p0);
+		}
 	}
 
 	public partial class CancelButtonPressedEventArgs : global::System.EventArgs {

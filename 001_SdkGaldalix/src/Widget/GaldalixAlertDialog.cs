@@ -103,6 +103,22 @@ namespace Sdk.Galdalix.Widget
 			__this.SetLayout (p0);
 		}
 
+		[Register ("setLayout", "(I)V", "GetSetLayout_IHandler")]
+		public virtual unsafe void SetLayout (int p0)
+		{
+			if (id_setLayout_I == IntPtr.Zero)
+				id_setLayout_I = JNIEnv.GetMethodID (class_ref, "setLayout", "(I)V");
+			try {
+				JValue* __args = stackalloc JValue [1];
+				__args [0] = new JValue (p0);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_setLayout_I, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setLayout", "(I)V"), __args);
+			} finally {
+			}
+		}
+
 		static Delegate GetSetListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_Handler ()
 		{
 			if (cb_setListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_ == null)
@@ -116,6 +132,22 @@ namespace Sdk.Galdalix.Widget
 			// The listener is wrapped without taking over the caller's reference.
 			IAlertDialogFragmentListener p0 = Java.Lang.Object.GetObject<IAlertDialogFragmentListener> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.SetListener (p0);
+		}
+
+		[Register ("setListener", "(Lsdk/galdalix/widget/AlertDialogFragmentListener;)V", "GetSetListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_Handler")]
+		public virtual unsafe void SetListener (global::Sdk.Galdalix.Widget.IAlertDialogFragmentListener p0)
+		{
+			if (id_setListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_ == IntPtr.Zero)
+				id_setListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_ = JNIEnv.GetMethodID (class_ref, "setListener", "(Lsdk/galdalix/widget/AlertDialogFragmentListener;)V");
+			try {
+				JValue* __args = stackalloc JValue [1];
+				__args [0] = new JValue (p0);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_setListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setListener", "(Lsdk/galdalix/widget/AlertDialogFragmentListener;)V"), __args);
+			} finally {
+			}
 		}
 
 		/// <summary>

@@ -122,6 +122,22 @@ namespace Sdk.Galdalix.Widget
 			__this.OnClick (p0);
 		}
 
+		[Register ("onClick", "(Landroid/view/View;)V", "GetOnClick_Landroid_view_View_Handler")]
+		public virtual unsafe void OnClick (global::Android.Views.View p0)
+		{
+			if (id_onClick_Landroid_view_View_ == IntPtr.Zero)
+				id_onClick_Landroid_view_View_ = JNIEnv.GetMethodID (class_ref, "onClick", "(Landroid/view/View;)V");
+			try {
+				JValue* __args = stackalloc JValue [1];
+				__args [0] = new JValue (p0);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_onClick_Landroid_view_View_, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onClick", "(Landroid/view/View;)V"), __args);
+			} finally {
+			}
+		}
+
 		static Delegate GetOnVisibilityChanged_Landroid_view_View_IHandler ()
 		{
 			if (cb_onVisibilityChanged_Landroid_view_View_I == null)
@@ -152,6 +168,22 @@ namespace Sdk.Galdalix.Widget
 			GaldalixButton __this = Java.Lang.Object.GetObject<GaldalixButton> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			IGaldalixButtonCallback p0 = Java.Lang.Object.GetObject<IGaldalixButtonCallback> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.SetGaldalixCallback (p0);
+		}
+
+		[Register ("setGaldalixCallback", "(Lsdk/galdalix/widget/GaldalixButtonCallback;)V", "GetSetGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_Handler")]
+		public virtual unsafe void SetGaldalixCallback (global::Sdk.Galdalix.Widget.IGaldalixButtonCallback p0)
+		{
+			if (id_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_ == IntPtr.Zero)
+				id_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_ = JNIEnv.GetMethodID (class_ref, "setGaldalixCallback", "(Lsdk/galdalix/widget/GaldalixButtonCallback;)V");
+			try {
+				JValue* __args = stackalloc JValue [1];
+				__args [0] = new JValue (p0);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setGaldalixCallback", "(Lsdk/galdalix/widget/GaldalixButtonCallback;)V"), __args);
+			} finally {
+			}
 		}
 
 		static Delegate GetStartLockscreenHandler ()

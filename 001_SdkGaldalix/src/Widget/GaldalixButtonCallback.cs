@@ -3,32 +3,7 @@ using Android.Runtime;
 
 namespace Sdk.Galdalix.Widget
 {
-	/// <summary>
-	/// The SDK calls this for profile data and opt-in/opt-out notifications. A managed
-	/// implementation is reached from Java through the connector named in each Register.
-	/// </summary>
-	[Register("sdk/galdalix/widget/GaldalixButtonCallback", "", "Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker")]
-	public interface IGaldalixButtonCallback : IJavaObject
-	{
-		/// <summary>
-		/// The Register sits on the get accessor because Java sees a plain getUserDob method, not a
-		/// property.
-		/// </summary>
-		String UserDob { [Register("getUserDob", "()Ljava/lang/String;", "GetGetUserDobHandler:Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker, Galdalix.Android")] get; }
-		String UserGender { [Register("getUserGender", "()Ljava/lang/String;", "GetGetUserGenderHandler:Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker, Galdalix.Android")] get; }
-		String UserId { [Register("getUserId", "()Ljava/lang/String;", "GetGetUserIdHandler:Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker, Galdalix.Android")] get; }
-		float UserLatitude { [Register("getUserLatitude", "()F", "GetGetUserLatitudeHandler:Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker, Galdalix.Android")] get; }
-		float UserLongitude { [Register("getUserLongitude", "()F", "GetGetUserLongitudeHandler:Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker, Galdalix.Android")] get; }
-		[Register("onPostOptIn", "()V", "GetOnPostOptInHandler:Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker, Galdalix.Android")]
-		void OnPostOptIn();
-		[Register("onPostOptOut", "()V", "GetOnPostOptOutHandler:Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker, Galdalix.Android")]
-		void OnPostOptOut();
-		[Register("onPreOptIn", "()V", "GetOnPreOptInHandler:Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker, Galdalix.Android")]
-		void OnPreOptIn();
-		[Register("onPreOptOut", "()V", "GetOnPreOptOutHandler:Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker, Galdalix.Android")]
-		void OnPreOptOut();
-	}
-
+	// IGaldalixButtonCallback itself is declared in IGaldalixButtonCallback.cs.
 	[Register("sdk/galdalix/widget/GaldalixButtonCallback", DoNotGenerateAcw = true)]
 	internal class IGaldalixButtonCallbackInvoker : Java.Lang.Object, IGaldalixButtonCallback
 	{

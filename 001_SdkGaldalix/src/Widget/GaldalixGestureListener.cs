@@ -198,6 +198,25 @@ namespace Sdk.Galdalix.Widget
             listener.OnCtaEnabledChanged(status);
         }
 
+        [global::Android.Runtime.Register("onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V", "GetOnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_Handler")]
+        public virtual unsafe void OnCtaEnabledChanged(GaldalixUnlockWidgetCTA_STATUS status)
+        {
+            if (id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ == IntPtr.Zero)
+            {
+                id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ = global::Android.Runtime.JNIEnv.GetMethodID(class_ref, "onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V");
+            }
+            global::Android.Runtime.JValue* __args = stackalloc global::Android.Runtime.JValue[1];
+            __args[0] = new global::Android.Runtime.JValue(status);
+            if (GetType() == ThresholdType)
+            {
+                global::Android.Runtime.JNIEnv.CallVoidMethod(Handle, id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_, __args);
+            }
+            else
+            {
+                global::Android.Runtime.JNIEnv.CallNonvirtualVoidMethod(Handle, ThresholdClass, global::Android.Runtime.JNIEnv.GetMethodID(ThresholdClass, "onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V"), __args);
+            }
+        }
+
         private static Delegate GetOnNewImpressionHandler()
         {
             if (cb_onNewImpression == null)
@@ -250,6 +269,25 @@ namespace Sdk.Galdalix.Widget
             listener.OnUp(e);
         }
 
+        [global::Android.Runtime.Register("onUp", "(Landroid/view/MotionEvent;)V", "GetOnUp_Landroid_view_MotionEvent_Handler")]
+        public virtual unsafe void OnUp(global::Android.Views.MotionEvent e)
+        {
+            if (id_onUp_Landroid_view_MotionEvent_ == IntPtr.Zero)
+            {
+                id_onUp_Landroid_view_MotionEvent_ = global::Android.Runtime.JNIEnv.GetMethodID(class_ref, "onUp", "(Landroid/view/MotionEvent;)V");
+            }
+            global::Android.Runtime.JValue* __args = stackalloc global::Android.Runtime.JValue[1];
+            __args[0] = new global::Android.Runtime.JValue(e);
+            if (GetType() == ThresholdType)
+            {
+                global::Android.Runtime.JNIEnv.CallVoidMethod(Handle, id_onUp_Landroid_view_MotionEvent_, __args);
+            }
+            else
+            {
+                global::Android.Runtime.JNIEnv.CallNonvirtualVoidMethod(Handle, ThresholdClass, global::Android.Runtime.JNIEnv.GetMethodID(ThresholdClass, "onUp", "(Landroid/view/MotionEvent;)V"), __args);
+            }
+        }
+
         private static Delegate GetSetGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_Handler()
         {
             if (cb_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ == null)
@@ -266,6 +304,25 @@ namespace Sdk.Galdalix.Widget
             // interface.
             var unlockInterface = global::Java.Lang.Object.GetObject<IGaldalixUnlockInterface>(native_p0, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
             listener.SetGaldalixUnlockInterface(unlockInterface);
+        }
+
+        [global::Android.Runtime.Register("setGaldalixUnlockInterface", "(Lsdk/galdalix/widget/GaldalixUnlockInterface;)V", "GetSetGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_Handler")]
+        public virtual unsafe void SetGaldalixUnlockInterface(IGaldalixUnlockInterface unlockInterface)
+        {
+            if (id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ == IntPtr.Zero)
+            {
+                id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ = global::Android.Runtime.JNIEnv.GetMethodID(class_ref, "setGaldalixUnlockInterface", "(Lsdk/galdalix/widget/GaldalixUnlockInterface;)V");
+            }
+            global::Android.Runtime.JValue* __args = stackalloc global::Android.Runtime.JValue[1];
+            __args[0] = new global::Android.Runtime.JValue(unlockInterface);
+            if (GetType() == ThresholdType)
+            {
+                global::Android.Runtime.JNIEnv.CallVoidMethod(Handle, id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_, __args);
+            }
+            else
+            {
+                global::Android.Runtime.JNIEnv.CallNonvirtualVoidMethod(Handle, ThresholdClass, global::Android.Runtime.JNIEnv.GetMethodID(ThresholdClass, "setGaldalixUnlockInterface", "(Lsdk/galdalix/widget/GaldalixUnlockInterface;)V"), __args);
+            }
         }
     }
 }

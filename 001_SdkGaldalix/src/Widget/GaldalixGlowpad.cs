@@ -200,6 +200,23 @@ namespace Sdk.Galdalix.Widget {
 			var p0 = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixUnlockWidgetCTA_STATUS> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.OnCtaEnabledChanged (p0);
 		}
+
+		[Register ("onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V", "GetOnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_Handler")]
+		public virtual unsafe void OnCtaEnabledChanged (global::Sdk.Galdalix.Widget.GaldalixUnlockWidgetCTA_STATUS p0)
+		{
+			if (id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ == IntPtr.Zero)
+				id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ = JNIEnv.GetMethodID (class_ref, "onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V");
+			try {
+				JValue* __args = stackalloc JValue [1];
+				__args [0] = new JValue (p0);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V"), __args);
+			} finally {
+			}
+		}
+
 #pragma warning restore 0169
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixGlowpad']/method[@name='onFinishFinalAnimation' and count(parameter)=0]"
@@ -257,6 +274,24 @@ namespace Sdk.Galdalix.Widget {
 			var p0 = global::Java.Lang.Object.GetObject<global::Android.Views.View> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.OnGrabbed (p0, p1);
 		}
+
+		[Register ("onGrabbed", "(Landroid/view/View;I)V", "GetOnGrabbed_Landroid_view_View_IHandler")]
+		public virtual unsafe void OnGrabbed (global::Android.Views.View p0, int p1)
+		{
+			if (id_onGrabbed_Landroid_view_View_I == IntPtr.Zero)
+				id_onGrabbed_Landroid_view_View_I = JNIEnv.GetMethodID (class_ref, "onGrabbed", "(Landroid/view/View;I)V");
+			try {
+				JValue* __args = stackalloc JValue [2];
+				__args [0] = new JValue (p0);
+				__args [1] = new JValue (p1);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_onGrabbed_Landroid_view_View_I, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onGrabbed", "(Landroid/view/View;I)V"), __args);
+			} finally {
+			}
+		}
+
 #pragma warning restore 0169
 
 		static Delegate cb_onGrabbedStateChange_Landroid_view_View_I;
@@ -275,6 +310,24 @@ namespace Sdk.Galdalix.Widget {
 			var p0 = global::Java.Lang.Object.GetObject<global::Android.Views.View> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.OnGrabbedStateChange (p0, p1);
 		}
+
+		[Register ("onGrabbedStateChange", "(Landroid/view/View;I)V", "GetOnGrabbedStateChange_Landroid_view_View_IHandler")]
+		public virtual unsafe void OnGrabbedStateChange (global::Android.Views.View p0, int p1)
+		{
+			if (id_onGrabbedStateChange_Landroid_view_View_I == IntPtr.Zero)
+				id_onGrabbedStateChange_Landroid_view_View_I = JNIEnv.GetMethodID (class_ref, "onGrabbedStateChange", "(Landroid/view/View;I)V");
+			try {
+				JValue* __args = stackalloc JValue [2];
+				__args [0] = new JValue (p0);
+				__args [1] = new JValue (p1);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_onGrabbedStateChange_Landroid_view_View_I, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onGrabbedStateChange", "(Landroid/view/View;I)V"), __args);
+			} finally {
+			}
+		}
+
 #pragma warning restore 0169
 
 		static Delegate cb_onNewImpression;
@@ -329,6 +382,24 @@ namespace Sdk.Galdalix.Widget {
 			var p0 = global::Java.Lang.Object.GetObject<global::Android.Views.View> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.OnReleased (p0, p1);
 		}
+
+		[Register ("onReleased", "(Landroid/view/View;I)V", "GetOnReleased_Landroid_view_View_IHandler")]
+		public virtual unsafe void OnReleased (global::Android.Views.View p0, int p1)
+		{
+			if (id_onReleased_Landroid_view_View_I == IntPtr.Zero)
+				id_onReleased_Landroid_view_View_I = JNIEnv.GetMethodID (class_ref, "onReleased", "(Landroid/view/View;I)V");
+			try {
+				JValue* __args = stackalloc JValue [2];
+				__args [0] = new JValue (p0);
+				__args [1] = new JValue (p1);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_onReleased_Landroid_view_View_I, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onReleased", "(Landroid/view/View;I)V"), __args);
+			} finally {
+			}
+		}
+
 #pragma warning restore 0169
 
 		static Delegate cb_onTrigger_Landroid_view_View_I;
@@ -351,6 +422,24 @@ namespace Sdk.Galdalix.Widget {
 			var p0 = global::Java.Lang.Object.GetObject<global::Android.Views.View> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.OnTrigger (p0, p1);
 		}
+
+		[Register ("onTrigger", "(Landroid/view/View;I)V", "GetOnTrigger_Landroid_view_View_IHandler")]
+		public virtual unsafe void OnTrigger (global::Android.Views.View p0, int p1)
+		{
+			if (id_onTrigger_Landroid_view_View_I == IntPtr.Zero)
+				id_onTrigger_Landroid_view_View_I = JNIEnv.GetMethodID (class_ref, "onTrigger", "(Landroid/view/View;I)V");
+			try {
+				JValue* __args = stackalloc JValue [2];
+				__args [0] = new JValue (p0);
+				__args [1] = new JValue (p1);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_onTrigger_Landroid_view_View_I, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onTrigger", "(Landroid/view/View;I)V"), __args);
+			} finally {
+			}
+		}
+
 #pragma warning restore 0169
 
 		static Delegate cb_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_;
@@ -373,6 +462,23 @@ namespace Sdk.Galdalix.Widget {
 			var p0 = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.IGaldalixUnlockInterface> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.SetGaldalixUnlockInterface (p0);
 		}
+
+		[Register ("setGaldalixUnlockInterface", "(Lsdk/galdalix/widget/GaldalixUnlockInterface;)V", "GetSetGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_Handler")]
+		public virtual unsafe void SetGaldalixUnlockInterface (global::Sdk.Galdalix.Widget.IGaldalixUnlockInterface p0)
+		{
+			if (id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ == IntPtr.Zero)
+				id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ = JNIEnv.GetMethodID (class_ref, "setGaldalixUnlockInterface", "(Lsdk/galdalix/widget/GaldalixUnlockInterface;)V");
+			try {
+				JValue* __args = stackalloc JValue [1];
+				__args [0] = new JValue (p0);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setGaldalixUnlockInterface", "(Lsdk/galdalix/widget/GaldalixUnlockInterface;)V"), __args);
+			} finally {
+			}
+		}
+
 #pragma warning restore 0169
 	}
 }

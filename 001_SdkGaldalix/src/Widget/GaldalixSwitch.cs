@@ -103,6 +103,21 @@ namespace Sdk.Galdalix.Widget {
 #pragma warning restore 0169
 
 		static IntPtr id_onClick_Landroid_view_View_;
+		[Register ("onClick", "(Landroid/view/View;)V", "GetOnClick_Landroid_view_View_Handler")]
+		public virtual unsafe void OnClick (global::Android.Views.View p0)
+		{
+			if (id_onClick_Landroid_view_View_ == IntPtr.Zero)
+				id_onClick_Landroid_view_View_ = JNIEnv.GetMethodID (class_ref, "onClick", "(Landroid/view/View;)V");
+			try {
+				JValue* __args = stackalloc JValue [1];
+				__args [0] = new JValue (p0);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_onClick_Landroid_view_View_, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onClick", "(Landroid/view/View;)V"), __args);
+			} finally {
+			}
+		}
 
 		static Delegate cb_onVisibilityChanged_Landroid_view_View_I;
 #pragma warning disable 0169
@@ -144,6 +159,21 @@ namespace Sdk.Galdalix.Widget {
 #pragma warning restore 0169
 
 		static IntPtr id_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_;
+		[Register ("setGaldalixCallback", "(Lsdk/galdalix/widget/GaldalixButtonCallback;)V", "GetSetGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_Handler")]
+		public virtual unsafe void SetGaldalixCallback (global::Sdk.Galdalix.Widget.IGaldalixButtonCallback p0)
+		{
+			if (id_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_ == IntPtr.Zero)
+				id_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_ = JNIEnv.GetMethodID (class_ref, "setGaldalixCallback", "(Lsdk/galdalix/widget/GaldalixButtonCallback;)V");
+			try {
+				JValue* __args = stackalloc JValue [1];
+				__args [0] = new JValue (p0);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setGaldalixCallback", "(Lsdk/galdalix/widget/GaldalixButtonCallback;)V"), __args);
+			} finally {
+			}
+		}
 
 		static Delegate cb_startLockscreen;
 #pragma warning disable 0169

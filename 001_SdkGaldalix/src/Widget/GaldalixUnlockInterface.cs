@@ -5,30 +5,7 @@ using Java.Interop;
 
 namespace Sdk.Galdalix.Widget
 {
-	/// <summary>
-	/// Binds the Java interface to this managed interface. The third argument names the invoker
-	/// type that wraps Java objects implementing it.
-	/// </summary>
-	[Register("sdk/galdalix/widget/GaldalixUnlockInterface", "", "Sdk.Galdalix.Widget.IGaldalixUnlockInterfaceInvoker")]
-	public interface IGaldalixUnlockInterface : IJavaObject
-	{
-		/// <summary>
-		/// Each connector names a static factory on the invoker. That factory supplies the delegate
-		/// Java calls when a managed class implements this interface.
-		/// </summary>
-		ContentParams ContentParams { [Register("getContentParams", "()Lsdk/galdalix/widget/ContentParams;", "GetGetContentParamsHandler:Sdk.Galdalix.Widget.IGaldalixUnlockInterfaceInvoker, Galdalix.Android")] get; }
-		[Register("onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V", "GetOnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_Handler:Sdk.Galdalix.Widget.IGaldalixUnlockInterfaceInvoker, Galdalix.Android")]
-		void OnCtaEnabledChanged(GaldalixUnlockWidgetCTA_STATUS status);
-		[Register("reportContent", "(Ljava/lang/String;Ljava/lang/String;Z)V", "GetReportContent_Ljava_lang_String_Ljava_lang_String_ZHandler:Sdk.Galdalix.Widget.IGaldalixUnlockInterfaceInvoker, Galdalix.Android")]
-		void ReportContent(string str, string str2, bool p2);
-		[Register("simpleUnlock", "()V", "GetSimpleUnlockHandler:Sdk.Galdalix.Widget.IGaldalixUnlockInterfaceInvoker, Galdalix.Android")]
-		void SimpleUnlock();
-		[Register("unlockAndEngage", "()V", "GetUnlockAndEngageHandler:Sdk.Galdalix.Widget.IGaldalixUnlockInterfaceInvoker, Galdalix.Android")]
-		void UnlockAndEngage();
-		[Register("unlockAndPerformIntent", "(Landroid/content/Intent;)V", "GetUnlockAndPerformIntent_Landroid_content_Intent_Handler:Sdk.Galdalix.Widget.IGaldalixUnlockInterfaceInvoker, Galdalix.Android")]
-		void UnlockAndPerformIntent(Intent intent);
-	}
-
+	// IGaldalixUnlockInterface itself is declared in IGaldalixUnlockInterface.cs.
 	[Register("sdk/galdalix/widget/GaldalixUnlockInterface", DoNotGenerateAcw = true)]
 	internal partial class IGaldalixUnlockInterfaceInvoker : Java.Lang.Object, IGaldalixUnlockInterface
 	{
@@ -153,6 +130,15 @@ namespace Sdk.Galdalix.Widget
 			__this.OnCtaEnabledChanged(status);
 		}
 
+		public unsafe void OnCtaEnabledChanged(GaldalixUnlockWidgetCTA_STATUS status)
+		{
+			if (id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ == IntPtr.Zero)
+				id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ = JNIEnv.GetMethodID(class_ref, "onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V");
+			JValue* __args = stackalloc JValue[1];
+			__args[0] = new JValue(status);
+			JNIEnv.CallVoidMethod(Handle, id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_, __args);
+		}
+
 		static Delegate GetReportContent_Ljava_lang_String_Ljava_lang_String_ZHandler()
 		{
 			if (cb_reportContent_Ljava_lang_String_Ljava_lang_String_Z == null)
@@ -168,6 +154,27 @@ namespace Sdk.Galdalix.Widget
 			string str = JNIEnv.GetString(native_p0, JniHandleOwnership.DoNotTransfer);
 			string str2 = JNIEnv.GetString(native_p1, JniHandleOwnership.DoNotTransfer);
 			__this.ReportContent(str, str2, p2);
+		}
+
+		public unsafe void ReportContent(string str, string str2, bool p2)
+		{
+			if (id_reportContent_Ljava_lang_String_Ljava_lang_String_Z == IntPtr.Zero)
+				id_reportContent_Ljava_lang_String_Ljava_lang_String_Z = JNIEnv.GetMethodID(class_ref, "reportContent", "(Ljava/lang/String;Ljava/lang/String;Z)V");
+			IntPtr native_str = JNIEnv.NewString(str);
+			IntPtr native_str2 = JNIEnv.NewString(str2);
+			try
+			{
+				JValue* __args = stackalloc JValue[3];
+				__args[0] = new JValue(native_str);
+				__args[1] = new JValue(native_str2);
+				__args[2] = new JValue(p2);
+				JNIEnv.CallVoidMethod(Handle, id_reportContent_Ljava_lang_String_Ljava_lang_String_Z, __args);
+			}
+			finally
+			{
+				JNIEnv.DeleteLocalRef(native_str);
+				JNIEnv.DeleteLocalRef(native_str2);
+			}
 		}
 
 		static Delegate GetSimpleUnlockHandler()
@@ -222,6 +229,15 @@ namespace Sdk.Galdalix.Widget
 			var __this = GetObject<IGaldalixUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			var intent = GetObject<Intent>(native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.UnlockAndPerformIntent(intent);
+		}
+
+		public unsafe void UnlockAndPerformIntent(Intent intent)
+		{
+			if (id_unlockAndPerformIntent_Landroid_content_Intent_ == IntPtr.Zero)
+				id_unlockAndPerformIntent_Landroid_content_Intent_ = JNIEnv.GetMethodID(class_ref, "unlockAndPerformIntent", "(Landroid/content/Intent;)V");
+			JValue* __args = stackalloc JValue[1];
+			__args[0] = new JValue(intent);
+			JNIEnv.CallVoidMethod(Handle, id_unlockAndPerformIntent_Landroid_content_Intent_, __args);
 		}
 
 		/// <summary>

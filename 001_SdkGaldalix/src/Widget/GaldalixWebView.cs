@@ -68,6 +68,21 @@ namespace Sdk.Galdalix.Widget {
 #pragma warning restore 0169
 
 		static IntPtr id_setOnCompleteListener_Lsdk_galdalix_widget_GaldalixWebView_OnCompleteListener_;
+		[Register ("setOnCompleteListener", "(Lsdk/galdalix/widget/GaldalixWebView$OnCompleteListener;)V", "GetSetOnCompleteListener_Lsdk_galdalix_widget_GaldalixWebView_OnCompleteListener_Handler")]
+		public virtual unsafe void SetOnCompleteListener (global::Sdk.Galdalix.Widget.GaldalixWebView.IOnCompleteListener p0)
+		{
+			if (id_setOnCompleteListener_Lsdk_galdalix_widget_GaldalixWebView_OnCompleteListener_ == IntPtr.Zero)
+				id_setOnCompleteListener_Lsdk_galdalix_widget_GaldalixWebView_OnCompleteListener_ = JNIEnv.GetMethodID (class_ref, "setOnCompleteListener", "(Lsdk/galdalix/widget/GaldalixWebView$OnCompleteListener;)V");
+			try {
+				JValue* __args = stackalloc JValue [1];
+				__args [0] = new JValue (p0);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_setOnCompleteListener_Lsdk_galdalix_widget_GaldalixWebView_OnCompleteListener_, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setOnCompleteListener", "(Lsdk/galdalix/widget/GaldalixWebView$OnCompleteListener;)V"), __args);
+			} finally {
+			}
+		}
 
 		/// <summary>
 		/// Held weakly so the view does not keep the listener implementor alive on its own; the

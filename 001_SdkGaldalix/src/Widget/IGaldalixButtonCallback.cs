@@ -3,11 +3,17 @@ namespace Sdk.Galdalix.Widget
 	/// <summary>
 	/// Binds this interface to the Java type named here. Java objects that implement it are wrapped
 	/// through the named invoker type, so renaming either one breaks the binding.
+	/// The SDK calls this for profile data and opt-in/opt-out notifications. A managed
+	/// implementation is reached from Java through the connector named in each Register.
 	/// </summary>
 	[global::Android.Runtime.Register ("sdk/galdalix/widget/GaldalixButtonCallback", "", "Sdk.Galdalix.Widget.IGaldalixButtonCallbackInvoker")]
 	public interface IGaldalixButtonCallback : global::Android.Runtime.IJavaObject
 	{
 
+		/// <summary>
+		/// The Register sits on the get accessor because Java sees a plain getUserDob method, not a
+		/// property.
+		/// </summary>
 		string UserDob {
 			// The connector names a handler getter on the invoker in the Galdalix.Android assembly,
 			// so renaming that assembly breaks every registration here.

@@ -1,9 +1,17 @@
 namespace Sdk.Galdalix.Widget
 {
+	/// <summary>
+	/// Binds the Java interface to this managed interface. The third argument names the invoker
+	/// type that wraps Java objects implementing it.
+	/// </summary>
 	[global::Android.Runtime.Register ("sdk/galdalix/widget/GaldalixUnlockInterface", "", "Sdk.Galdalix.Widget.IGaldalixUnlockInterfaceInvoker")]
 	public interface IGaldalixUnlockInterface : global::Android.Runtime.IJavaObject
 	{
 
+		/// <summary>
+		/// Each connector names a static factory on the invoker. That factory supplies the delegate
+		/// Java calls when a managed class implements this interface.
+		/// </summary>
 		ContentParams ContentParams {
 			[global::Android.Runtime.Register ("getContentParams", "()Lsdk/galdalix/widget/ContentParams;", "GetGetContentParamsHandler:Sdk.Galdalix.Widget.IGaldalixUnlockInterfaceInvoker, Galdalix.Android")] get;
 		}

@@ -179,6 +179,14 @@ namespace Sdk.Galdalix.Widget {
 #pragma warning restore 0169
 
 		IntPtr id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_;
+		public unsafe void OnCtaEnabledChanged (global::Sdk.Galdalix.Widget.GaldalixUnlockWidgetCTA_STATUS p0)
+		{
+			if (id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ == IntPtr.Zero)
+				id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ = JNIEnv.GetMethodID (class_ref, "onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			JNIEnv.CallVoidMethod  (((global::Java.Lang.Object) this).Handle, id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_, __args);
+		}
 
 		static Delegate cb_onNewImpression;
 #pragma warning disable 0169
@@ -224,5 +232,13 @@ namespace Sdk.Galdalix.Widget {
 #pragma warning restore 0169
 
 		IntPtr id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_;
+		public unsafe void SetGaldalixUnlockInterface (global::Sdk.Galdalix.Widget.IGaldalixUnlockInterface p0)
+		{
+			if (id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ == IntPtr.Zero)
+				id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ = JNIEnv.GetMethodID (class_ref, "setGaldalixUnlockInterface", "(Lsdk/galdalix/widget/GaldalixUnlockInterface;)V");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			JNIEnv.CallVoidMethod  (((global::Java.Lang.Object) this).Handle, id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_, __args);
+		}
 	}
 }

@@ -117,6 +117,21 @@ namespace Sdk.Galdalix.Widget {
 #pragma warning restore 0169
 
 		static IntPtr id_getItem_I;
+		[Register ("getItem", "(I)Ljava/lang/Object;", "GetGetItem_IHandler")]
+		public override unsafe global::Java.Lang.Object GetItem (int p0)
+		{
+			if (id_getItem_I == IntPtr.Zero)
+				id_getItem_I = JNIEnv.GetMethodID (class_ref, "getItem", "(I)Ljava/lang/Object;");
+			try {
+				JValue* __args = stackalloc JValue [1];
+				__args [0] = new JValue (p0);
+				if (GetType () == ThresholdType)
+					return global::Java.Lang.Object.GetObject<global::Java.Lang.Object> (JNIEnv.CallObjectMethod (Handle, id_getItem_I, __args), JniHandleOwnership.TransferLocalRef);
+				else
+					return global::Java.Lang.Object.GetObject<global::Java.Lang.Object> (JNIEnv.CallNonvirtualObjectMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getItem", "(I)Ljava/lang/Object;"), __args), JniHandleOwnership.TransferLocalRef);
+			} finally {
+			}
+		}
 
 		static Delegate cb_getItemId_I;
 #pragma warning disable 0169
@@ -135,6 +150,21 @@ namespace Sdk.Galdalix.Widget {
 #pragma warning restore 0169
 
 		static IntPtr id_getItemId_I;
+		[Register ("getItemId", "(I)J", "GetGetItemId_IHandler")]
+		public override unsafe long GetItemId (int p0)
+		{
+			if (id_getItemId_I == IntPtr.Zero)
+				id_getItemId_I = JNIEnv.GetMethodID (class_ref, "getItemId", "(I)J");
+			try {
+				JValue* __args = stackalloc JValue [1];
+				__args [0] = new JValue (p0);
+				if (GetType () == ThresholdType)
+					return JNIEnv.CallLongMethod (Handle, id_getItemId_I, __args);
+				else
+					return JNIEnv.CallNonvirtualLongMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getItemId", "(I)J"), __args);
+			} finally {
+			}
+		}
 
 		static Delegate cb_getView_ILandroid_view_View_Landroid_view_ViewGroup_;
 #pragma warning disable 0169
@@ -158,5 +188,22 @@ namespace Sdk.Galdalix.Widget {
 #pragma warning restore 0169
 
 		static IntPtr id_getView_ILandroid_view_View_Landroid_view_ViewGroup_;
+		[Register ("getView", "(ILandroid/view/View;Landroid/view/ViewGroup;)Landroid/view/View;", "GetGetView_ILandroid_view_View_Landroid_view_ViewGroup_Handler")]
+		public override unsafe global::Android.Views.View GetView (int p0, global::Android.Views.View p1, global::Android.Views.ViewGroup p2)
+		{
+			if (id_getView_ILandroid_view_View_Landroid_view_ViewGroup_ == IntPtr.Zero)
+				id_getView_ILandroid_view_View_Landroid_view_ViewGroup_ = JNIEnv.GetMethodID (class_ref, "getView", "(ILandroid/view/View;Landroid/view/ViewGroup;)Landroid/view/View;");
+			try {
+				JValue* __args = stackalloc JValue [3];
+				__args [0] = new JValue (p0);
+				__args [1] = new JValue (p1);
+				__args [2] = new JValue (p2);
+				if (GetType () == ThresholdType)
+					return global::Java.Lang.Object.GetObject<global::Android.Views.View> (JNIEnv.CallObjectMethod (Handle, id_getView_ILandroid_view_View_Landroid_view_ViewGroup_, __args), JniHandleOwnership.TransferLocalRef);
+				else
+					return global::Java.Lang.Object.GetObject<global::Android.Views.View> (JNIEnv.CallNonvirtualObjectMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getView", "(ILandroid/view/View;Landroid/view/ViewGroup;)Landroid/view/View;"), __args), JniHandleOwnership.TransferLocalRef);
+			} finally {
+			}
+		}
 	}
 }
