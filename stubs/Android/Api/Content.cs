@@ -25,7 +25,6 @@ namespace Android.Content
 	public enum ActivityFlags
 	{
 		NewTask = 0x10000000,
-		ClearTop = 0x4000000,
 	}
 
 	public abstract class Context : Java.Lang.Object
@@ -92,10 +91,6 @@ namespace Android.Content
 
 		public virtual AssetManager Assets {
 			get { return AssetManager.Instance; }
-		}
-
-		public virtual string FilesDir {
-			get { return Application.Folder ("files"); }
 		}
 
 		public virtual ISharedPreferences GetSharedPreferences (string name, FileCreationMode mode)
@@ -198,12 +193,8 @@ namespace Android.Content
 		public const string ActionScreenOff = "android.intent.action.SCREEN_OFF";
 		public const string ActionBootCompleted = "android.intent.action.BOOT_COMPLETED";
 		public const string ActionMyPackageReplaced = "android.intent.action.MY_PACKAGE_REPLACED";
-		public const string ActionTimeTick = "android.intent.action.TIME_TICK";
 		public const string ActionTimeChanged = "android.intent.action.TIME_SET";
-		public const string ActionDateChanged = "android.intent.action.DATE_CHANGED";
-		public const string ActionTimezoneChanged = "android.intent.action.TIMEZONE_CHANGED";
 		public const string ExtraText = "android.intent.extra.TEXT";
-		public const string ExtraSubject = "android.intent.extra.SUBJECT";
 		public const string CategoryDefault = "android.intent.category.DEFAULT";
 		public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
 
@@ -241,31 +232,17 @@ namespace Android.Content
 		public ActivityFlags Flags { get; set; }
 		public ComponentName Component { get; set; }
 
-		public IList<string> Categories {
-			get { return categories; }
-		}
-
-		public IDictionary<string, object> Extras {
-			get { return extras; }
-		}
-
 		public Intent SetAction (string action) { Action = action; return this; }
 		public Intent SetData (Android.Net.Uri data) { Data = data; return this; }
 		public Intent SetPackage (string package) { Package = package; return this; }
 		public Intent SetType (string type) { Type = type; return this; }
 		public Intent AddCategory (string category) { categories.Add (category); return this; }
 		public Intent AddFlags (ActivityFlags flags) { Flags |= flags; return this; }
-		public Intent SetFlags (ActivityFlags flags) { Flags = flags; return this; }
 
 		public Intent PutExtra (string name, bool value) { extras [name] = value; return this; }
 		public Intent PutExtra (string name, string value) { extras [name] = value; return this; }
 		public Intent PutExtra (string name, int value) { extras [name] = value; return this; }
 		public Intent PutExtra (string name, long value) { extras [name] = value; return this; }
-
-		public bool HasExtra (string name)
-		{
-			return extras.ContainsKey (name);
-		}
 
 		T Get<T> (string name, T defaultValue)
 		{

@@ -82,7 +82,7 @@ namespace Android.Graphics
 
 		public sealed class Align : Java.Lang.Object
 		{
-			public static readonly Align Left = new Align (), Center = new Align (), Right = new Align ();
+			public static readonly Align Center = new Align ();
 		}
 
 		public Typeface SetTypeface (Typeface typeface)
@@ -174,7 +174,7 @@ namespace Android.Text
 	{
 		public sealed class TruncateAt : Java.Lang.Object
 		{
-			public static readonly TruncateAt Start = new TruncateAt (), Middle = new TruncateAt (), End = new TruncateAt ();
+			public static readonly TruncateAt End = new TruncateAt ();
 		}
 	}
 

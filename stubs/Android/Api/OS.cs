@@ -18,15 +18,6 @@ namespace Android.OS
 			get { return main; }
 		}
 
-		public static Looper MyLooper ()
-		{
-			return main.IsCurrentThread ? main : null;
-		}
-
-		public static void Prepare ()
-		{
-		}
-
 		// The UI thread is the one that pumps; before anyone pumps, every thread counts as it.
 		public Thread Thread {
 			get { return thread; }
@@ -145,10 +136,6 @@ namespace Android.OS
 			this.looper = looper ?? Looper.MainLooper;
 		}
 
-		public Looper Looper {
-			get { return looper; }
-		}
-
 		public virtual void HandleMessage (Message msg)
 		{
 		}
@@ -156,12 +143,6 @@ namespace Android.OS
 		public bool Post (Action action)
 		{
 			looper.Post (action);
-			return true;
-		}
-
-		public bool PostDelayed (Action action, long delayMillis)
-		{
-			looper.Post (action, delayMillis);
 			return true;
 		}
 
@@ -190,18 +171,9 @@ namespace Android.OS
 			object v;
 			return values.TryGetValue (key, out v) ? v as string : null;
 		}
-
-		public ICollection<string> KeySet ()
-		{
-			return values.Keys;
-		}
 	}
 
 	public interface IBinder : IJavaObject
-	{
-	}
-
-	public class Binder : Java.Lang.Object, IBinder
 	{
 	}
 

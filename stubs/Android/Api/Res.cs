@@ -16,7 +16,8 @@ namespace Android.Content.Res
 {
 	// Resources.Register (typeof (Resource), dir) fills the registry from the nested classes of the
 	// app's Resource class (Layout, Id, Drawable, String ...); without it, the first lookup takes
-	// the class that an assembly names with [assembly: ResourceDesigner (..., IsApplication = true)].
+	// the class that an assembly names with [assembly: ResourceDesigner (..., IsApplication = true)],
+	// else the app's class named Resource that has a nested Layout.
 	// The folder (layout/, values/) is Register's dir, else setting ANDROID_RES_DIR, else ./Resources.
 	public class Resources : Java.Lang.Object
 	{
@@ -68,6 +69,9 @@ namespace Android.Content.Res
 						Register (a.GetType (d.FullName));
 						return;
 					}
+			var resource = Android.App.Application.AppTypes ().FirstOrDefault (t => t.Name == "Resource" && t.GetNestedType ("Layout") != null);
+			if (resource != null)
+				Register (resource);
 		}
 
 		// The id of type/name; a name the Resource class lacks (an id only a layout declares) gets a new one.

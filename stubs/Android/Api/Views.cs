@@ -346,11 +346,6 @@ namespace Android.Views
 		public View DecorView { get; private set; }
 		public WindowManagerFlags Flags { get; private set; }
 
-		public void AddFlags (WindowManagerFlags flags)
-		{
-			Flags |= flags;
-		}
-
 		public void ClearFlags (WindowManagerFlags flags)
 		{
 			Flags &= ~flags;
