@@ -212,8 +212,10 @@ namespace Android.Views
 			if (vis != null)
 				view.Visibility = vis == "gone" ? ViewStates.Gone : vis == "invisible" ? ViewStates.Invisible : ViewStates.Visible;
 			var text = view as Android.Widget.TextView;
-			if (text != null && attrs.Get ("text") != null)
+			if (text != null) {
 				text.Text = Resources.Text (attrs.Get ("text"));
+				text.Hint = Resources.Text (attrs.Get ("hint"));
+			}
 			var check = view as Android.Widget.CompoundButton;
 			if (check != null && attrs.Get ("checked") == "true")
 				check.Checked = true;
