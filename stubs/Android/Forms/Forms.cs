@@ -35,12 +35,22 @@ namespace Xamarin.Forms
 			// The head's references are loaded so that their [assembly: ...] registrations are found.
 			foreach (var name in activity.GetType ().Assembly.GetReferencedAssemblies ())
 				Assembly.Load (name);
-			Device.PlatformServices = new AndroidPlatformServices ();
-			Device.Info = new AndroidDeviceInfo ();
 			Device.SetIdiom (TargetIdiom.Phone);
 			// Registers the [assembly: ExportRenderer] renderers and the [assembly: Dependency] types.
 			Registrar.RegisterAll (new[] { typeof (ExportRendererAttribute) });
 			IsInitialized = true;
+		}
+	}
+
+	static class FormsPlatform
+	{
+		// The platform is loaded with the app, as on a phone: Device calls made before Forms.Init
+		// (the app's static constants) find their platform services.
+		[System.Runtime.CompilerServices.ModuleInitializer]
+		internal static void Load ()
+		{
+			Device.PlatformServices = new AndroidPlatformServices ();
+			Device.Info = new AndroidDeviceInfo ();
 		}
 	}
 
@@ -131,7 +141,7 @@ namespace Xamarin.Forms.Platform.Android
 
 		public void OpenUriAction (Uri uri)
 		{
-			Forms.Context.StartActivity (new Intent (Intent.ActionView, global::Android.Net.Uri.Parse (uri.ToString ())));
+			(Forms.Context ?? global::Android.App.Application.Context).StartActivity (new Intent (Intent.ActionView, global::Android.Net.Uri.Parse (uri.ToString ())));
 		}
 
 		public void StartTimer (TimeSpan interval, Func<bool> callback)
@@ -187,7 +197,7 @@ namespace Xamarin.Forms.Platform.Android
 	class AndroidDeviceInfo : DeviceInfo
 	{
 		static global::Android.Util.DisplayMetrics Metrics {
-			get { return Forms.Context.Resources.DisplayMetrics; }
+			get { return (Forms.Context ?? global::Android.App.Application.Context).Resources.DisplayMetrics; }
 		}
 
 		public override Size PixelScreenSize {
