@@ -1,0 +1,44 @@
+using System;
+using System.Threading.Tasks;
+using ObdeTec;
+using ObdeTec.Data;
+using Xunit;
+
+namespace ObdeTec.Tests
+{
+    public class AzureHelperTests : IDisposable
+    {
+        readonly LocalListener listener = new LocalListener();
+
+        public AzureHelperTests()
+        {
+            FormsTestPlatform.Init();
+            Environment.SetEnvironmentVariable("OBDETEC_METRICS_URL", listener.Url + "/v1/events");
+            var settings = ShopAndSaveDatabase.Instance().GetSettings();
+            settings.UserUuid = "uuid-42";
+            ShopAndSaveDatabase.Instance().SaveSettings(settings);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("OBDETEC_METRICS_URL", null);
+            listener.Dispose();
+        }
+
+        [Fact]
+        public async Task MetricsStayQueuedUntilTheMetricsServiceTakesThem()
+        {
+            ClientLog.Instance().RecordMetricAsync("page", "{}");
+            ClientLog.Instance().RecordMetricAsync("screen", "{}", Metric.eFlags.RemoteAndMandatory);
+
+            listener.Status = 500;
+            await AzureHelper.SendMetrics();
+            Assert.Equal(2, ObdeTecDatabase.Instance().GetMetrics().Count);
+
+            listener.Status = 200;
+            await AzureHelper.SendMetrics();
+            Assert.Empty(ObdeTecDatabase.Instance().GetMetrics());
+            Assert.Equal("YOUR_ANALYTICS_API_KEY", listener.Requests[1]["Analytics-API-Key"]);
+        }
+    }
+}
