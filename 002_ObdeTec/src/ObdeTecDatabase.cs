@@ -333,13 +333,13 @@ namespace ObdeTec
             {
                 var profileTable = database.Table<ObdeTec.Data.ProfileTable>().FirstOrDefault(x => x.ID == 1);
 
-                // Returns the cached profile, not a decode of the row; when nothing is cached a
-                // new, undecoded Profile is returned.
+                // Returns the cached profile; when nothing is cached the row is decoded.
                 if (profileTable != null && profileTable.Data != null && profileTable.Dirty)
                 {
                     if (profile == null)
                     {
                         profile = new ObdeTec.Data.Profile(crypto);
+                        profile.Decode(profileTable.Data);
                     }
                     return profile;
                 }
@@ -888,6 +888,7 @@ namespace ObdeTec
                     if (limits == null)
                     {
                         limits = new ObdeTec.Data.Limit(crypto);
+                        limits.Decode(limitsTable.Data);
                     }
                     return limits;
                 }

@@ -34,13 +34,13 @@ namespace ObdeTec.Tests
             profile.SetEarningsEndDate(new DateTime(2026, 4, 1, 0, 0, 0, DateTimeKind.Utc));
             ObdeTecDatabase.Instance().SaveProfile(profile);
 
+            // After a restart the unsent profile is read back from its row.
             Open(true);
-            var reread = ObdeTecDatabase.Instance().GetProfile();
+            var reread = ObdeTecDatabase.Instance().GetProfileIfDirty();
             Assert.Equal(5551230000, reread.PhoneNumber);
             Assert.Equal(3, reread.TCAcceptedVersion);
             Assert.Equal(new DateTime(2026, 4, 1), reread.GetEarningsEndDate());
 
-            Assert.NotNull(ObdeTecDatabase.Instance().GetProfileIfDirty());
             ObdeTecDatabase.Instance().ClearDirtyProfile(reread);
             Assert.Null(ObdeTecDatabase.Instance().GetProfileIfDirty());
         }

@@ -149,9 +149,7 @@ namespace ObdeTec.Data
 			// v0 -> v1
 			if (userVersion == 0)
 			{
-				// bw.Write(0) writes an Int32 (4 bytes), but Decode reads PFTCAcceptedDate as an
-				// Int64.
-				bw.Write(0);	// pftc accept date
+				bw.Write(0L);	// pftc accept date
 				bw.Write(0);	// pftc accept version
 				userVersion = 1;
 			}
