@@ -235,14 +235,24 @@ namespace ObdeTec
 
         /// <summary>
         /// Enrolls the card in the offer; the service's answer is kept as the card's link to the
-        /// offer and returned.
+        /// offer and returned. An offer the service no longer takes is marked expired here.
         /// </summary>
         public async Task<JoinCardLinkedOfferCard> EnrollInOffer(string token, string offerId)
         {
             string username;
             string password;
             GetUserNamePassword(out username, out password);
-            JoinCardLinkedOfferCard join = await Messages.EnrollInAnOffer<JoinCardLinkedOfferCard>(username, password, offerId, token);
+            JoinCardLinkedOfferCard join;
+            try
+            {
+                join = await Messages.EnrollInAnOffer<JoinCardLinkedOfferCard>(username, password, offerId, token);
+            }
+            catch (BaseException e) when (e is OfferHasExpiredException || e is OfferIsNotLiveException)
+            {
+                ShopAndSaveDatabase.Instance().MarkCardLinkedOfferAsExpired(offerId);
+                ShopAndSaveDatabase.Instance().CardLinkedDataChanged();
+                throw;
+            }
             if (join != null)
             {
                 join.CardLinkedOfferId = offerId;

@@ -150,7 +150,7 @@ namespace ObdeTec
                 var tempList = new List<CardLinkedOffer>();
 
                 //Hide any offers that have less than 1hr left, because the server won't let us activate it
-                var dtNow = DateTime.UtcNow.AddHours(-1);
+                var dtNow = DateTime.UtcNow.AddHours(1);
                 var allCards = database.Table<CardLinkedOffer> ().Where(i => i.ExpiryDate > dtNow).ToList();
                 if (cardFilter != null) {
                     // The filter is a case-insensitive substring match on CardTypes. A null
@@ -312,7 +312,7 @@ namespace ObdeTec
             }
             lock (locker) {
                 // The offer is expired by setting ExpiryDate to now rather than deleting it.
-                // GetCardLinkedOffers keeps showing an offer until an hour past its ExpiryDate.
+                // GetCardLinkedOffers hides it, as it hides any offer with less than an hour left.
                 item.ExpiryDate = DateTime.UtcNow;
                 return database.Update (item);
             }

@@ -102,5 +102,18 @@ namespace ObdeTec.Tests
             Assert.True(await MessageController.Instance().DeleteCard("t1"));
             Assert.Null(db.GetCard("t1"));
         }
+
+        [Fact]
+        public async Task OffersNearOrPastTheirEndAreNotOffered()
+        {
+            db.AddCardLinkedOffer(new CardLinkedOffer { Id = "o1", CardTypes = "visa", ExpiryDate = DateTime.UtcNow.AddHours(2) });
+            db.AddCardLinkedOffer(new CardLinkedOffer { Id = "o2", CardTypes = "visa", ExpiryDate = DateTime.UtcNow.AddMinutes(30) });
+            Assert.Equal("o1", Assert.Single(db.GetCardLinkedOffers(null)).Id);
+
+            listener.Status = 400;
+            listener.Body = "offer_is_expired";
+            await Assert.ThrowsAsync<OfferHasExpiredException>(() => MessageController.Instance().EnrollInOffer("t1", "o1"));
+            Assert.Empty(db.GetCardLinkedOffers(null));
+        }
     }
 }
