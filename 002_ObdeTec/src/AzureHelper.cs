@@ -259,7 +259,7 @@ namespace ObdeTec
 
                         // A failed save is neither logged nor retried here; the loop simply moves
                         // on to the next row.
-                        bool success = await ClientLog.Instance().SendMetaDataToBuddyAsync(metaData.Key, azureItem, metaData.Date);
+                        bool success = await BririNix.MetaData.Save(azureItem);
                         if (success)
                         {
                             App.LogMessage("BackgroundTask", "SendMeta(" + metaData.Key + ") OK");

@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using BririNix;
 using ObdeTec;
 using ObdeTec.Data;
 using Xunit;
@@ -22,6 +23,8 @@ namespace ObdeTec.Tests
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("OBDETEC_METRICS_URL", null);
+            Environment.SetEnvironmentVariable("OBDETEC_SERVICE_URL", null);
+            Service.Destroy();
             listener.Dispose();
         }
 
@@ -39,6 +42,18 @@ namespace ObdeTec.Tests
             await AzureHelper.SendMetrics();
             Assert.Empty(ObdeTecDatabase.Instance().GetMetrics());
             Assert.Equal("YOUR_ANALYTICS_API_KEY", listener.Requests[1]["Analytics-API-Key"]);
+        }
+
+        [Fact]
+        public async Task MetaDataIsPostedToTheService()
+        {
+            Environment.SetEnvironmentVariable("OBDETEC_SERVICE_URL", listener.Url);
+            Service.Destroy();
+            AzureHelper.Setup("Android");
+            ClientLog.Instance().RecordMetaDataAsync("survey", "{\"amount\":\"83\"}");
+
+            await AzureHelper.SendMetaData();
+            Assert.Equal("YOUR_APPLICATION_KEY", Assert.Single(listener.Requests)["X-ZUMO-APPLICATION"]);
         }
     }
 }
