@@ -8,6 +8,8 @@
 // </auto-generated>
 //------------------------------------------------------------------------------
 
+[assembly: global::Android.Runtime.ResourceDesignerAttribute("ObdeTec.Android.Resource", IsApplication=true)]
+
 namespace ObdeTec.Android
 {
 	

@@ -15,6 +15,8 @@ using ObdeTec.Data;
 using pelsarel;
 using Java.Util;
 using Encoding = System.Text.Encoding;
+using Amount = ObdeTec.Data.Amount;
+using Profile = ObdeTec.Data.Profile;
 using BririNix;
 using ObdeTec.Messaging;
 
