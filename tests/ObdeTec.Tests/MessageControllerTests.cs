@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
+using System.Net.Http;
 using System.Threading.Tasks;
 using BririNix;
 using ObdeTec;
@@ -13,7 +13,7 @@ namespace ObdeTec.Tests
 {
     public class MessageControllerTests : IDisposable
     {
-        readonly LocalListener listener = new LocalListener();
+        readonly ServerFixture server = new ServerFixture();
         readonly ShopAndSaveDatabase db;
 
         public MessageControllerTests()
@@ -21,9 +21,7 @@ namespace ObdeTec.Tests
             FormsTestPlatform.Init();
             db = ShopAndSaveDatabase.Instance();
             App.PhoneNumber = 5551230000;
-            Environment.SetEnvironmentVariable("OBDETEC_SERVICE_URL", listener.Url);
-            Service.Destroy();
-            AzureHelper.Setup("Android");
+            Connect(server.Url);
             MessageController.Instance().Init(new FormsTestPlatform());
         }
 
@@ -31,52 +29,74 @@ namespace ObdeTec.Tests
         {
             Environment.SetEnvironmentVariable("OBDETEC_SERVICE_URL", null);
             Service.Destroy();
-            listener.Dispose();
+            server.Dispose();
         }
 
-        static string Basic(string user, string password)
+        static void Connect(string url)
         {
-            return "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(user + ":" + password));
+            Environment.SetEnvironmentVariable("OBDETEC_SERVICE_URL", url);
+            Service.Destroy();
+            AzureHelper.Setup("Android");
+        }
+
+        /// <summary>
+        /// Registers the user, adds a card through the card registration page the app opens, and
+        /// fetches the cards and card-linked offers as the offer list does.
+        /// </summary>
+        async Task<string> RegisterWithCard(string number)
+        {
+            Assert.True(await MessageController.Instance().CreateCustomerProfile());
+            using (var client = new HttpClient())
+            {
+                var form = new Dictionary<string, string> { ["uid"] = db.GetSettings().UserUuid, ["number"] = number };
+                await client.PostAsync(server.Url + "/cardlinked/register", new FormUrlEncodedContent(form));
+            }
+            await MessageController.Instance().GetMessages(Messages.CategoryCards | Messages.CategoryCardLinkedOffers, null, 0, 0, null, null, null, null);
+            return Assert.Single(db.GetCards()).Token;
         }
 
         [Fact]
         public async Task RegisteredUserHasEachMessageTypeStored()
         {
-            listener.Body = "{\"user_id\":\"42\",\"userUuid\":\"uuid-42\"}";
-            Assert.True(await MessageController.Instance().CreateCustomerProfile());
-            Assert.Equal("uuid-42", db.GetSettings().UserUuid);
+            string token = await RegisterWithCard("4111111111111111");
+            Assert.Equal("visa", db.GetCard(token).CardType);
+            Assert.Equal(new[] { "clo-coffee", "clo-grocer", "clo-travel" }, db.GetCardLinkedOffers(null).Select(o => o.Id));
 
-            listener.Body = "{\"messages\":["
-                + "{\"type\":\"settings\",\"content\":{\"cardLinkedUrl\":\"http://127.0.0.1/cl\",\"affiliateOffersPercentage\":7}},"
-                + "{\"type\":\"cards\",\"content\":{\"cards\":[{\"token\":\"t1\",\"last4Digits\":\"x\",\"cardType\":\"visa\"}]}},"
-                + "{\"type\":\"cardlinkedoffer\",\"content\":{\"id\":\"o1\",\"title\":\"Coffee\",\"expiryDate\":\"2030-01-01T00:00:00Z\",\"rewardCents\":200,\"cardTypes\":[\"visa\"],\"cards\":[{\"token\":\"t1\",\"status\":\"pending\"}]}},"
-                + "{\"type\":\"savings\",\"content\":{\"cardLinkedOffers\":[{\"saveCycleFrom\":\"2026-03-01T00:00:00Z\",\"saveCycleTo\":\"2026-04-01T00:00:00Z\",\"totalSavedCents\":300,\"category\":\"cardlinkedoffer\"}],\"affiliateOffers\":[]}},"
-                + "{\"type\":\"affiliatecategories\",\"content\":{\"category\":\"food\",\"subcategories\":[\"pizza\",\"sushi\"]}},"
-                + "{\"type\":\"affiliatedivisions\",\"content\":{\"id\":\"d1\",\"name\":\"Springfield\",\"lat\":1.5,\"lng\":2.5}},"
-                + "{\"type\":\"affiliateoffer\",\"content\":{\"id\":\"a1\",\"title\":\"Pizza\",\"rewardCents\":100,\"index\":0}}"
-                + "],\"timestamp\":\"2026-03-15T00:00:00Z\"}";
+            await MessageController.Instance().GetMessages(Messages.CategoryAllNoAffiliateOffers);
+            Assert.Equal(server.Url + "/cardlinked/register", db.GetSettings().CardLinkedRedirectUrl);
+            Assert.NotNull(db.GetSettings().UserId);
+            Assert.Equal(3, db.GetAffiliateCategories().Count);
+            Assert.Equal("New York", db.GetAffiliateDivision("new-york").Name);
+
             var received = new List<AffiliateOffer>();
             Action<List<AffiliateOffer>> observer = offers => received.AddRange(offers);
             db.AffiliateOffersReceivedObservers += observer;
-            await MessageController.Instance().GetMessages(Messages.CategoryAll);
+            await MessageController.Instance().GetMessages(Messages.CategoryAffiliateOffers, null, 0, 20, 40.7128, -74.006, null, null);
             db.AffiliateOffersReceivedObservers -= observer;
+            Assert.NotEmpty(received);
+            Assert.Equal(Enumerable.Range(0, received.Count), received.Select(o => o.Index));
+        }
 
-            Assert.Equal(Basic("42", Convert.ToBase64String(Encoding.UTF8.GetBytes("5551230000"))), listener.Requests.Last()["Authorization"]);
-            var settings = db.GetSettings();
-            Assert.Equal("http://127.0.0.1/cl", settings.CardLinkedUrl);
-            Assert.Equal("42", settings.UserId);
-            Assert.Equal("t1", Assert.Single(db.GetCards()).Token);
-            Assert.Equal("o1", Assert.Single(db.GetCardLinkedOffersPending()).Id);
-            Assert.Equal(300, db.GetCurrentBillCycleSavings(new DateTime(2026, 4, 1, 0, 0, 0, DateTimeKind.Utc).ToFileTimeUtc(), "cardLinkedOffers"));
-            Assert.Equal(new[] { "pizza", "sushi" }, Assert.Single(db.GetAffiliateCategories()).GetListOfSubCategories());
-            Assert.Equal("Springfield", db.GetAffiliateDivision("d1").Name);
-            Assert.Equal("a1", Assert.Single(received).Id);
+        [Fact]
+        public async Task SavingsAreFiledUnderTheListTheyCameIn()
+        {
+            using (var listener = new LocalListener())
+            {
+                Connect(listener.Url);
+                listener.Body = "{\"messages\":[{\"type\":\"savings\",\"content\":{"
+                    + "\"cardLinkedOffers\":[{\"saveCycleFrom\":\"2026-03-01T00:00:00Z\",\"saveCycleTo\":\"2026-04-01T00:00:00Z\",\"totalSavedCents\":300,\"category\":\"cardlinkedoffer\"}],"
+                    + "\"affiliateOffers\":[{\"saveCycleFrom\":\"2026-03-01T00:00:00Z\",\"saveCycleTo\":\"2026-04-01T00:00:00Z\",\"totalSavedCents\":40}]}}]}";
+                await MessageController.Instance().GetMessages(Messages.CategorySavings);
+            }
+            long end = new DateTime(2026, 4, 1, 0, 0, 0, DateTimeKind.Utc).ToFileTimeUtc();
+            Assert.Equal(300, db.GetCurrentBillCycleSavings(end, "cardLinkedOffers"));
+            Assert.Equal(40, db.GetCurrentBillCycleSavings(end, "affiliateOffers"));
         }
 
         [Fact]
         public async Task TheSameFetchCantRunTwiceAtOnce()
         {
-            listener.Body = "{\"messages\":[]}";
+            Assert.True(await MessageController.Instance().CreateCustomerProfile());
             Task first = MessageController.Instance().GetMessages(Messages.CategorySettings);
             await Assert.ThrowsAsync<RequestAlreadyRunningException>(() => MessageController.Instance().GetMessages(Messages.CategorySettings));
             await first;
@@ -86,34 +106,30 @@ namespace ObdeTec.Tests
         [Fact]
         public async Task EnrollingAndDeletingKeepTheLocalCardsInStep()
         {
-            listener.Body = "{\"token\":\"t1\",\"status\":\"pending\"}";
-            await MessageController.Instance().EnrollInOffer("t1", "o1");
-            listener.Body = "{\"token\":\"t1\",\"status\":\"activated\"}";
-            await MessageController.Instance().EnrollInOffer("t1", "o1");
-            var join = Assert.Single(db.GetJoinCardLinkedOfferCards());
-            Assert.Equal("o1", join.CardLinkedOfferId);
-            Assert.Equal("activated", join.Status);
+            string token = await RegisterWithCard("4111111111111111");
 
-            db.AddCard(new Card { Token = "t1" });
-            listener.Status = 400;
-            await Assert.ThrowsAsync<GenericServiceCallException>(() => MessageController.Instance().DeleteCard("t1"));
-            Assert.NotNull(db.GetCard("t1"));
-            listener.Status = 200;
-            Assert.True(await MessageController.Instance().DeleteCard("t1"));
-            Assert.Null(db.GetCard("t1"));
+            Assert.Equal("pending", (await MessageController.Instance().EnrollInOffer(token, "clo-coffee")).Status);
+            Assert.Equal("clo-coffee", Assert.Single(db.GetCardLinkedOffersPending()).Id);
+            Assert.DoesNotContain(db.GetCardLinkedOffers(null), o => o.Id == "clo-coffee");
+            await Assert.ThrowsAsync<CreditCardNotCompatibleException>(() => MessageController.Instance().EnrollInOffer(token, "clo-travel"));
+
+            await Assert.ThrowsAsync<GenericServiceCallException>(() => MessageController.Instance().DeleteCard("no-such-card"));
+            Assert.True(await MessageController.Instance().DeleteCard(token));
+            Assert.Empty(db.GetCards());
+            Assert.Equal("clo-coffee", Assert.Single(db.GetCardLinkedOffersCancelled()).Id);
         }
 
         [Fact]
         public async Task OffersNearOrPastTheirEndAreNotOffered()
         {
-            db.AddCardLinkedOffer(new CardLinkedOffer { Id = "o1", CardTypes = "visa", ExpiryDate = DateTime.UtcNow.AddHours(2) });
-            db.AddCardLinkedOffer(new CardLinkedOffer { Id = "o2", CardTypes = "visa", ExpiryDate = DateTime.UtcNow.AddMinutes(30) });
-            Assert.Equal("o1", Assert.Single(db.GetCardLinkedOffers(null)).Id);
+            string token = await RegisterWithCard("4111111111111111");
+            db.AddCardLinkedOffer(new CardLinkedOffer { Id = "clo-cinema", CardTypes = "visa", ExpiryDate = DateTime.UtcNow.AddDays(1) });
+            db.AddCardLinkedOffer(new CardLinkedOffer { Id = "soon", CardTypes = "visa", ExpiryDate = DateTime.UtcNow.AddMinutes(30) });
+            Assert.Contains(db.GetCardLinkedOffers(null), o => o.Id == "clo-cinema");
+            Assert.DoesNotContain(db.GetCardLinkedOffers(null), o => o.Id == "soon");
 
-            listener.Status = 400;
-            listener.Body = "offer_is_expired";
-            await Assert.ThrowsAsync<OfferHasExpiredException>(() => MessageController.Instance().EnrollInOffer("t1", "o1"));
-            Assert.Empty(db.GetCardLinkedOffers(null));
+            await Assert.ThrowsAsync<OfferHasExpiredException>(() => MessageController.Instance().EnrollInOffer(token, "clo-cinema"));
+            Assert.DoesNotContain(db.GetCardLinkedOffers(null), o => o.Id == "clo-cinema");
         }
     }
 }
