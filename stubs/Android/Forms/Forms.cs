@@ -38,6 +38,12 @@ namespace Xamarin.Forms
 			Device.SetIdiom (TargetIdiom.Phone);
 			// Registers the [assembly: ExportRenderer] renderers and the [assembly: Dependency] types.
 			Registrar.RegisterAll (new[] { typeof (ExportRendererAttribute) });
+			// The Dependency types once more, as a DependencyService call before Init has already
+			// looked only at the assemblies loaded then.
+			var register = typeof (DependencyService).GetMethods ().First (m => m.Name == "Register" && m.GetGenericArguments ().Length == 1);
+			foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies ().Where (a => !a.IsDynamic))
+				foreach (var dependency in assembly.GetCustomAttributesData ().Where (a => a.AttributeType == typeof (DependencyAttribute)))
+					register.MakeGenericMethod ((Type)dependency.ConstructorArguments [0].Value).Invoke (null, null);
 			IsInitialized = true;
 		}
 	}
