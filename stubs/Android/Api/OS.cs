@@ -85,7 +85,7 @@ namespace Android.OS
 		// becomes the UI thread. Returns how many ran.
 		public int RunPending ()
 		{
-			thread = Thread.CurrentThread;
+			Attach ();
 			int n = 0;
 			Action a;
 			while ((a = Next (false, CancellationToken.None)) != null) {
@@ -98,13 +98,53 @@ namespace Android.OS
 		// Pumps on the calling thread until the token is cancelled.
 		public void Loop (CancellationToken token)
 		{
-			thread = Thread.CurrentThread;
+			Attach ();
 			using (token.Register (() => { lock (queue) Monitor.PulseAll (queue); })) {
 				while (!token.IsCancellationRequested) {
 					var a = Next (true, token);
 					if (a != null)
 						Invoke (a);
 				}
+			}
+		}
+
+		// The pumping thread becomes the UI thread, and an await on it resumes on it, as on a phone.
+		void Attach ()
+		{
+			thread = Thread.CurrentThread;
+			if (!(SynchronizationContext.Current is UiContext))
+				SynchronizationContext.SetSynchronizationContext (new UiContext (this));
+		}
+
+		sealed class UiContext : SynchronizationContext
+		{
+			readonly Looper looper;
+
+			public UiContext (Looper looper)
+			{
+				this.looper = looper;
+			}
+
+			public override void Post (SendOrPostCallback d, object state)
+			{
+				looper.Post (() => d (state));
+			}
+
+			public override void Send (SendOrPostCallback d, object state)
+			{
+				if (looper.IsCurrentThread) {
+					d (state);
+					return;
+				}
+				using (var done = new ManualResetEventSlim ()) {
+					looper.Post (() => { try { d (state); } finally { done.Set (); } });
+					done.Wait ();
+				}
+			}
+
+			public override SynchronizationContext CreateCopy ()
+			{
+				return this;
 			}
 		}
 
