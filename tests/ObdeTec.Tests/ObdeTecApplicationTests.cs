@@ -36,8 +36,8 @@ namespace ObdeTec.Tests
             if (server != null)
                 return;
             string dir = Path.Combine(Path.GetTempPath(), "obdetec-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            // SQLite_Android keeps its databases in MyDocuments, which is $HOME here.
+            // SQLite_Android keeps its databases in MyDocuments, which is $HOME/Documents here.
+            Directory.CreateDirectory(Path.Combine(dir, "Documents"));
             Environment.SetEnvironmentVariable("HOME", dir);
             Environment.SetEnvironmentVariable("ANDROID_DATA_DIR", Path.Combine(dir, "data"));
             Environment.SetEnvironmentVariable("ANDROID_LINE1_NUMBER", "+1 (555) 123-4567");
