@@ -328,13 +328,22 @@ namespace ObdeTec.Android
             {
                 ObdeTec.App.LogMessage("LockScreenController", "LockScreenOff()");
                 // The empty callback is used because only StopLockscreen is called on this helper.
-                // The flag is saved false whatever the stop does.
+                // The flag is saved false whatever the stop does; a SIM change found when the app
+                // starts stops the lock screen before any database is open, and is logged like
+                // LockScreenOn's exceptions.
                 Sdk.Galdalix.Lockscreen.AdendaAgent.LockScreenHelper lockscreenHelper = new Sdk.Galdalix.Lockscreen.AdendaAgent.LockScreenHelper(context, new AdendaButtonCallback());
                 lockscreenHelper.StopLockscreen();
 
-                AppData appData = ObdeTecDatabase.Instance().GetAppData();
-                appData.LockScreenOn = false;
-                ObdeTecDatabase.Instance().SaveAppData(appData);
+                try
+                {
+                    AppData appData = ObdeTecDatabase.Instance().GetAppData();
+                    appData.LockScreenOn = false;
+                    ObdeTecDatabase.Instance().SaveAppData(appData);
+                }
+                catch (Exception e)
+                {
+                    ObdeTec.App.LogMessage("LockScreenController", "LockScreenOff() Exception " + e.Message, true);
+                }
             }
 		}
 

@@ -96,6 +96,33 @@ namespace ObdeTec.Tests
         }
 
         [Fact]
+        public void ASimSwappedWhileTheAppWasNotRunningIsFoundAtTheNextStart()
+        {
+            TestPhone.NewNumber();
+            ObdeTecApplication.Instance().LockScreenOn(TestPhone.Context);
+            TestPhone.Prefs.Edit().PutBoolean(ObdeTecApplication.PrefsMigrationCheck, false).Commit();
+            TestPhone.ClearNotifications();
+
+            // The app's process is gone (no database open) and the phone starts with another SIM.
+            ObdeTecDatabase.Destroy();
+            Environment.SetEnvironmentVariable("ANDROID_LINE1_NUMBER", "5550405060");
+            try
+            {
+                new ObdeTecApplication();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ANDROID_LINE1_NUMBER", "+1 (555) 123-4567");
+            }
+
+            Assert.Equal(5550405060, ObdeTec.App.PhoneNumber);
+            Assert.True(TestPhone.Prefs.GetBoolean(ObdeTecApplication.PrefsMigrationCheck, false));
+            Assert.Contains(ObdeTec.App.SIM_CHANGED_NOTIFICATION, NotificationManager.Active.Keys);
+            Assert.False(Sdk.Galdalix.Lockscreen.AdendaAgent.IsOptedIn(TestPhone.Context));
+            Assert.Equal(0, ObdeTecDatabase.Instance().GetProfile().TCAcceptedVersion);
+        }
+
+        [Fact]
         public void UpgradingFromBefore207MakesTermsAcceptersAcceptAgain()
         {
             long upgraded = TestPhone.NewNumber();
