@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using System.Threading.Tasks;
 using XLabs.Ioc;
-using Xamarin;
 using ObdeTec.Data;
 using System.Linq;
 
@@ -62,12 +61,20 @@ namespace ObdeTec
         /// </summary>
         public static string RequestNavigateToPage;
 
-        public static Action<string, string, bool> LogMessage;
+        /// <summary>
+        /// isError may be left out; the platform's logger takes all three.
+        /// </summary>
+        public delegate void LogMessageHandler(string tag, string message, bool isError = false);
+        public static LogMessageHandler LogMessage;
 
         public static ISaveAndLoad SaveAndLoad;
 
         public static bool AppInForeground;
         public static App Application;
+        /// <summary>
+        /// The last outside link a page opened (ErrorContactPage's switch link).
+        /// </summary>
+        public string lastLink;
 
         public App()
         {
