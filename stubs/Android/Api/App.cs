@@ -378,6 +378,8 @@ namespace Android.App
 			lock (stack)
 				stack.Remove (this);
 			finished = true;
+			foreach (var d in AlertDialog.Showing.Where (d => d.Context == this))
+				d.Dismiss ();
 			if (resumed) {
 				resumed = false;
 				OnPause ();
@@ -480,6 +482,55 @@ namespace Android.App
 
 		protected Fragment (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
+		}
+	}
+
+	public class DialogFragment : Fragment
+	{
+		public DialogFragment ()
+		{
+		}
+
+		protected DialogFragment (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		{
+		}
+	}
+
+	// Handles each intent on a worker thread, one at a time, and stops when none is left.
+	public abstract class IntentService : Service
+	{
+		readonly object gate = new object ();
+		int pending;
+
+		protected IntentService ()
+		{
+		}
+
+		protected IntentService (string name)
+		{
+		}
+
+		protected abstract void OnHandleIntent (Intent intent);
+
+		public override StartCommandResult OnStartCommand (Intent intent, StartCommandFlags flags, int startId)
+		{
+			System.Threading.Interlocked.Increment (ref pending);
+			System.Threading.Tasks.Task.Run (() => {
+				lock (gate) {
+					try {
+						OnHandleIntent (intent);
+					} finally {
+						if (System.Threading.Interlocked.Decrement (ref pending) == 0)
+							StopSelf ();
+					}
+				}
+			});
+			return StartCommandResult.NotSticky;
+		}
+
+		public override IBinder OnBind (Intent intent)
+		{
+			return null;
 		}
 	}
 
