@@ -1,0 +1,108 @@
+// Drives the app on the phone stand-in (stubs/Host) as a person would: starts the host in its own
+// process against a server, on a fresh data folder, sends it command lines and reads the screen
+// text that it prints.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+
+namespace ObdeTec.Tests
+{
+    public sealed class HostDriver : IDisposable
+    {
+        readonly Process process;
+        readonly StringBuilder output = new StringBuilder();
+        StringBuilder block;
+        string screen = "";
+
+        /// <summary>The phone's storage, a new folder for each driver.</summary>
+        public string DataDir { get; }
+
+        public HostDriver(string serverUrl, string deepLink = null, string line1Number = "5551234567")
+        {
+            DataDir = Path.Combine(Path.GetTempPath(), "obdetec-phone-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(DataDir);
+            string dir = AppContext.BaseDirectory;
+            var start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                UseShellExecute = false,
+                WorkingDirectory = dir,
+            };
+            start.ArgumentList.Add(Path.Combine(dir, "Host.dll"));
+            if (deepLink != null)
+                start.ArgumentList.Add(deepLink);
+            start.Environment["ANDROID_DATA_DIR"] = DataDir;
+            start.Environment["ANDROID_LINE1_NUMBER"] = line1Number;
+            start.Environment["OBDETEC_SERVICE_URL"] = serverUrl;
+            start.Environment["OBDETEC_METRICS_URL"] = serverUrl + "/v1/events";
+            process = new Process { StartInfo = start };
+            process.OutputDataReceived += (s, e) => OnLine(e.Data);
+            process.Start();
+            process.BeginOutputReadLine();
+        }
+
+        void OnLine(string line)
+        {
+            if (line == null)
+                return;
+            lock (output)
+            {
+                output.AppendLine(line);
+                if (line.StartsWith("[screen]", StringComparison.Ordinal))
+                    block = new StringBuilder();
+                if (block != null)
+                    block.AppendLine(line);
+                if (line == "[end]" && block != null)
+                {
+                    screen = block.ToString();
+                    block = null;
+                }
+            }
+        }
+
+        /// <summary>The last screen the host printed.</summary>
+        public string Screen
+        {
+            get { lock (output) return screen; }
+        }
+
+        /// <summary>All that the host printed so far.</summary>
+        public string Output
+        {
+            get { lock (output) return output.ToString(); }
+        }
+
+        /// <summary>Sends one command line (tap, type, pick, check, back, answer, unlock, broadcast ...).</summary>
+        public void Send(string line)
+        {
+            process.StandardInput.WriteLine(line);
+            process.StandardInput.Flush();
+        }
+
+        /// <summary>Waits until the screen shows the text, and returns the screen.</summary>
+        public string WaitFor(string text, int seconds = 60)
+        {
+            var deadline = DateTime.UtcNow.AddSeconds(seconds);
+            while (DateTime.UtcNow < deadline && !process.HasExited)
+            {
+                string now = Screen;
+                if (now.Contains(text))
+                    return now;
+                Thread.Sleep(100);
+            }
+            throw new TimeoutException("The screen never showed \"" + text + "\". The host printed:\n" + Output);
+        }
+
+        public void Dispose()
+        {
+            if (!process.HasExited)
+                process.Kill(true);
+            process.WaitForExit();
+            process.Dispose();
+            try { Directory.Delete(DataDir, true); } catch (IOException) { }
+        }
+    }
+}
