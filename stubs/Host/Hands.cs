@@ -102,6 +102,7 @@ namespace ObdeTec.Host
 			Func<string, bool> same = s => string.Equals (s, what, StringComparison.OrdinalIgnoreCase);
 			var found = items.FirstOrDefault (i => same (i.Name)) ?? items.FirstOrDefault (i => same (i.Text))
 				?? items.FirstOrDefault (i => i.Kind == "entry" && i.State != null && same (i.State.Trim ('(', ')')))
+				?? items.FirstOrDefault (i => i.Text != null && i.Text.StartsWith (what, StringComparison.OrdinalIgnoreCase))
 				?? items.FirstOrDefault (i => i.Text != null && i.Text.IndexOf (what, StringComparison.OrdinalIgnoreCase) >= 0);
 			if (found == null)
 				throw new NotFound ("not on the screen: " + what);
@@ -197,6 +198,8 @@ namespace ObdeTec.Host
 			var picker = (Picker)item.Target;
 			var items = picker.Items.ToList ();
 			int index = items.FindIndex (s => string.Equals (s, choice, StringComparison.OrdinalIgnoreCase));
+			if (index < 0)
+				index = items.FindIndex (s => s != null && s.StartsWith (choice, StringComparison.OrdinalIgnoreCase));
 			if (index < 0)
 				index = items.FindIndex (s => s != null && s.IndexOf (choice, StringComparison.OrdinalIgnoreCase) >= 0);
 			if (index < 0)

@@ -107,6 +107,9 @@ namespace ObdeTec.Host
 		static void ReadCommands ()
 		{
 			piped = Console.IsInputRedirected;
+			// The phone shows its first screen before the hands start.
+			while (Volatile.Read (ref shown) == null)
+				Thread.Sleep (100);
 			string line;
 			while ((line = Console.ReadLine ()) != null) {
 				line = line.Trim ();
@@ -118,8 +121,11 @@ namespace ObdeTec.Host
 					break;
 				Run (line);
 				if (piped)
-					Settle ();
+					Settle (500);
 			}
+			// At the end of a piped file, the last command's screen is let come first.
+			if (piped)
+				Settle (2000);
 			quit.Cancel ();
 		}
 
@@ -153,8 +159,8 @@ namespace ObdeTec.Host
 			}
 		}
 
-		// Waits until the screen has not changed for half a second (at most 10 s).
-		static void Settle ()
+		// Waits until the screen has not changed for the quiet time (at most 10 s).
+		static void Settle (int quietMillis)
 		{
 			var deadline = DateTime.UtcNow.AddSeconds (10);
 			long last = -1;
@@ -166,7 +172,7 @@ namespace ObdeTec.Host
 				if (now == last && now >= 0)
 					return;
 				last = now;
-				Thread.Sleep (500);
+				Thread.Sleep (quietMillis);
 			}
 		}
 	}

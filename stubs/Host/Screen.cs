@@ -3,8 +3,8 @@
 // views, then the open dialogs with their buttons and the notifications posted. Each element
 // keeps what the hands (Hands.cs) need to work it.
 using System;
-using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -107,7 +107,8 @@ namespace ObdeTec.Host
 				var p = e as Page;
 				if (p != null)
 					foreach (var t in p.ToolbarItems)
-						Items.Add (new Item { Kind = "toolbar", Name = NameOf (t, page), Text = t.Text, Target = t });
+						Items.Add (new Item { Kind = "toolbar", Name = NameOf (t, page), Target = t,
+							Text = !string.IsNullOrEmpty (t.Text) || !(t.IconImageSource is FileImageSource) ? t.Text : ((FileImageSource)t.IconImageSource).File });
 			}
 		}
 
@@ -196,7 +197,7 @@ namespace ObdeTec.Host
 				item.Text = source == null ? null : source.Url;
 			} else if (e is ProgressBar) {
 				item.Kind = "progress";
-				item.State = ((ProgressBar)e).Progress.ToString ("P0");
+				item.State = (((ProgressBar)e).Progress * 100).ToString ("0", CultureInfo.InvariantCulture) + "%";
 			} else {
 				foreach (var child in Children (e))
 					Add (child, page);
@@ -205,7 +206,7 @@ namespace ObdeTec.Host
 					item.Kind = "tap";
 					item.Text = TextOf (e);
 					Items.Insert (before, item);
-				} else if (Items.Count == before && !(e is Layout) && !(e is Page) && TextOf (e) != null) {
+				} else if (Items.Count == before && !(e is Layout) && !(e is Page) && !(e is Image) && TextOf (e) != null) {
 					item.Kind = "view";
 					item.Text = TextOf (e);
 					Items.Add (item);
