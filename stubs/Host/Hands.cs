@@ -18,6 +18,8 @@ namespace ObdeTec.Host
 		public const string Help = "commands: tap <name|text>, type <name> <text>, pick <name> <item>, check <name>, uncheck <name>, back, "
 			+ "answer <button>, unlock, broadcast boot|sim [number]|connectivity [off]|time|<action>, quit";
 
+		static InputView focused;
+
 		// Thrown when the element or dialog asked for is not on the screen (yet).
 		public class NotFound : Exception
 		{
@@ -179,13 +181,21 @@ namespace ObdeTec.Host
 			throw new ArgumentException ("nothing happens on a tap there");
 		}
 
+		// Typing goes into the entry that has the focus; moving it there takes it from the last one.
 		static void Type (Item item, string text)
 		{
 			var entry = item.Target as InputView;
-			if (entry != null)
-				entry.Text = text;
-			else
+			if (entry == null) {
 				((AWidget.TextView)item.Target).Text = text;
+				return;
+			}
+			if (focused != entry) {
+				if (focused != null)
+					focused.SetValueFromRenderer (VisualElement.IsFocusedPropertyKey, false);
+				focused = entry;
+				entry.SetValueFromRenderer (VisualElement.IsFocusedPropertyKey, true);
+			}
+			entry.Text = text;
 		}
 
 		static void Pick (Item item, string choice)

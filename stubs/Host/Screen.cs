@@ -205,6 +205,7 @@ namespace ObdeTec.Host
 				if (HasTap (e) && (Items.Count == before || e is Image)) {
 					item.Kind = "tap";
 					item.Text = TextOf (e);
+					item.Tap = false;
 					Items.Insert (before, item);
 				} else if (Items.Count == before && !(e is Layout) && !(e is Page) && !(e is Image) && TextOf (e) != null) {
 					item.Kind = "view";
