@@ -30,6 +30,10 @@ namespace ObdeTec.Host
 			string manifest = Path.Combine (AppContext.BaseDirectory, "AndroidManifest.xml");
 			global::Android.App.Application.LoadManifest (manifest);
 			global::Android.App.Application.Context = new global::Android.App.Application ();
+			// As on the phone, the app's documents folder (where it keeps its databases) is its own
+			// files folder in the phone's storage.
+			string files = Directory.CreateDirectory (Path.Combine (global::Android.App.Application.DataDir, "files")).FullName;
+			System.Environment.SetEnvironmentVariable ("XDG_DOCUMENTS_DIR", files);
 			var launcher = Launcher (manifest);
 			Looper.MainLooper.Post (() => Start (launcher, link));
 			Looper.MainLooper.Post (Watch, 100);
