@@ -1,12 +1,15 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Android.App;
 using Android.Content;
 using Android.Preferences;
 using ObdeTec.Android;
 using Xunit;
+using Xunit.Sdk;
 
 namespace ObdeTec.Tests
 {
@@ -65,6 +68,38 @@ namespace ObdeTec.Tests
         public static void ClearNotifications()
         {
             ((NotificationManager)Context.GetSystemService(Context.NotificationService)).CancelAll();
+        }
+
+        /// <summary>
+        /// Waits until the services that a test started are done with their work: a BackgroundTask
+        /// run goes on after its start (and after StopService) until it lets go of its guard, and
+        /// an intent service stops itself when its work is done. Left running, they would work on
+        /// the next test's number, databases and server.
+        /// </summary>
+        public static void WaitForServices()
+        {
+            var running = (IDictionary)typeof(Service).GetField("running", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            var busy = typeof(BackgroundTask).GetField("pushingDataToServer", BindingFlags.Instance | BindingFlags.NonPublic);
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (true)
+            {
+                lock (running)
+                    if (running.Values.Cast<Service>().All(s => s is BackgroundTask ? !(bool)busy.GetValue(s) : !(s is IntentService)))
+                        return;
+                if (watch.Elapsed > TimeSpan.FromSeconds(60))
+                    throw new TimeoutException("A service's background work did not end.");
+                Thread.Sleep(50);
+            }
+        }
+    }
+
+    /// <summary>Each test ends when the work that it started in the background has ended.</summary>
+    [AttributeUsage(AttributeTargets.Assembly)]
+    public sealed class WaitForServicesAttribute : BeforeAfterTestAttribute
+    {
+        public override void After(MethodInfo methodUnderTest)
+        {
+            TestPhone.WaitForServices();
         }
     }
 
