@@ -13,7 +13,7 @@ namespace ObdeTec.Tests
 
 		public AppTests()
 		{
-			FormsTestPlatform.Init();
+			TestPhone.NewNumber();
 			App.RequestNavigateToPage = null;
 			app = new App();
 		}

@@ -13,7 +13,7 @@ namespace ObdeTec.Tests
 
         public AzureHelperTests()
         {
-            FormsTestPlatform.Init();
+            TestPhone.NewNumber();
             Environment.SetEnvironmentVariable("OBDETEC_METRICS_URL", listener.Url + "/v1/events");
             var settings = ShopAndSaveDatabase.Instance().GetSettings();
             settings.UserUuid = "uuid-42";

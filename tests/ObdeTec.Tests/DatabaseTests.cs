@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using ObdeTec;
+using ObdeTec.Android;
 using ObdeTec.ShopAndSave;
 using SQLite;
 using Xunit;
@@ -10,11 +11,11 @@ namespace ObdeTec.Tests
     public class DatabaseTests
     {
         readonly string path = Path.Combine(Path.GetTempPath(), "obdetec-tests", Guid.NewGuid().ToString("N") + ".db");
-        readonly ICrypto crypto = new FormsTestPlatform();
+        readonly ICrypto crypto;
 
         public DatabaseTests()
         {
-            FormsTestPlatform.Init();
+            crypto = new Crypto(Utils.Password(TestPhone.NewNumber()));
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             Open(false);
         }

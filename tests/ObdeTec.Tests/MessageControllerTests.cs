@@ -18,11 +18,9 @@ namespace ObdeTec.Tests
 
         public MessageControllerTests()
         {
-            FormsTestPlatform.Init();
+            TestPhone.NewNumber();
             db = ShopAndSaveDatabase.Instance();
-            App.PhoneNumber = 5551230000;
             Connect(server.Url);
-            MessageController.Instance().Init(new FormsTestPlatform());
         }
 
         public void Dispose()

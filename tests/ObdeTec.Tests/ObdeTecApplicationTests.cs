@@ -16,8 +16,9 @@ namespace ObdeTec.Tests
     /// <summary>
     /// The phone the Android head runs on in these tests: a fresh data folder (databases too,
     /// as on a phone), the backend stand-in, and the app started once per process as the splash
-    /// starts it. Each test then moves to a number of its own, as a SIM change does, which opens
-    /// empty databases for it.
+    /// and FormsActivity start it (Forms.Init registers the head's Crypto, NetworkUtils ...).
+    /// Each test then moves to a number of its own, as a SIM change does, which opens empty
+    /// databases for it.
     /// </summary>
     static class TestPhone
     {
@@ -47,6 +48,7 @@ namespace ObdeTec.Tests
             server = new ServerFixture();
             UseServer();
             Application.LoadManifest(Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml"));
+            Xamarin.Forms.Forms.Init(new Activity(), null);
             ObdeTecApplication.Instance();
         }
 

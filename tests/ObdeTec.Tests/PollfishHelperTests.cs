@@ -8,7 +8,7 @@ namespace ObdeTec.Tests
     {
         public PollfishHelperTests()
         {
-            FormsTestPlatform.Init();
+            TestPhone.NewNumber();
         }
 
         [Fact]

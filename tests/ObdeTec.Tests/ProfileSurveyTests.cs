@@ -1,4 +1,6 @@
 using System;
+using System.Reflection;
+using System.Threading;
 using ObdeTec;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -12,7 +14,7 @@ namespace ObdeTec.Tests
 
 		public ProfileSurveyTests()
 		{
-			FormsTestPlatform.Init();
+			TestPhone.NewNumber();
 			MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, args) =>
 			{
 				alert = args.Message;
@@ -25,10 +27,16 @@ namespace ObdeTec.Tests
 			MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
 		}
 
+		/// <summary>
+		/// A survey page whose alerts reach MessagingCenter, as a shown page's would. The plain
+		/// context keeps the runner from waiting on the page's async void handlers, which never
+		/// finish without a renderer (a scroll, for one).
+		/// </summary>
 		static UserProfilePage NewPage()
 		{
 			var page = new UserProfilePage(false);
-			FormsTestPlatform.Show(page);
+			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+			typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(page, true);
 			return page;
 		}
 
