@@ -64,8 +64,8 @@ namespace ObdeTec.Host
 				screen.Header = activity.GetType ().Name + (string.IsNullOrEmpty (activity.Title) ? "" : " \"" + activity.Title + "\"");
 				if (page != null)
 					screen.AddPage (page);
-				else
-					screen.AddView (activity.FindViewById (global::Android.Resource.Id.Content));
+				// The activity's own views; over a Forms page, the panels its renderers add.
+				screen.AddView (activity.FindViewById (global::Android.Resource.Id.Content));
 			}
 			foreach (var dialog in AlertDialog.Showing) {
 				screen.Items.Add (new Item { Kind = "dialog", Text = dialog.Title + (dialog.Message == null ? "" : ": " + dialog.Message), Target = dialog,

@@ -235,7 +235,8 @@ namespace Android.Gms.Ads.Identifier
 			public bool IsLimitAdTrackingEnabled { get; internal set; }
 		}
 
-		// One id per data folder, made on first use and kept with the preferences.
+		// One id per data folder, made on first use and kept with the preferences. The user's
+		// "limit ad tracking" choice is the setting ANDROID_LIMIT_AD_TRACKING (1: limited).
 		public static Info GetAdvertisingIdInfo (Context context)
 		{
 			var prefs = context.GetSharedPreferences ("gms_ads", FileCreationMode.Private);
@@ -244,7 +245,7 @@ namespace Android.Gms.Ads.Identifier
 				id = Guid.NewGuid ().ToString ();
 				prefs.Edit ().PutString ("adid", id).Commit ();
 			}
-			return new Info { Id = id };
+			return new Info { Id = id, IsLimitAdTrackingEnabled = System.Environment.GetEnvironmentVariable ("ANDROID_LIMIT_AD_TRACKING") == "1" };
 		}
 	}
 }
