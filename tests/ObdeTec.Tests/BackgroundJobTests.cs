@@ -150,16 +150,31 @@ namespace ObdeTec.Tests
             Assert.Contains("$0.50", NotificationManager.Active[ObdeTec.App.END_BILL_CYCLE_NOTIFICATION].Text);
         }
 
+        static int Logged(string text)
+        {
+            return File.ReadAllLines(Path.Combine(Application.DataDir, "logcat.txt")).Count(l => l.Contains(text));
+        }
+
         [Fact]
-        public void TheScreenAndTheLockScreensMetricBroadcastsAreRecorded()
+        public void TheServicesReceiversCheckTheEarningsOnceADayAndHandleTheScreenAndTheLockScreen()
         {
             TestPhone.NewNumber();
             BackgroundTask.StartService(TestPhone.Context);
+
+            int started = Logged("BackgroundTask Service Started");
+            TestPhone.Context.SendBroadcast(new Intent("android.intent.action.TIME_TICK"));
+            TestPhone.Context.SendBroadcast(new Intent(Intent.ActionTimeChanged));
+            Assert.Equal(started + 1, Logged("BackgroundTask Service Started"));
 
             TestPhone.Context.SendBroadcast(new Intent(Intent.ActionScreenOff));
             TestPhone.Context.SendBroadcast(new Intent(Intent.ActionScreenOn));
             TestPhone.Context.SendBroadcast(new Intent("com.jalvaria.obdetec.intent.action.METRIC")
                 .PutExtra("Key", "ad-7").PutExtra("Type", 2).PutExtra("Flags", (int)Metric.eFlags.Upload));
+
+            // An unlock shows the lock-screen message queued for it.
+            ObdeTecDatabase.Instance().SaveLockScreenMessage(new LockScreenMessage("queued", 0, null));
+            TestPhone.Context.SendBroadcast(new Intent("com.jalvaria.obdetec.intent.action.UNLOCK"));
+            Assert.Null(ObdeTecDatabase.Instance().GetNextLockScreenMessage());
 
             WaitUntil(() => ObdeTecDatabase.Instance().GetMetrics().Any(m => m.Key == AppConstants.MetricScreenOn), "the screen-on metric");
             var metrics = ObdeTecDatabase.Instance().GetMetrics();
