@@ -111,12 +111,26 @@ namespace Xamarin.Forms.Platform.Android
 		void Render (VisualElement element)
 		{
 			element.IsPlatformEnabled = true;
+			var scroll = element as IScrollViewController;
+			if (scroll != null) {
+				scroll.ScrollToRequested -= OnScrollToRequested;
+				scroll.ScrollToRequested += OnScrollToRequested;
+			}
 			var type = Registrar.Registered.GetHandlerType (element.GetType ());
 			if (type == null || renderers.ContainsKey (element))
 				return;
 			var renderer = (IVisualElementRenderer)System.Activator.CreateInstance (type);
 			renderers [element] = renderer;
 			renderer.SetElement (element);
+		}
+
+		// A scroll view scrolls at once and reports it, as the platform's does (ScrollToAsync waits).
+		static void OnScrollToRequested (object sender, ScrollToRequestedEventArgs e)
+		{
+			var scroll = (IScrollViewController)sender;
+			var to = e.Mode == ScrollToMode.Position ? new Point (e.ScrollX, e.ScrollY) : scroll.GetScrollPositionForElement ((VisualElement)e.Element, e.Position);
+			scroll.SetScrolledPosition (to.X, to.Y);
+			scroll.SendScrollFinished ();
 		}
 
 		void Drop (VisualElement element)
