@@ -182,7 +182,7 @@ namespace ObdeTec
 
         public static readonly string StrShopSaveSubText = "Save each time you shop";
 
-        public static readonly string StrPayout = "Payout";
+        public static readonly string StrPayout = "{0} payout";
         public static readonly string StrPayoutDate = "Payout Date";
         public static readonly string StrPendingCredits = "Pending credits";
         /// <summary>
