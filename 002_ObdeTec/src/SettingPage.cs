@@ -15,7 +15,7 @@ namespace ObdeTec
         /// <summary>
         /// When true, the next lock-screen change event is skipped once; see OnLockScreenChanged.
         /// </summary>
-        bool ignore = true;
+        bool ignore = false;
         bool contentSettingsEnabled = true;
         public System.Action<string> showPopupCallback;
         public System.Func<string, Task<bool>> keepSavingPrompt;
@@ -50,7 +50,7 @@ namespace ObdeTec
                 simpleSaveCheckBox = AddCheckBox(AppConstants.StrSwipeAndSave, string.Format(AppConstants.StrSimpleSaveDetail, Utils.GetStringFromAmountNoZero(amount.LockScreenCredit)), stackLayout, null);
                 // The handler is attached only after the initial Checked value is set, so loading
                 // the stored state does not run the toggle logic.
-                ignore = simpleSaveCheckBox.Checked = appData.LockScreenOn;
+                simpleSaveCheckBox.Checked = appData.LockScreenOn;
                 // Bit 0x04 of rules.Function must be set for the user to change lock-screen
                 // savings. Without it, the checkbox still shows the stored state but is read-only.
                 if (0x04 != (rules.Function & 0X04))
@@ -106,8 +106,6 @@ namespace ObdeTec
         async void OnLockScreenChanged(object sender, bool e)
         {
             // While ignore is true, exactly one change event is dropped and the flag is cleared.
-            // The constructor sets ignore to the initial lock-screen state, so if the page opens
-            // with savings on, the first toggle after that is swallowed.
             if (ignore)
             {
                 ignore = false;
