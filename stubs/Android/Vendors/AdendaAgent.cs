@@ -1,8 +1,9 @@
 // Stand-in for the lock-screen SDK's Java side (its agent, as 003's LockScreenController calls it),
 // which can't be had. There is no lock screen here: the agent keeps its settings and the opted-in
 // state in its own preferences and queues the custom content the app adds. When the host unlocks
-// the phone (Unlock), it shows the next queued item, reports the impression through the app's
-// content provider URI and sends the app's UNLOCK broadcast, as the SDK does on an unlock.
+// the phone (Unlock), it shows the clock, the weather and the next queued item, reports the
+// impression through the app's content provider URI and sends the app's UNLOCK broadcast, as the
+// SDK does on an unlock.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -78,8 +79,16 @@ namespace Sdk.Galdalix.Lockscreen
 					customContent.RemoveAt (0);
 				}
 			}
-			if (shown != null)
-				Console.WriteLine ("[lock screen] " + shown.GetString ("Message"));
+			// The clock and the weather as the app set them in its content provider rows.
+			var items = new Dictionary<string, string> ();
+			var cursor = context.ContentResolver.Query (Android.Net.Uri.Parse ("content://" + ProviderAuthority (context) + "/itemvalues"), null, null, null, null);
+			for (bool more = cursor.MoveToFirst (); more; more = cursor.MoveToNext ())
+				items [cursor.GetString (cursor.GetColumnIndex ("itemkey"))] = cursor.GetString (cursor.GetColumnIndex ("itemvalue"));
+			cursor.Close ();
+			string value;
+			string screen = (items.TryGetValue ("ShowClock", out value) && value == "off" ? "" : " " + DateTime.Now.ToString ("HH:mm"))
+				+ (items.TryGetValue ("ShowWeather", out value) && value == "on" && items.ContainsKey ("WeatherTemperature") ? " " + items ["WeatherTemperature"] + "\u00b0 " + items ["WeatherIcon"] : "");
+			Console.WriteLine ("[lock screen]" + screen + (shown != null ? " " + shown.GetString ("Message") : ""));
 
 			var values = new ContentValues ();
 			values.Put ("itemkey", "impression");
@@ -112,10 +121,12 @@ namespace Sdk.Galdalix.Lockscreen
 				this.callback = callback;
 			}
 
+			// The user's details for ad targeting are read from the app's callback on opt-in.
 			public bool StartLockscreen ()
 			{
 				callback.OnPreOptIn ();
-				Preferences (context).Edit ().PutBoolean (OptedInKey, true).Commit ();
+				Preferences (context).Edit ().PutString ("user_id", callback.UserId).PutString ("user_dob", callback.UserDob).PutString ("user_gender", callback.UserGender)
+					.PutString ("user_location", FormattableString.Invariant ($"{callback.UserLatitude},{callback.UserLongitude}")).PutBoolean (OptedInKey, true).Commit ();
 				callback.OnPostOptIn ();
 				return true;
 			}
