@@ -16,7 +16,7 @@ namespace ObdeTec.Host
 	public static class Hands
 	{
 		public const string Help = "commands: tap <name|text>, type <name> <text>, pick <name> <item>, check <name>, uncheck <name>, back, "
-			+ "answer <button>, unlock, broadcast boot|sim [number]|connectivity [off]|time|<action>, quit";
+			+ "answer <button>, fling, unlock, broadcast boot|sim [number]|connectivity [off]|time|<action>, quit";
 
 		static InputView focused;
 
@@ -57,6 +57,9 @@ namespace ObdeTec.Host
 				return null;
 			case "answer":
 				Answer (all);
+				return null;
+			case "fling":
+				Fling ();
 				return null;
 			case "unlock":
 				return Sdk.Galdalix.Lockscreen.AdendaAgent.Unlock () ? null : "the lock screen is off: nothing to unlock";
@@ -239,6 +242,18 @@ namespace ObdeTec.Host
 			var activity = Activity.Current;
 			if (activity != null)
 				activity.OnBackPressed ();
+		}
+
+		// A finger swiped up across the shown activity: a press, and its release 300 px higher
+		// 100 ms later, handed to the activity's touch handling.
+		static void Fling ()
+		{
+			var activity = Activity.Current;
+			if (activity == null)
+				throw new NotFound ("no activity is shown");
+			long now = Environment.TickCount64;
+			activity.OnTouchEvent (global::Android.Views.MotionEvent.Obtain (now, now, global::Android.Views.MotionEventActions.Down, 200, 600, 0));
+			activity.OnTouchEvent (global::Android.Views.MotionEvent.Obtain (now, now + 100, global::Android.Views.MotionEventActions.Up, 200, 300, 0));
 		}
 
 		static void Answer (string button)

@@ -23,10 +23,32 @@ namespace Android.Views
 	{
 	}
 
+	public enum MotionEventActions
+	{
+		Down = 0,
+		Up = 1,
+	}
+
 	public class MotionEvent : Java.Lang.Object
 	{
+		float x, y;
+
 		protected MotionEvent (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
+		}
+
+		MotionEvent ()
+		{
+		}
+
+		public MotionEventActions Action { get; private set; }
+		public long EventTime { get; private set; }
+		public float GetX () { return x; }
+		public float GetY () { return y; }
+
+		public static MotionEvent Obtain (long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState)
+		{
+			return new MotionEvent { Action = action, EventTime = eventTime, x = x, y = y };
 		}
 	}
 
@@ -290,13 +312,31 @@ namespace Android.Views
 
 	public class GestureDetector : Java.Lang.Object
 	{
+		readonly IOnGestureListener listener;
+		MotionEvent down;
+
 		public GestureDetector (IOnGestureListener listener)
 		{
+			this.listener = listener;
 		}
 
+		// A press, then its release: moved past the touch slop it is a fling at the speed of the
+		// move, else a tap.
 		public bool OnTouchEvent (MotionEvent e)
 		{
-			return false;
+			if (e.Action == MotionEventActions.Down) {
+				down = e;
+				return listener.OnDown (e);
+			}
+			var start = down;
+			down = null;
+			if (e.Action != MotionEventActions.Up || start == null)
+				return false;
+			float dx = e.GetX () - start.GetX (), dy = e.GetY () - start.GetY ();
+			if (dx * dx + dy * dy < 8 * 8)
+				return listener.OnSingleTapUp (e);
+			float seconds = Math.Max (1, e.EventTime - start.EventTime) / 1000f;
+			return listener.OnFling (start, e, dx / seconds, dy / seconds);
 		}
 
 		public interface IOnGestureListener : IJavaObject
