@@ -142,7 +142,7 @@ namespace Xamarin.Forms.Platform.Android
 
 		public IIsolatedStorageFile GetUserStoreForApplication ()
 		{
-			throw new NotSupportedException ("The Forms platform stand-in keeps no isolated storage.");
+			return new AppStore ();
 		}
 
 		public void OpenUriAction (Uri uri)
@@ -172,6 +172,43 @@ namespace Xamarin.Forms.Platform.Android
 		public SizeRequest GetNativeSize (VisualElement view, double widthConstraint, double heightConstraint)
 		{
 			return new SizeRequest (Size.Zero);
+		}
+	}
+
+	// The app's isolated storage (Forms keeps its image cache there): a folder in the phone's storage.
+	class AppStore : IIsolatedStorageFile
+	{
+		readonly string root = global::Android.App.Application.Folder ("isolated");
+
+		public Task CreateDirectoryAsync (string path)
+		{
+			Directory.CreateDirectory (Path.Combine (root, path));
+			return Task.CompletedTask;
+		}
+
+		public Task<bool> GetDirectoryExistsAsync (string path)
+		{
+			return Task.FromResult (Directory.Exists (Path.Combine (root, path)));
+		}
+
+		public Task<bool> GetFileExistsAsync (string path)
+		{
+			return Task.FromResult (File.Exists (Path.Combine (root, path)));
+		}
+
+		public Task<DateTimeOffset> GetLastWriteTimeAsync (string path)
+		{
+			return Task.FromResult (new DateTimeOffset (File.GetLastWriteTimeUtc (Path.Combine (root, path))));
+		}
+
+		public Task<Stream> OpenFileAsync (string path, FileMode mode, FileAccess access)
+		{
+			return OpenFileAsync (path, mode, access, FileShare.Read);
+		}
+
+		public Task<Stream> OpenFileAsync (string path, FileMode mode, FileAccess access, FileShare share)
+		{
+			return Task.FromResult<Stream> (new FileStream (Path.Combine (root, path), mode, access, share));
 		}
 	}
 
