@@ -90,6 +90,7 @@ namespace ObdeTec
 			// The version row is greyed and has no separator after it, since it is the last row.
 			appVersion = AddItem (AppConstants.StrAppVersion, App.AppVersion + " " + App.AppBuildVersion, true);
 			items.Children.Add (appVersion);
+			appVersion.GestureRecognizers.Add (gestureRecognizer);
 
 			// Sets the back button title shown on pages pushed from here.
 			NavigationPage.SetBackButtonTitle (this, AppConstants.StrAppBarBack);
