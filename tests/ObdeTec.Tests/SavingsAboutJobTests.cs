@@ -1,0 +1,83 @@
+// Jobs: savings history and its breakdowns, the About page's rows and its debug page, the web
+// pages; each run as a user on a new phone through the phone stand-in.
+using System;
+using Xunit;
+
+namespace ObdeTec.Tests
+{
+    public class SavingsAboutJobTests : IClassFixture<ServerFixture>
+    {
+        readonly ServerFixture server;
+
+        public SavingsAboutJobTests(ServerFixture server)
+        {
+            this.server = server;
+        }
+
+        static void Onboard(HostDriver phone)
+        {
+            foreach (string line in new[] { "check checkTerms", "tap \"Accept All\"", "pick dob 1980-05-01", "tap Female",
+                "type zipcode 94105", "pick maritalStatus Married", "pick income $50,000", "tap childrenNoRadio", "tap Submit", "tap \"Get Started\"" })
+                phone.Send(line);
+        }
+
+        [Fact]
+        public void The_savings_link_lists_the_period_and_opens_its_breakdown_and_shop_savings()
+        {
+            using (var phone = new HostDriver(server.Url, "jalvaria://deeplink.example/savings", "5551300001"))
+            {
+                Onboard(phone);
+                string screen = phone.WaitFor("/ SavingsPage", 240);
+                Assert.Contains("label totalLabel \"$0.00\"", screen);
+                Assert.Contains("\\nin progress\" (tap)", screen);
+                phone.Send("tap \"in progress\"");
+                screen = phone.WaitFor("/ SavingsBreakdownPage", 120);
+                Assert.Contains("label \"Answer & Save\"", screen);
+                phone.Send("tap \"Shop & Save\"");
+                screen = phone.WaitFor("/ ShopAndSaveSavingsPage", 120);
+                Assert.Contains("label \"Card Linked Offers\"", screen);
+                Assert.Contains("label \"Groupon\"", screen);
+            }
+        }
+
+        [Fact]
+        public void About_opens_the_faq_page_and_ten_taps_on_the_version_open_the_debug_page_that_adds_ten_swipes()
+        {
+            using (var phone = new HostDriver(server.Url, null, "5551300002"))
+            {
+                Onboard(phone);
+                phone.Send("tap action_bar_button_settings.png");
+                phone.Send("tap FAQs");
+                string screen = phone.WaitFor("/ WebViewPage \"FAQs\"", 240);
+                Assert.Contains("web browser \"http://m.northwindwireless.example/apps/obdetec/faqs.html\"", screen);
+                phone.Send("back");
+                for (int i = 0; i < 10; i++)
+                    phone.Send("tap \"App Version\"");
+                Assert.Contains("label label \"Swipes=0\"", phone.WaitFor("/ DebugPage", 120));
+                phone.Send("tap \"Add 10 swipes\"");
+                phone.WaitFor("label label \"Swipes=10\"", 120);
+            }
+        }
+
+        [Fact]
+        public void With_no_network_the_web_page_shows_its_title_and_the_error_text()
+        {
+            string network = Environment.GetEnvironmentVariable("ANDROID_NETWORK");
+            Environment.SetEnvironmentVariable("ANDROID_NETWORK", "none");
+            try
+            {
+                using (var phone = new HostDriver(server.Url, null, "5551300003"))
+                {
+                    phone.Send("tap termsConditions");
+                    string screen = phone.WaitFor("/ WebViewPage \"Terms & Conditions\"", 180);
+                    Assert.Contains("label errorLabel \"Unable to load page. Please check your connection and try again.\"", screen);
+                    Assert.DoesNotContain("web browser", screen);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ANDROID_NETWORK", network);
+            }
+        }
+    }
+}
