@@ -19,7 +19,7 @@ namespace ObdeTec.Android
 		public async Task<WeatherData> GetWeather (double lat, double lng)
 		{
 			string baseUrl = Environment.GetEnvironmentVariable ("OBDETEC_SERVICE_URL") ?? DefaultBaseUrl;
-			string url = string.Format (CultureInfo.InvariantCulture, "{0}/data/2.5/weather?lat={1}&lon={2}", baseUrl.TrimEnd ('/'), lat, lng);
+			string url = string.Format (CultureInfo.InvariantCulture, "{0}/data/2.5/weather?lat={1}&lon={2}&units=imperial", baseUrl.TrimEnd ('/'), lat, lng);
 			using (var client = new HttpClient ()) {
 				string json = await client.GetStringAsync (url);
 				return JsonConvert.DeserializeObject<WeatherData> (json);
