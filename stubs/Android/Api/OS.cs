@@ -60,7 +60,7 @@ namespace Android.OS
 				Post (action);
 		}
 
-		Action Next (bool wait, CancellationToken token)
+		Action Next (CancellationToken token)
 		{
 			lock (queue) {
 				while (true) {
@@ -73,26 +73,12 @@ namespace Android.OS
 						queue.Remove (first);
 						return first.Item3;
 					}
-					if (!wait || token.IsCancellationRequested)
+					if (token.IsCancellationRequested)
 						return null;
 					int ms = first == null ? 200 : (int)Math.Min (200, first.Item1 - now);
 					Monitor.Wait (queue, Math.Max (1, ms));
 				}
 			}
-		}
-
-		// The host's pump: runs every queued action that is due, on the calling thread, which
-		// becomes the UI thread. Returns how many ran.
-		public int RunPending ()
-		{
-			Attach ();
-			int n = 0;
-			Action a;
-			while ((a = Next (false, CancellationToken.None)) != null) {
-				Invoke (a);
-				n++;
-			}
-			return n;
 		}
 
 		// Pumps on the calling thread until the token is cancelled.
@@ -101,7 +87,7 @@ namespace Android.OS
 			Attach ();
 			using (token.Register (() => { lock (queue) Monitor.PulseAll (queue); })) {
 				while (!token.IsCancellationRequested) {
-					var a = Next (true, token);
+					var a = Next (token);
 					if (a != null)
 						Invoke (a);
 				}
