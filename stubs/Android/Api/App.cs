@@ -71,7 +71,6 @@ namespace Android.App
 		public string[] Categories { get; set; }
 		public string DataScheme { get; set; }
 		public string DataHost { get; set; }
-		public string DataPath { get; set; }
 		public int Priority { get; set; }
 	}
 
@@ -149,13 +148,6 @@ namespace Android.App
 					yield return t;
 			}
 		}
-
-		// The host's start: opens the activity marked MainLauncher, as the launcher icon does.
-		public static void LaunchMain ()
-		{
-			var main = AppTypes ().First (t => t.GetCustomAttribute<ActivityAttribute> () != null && t.GetCustomAttribute<ActivityAttribute> ().MainLauncher);
-			Context.StartActivity (new Intent (Context, main).SetAction ("android.intent.action.MAIN"));
-		}
 	}
 
 	public class ActionBar : Java.Lang.Object
@@ -213,10 +205,6 @@ namespace Android.App
 		public Window Window { get; private set; }
 		public View CurrentFocus { get; set; }
 		public Result ResultCode { get; private set; }
-
-		public bool IsFinishing {
-			get { return finished; }
-		}
 
 		public string Title {
 			get { return title.Text; }
@@ -552,7 +540,7 @@ namespace Android.App
 	// (Answer with a button's text); the button's handler then runs on the UI thread.
 	public class AlertDialog : Dialog
 	{
-		public const int ButtonPositive = -1, ButtonNegative = -2, ButtonNeutral = -3;
+		public const int ButtonPositive = -1, ButtonNegative = -2;
 		static readonly List<AlertDialog> showing = new List<AlertDialog> ();
 		readonly SortedDictionary<int, Tuple<string, EventHandler<DialogClickEventArgs>>> buttons = new SortedDictionary<int, Tuple<string, EventHandler<DialogClickEventArgs>>> ();
 
@@ -643,7 +631,6 @@ namespace Android.App
 			public Builder SetView (View view) { dialog.SetView (view); return this; }
 			public Builder SetPositiveButton (string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton (ButtonPositive, text, handler); return this; }
 			public Builder SetNegativeButton (string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton (ButtonNegative, text, handler); return this; }
-			public Builder SetNeutralButton (string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton (ButtonNeutral, text, handler); return this; }
 
 			public AlertDialog Create ()
 			{
@@ -799,11 +786,6 @@ namespace Android.App
 			return new PendingIntent (context, 1, requestCode, intent);
 		}
 
-		public static PendingIntent GetService (Context context, int requestCode, Intent intent, PendingIntentFlags flags)
-		{
-			return new PendingIntent (context, 2, requestCode, intent);
-		}
-
 		// Same target as Android matches them: kind, request code, action and component.
 		internal bool SameAs (PendingIntent other)
 		{
@@ -815,10 +797,8 @@ namespace Android.App
 		{
 			if (kind == 0)
 				context.StartActivity (intent.AddFlags (ActivityFlags.NewTask));
-			else if (kind == 1)
-				context.SendBroadcast (intent);
 			else
-				context.StartService (intent);
+				context.SendBroadcast (intent);
 		}
 	}
 
