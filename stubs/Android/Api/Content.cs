@@ -367,7 +367,6 @@ namespace Android.Content
 		bool Contains (string key);
 		string GetString (string key, string defValue);
 		long GetLong (string key, long defValue);
-		int GetInt (string key, int defValue);
 		bool GetBoolean (string key, bool defValue);
 		ISharedPreferencesEditor Edit ();
 	}
@@ -376,11 +375,9 @@ namespace Android.Content
 	{
 		ISharedPreferencesEditor PutString (string key, string value);
 		ISharedPreferencesEditor PutLong (string key, long value);
-		ISharedPreferencesEditor PutInt (string key, int value);
 		ISharedPreferencesEditor PutBoolean (string key, bool value);
 		ISharedPreferencesEditor Remove (string key);
 		bool Commit ();
-		void Apply ();
 	}
 
 	// One preferences file per name, as JSON under <data>/shared_prefs.
@@ -423,7 +420,6 @@ namespace Android.Content
 		public bool Contains (string key) { lock (values) return values.ContainsKey (key); }
 		public string GetString (string key, string defValue) { return Get (key, defValue); }
 		public long GetLong (string key, long defValue) { return Get (key, defValue); }
-		public int GetInt (string key, int defValue) { return Get (key, defValue); }
 		public bool GetBoolean (string key, bool defValue) { return Get (key, defValue); }
 
 		public ISharedPreferencesEditor Edit ()
@@ -443,7 +439,6 @@ namespace Android.Content
 
 			public ISharedPreferencesEditor PutString (string key, string value) { changes [key] = value; return this; }
 			public ISharedPreferencesEditor PutLong (string key, long value) { changes [key] = value; return this; }
-			public ISharedPreferencesEditor PutInt (string key, int value) { changes [key] = value; return this; }
 			public ISharedPreferencesEditor PutBoolean (string key, bool value) { changes [key] = value; return this; }
 			public ISharedPreferencesEditor Remove (string key) { changes [key] = null; return this; }
 
@@ -459,11 +454,6 @@ namespace Android.Content
 					File.WriteAllText (prefs.path, JsonSerializer.Serialize (prefs.values));
 				}
 				return true;
-			}
-
-			public void Apply ()
-			{
-				Commit ();
 			}
 		}
 	}
@@ -489,12 +479,6 @@ namespace Android.Content
 		{
 			lock (observers)
 				observers.Add (Tuple.Create (uri.ToString (), notifyForDescendents, observer));
-		}
-
-		public void UnregisterContentObserver (ContentObserver observer)
-		{
-			lock (observers)
-				observers.RemoveAll (t => t.Item3 == observer);
 		}
 
 		public void NotifyChange (Android.Net.Uri uri, ContentObserver observer)
