@@ -65,11 +65,6 @@ namespace Android.Graphics
 		public static Color Transparent {
 			get { return new Color (0, 0, 0, 0); }
 		}
-
-		public int ToArgb ()
-		{
-			return (A << 24) | (R << 16) | (G << 8) | B;
-		}
 	}
 
 	public class Paint : Java.Lang.Object
