@@ -85,7 +85,6 @@ namespace Android.Util
 		public static int Verbose (string tag, string msg) { return Write ("V", tag, msg); }
 		public static int Debug (string tag, string msg) { return Write ("D", tag, msg); }
 		public static int Info (string tag, string msg) { return Write ("I", tag, msg); }
-		public static int Warn (string tag, string msg) { return Write ("W", tag, msg); }
 		public static int Error (string tag, string msg) { return Write ("E", tag, msg); }
 	}
 }
@@ -214,14 +213,9 @@ namespace Android.Webkit
 	public class WebSettings : Java.Lang.Object
 	{
 		public bool AllowFileAccess { get; set; }
-		public bool JavaScriptEnabled { get; set; }
 	}
 
 	public class WebChromeClient : Java.Lang.Object
-	{
-	}
-
-	public class WebViewClient : Java.Lang.Object
 	{
 	}
 
@@ -257,7 +251,6 @@ namespace Android.Webkit
 		}
 
 		public void SetWebChromeClient (WebChromeClient client) { }
-		public void SetWebViewClient (WebViewClient client) { }
 	}
 }
 
