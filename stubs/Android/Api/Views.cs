@@ -56,7 +56,6 @@ namespace Android.Views
 	{
 		readonly ViewTreeObserver observer = new ViewTreeObserver ();
 		ViewStates visibility;
-		IOnClickListener clickListener;
 
 		public View (Context context)
 		{
@@ -95,7 +94,6 @@ namespace Android.Views
 		public int Width { get; set; }
 		public float TranslationY { get; set; }
 		public float Y { get; private set; }
-		public object Tag { get; set; }
 		internal bool WillNotDraw { get; private set; }
 
 		public ViewTreeObserver ViewTreeObserver {
@@ -142,11 +140,6 @@ namespace Android.Views
 					c.DispatchAttached (attached);
 		}
 
-		public void SetOnClickListener (IOnClickListener listener)
-		{
-			clickListener = listener;
-		}
-
 		public void SetOnTouchListener (IOnTouchListener listener)
 		{
 		}
@@ -154,12 +147,10 @@ namespace Android.Views
 		// The host's tap.
 		public virtual bool PerformClick ()
 		{
-			if (clickListener != null)
-				clickListener.OnClick (this);
 			var click = Click;
 			if (click != null)
 				click (this, EventArgs.Empty);
-			return click != null || clickListener != null;
+			return click != null;
 		}
 
 		public void SetY (float y)
