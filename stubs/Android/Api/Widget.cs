@@ -168,9 +168,6 @@ namespace Android.Widget
 
 		public interface IOnSeekBarChangeListener : IJavaObject
 		{
-			void OnProgressChanged (SeekBar seekBar, int progress, bool fromUser);
-			void OnStartTrackingTouch (SeekBar seekBar);
-			void OnStopTrackingTouch (SeekBar seekBar);
 		}
 	}
 
