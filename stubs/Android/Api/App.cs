@@ -20,21 +20,17 @@ namespace Android.App
 	{
 		Canceled = 0,
 		Ok = -1,
-		FirstUser = 1,
 	}
 
 	public enum StartCommandResult
 	{
 		Sticky = 1,
 		NotSticky = 2,
-		RedeliverIntent = 3,
 	}
 
 	[Flags]
 	public enum StartCommandFlags
 	{
-		Redelivery = 1,
-		Retry = 2,
 	}
 
 	[AttributeUsage (AttributeTargets.Class)]
@@ -648,7 +644,6 @@ namespace Android.App
 	[Flags]
 	public enum NotificationFlags
 	{
-		OngoingEvent = 2,
 		AutoCancel = 16,
 		NoClear = 32,
 		HighPriority = 128,
@@ -757,8 +752,6 @@ namespace Android.App
 	public enum PendingIntentFlags
 	{
 		OneShot = 0x40000000,
-		NoCreate = 0x20000000,
-		CancelCurrent = 0x10000000,
 		UpdateCurrent = 0x8000000,
 	}
 
@@ -805,7 +798,6 @@ namespace Android.App
 	public enum AlarmType
 	{
 		RtcWakeup = 0,
-		Rtc = 1,
 	}
 
 	// Fires each pending intent on the UI thread when its time (Unix milliseconds) comes; setting

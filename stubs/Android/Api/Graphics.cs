@@ -10,7 +10,6 @@ namespace Android.Graphics
 	{
 		Normal = 0,
 		Bold = 1,
-		Italic = 2,
 	}
 
 	[Flags]

@@ -22,7 +22,6 @@ namespace Java.Util
 		HourOfDay = 11,
 		Minute = 12,
 		Second = 13,
-		Millisecond = 14,
 	}
 
 	// Local time, with TimeInMillis in Unix milliseconds.

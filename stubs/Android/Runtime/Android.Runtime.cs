@@ -16,7 +16,6 @@ namespace Android.Runtime
 	{
 		DoNotTransfer = 0,
 		TransferLocalRef = 1,
-		TransferGlobalRef = 2,
 	}
 
 	[AttributeUsage (AttributeTargets.All, AllowMultiple = false)]
