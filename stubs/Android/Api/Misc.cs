@@ -36,8 +36,6 @@ namespace Android.Util
 {
 	public interface IAttributeSet : IJavaObject
 	{
-		int AttributeCount { get; }
-		string GetAttributeValue (string ns, string name);
 	}
 
 	public class Pair : Java.Lang.Object

@@ -249,15 +249,6 @@ namespace Android.Views
 				var a = element.Attributes ().FirstOrDefault (x => x.Name.LocalName == name);
 				return a == null ? null : a.Value;
 			}
-
-			public int AttributeCount {
-				get { return element.Attributes ().Count (); }
-			}
-
-			public string GetAttributeValue (string ns, string name)
-			{
-				return Get (name);
-			}
 		}
 	}
 }
