@@ -1,43 +1,27 @@
 // Stand-in for XLabs.Ioc (not served): the resolver that 003's FormsActivity sets up once per process.
+// Nothing resolves through it, so the container keeps no registrations.
 using System;
-using System.Collections.Generic;
 
 namespace XLabs.Ioc
 {
 	public interface IResolver
 	{
-		T Resolve<T>() where T : class;
 	}
 
 	public class SimpleContainer
 	{
-		readonly Dictionary<Type, Func<IResolver, object>> factories = new Dictionary<Type, Func<IResolver, object>>();
-
 		public SimpleContainer Register<T>(Func<IResolver, T> func) where T : class
 		{
-			factories[typeof(T)] = r => func(r);
 			return this;
 		}
 
 		public IResolver GetResolver()
 		{
-			return new ContainerResolver(factories);
+			return new ContainerResolver();
 		}
 
 		class ContainerResolver : IResolver
 		{
-			readonly Dictionary<Type, Func<IResolver, object>> factories;
-
-			public ContainerResolver(Dictionary<Type, Func<IResolver, object>> factories)
-			{
-				this.factories = factories;
-			}
-
-			public T Resolve<T>() where T : class
-			{
-				Func<IResolver, object> func;
-				return factories.TryGetValue(typeof(T), out func) ? (T)func(this) : null;
-			}
 		}
 	}
 
