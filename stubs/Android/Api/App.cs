@@ -148,17 +148,12 @@ namespace Android.App
 
 	public class ActionBar : Java.Lang.Object
 	{
-		public int Icon { get; private set; }
-		public bool HomeButtonEnabled { get; private set; }
-
 		public void SetIcon (int resId)
 		{
-			Icon = resId;
 		}
 
 		public void SetHomeButtonEnabled (bool enabled)
 		{
-			HomeButtonEnabled = enabled;
 		}
 	}
 
@@ -200,7 +195,6 @@ namespace Android.App
 		public ActionBar ActionBar { get; private set; }
 		public Window Window { get; private set; }
 		public View CurrentFocus { get; set; }
-		public Result ResultCode { get; private set; }
 
 		public string Title {
 			get { return title.Text; }
@@ -277,7 +271,6 @@ namespace Android.App
 
 		public void SetResult (Result resultCode)
 		{
-			ResultCode = resultCode;
 		}
 
 		internal void RequestPermissions (string[] permissions, int requestCode)
@@ -653,7 +646,6 @@ namespace Android.App
 	{
 		public NotificationFlags Flags;
 		public PendingIntent ContentIntent;
-		public int Icon;
 		public string Title { get; internal set; }
 		public string Text { get; internal set; }
 
@@ -682,7 +674,7 @@ namespace Android.App
 			public Builder SetContentIntent (PendingIntent intent) { n.ContentIntent = intent; return this; }
 			public Builder SetContentTitle (string title) { n.Title = title; return this; }
 			public Builder SetContentText (string text) { n.Text = text; return this; }
-			public Builder SetSmallIcon (int icon) { n.Icon = icon; return this; }
+			public Builder SetSmallIcon (int icon) { return this; }
 
 			public Builder SetAutoCancel (bool autoCancel)
 			{

@@ -227,14 +227,13 @@ namespace Android.Content
 
 		public string Action { get; set; }
 		public Android.Net.Uri Data { get; set; }
-		public string Package { get; private set; }
 		public string Type { get; private set; }
 		public ActivityFlags Flags { get; set; }
 		public ComponentName Component { get; set; }
 
 		public Intent SetAction (string action) { Action = action; return this; }
 		public Intent SetData (Android.Net.Uri data) { Data = data; return this; }
-		public Intent SetPackage (string package) { Package = package; return this; }
+		public Intent SetPackage (string package) { return this; }
 		public Intent SetType (string type) { Type = type; return this; }
 		public Intent AddCategory (string category) { categories.Add (category); return this; }
 		public Intent AddFlags (ActivityFlags flags) { Flags |= flags; return this; }

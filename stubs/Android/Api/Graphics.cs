@@ -198,10 +198,7 @@ namespace Android.Text.Style
 	{
 		public TypefaceSpan (string family)
 		{
-			Family = family;
 		}
-
-		public string Family { get; private set; }
 
 		public virtual void UpdateDrawState (Android.Text.TextPaint ds) { }
 		public virtual void UpdateMeasureState (Android.Text.TextPaint paint) { }

@@ -181,13 +181,9 @@ namespace Android.Gms.Location
 	{
 		public const int PriorityBalancedPowerAccuracy = 102;
 
-		public int Priority { get; private set; }
-		public long Interval { get; private set; }
-		public long FastestInterval { get; private set; }
-
-		public LocationRequest SetPriority (int priority) { Priority = priority; return this; }
-		public LocationRequest SetInterval (long millis) { Interval = millis; return this; }
-		public LocationRequest SetFastestInterval (long millis) { FastestInterval = millis; return this; }
+		public LocationRequest SetPriority (int priority) { return this; }
+		public LocationRequest SetInterval (long millis) { return this; }
+		public LocationRequest SetFastestInterval (long millis) { return this; }
 	}
 
 	public interface IFusedLocationProviderApi : IJavaObject

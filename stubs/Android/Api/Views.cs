@@ -94,7 +94,6 @@ namespace Android.Views
 		public int Width { get; set; }
 		public float TranslationY { get; set; }
 		public float Y { get; private set; }
-		internal bool WillNotDraw { get; private set; }
 
 		public ViewTreeObserver ViewTreeObserver {
 			get { return observer; }
@@ -160,7 +159,6 @@ namespace Android.Views
 
 		public void SetWillNotDraw (bool willNotDraw)
 		{
-			WillNotDraw = willNotDraw;
 		}
 
 		public void Invalidate ()

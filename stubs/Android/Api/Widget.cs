@@ -21,7 +21,6 @@ namespace Android.Widget
 		public float TextSize { get; set; }
 		public PaintFlags PaintFlags { get; set; }
 		public TextUtils.TruncateAt Ellipsize { get; set; }
-		public int MaxLines { get; private set; }
 		public Color TextColor { get; private set; }
 
 		public Java.Lang.ICharSequence TextFormatted {
@@ -41,7 +40,6 @@ namespace Android.Widget
 
 		public void SetMaxLines (int maxlines)
 		{
-			MaxLines = maxlines;
 		}
 
 		public void SetTextColor (Color color)
@@ -63,34 +61,10 @@ namespace Android.Widget
 
 	public abstract class CompoundButton : Button
 	{
-		bool isChecked;
-
 		protected CompoundButton (Context context) : base (context) { }
 		protected CompoundButton (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
 
-		public class CheckedChangeEventArgs : EventArgs
-		{
-			public CheckedChangeEventArgs (bool isChecked)
-			{
-				IsChecked = isChecked;
-			}
-
-			public bool IsChecked { get; private set; }
-		}
-
-		public event EventHandler<CheckedChangeEventArgs> CheckedChange;
-
-		public bool Checked {
-			get { return isChecked; }
-			set {
-				if (isChecked == value)
-					return;
-				isChecked = value;
-				var h = CheckedChange;
-				if (h != null)
-					h (this, new CheckedChangeEventArgs (value));
-			}
-		}
+		public bool Checked { get; set; }
 
 		// A tap toggles the check, as on the phone.
 		public override bool PerformClick ()
