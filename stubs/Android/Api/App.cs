@@ -20,21 +20,17 @@ namespace Android.App
 	{
 		Canceled = 0,
 		Ok = -1,
-		FirstUser = 1,
 	}
 
 	public enum StartCommandResult
 	{
 		Sticky = 1,
 		NotSticky = 2,
-		RedeliverIntent = 3,
 	}
 
 	[Flags]
 	public enum StartCommandFlags
 	{
-		Redelivery = 1,
-		Retry = 2,
 	}
 
 	[AttributeUsage (AttributeTargets.Class)]
@@ -71,7 +67,6 @@ namespace Android.App
 		public string[] Categories { get; set; }
 		public string DataScheme { get; set; }
 		public string DataHost { get; set; }
-		public string DataPath { get; set; }
 		public int Priority { get; set; }
 	}
 
@@ -149,28 +144,16 @@ namespace Android.App
 					yield return t;
 			}
 		}
-
-		// The host's start: opens the activity marked MainLauncher, as the launcher icon does.
-		public static void LaunchMain ()
-		{
-			var main = AppTypes ().First (t => t.GetCustomAttribute<ActivityAttribute> () != null && t.GetCustomAttribute<ActivityAttribute> ().MainLauncher);
-			Context.StartActivity (new Intent (Context, main).SetAction ("android.intent.action.MAIN"));
-		}
 	}
 
 	public class ActionBar : Java.Lang.Object
 	{
-		public int Icon { get; private set; }
-		public bool HomeButtonEnabled { get; private set; }
-
 		public void SetIcon (int resId)
 		{
-			Icon = resId;
 		}
 
 		public void SetHomeButtonEnabled (bool enabled)
 		{
-			HomeButtonEnabled = enabled;
 		}
 	}
 
@@ -212,11 +195,6 @@ namespace Android.App
 		public ActionBar ActionBar { get; private set; }
 		public Window Window { get; private set; }
 		public View CurrentFocus { get; set; }
-		public Result ResultCode { get; private set; }
-
-		public bool IsFinishing {
-			get { return finished; }
-		}
 
 		public string Title {
 			get { return title.Text; }
@@ -293,7 +271,6 @@ namespace Android.App
 
 		public void SetResult (Result resultCode)
 		{
-			ResultCode = resultCode;
 		}
 
 		internal void RequestPermissions (string[] permissions, int requestCode)
@@ -552,7 +529,7 @@ namespace Android.App
 	// (Answer with a button's text); the button's handler then runs on the UI thread.
 	public class AlertDialog : Dialog
 	{
-		public const int ButtonPositive = -1, ButtonNegative = -2, ButtonNeutral = -3;
+		public const int ButtonPositive = -1, ButtonNegative = -2;
 		static readonly List<AlertDialog> showing = new List<AlertDialog> ();
 		readonly SortedDictionary<int, Tuple<string, EventHandler<DialogClickEventArgs>>> buttons = new SortedDictionary<int, Tuple<string, EventHandler<DialogClickEventArgs>>> ();
 
@@ -643,7 +620,6 @@ namespace Android.App
 			public Builder SetView (View view) { dialog.SetView (view); return this; }
 			public Builder SetPositiveButton (string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton (ButtonPositive, text, handler); return this; }
 			public Builder SetNegativeButton (string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton (ButtonNegative, text, handler); return this; }
-			public Builder SetNeutralButton (string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton (ButtonNeutral, text, handler); return this; }
 
 			public AlertDialog Create ()
 			{
@@ -661,7 +637,6 @@ namespace Android.App
 	[Flags]
 	public enum NotificationFlags
 	{
-		OngoingEvent = 2,
 		AutoCancel = 16,
 		NoClear = 32,
 		HighPriority = 128,
@@ -671,7 +646,6 @@ namespace Android.App
 	{
 		public NotificationFlags Flags;
 		public PendingIntent ContentIntent;
-		public int Icon;
 		public string Title { get; internal set; }
 		public string Text { get; internal set; }
 
@@ -700,7 +674,7 @@ namespace Android.App
 			public Builder SetContentIntent (PendingIntent intent) { n.ContentIntent = intent; return this; }
 			public Builder SetContentTitle (string title) { n.Title = title; return this; }
 			public Builder SetContentText (string text) { n.Text = text; return this; }
-			public Builder SetSmallIcon (int icon) { n.Icon = icon; return this; }
+			public Builder SetSmallIcon (int icon) { return this; }
 
 			public Builder SetAutoCancel (bool autoCancel)
 			{
@@ -770,8 +744,6 @@ namespace Android.App
 	public enum PendingIntentFlags
 	{
 		OneShot = 0x40000000,
-		NoCreate = 0x20000000,
-		CancelCurrent = 0x10000000,
 		UpdateCurrent = 0x8000000,
 	}
 
@@ -799,11 +771,6 @@ namespace Android.App
 			return new PendingIntent (context, 1, requestCode, intent);
 		}
 
-		public static PendingIntent GetService (Context context, int requestCode, Intent intent, PendingIntentFlags flags)
-		{
-			return new PendingIntent (context, 2, requestCode, intent);
-		}
-
 		// Same target as Android matches them: kind, request code, action and component.
 		internal bool SameAs (PendingIntent other)
 		{
@@ -815,17 +782,14 @@ namespace Android.App
 		{
 			if (kind == 0)
 				context.StartActivity (intent.AddFlags (ActivityFlags.NewTask));
-			else if (kind == 1)
-				context.SendBroadcast (intent);
 			else
-				context.StartService (intent);
+				context.SendBroadcast (intent);
 		}
 	}
 
 	public enum AlarmType
 	{
 		RtcWakeup = 0,
-		Rtc = 1,
 	}
 
 	// Fires each pending intent on the UI thread when its time (Unix milliseconds) comes; setting

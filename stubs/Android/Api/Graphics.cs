@@ -10,7 +10,6 @@ namespace Android.Graphics
 	{
 		Normal = 0,
 		Bold = 1,
-		Italic = 2,
 	}
 
 	[Flags]
@@ -64,11 +63,6 @@ namespace Android.Graphics
 
 		public static Color Transparent {
 			get { return new Color (0, 0, 0, 0); }
-		}
-
-		public int ToArgb ()
-		{
-			return (A << 24) | (R << 16) | (G << 8) | B;
 		}
 	}
 
@@ -204,10 +198,7 @@ namespace Android.Text.Style
 	{
 		public TypefaceSpan (string family)
 		{
-			Family = family;
 		}
-
-		public string Family { get; private set; }
 
 		public virtual void UpdateDrawState (Android.Text.TextPaint ds) { }
 		public virtual void UpdateMeasureState (Android.Text.TextPaint paint) { }
