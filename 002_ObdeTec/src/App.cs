@@ -215,7 +215,8 @@ namespace ObdeTec
 
         public async Task NavigateToAsync()
         {
-            if (App.RequestNavigateToPage != null)
+            // Handled only over MainPage: the terms, survey, intro and error roots leave it set.
+            if (App.RequestNavigateToPage != null && MainPage.Navigation.NavigationStack[0].GetType() == typeof(MainPage))
             {
                 // Matching uses Contains, so branch order matters. A request is matched against
                 // "/main" first, and any string containing it goes here even if it also names
