@@ -133,13 +133,17 @@ namespace ObdeTec.Tests
         [Fact]
         public void A_deep_link_waits_through_onboarding_then_opens_its_page()
         {
-            using (var phone = new HostDriver(server.Url, "jalvaria://deeplink.example/savings", "5551230904"))
+            using (var phone = new HostDriver(server.Url, "jalvaria://deeplink.example/shopandsave", "5551230904"))
             {
-                AcceptTerms(phone);
+                phone.WaitFor("/ TermConditionsAcceptPage");
+                phone.Send("check checkTerms");
+                Assert.Contains("/ TermConditionsAcceptPage", phone.WaitFor("checkbox checkTerms [x]"));
+                phone.Send("tap acceptButton");
                 AnswerSurvey(phone);
                 phone.WaitFor("/ PageIntroContent");
+                Assert.DoesNotContain("ShopAndSaveGrouponPage", phone.Output);
                 phone.Send("tap \"Get Started\"");
-                phone.WaitFor("/ SavingsPage");
+                phone.WaitFor("/ ShopAndSaveGrouponPage");
                 phone.Send("back");
                 phone.WaitFor("/ MainPage");
             }
