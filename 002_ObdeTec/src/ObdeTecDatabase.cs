@@ -819,7 +819,7 @@ namespace ObdeTec
                 database.Insert(profileTable);
 
                 var limitsTable = new ObdeTec.Data.LimitsTable();
-                database.Insert(limitsTable);
+                database.InsertOrReplace(limitsTable);
             }
         }
 

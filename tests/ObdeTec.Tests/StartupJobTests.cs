@@ -108,6 +108,27 @@ namespace ObdeTec.Tests
         }
 
         [Fact]
+        public async Task A_returning_customers_unlocks_reach_the_backends_limit_record()
+        {
+            const long number = 5551230905;
+            await ServerProfile(number, p => p.TCAccepedVersion = 1);
+
+            using (var phone = new HostDriver(server.Url, line1Number: number.ToString()))
+            {
+                AcceptTerms(phone);
+                AnswerSurvey(phone);
+                phone.Send("tap \"Get Started\"");
+                phone.WaitFor("/ MainPage");
+                phone.Send("unlock");
+                phone.Send("unlock");
+                phone.Send("broadcast boot");
+                for (int i = 0; i < 600 && (await Limit.Get()).SwipesPerSwipeMinutesCounter != 2; i++)
+                    await Task.Delay(100);
+                Assert.Equal(2, (await Limit.Get()).SwipesPerSwipeMinutesCounter);
+            }
+        }
+
+        [Fact]
         public async Task The_servers_subscriber_state_shows_its_notice_after_the_terms()
         {
             const long nonCarrier = 5551230903, prepaid = 5551230902;
