@@ -15,6 +15,7 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace ObdeTec.Server
 {
@@ -47,6 +48,7 @@ namespace ObdeTec.Server
             server.secret = config["OBDETEC_SERVER_SECRET"] ?? "YOUR_ENCODED_MASTER_KEY";
             server.analyticsKey = config["OBDETEC_SERVER_ANALYTICS_KEY"] ?? "YOUR_ANALYTICS_API_KEY";
             server.store = new Store(Path.Combine(AppContext.BaseDirectory, "seed.json"), config["OBDETEC_SERVER_DATA"]);
+            builder.Services.AddSingleton(server.store);
             var app = builder.Build();
             server.Map(app);
             return app;
@@ -277,13 +279,26 @@ namespace ObdeTec.Server
                 p.Profile["startDate"] = now;
                 p.Profile["serverEarningsEndDate"] = now;
             }
-            int months = (int)store.Seed["earningsPeriodMonths"];
-            DateTime start = DateTime.FromFileTimeUtc((long)p.Profile["startDate"]);
-            DateTime end = DateTime.FromFileTimeUtc((long)p.Profile["serverEarningsEndDate"]);
-            for (int i = 1; end <= DateTime.UtcNow; i++)
-                end = start.AddMonths(months * i);
-            p.Profile["serverEarningsEndDate"] = end.ToFileTimeUtc();
+            p.Profile["serverEarningsEndDate"] = Bound(p.Profile, Period(p.Profile, DateTime.UtcNow)).ToFileTimeUtc();
             return p.Profile;
+        }
+
+        /// <summary>
+        /// The bounds of the profile's earnings periods: whole numbers of seed earningsPeriodMonths
+        /// after its start date. Period n runs from bound n - 1 to bound n.
+        /// </summary>
+        DateTime Bound(JsonObject profile, int n)
+        {
+            return DateTime.FromFileTimeUtc((long)profile["startDate"]).AddMonths((int)store.Seed["earningsPeriodMonths"] * n);
+        }
+
+        /// <summary>The period that holds the date: the first whose end is after it.</summary>
+        int Period(JsonObject profile, DateTime date)
+        {
+            int n = 1;
+            while (Bound(profile, n) <= date)
+                n++;
+            return n;
         }
 
         Task GetProfile(HttpContext ctx)
@@ -491,8 +506,9 @@ namespace ObdeTec.Server
         // v1 API, per user
 
         /// <summary>
-        /// Registers an encrypted phone number, which the server can't read: the same value gives
-        /// the same ids. Basic credentials are secret:value.
+        /// Registers an encrypted phone number: the same value gives the same ids. The user's phone
+        /// is the known one whose number encrypts to the value, as the app encrypts it. Basic
+        /// credentials are secret:value.
         /// </summary>
         async Task Register(HttpContext ctx)
         {
@@ -521,8 +537,10 @@ namespace ObdeTec.Server
                     user = new User { UserId = (++store.State.LastUserId).ToString(), UserUuid = Guid.NewGuid().ToString(), Enc = enc, Created = DateTime.UtcNow };
                     user.CardsChanged = user.Created;
                     store.State.Users[user.UserId] = user;
-                    store.Save();
                 }
+                if (user.Phone == 0)
+                    user.Phone = store.State.Phones.Keys.FirstOrDefault(p => Encrypt((string)store.Seed["phoneNumberKey"], p.ToString()) == enc);
+                store.Save();
             }
             await Json(ctx, new JsonObject { ["user_id"] = user.UserId, ["userUuid"] = user.UserUuid });
         }
@@ -587,15 +605,15 @@ namespace ObdeTec.Server
                     }
                 if (asked.Contains("savings"))
                 {
+                    PhoneData phone;
+                    JsonObject profile = store.State.Phones.TryGetValue(user.Phone, out phone) ? Profile(phone, user.Phone) : null;
                     var redeemed = user.Enrollments.Where(e => (string)e["status"] == "redeemed").ToList();
-                    var cycles = redeemed.GroupBy(e => { DateTime d = (DateTime)e["redeemedDate"]; return new DateTime(d.Year, d.Month, 1, 0, 0, 0, DateTimeKind.Utc); })
-                        .Select(g => (JsonNode)new JsonObject
+                    add("savings", new JsonObject
                         {
-                            ["saveCycleFrom"] = g.Key, ["saveCycleTo"] = g.Key.AddMonths(1),
-                            ["totalSavedCents"] = g.Sum(e => (int?)e["discountAmountOnRedemption"] ?? 0), ["category"] = "cardlinkedoffer"
-                        });
-                    add("savings", new JsonObject { ["cardLinkedOffers"] = new JsonArray(cycles.ToArray()), ["affiliateOffers"] = new JsonArray() },
-                        redeemed.Select(ChangedAt).Aggregate(Max(store.Started, user.Created), Max));
+                            ["cardLinkedOffers"] = Cycles(profile, redeemed, "redeemedDate", "discountAmountOnRedemption", "cardlinkedoffer"),
+                            ["affiliateOffers"] = Cycles(profile, user.AffiliatePurchases, "purchaseDate", "savedCents", "affiliateoffer")
+                        },
+                        redeemed.Select(ChangedAt).Concat(user.AffiliatePurchases.Select(b => (DateTime)b["purchaseDate"])).Aggregate(Max(store.Started, user.Created), Max));
                 }
                 if (asked.Contains("affiliatecategories"))
                     foreach (JsonNode category in store.SeedList("affiliateCategories"))
@@ -622,6 +640,22 @@ namespace ObdeTec.Server
                 }
             }
             await Json(ctx, new JsonObject { ["messages"] = messages, ["timestamp"] = now });
+        }
+
+        /// <summary>
+        /// The items' savings (their date and cents fields) summed per earnings period of the
+        /// user's phone; none while that phone is not known.
+        /// </summary>
+        JsonArray Cycles(JsonObject profile, List<JsonObject> items, string date, string cents, string category)
+        {
+            if (profile == null)
+                return new JsonArray();
+            return new JsonArray(items.GroupBy(i => Period(profile, (DateTime)i[date]))
+                .Select(g => (JsonNode)new JsonObject
+                {
+                    ["saveCycleFrom"] = Bound(profile, g.Key - 1), ["saveCycleTo"] = Bound(profile, g.Key),
+                    ["totalSavedCents"] = g.Sum(i => (int?)i[cents] ?? 0), ["category"] = category
+                }).ToArray());
         }
 
         /// <summary>The id of the seed division nearest to lat/lng, or null when they aren't given.</summary>
@@ -758,6 +792,20 @@ namespace ObdeTec.Server
             await Json(ctx, body);
         }
 
+        /// <summary>
+        /// Encrypts the text as the app does: AES-CBC, its key and IV from the password and the
+        /// seed's cardDigitsSalt.
+        /// </summary>
+        string Encrypt(string password, string text)
+        {
+            byte[] key = Rfc2898DeriveBytes.Pbkdf2(password, Encoding.ASCII.GetBytes((string)store.Seed["cardDigitsSalt"]), 1000, HashAlgorithmName.SHA1, 48);
+            using (Aes aes = Aes.Create())
+            {
+                aes.Key = key.Take(32).ToArray();
+                return Convert.ToBase64String(aes.EncryptCbc(Encoding.UTF8.GetBytes(text), key.Skip(32).ToArray()));
+            }
+        }
+
         //---------------------------------------------------------------------------------------
         // The card registration pages that the app opens (settings cardLinkedRedirectUrl and
         // cardLinkedUrl): a card registered there joins the user's cards.
@@ -793,13 +841,7 @@ namespace ObdeTec.Server
                 await Html(ctx, 400, "<p>The card could not be registered.</p>");
                 return;
             }
-            byte[] key = Rfc2898DeriveBytes.Pbkdf2(uid, Encoding.ASCII.GetBytes((string)store.Seed["cardDigitsSalt"]), 1000, HashAlgorithmName.SHA1, 48);
-            string digits;
-            using (Aes aes = Aes.Create())
-            {
-                aes.Key = key.Take(32).ToArray();
-                digits = Convert.ToBase64String(aes.EncryptCbc(Encoding.UTF8.GetBytes(number.Substring(number.Length - 4)), key.Skip(32).ToArray()));
-            }
+            string digits = Encrypt(uid, number.Substring(number.Length - 4));
             string type = number.StartsWith("4") ? "visa" : number.StartsWith("34") || number.StartsWith("37") ? "amex" : number.StartsWith("5") ? "mastercard" : "discover";
             string token = Guid.NewGuid().ToString("N");
             lock (store)

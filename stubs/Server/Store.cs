@@ -36,6 +36,10 @@ namespace ObdeTec.Server
         public List<JsonObject> Enrollments { get; set; } = new List<JsonObject>();
         public Dictionary<string, JsonObject> PushRegistrations { get; set; } = new Dictionary<string, JsonObject>();
         public JsonObject Details { get; set; }
+        /// <summary>The phone that registered the user, whose earnings periods its savings fall in.</summary>
+        public long Phone { get; set; }
+        /// <summary>Affiliate (Groupon) purchases as the affiliate network reports them: purchaseDate, savedCents.</summary>
+        public List<JsonObject> AffiliatePurchases { get; set; } = new List<JsonObject>();
     }
 
     public class State

@@ -11,7 +11,8 @@ namespace ObdeTec.Tests
 {
     public sealed class HostDriver : IDisposable
     {
-        readonly Process process;
+        readonly string serverUrl, line1Number;
+        Process process;
         readonly StringBuilder output = new StringBuilder();
         StringBuilder block;
         string screen = "";
@@ -23,6 +24,13 @@ namespace ObdeTec.Tests
         {
             DataDir = Path.Combine(Path.GetTempPath(), "obdetec-phone-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(DataDir);
+            this.serverUrl = serverUrl;
+            this.line1Number = line1Number;
+            Start(deepLink);
+        }
+
+        void Start(string deepLink)
+        {
             string dir = AppContext.BaseDirectory;
             var start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
             {
@@ -42,6 +50,16 @@ namespace ObdeTec.Tests
             process.OutputDataReceived += (s, e) => OnLine(e.Data);
             process.Start();
             process.BeginOutputReadLine();
+        }
+
+        /// <summary>Quits the app and launches it again on the same storage.</summary>
+        public void Restart(string deepLink = null)
+        {
+            Send("quit");
+            process.WaitForExit();
+            lock (output)
+                screen = "";
+            Start(deepLink);
         }
 
         void OnLine(string line)

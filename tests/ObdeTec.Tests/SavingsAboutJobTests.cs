@@ -1,6 +1,10 @@
 // Jobs: savings history and its breakdowns, the About page's rows and its debug page, the web
 // pages; each run as a user on a new phone through the phone stand-in.
 using System;
+using System.Linq;
+using System.Text.Json.Nodes;
+using System.Threading;
+using ObdeTec.Server;
 using Xunit;
 
 namespace ObdeTec.Tests
@@ -29,14 +33,32 @@ namespace ObdeTec.Tests
                 Onboard(phone);
                 string screen = phone.WaitFor("/ SavingsPage", 240);
                 Assert.Contains("label totalLabel \"$0.00\"", screen);
+
+                // The networks report a card-linked redemption and a Groupon purchase for the user
+                // that this phone registered; the app fetches them when it is launched again.
+                User user = null;
+                for (int i = 0; i < 600 && user == null; i++, Thread.Sleep(100))
+                    lock (server.Store)
+                        user = server.Store.State.Users.Values.FirstOrDefault(u => u.Phone == 5551300001);
+                lock (server.Store)
+                {
+                    user.Enrollments.Add(new JsonObject { ["offerId"] = "clo-coffee", ["status"] = "redeemed", ["redeemedDate"] = DateTime.UtcNow, ["discountAmountOnRedemption"] = 150, ["changed"] = DateTime.UtcNow });
+                    user.AffiliatePurchases.Add(new JsonObject { ["purchaseDate"] = DateTime.UtcNow, ["savedCents"] = 75 });
+                }
+                phone.Restart();
+                phone.WaitFor("label expectSavingsCents \"25\"", 120);
+                phone.Send("tap action_bar_button_settings.png");
+                phone.Send("tap \"Savings History\"");
+                screen = phone.WaitFor("/ SavingsPage", 120);
+                Assert.Contains("label totalLabel \"$2.25\"", screen);
                 Assert.Contains("\\nin progress\" (tap)", screen);
                 phone.Send("tap \"in progress\"");
                 screen = phone.WaitFor("/ SavingsBreakdownPage", 120);
                 Assert.Contains("label \"Answer & Save\"", screen);
                 phone.Send("tap \"Shop & Save\"");
                 screen = phone.WaitFor("/ ShopAndSaveSavingsPage", 120);
-                Assert.Contains("label \"Card Linked Offers\"", screen);
-                Assert.Contains("label \"Groupon\"", screen);
+                Assert.Contains("label \"Card Linked Offers\"\n  label \"$1.50\"", screen);
+                Assert.Contains("label \"Groupon\"\n  label \"$0.75\"", screen);
             }
         }
 

@@ -15,6 +15,11 @@ namespace ObdeTec.Tests
         readonly WebApplication app;
         /// <summary>The base URL, without a trailing slash.</summary>
         public string Url { get; }
+        /// <summary>The server's state, for what no client call makes (lock it around changes).</summary>
+        public ObdeTec.Server.Store Store
+        {
+            get { return (ObdeTec.Server.Store)app.Services.GetService(typeof(ObdeTec.Server.Store)); }
+        }
 
         public ServerFixture()
         {
