@@ -16,7 +16,7 @@ namespace ObdeTec.Host
 	public static class Hands
 	{
 		public const string Help = "commands: tap <name|text>, type <name> <text>, pick <name> <item>, check <name>, uncheck <name>, back, "
-			+ "answer <button>, fling, unlock, broadcast boot|sim [number]|connectivity [off]|time|<action>, quit";
+			+ "answer <button>, fling, unlock, broadcast boot|sim [number]|connectivity [off]|time|<action> [name=value ...], quit";
 
 		static InputView focused;
 
@@ -291,7 +291,16 @@ namespace ObdeTec.Host
 			case "":
 				throw new ArgumentException ("say which broadcast: boot, sim, connectivity, time or an action");
 			default:
+				// Extras as name=value words; a whole number goes as an int.
 				intent = new Intent (what);
+				foreach (var extra in (arg ?? "").Split (' ', StringSplitOptions.RemoveEmptyEntries)) {
+					string[] kv = extra.Split ('=', 2);
+					int n;
+					if (int.TryParse (kv [1], out n))
+						intent.PutExtra (kv [0], n);
+					else
+						intent.PutExtra (kv [0], kv [1]);
+				}
 				break;
 			}
 			global::Android.App.Application.Context.SendBroadcast (intent);

@@ -1,6 +1,6 @@
 // Stand-in for Android.Content: Context with its services, Intents, broadcasts (registered in code
 // or declared by [BroadcastReceiver]+[IntentFilter]), services, SharedPreferences kept on disk under
-// the data folder, and a ContentResolver keeping rows per URI. No phone behind it.
+// the data folder, and a ContentResolver keeping rows per URI in the data folder. No phone behind it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -121,6 +121,8 @@ namespace Android.Content
 		public virtual Intent RegisterReceiver (BroadcastReceiver receiver, IntentFilter filter)
 		{
 			BroadcastReceiver.Register (BroadcastReceiver.Global, receiver, filter);
+			if (filter.HasAction ("android.intent.action.TIME_TICK"))
+				BroadcastReceiver.StartTimeTick (this);
 			return null;
 		}
 
@@ -333,6 +335,26 @@ namespace Android.Content
 				list.RemoveAll (t => t.Item1 == receiver);
 		}
 
+		static bool ticking;
+
+		// The system's minute tick: TIME_TICK at the start of each minute, from the first
+		// registration for it on.
+		internal static void StartTimeTick (Context context)
+		{
+			lock (Global) {
+				if (ticking)
+					return;
+				ticking = true;
+			}
+			Action tick = null;
+			Action next = () => Looper.MainLooper.Post (tick, 60000 - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds () % 60000);
+			tick = () => {
+				Send (context, new Intent ("android.intent.action.TIME_TICK"), true);
+				next ();
+			};
+			next ();
+		}
+
 		// Delivers on the UI thread to the receivers registered in code and, for a system-wide
 		// broadcast, to the receiver classes the loaded assemblies declare for its action (or the
 		// one class the intent names).
@@ -472,6 +494,7 @@ namespace Android.Content
 	public class ContentResolver : Java.Lang.Object
 	{
 		readonly Dictionary<string, List<Dictionary<string, string>>> tables = new Dictionary<string, List<Dictionary<string, string>>> ();
+		bool loaded;
 		readonly List<Tuple<string, bool, ContentObserver>> observers = new List<Tuple<string, bool, ContentObserver>> ();
 
 		public void RegisterContentObserver (Android.Net.Uri uri, bool notifyForDescendents, ContentObserver observer)
@@ -491,8 +514,22 @@ namespace Android.Content
 				o.DispatchChange (false, uri);
 		}
 
+		// The rows are kept in the phone's storage, as JSON under <data>/databases.
+		static string RowsFile {
+			get { return Path.Combine (Application.Folder ("databases"), "content_rows.json"); }
+		}
+
+		void Save ()
+		{
+			File.WriteAllText (RowsFile, JsonSerializer.Serialize (tables));
+		}
+
 		List<Dictionary<string, string>> Table (Android.Net.Uri uri)
 		{
+			if (!loaded && File.Exists (RowsFile))
+				foreach (var kv in JsonSerializer.Deserialize<Dictionary<string, List<Dictionary<string, string>>>> (File.ReadAllText (RowsFile)))
+					tables [kv.Key] = kv.Value;
+			loaded = true;
 			List<Dictionary<string, string>> rows;
 			if (!tables.TryGetValue (uri.ToString (), out rows))
 				tables [uri.ToString ()] = rows = new List<Dictionary<string, string>> ();
@@ -527,6 +564,7 @@ namespace Android.Content
 				var row = new Dictionary<string, string> (values.Values);
 				row ["_id"] = id = (rows.Count == 0 ? 1 : rows.Max (r => long.Parse (r ["_id"])) + 1).ToString ();
 				rows.Add (row);
+				Save ();
 			}
 			NotifyChange (uri, null);
 			return Android.Net.Uri.Parse (uri + "/" + id);
@@ -541,6 +579,7 @@ namespace Android.Content
 					foreach (var kv in values.Values)
 						r [kv.Key] = kv.Value;
 				n = rows.Count;
+				Save ();
 			}
 			NotifyChange (uri, null);
 			return n;
@@ -553,6 +592,7 @@ namespace Android.Content
 				var rows = Select (Table (uri), where, selectionArgs);
 				Table (uri).RemoveAll (rows.Contains);
 				n = rows.Count;
+				Save ();
 			}
 			NotifyChange (uri, null);
 			return n;

@@ -87,7 +87,7 @@ namespace Sdk.Galdalix.Lockscreen
 			cursor.Close ();
 			string value;
 			string screen = (items.TryGetValue ("ShowClock", out value) && value == "off" ? "" : " " + DateTime.Now.ToString ("HH:mm"))
-				+ (items.TryGetValue ("ShowWeather", out value) && value == "on" && items.ContainsKey ("WeatherTemperature") ? " " + items ["WeatherTemperature"] + "\u00b0 " + items ["WeatherIcon"] : "");
+				+ (items.TryGetValue ("ShowWeather", out value) && value == "off" || !items.ContainsKey ("WeatherTemperature") ? "" : " " + items ["WeatherTemperature"] + "\u00b0 " + items ["WeatherIcon"]);
 			Console.WriteLine ("[lock screen]" + screen + (shown != null ? " " + shown.GetString ("Message") : ""));
 
 			var values = new ContentValues ();
