@@ -53,7 +53,7 @@ namespace ObdeTec
 
         public int Init(SQLiteConnection database, bool existing, ICrypto crypto)
         {
-            const int versionCurrent = 8;
+            const int versionCurrent = 9;
             int versionExisting = versionCurrent;
 
             this.database = database;
@@ -122,7 +122,7 @@ namespace ObdeTec
                 }
 
                 // Migration steps are cumulative, not exclusive: a version 0 database runs the
-                // version 0 block, then the <4, <=6 and <=7 blocks. Each block passes the original
+                // version 0 block, then the <4, <=6 and <=8 blocks. Each block passes the original
                 // versionExisting to Upgrade, so every Upgrade call sees the starting version.
                 if (versionExisting != versionCurrent)
                 {
@@ -205,7 +205,7 @@ namespace ObdeTec
 
                     // Rules are upgraded a second time for versions 0 and 1, once in the earlier
                     // block and once here, each time with the original version number.
-                    if (versionExisting <= 7)
+                    if (versionExisting <= 8)
                     {
                         var rulesTable2 = database.Table<ObdeTec.Data.RulesTable>().FirstOrDefault(x => x.ID == 1);
                         if (rulesTable2 != null)
@@ -495,7 +495,7 @@ namespace ObdeTec
                 bool go = true;
                 // Same rule as for impressions: a cached amount with the same ID but changed
                 // content keeps its dirty flag so the newer data is uploaded next time.
-                if (amount.ID == item.ID && !amount.IsEqual(item))
+                if (amount != null && amount.ID == item.ID && !amount.IsEqual(item))
                 {
                     go = false;
                 }
@@ -1039,7 +1039,7 @@ namespace ObdeTec
                 // Clearing is skipped only when the cached record has the same ID but different
                 // content, so a record edited after it was picked for upload stays dirty. Rows
                 // with other IDs are always cleared.
-                if (impressionHistory.ID == item.ID && !impressionHistory.IsEqual(item))
+                if (impressionHistory != null && impressionHistory.ID == item.ID && !impressionHistory.IsEqual(item))
                 {
                     go = false;
                 }

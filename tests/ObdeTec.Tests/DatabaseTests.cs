@@ -71,6 +71,43 @@ namespace ObdeTec.Tests
         }
 
         [Fact]
+        public void TheServersVideoCreditIsKeptAndAnOlderRulesRecordIsUpgraded()
+        {
+            var rules = ObdeTecDatabase.Instance().GetRules();
+            rules.VideoCredit = 5;
+            ObdeTecDatabase.Instance().SaveRules(rules);
+            Open(true);
+            Assert.Equal(5, ObdeTecDatabase.Instance().GetRules().VideoCredit);
+
+            // A version 8 record ends before the video credit
+            using (var db = new SQLiteConnection(path))
+            {
+                var row = db.Get<ObdeTec.Data.RulesTable>(1);
+                var bytes = crypto.Decrypt(row.Data);
+                row.Data = crypto.Encrypt(bytes.AsSpan(0, bytes.Length - 4).ToArray());
+                db.Update(row);
+                db.Execute("PRAGMA user_version = 8;");
+            }
+            Open(true);
+            Assert.Equal(1, ObdeTecDatabase.Instance().GetRules().VideoCredit);
+        }
+
+        [Fact]
+        public void RowsSentFirstAfterARestartAreCleared()
+        {
+            ObdeTecDatabase.Instance().SaveAmount(ObdeTecDatabase.Instance().GetNewAmount());
+            ObdeTecDatabase.Instance().InsertImpressionHistoryRow();
+
+            Open(true);
+            foreach (var amount in ObdeTecDatabase.Instance().GetAmountsIfDirty())
+                ObdeTecDatabase.Instance().ClearDirtyAmount(amount);
+            foreach (var history in ObdeTecDatabase.Instance().GetImpressionHistoryIfDirty())
+                ObdeTecDatabase.Instance().ClearDirtyImpressionHistory(history);
+            Assert.Null(ObdeTecDatabase.Instance().GetAmountsIfDirty());
+            Assert.Null(ObdeTecDatabase.Instance().GetImpressionHistoryIfDirty());
+        }
+
+        [Fact]
         public void ShopSavingsCountForTheCycleThatEndsOnTheSameDate()
         {
             var end = new DateTime(2026, 4, 1, 0, 0, 0, DateTimeKind.Utc);

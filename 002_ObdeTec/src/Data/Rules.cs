@@ -76,9 +76,6 @@ namespace ObdeTec.Data
 		public int MobileDataLimitKB { get; set; }
 		public int MobileDataLimitMinutes { get; set; }
 
-		/// <summary>
-		/// VideoCredit is not written, so after a Decode it keeps its constructor default of 1.
-		/// </summary>
 		public byte[] Encode()
 		{
 			MemoryStream ms = new MemoryStream ();
@@ -108,6 +105,7 @@ namespace ObdeTec.Data
 			bw.Write( AdCachingEnabled );
 			bw.Write( MobileDataLimitKB );
 			bw.Write( MobileDataLimitMinutes );
+			bw.Write( VideoCredit );
 
 			return Crypto.Encrypt(ms.ToArray());
 		}
@@ -144,6 +142,7 @@ namespace ObdeTec.Data
 			AdCachingEnabled = br.ReadBoolean();
 			MobileDataLimitKB = br.ReadInt32();
 			MobileDataLimitMinutes = br.ReadInt32();
+			VideoCredit = br.ReadInt32();
 		}
 
 		/// <summary>
@@ -189,6 +188,13 @@ namespace ObdeTec.Data
 				bw.Write(MobileDataLimitKB);
 				bw.Write(MobileDataLimitMinutes);
 				userVersion = 8;
+			}
+
+			// v8 -> v9
+			if ( userVersion <= 8 )
+			{
+				bw.Write(VideoCredit);
+				userVersion = 9;
 			}
 
 			return Crypto.Encrypt(ms.ToArray());
