@@ -91,7 +91,7 @@ namespace ObdeTec
 			Action<string> a;
 			if (TryGetAction( parsedMessage.Action, out a )) 
 			{
-				a (parsedMessage.Data.ToString() );
+				a (parsedMessage.Data?.ToString() );
 				return;
 			}
 		}

@@ -59,5 +59,17 @@ namespace ObdeTec.Tests
                 Environment.SetEnvironmentVariable("ANDROID_LOCATION", null);
             }
         }
+
+        [Fact]
+        public void TheCardFormsPageMessagesReachTheirActionWithOrWithoutData()
+        {
+            var browser = new WebViewEx();
+            string got = "unset";
+            browser.RegisterCallback("onhashchange", s => got = s);
+            browser.MessageReceived("{\"a\":\"onhashchange\",\"d\":\"#\"}");
+            Assert.Equal("#", got);
+            browser.MessageReceived("{\"a\":\"onhashchange\"}");
+            Assert.Null(got);
+        }
     }
 }
