@@ -57,11 +57,11 @@ namespace ObdeTec
 
         protected override bool OnBackButtonPressed()
         {
-            // Returning false keeps the page open while a delete is in progress.
+            // Returning true keeps the page open while a delete is in progress.
             if (viewModel.IsDeleteingCard)
             {
                 //We are running through the delete sequence.  Do not allow the user to dismiss the panel.
-                return false;
+                return true;
             }
             return base.OnBackButtonPressed();
         }

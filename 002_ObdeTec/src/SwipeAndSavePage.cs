@@ -79,6 +79,7 @@ namespace ObdeTec
 
 				swipeCounterLabel.IsVisible = true;
 				payoutDateLabel.IsVisible = true;
+				progressMessageLabel.IsVisible = true;
 
 				// A positive SwipeAmount keeps the user earning even if the profile no longer
 				// allows it. In both cases ImpressionQualified must also hold.
