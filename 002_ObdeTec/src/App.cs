@@ -229,7 +229,7 @@ namespace ObdeTec
                     if (MainPage.Navigation.NavigationStack[MainPage.Navigation.NavigationStack.Count - 1].GetType() != typeof(MainPage))
                         await MainPage.Navigation.PopToRootAsync();
                     else
-                        return;
+                        App.RequestNavigateToPage = null;
                 }
                 else if (App.RequestNavigateToPage.Contains("/affiliateoffers"))
                 {
@@ -243,13 +243,14 @@ namespace ObdeTec
                         tokens = tokens[1].Split('#');
                         try
                         {
-                            // Single throws if a token with the prefix is missing or appears more
-                            // than once. Either case resets both category and subcategory to null,
-                            // so a link with only a category loses it too. Example:
+                            // Single throws if the category is missing or appears more than once, and
+                            // SingleOrDefault if the subcategory appears more than once. Either case
+                            // resets both category and subcategory to null; a link with only a
+                            // category keeps it. Example:
                             // "x/affiliateoffers?category=a#subcategory=b" gives category "a" and
                             // subcategory "b".
                             category = tokens.Single(s => s.StartsWith("category=")).Substring(9);
-                            subcategory = tokens.Single(s => s.StartsWith("subcategory=")).Substring(12);
+                            subcategory = tokens.SingleOrDefault(s => s.StartsWith("subcategory="))?.Substring(12);
                         }
                         catch (Exception)
                         {
@@ -268,7 +269,7 @@ namespace ObdeTec
                         await MainPage.Navigation.PushAsync(new ShopAndSaveGrouponPage());
                     }
                     else
-                        return;
+                        App.RequestNavigateToPage = null;
                 }
                 else if (App.RequestNavigateToPage.Contains("/answerandsave"))
                 {
@@ -287,7 +288,7 @@ namespace ObdeTec
                             await MainPage.Navigation.PushAsync(new AnswerAndSavePage());
                     }
                     else
-                        return;
+                        App.RequestNavigateToPage = null;
                 }
                 else if (App.RequestNavigateToPage.Contains("/swipeandsave"))
                 {
@@ -297,7 +298,7 @@ namespace ObdeTec
                         await MainPage.Navigation.PushAsync(new SwipeAndSavePage());
                     }
                     else
-                        return;
+                        App.RequestNavigateToPage = null;
                 }
                 else if (App.RequestNavigateToPage.Contains("/savings"))
                 {
@@ -307,7 +308,7 @@ namespace ObdeTec
                         await MainPage.Navigation.PushAsync(new SavingsPage());
                     }
                     else
-                        return;
+                        App.RequestNavigateToPage = null;
                 }
                 else if (App.RequestNavigateToPage.Contains("/settings"))
                 {
@@ -317,7 +318,7 @@ namespace ObdeTec
                         await MainPage.Navigation.PushAsync(new SettingPage());
                     }
                     else
-                        return;
+                        App.RequestNavigateToPage = null;
                 }
                 else if (App.RequestNavigateToPage.Contains("/privacypolicy"))
                 {
@@ -345,9 +346,8 @@ namespace ObdeTec
                     await MainPage.Navigation.PushAsync(new WebViewPage(AppConstants.FAQLink, AppConstants.StrFAQ));
                 }
 
-                // Cleared only when a branch runs to the end. The early returns skip this line
-                // when the target page is already on top, so the request stays set and the next
-                // NavigateToAsync call repeats the same check.
+                // Cleared as well when the target page is already on top, so a later call (each
+                // resume) doesn't repeat the link.
                 App.RequestNavigateToPage = null;
             }
         }

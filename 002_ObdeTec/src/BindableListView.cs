@@ -26,7 +26,7 @@ namespace ObdeTec
 			if (e.Item == null)
 				return;
 			
-			if (ItemClickedCommand == null || !ItemClickedCommand.CanExecute(e))
+			if (ItemClickedCommand == null || !ItemClickedCommand.CanExecute(e.Item))
 				return;
 
 			ItemClickedCommand.Execute(e.Item);

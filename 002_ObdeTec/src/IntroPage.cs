@@ -118,6 +118,7 @@ namespace ObdeTec
 			dots.ColumnDefinitions.Add (new ColumnDefinition (){Width = GridLength.Auto});
 			dots.ColumnDefinitions.Add (new ColumnDefinition (){Width = GridLength.Auto});
 			dots.ColumnDefinitions.Add (new ColumnDefinition (){Width = GridLength.Auto});
+			dots.ColumnDefinitions.Add (new ColumnDefinition (){Width = GridLength.Auto});
 			dots.ColumnDefinitions.Add (new ColumnDefinition (){Width = new GridLength (1, GridUnitType.Star)});
 
 			Image[] dotsImages = IntroPage.CreateDots (pageIndex, numberPages);
