@@ -27,16 +27,20 @@ namespace ObdeTec.Tests
         }
 
         [Fact]
-        public void ProfileIsKeptAcrossRestartsAndStaysDirtyUntilSent()
+        public void ProfileAndLimitsAreKeptAcrossRestartsAndStayDirtyUntilSent()
         {
             var profile = ObdeTecDatabase.Instance().GetProfile();
             profile.PhoneNumber = 5551230000;
             profile.TCAcceptedVersion = 3;
             profile.SetEarningsEndDate(new DateTime(2026, 4, 1, 0, 0, 0, DateTimeKind.Utc));
             ObdeTecDatabase.Instance().SaveProfile(profile);
+            var limits = ObdeTecDatabase.Instance().GetLimits();
+            limits.SwipesPerSwipeMinutesCounter = 4;
+            ObdeTecDatabase.Instance().SaveLimits(limits);
 
-            // After a restart the unsent profile is read back from its row.
+            // After a restart the unsent profile and limits are read back from their rows.
             Open(true);
+            Assert.Equal(4, ObdeTecDatabase.Instance().GetLimitsIfDirty().SwipesPerSwipeMinutesCounter);
             var reread = ObdeTecDatabase.Instance().GetProfileIfDirty();
             Assert.Equal(5551230000, reread.PhoneNumber);
             Assert.Equal(3, reread.TCAcceptedVersion);
