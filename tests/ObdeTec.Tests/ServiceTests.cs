@@ -67,6 +67,14 @@ namespace ObdeTec.Tests
         }
 
         [Fact]
+        public async Task RulesWithoutItemsGiveNull()
+        {
+            Assert.Null(await Rules.Get());
+            listener.Body = "{}";
+            Assert.Null(await Rules.Get());
+        }
+
+        [Fact]
         public async Task EnrollErrorCodesBecomeTheirExceptions()
         {
             listener.Status = 400;

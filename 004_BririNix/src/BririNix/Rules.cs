@@ -115,8 +115,9 @@ namespace BririNix
         public int MobileDataLimitMinutes { get; set; }
 
         /// <summary>
-        /// Returns null when the service call throws. Otherwise it returns a new instance on each
-        /// call, so callers must check for null before reading.
+        /// Returns null when the service call throws or its reply is null or has no items list.
+        /// Otherwise it returns a new instance on each call, so callers must check for null before
+        /// reading.
         /// </summary>
         public static async Task<Rules> Get()
         {
@@ -144,6 +145,9 @@ namespace BririNix
                 // filled Rules is returned.
                 return null;
             }
+
+            if (reply == null || reply.Items == null)
+                return null;
 
             // Each record carries every typed value field. Only the field matching the target
             // property's type is read, and the others are ignored.
