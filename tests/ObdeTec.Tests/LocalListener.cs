@@ -10,13 +10,14 @@ using System.Threading.Tasks;
 namespace ObdeTec.Tests
 {
     /// <summary>
-    /// A loopback HTTP listener for the tests: records each request's headers and answers with
-    /// the status and body the test sets.
+    /// A loopback HTTP listener for the tests: records each request's headers and path, and
+    /// answers with the status and body the test sets.
     /// </summary>
     public sealed class LocalListener : IDisposable
     {
         readonly HttpListener listener = new HttpListener();
         public readonly List<NameValueCollection> Requests = new List<NameValueCollection>();
+        public readonly List<string> Paths = new List<string>();
         public int Status = 200;
         public string Body = "null";
         public string Url { get; }
@@ -46,7 +47,10 @@ namespace ObdeTec.Tests
                 try { ctx = await listener.GetContextAsync(); }
                 catch (Exception) { return; }
                 lock (Requests)
+                {
                     Requests.Add(ctx.Request.Headers);
+                    Paths.Add(ctx.Request.RawUrl);
+                }
                 var bytes = Encoding.UTF8.GetBytes(Body);
                 ctx.Response.StatusCode = Status;
                 ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Text;
@@ -72,6 +73,17 @@ namespace ObdeTec.Tests
             Assert.Null(await Rules.Get());
             listener.Body = "{}";
             Assert.Null(await Rules.Get());
+        }
+
+        [Fact]
+        public async Task CoordinatesAreSentWithAPointOnACommaCulture()
+        {
+            var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            culture.NumberFormat.NumberDecimalSeparator = ",";
+            CultureInfo.CurrentCulture = culture;
+            await Messages.Get("42", "enc", 47.6, -122.3, Messages.CategoryAffiliateOffers);
+
+            Assert.Contains("?lat=47.6&lng=-122.3&", listener.Paths.Single());
         }
 
         [Fact]

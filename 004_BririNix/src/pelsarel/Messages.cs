@@ -118,13 +118,13 @@ namespace pelsarel
             }
             if (lat != null && lat.HasValue)
             {
-                // The double is turned into text with the current culture, so a culture using a
-                // comma decimal separator yields something like "lat=1,5".
-                paramString += (paramString.Length == 0 ? "?" : "&") + "lat=" + lat + string.Empty;
+                // The invariant culture keeps a point as the decimal separator, e.g. "lat=1.5", on
+                // any device culture.
+                paramString += (paramString.Length == 0 ? "?" : "&") + "lat=" + lat.Value.ToString(CultureInfo.InvariantCulture);
             }
             if (lng != null && lng.HasValue)
             {
-                paramString += (paramString.Length == 0 ? "?" : "&") + "lng=" + lng + string.Empty;
+                paramString += (paramString.Length == 0 ? "?" : "&") + "lng=" + lng.Value.ToString(CultureInfo.InvariantCulture);
             }
             if (groupon_category != null && groupon_category.Length > 0)
             {
