@@ -44,11 +44,11 @@ namespace pelsarel
                 var strJson = JsonConvert.SerializeObject(this);
                 Byte[] bytes = System.Text.Encoding.UTF8.GetBytes(strJson);
 
-                var stream = await httpRequest.GetRequestStreamAsync();
-                stream.Write(bytes, 0, bytes.Length);
+                using (var stream = await httpRequest.GetRequestStreamAsync())
+                    stream.Write(bytes, 0, bytes.Length);
 
-                var rep = await httpRequest.GetResponseAsync();
-                var sr = new System.IO.StreamReader(rep.GetResponseStream());
+                using var rep = await httpRequest.GetResponseAsync();
+                using var sr = new System.IO.StreamReader(rep.GetResponseStream());
                 strResult = sr.ReadToEnd();
                 return true;
             }
@@ -56,7 +56,8 @@ namespace pelsarel
             {
                 if (wex.Response != null)
                 {
-                    var httpResponse = new System.IO.StreamReader(wex.Response.GetResponseStream());
+                    using var errorResponse = wex.Response;
+                    using var httpResponse = new System.IO.StreamReader(errorResponse.GetResponseStream());
                     var result = httpResponse.ReadToEnd();
                 }
             }
