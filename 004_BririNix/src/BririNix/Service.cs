@@ -100,9 +100,8 @@ namespace BririNix
         /// <typeparam name="T">Type of body object</typeparam>
         public async Task<U> CallCustomApiAsync<U, T>(string api, T body, HttpMethod method, string username=null, string password=null)
         {
-            // The base URL is read from the shared Instance rather than this object, so the path
-            // is appended to whatever Initialize stored there.
-            var message = new HttpRequestMessage(method, Instance._ServiceUrl + api);
+            // The path is appended to the base URL that Initialize stored in this object.
+            var message = new HttpRequestMessage(method, _ServiceUrl + api);
 
             if (body != null)
             {
@@ -168,7 +167,7 @@ namespace BririNix
 
             // Same flow as CallCustomApiAsync, but the response body is not deserialized; any
             // success status yields true.
-            var message = new HttpRequestMessage(HttpMethod.Post, Instance._ServiceUrl + api);
+            var message = new HttpRequestMessage(HttpMethod.Post, _ServiceUrl + api);
 
             if (body != null)
             {
@@ -214,7 +213,7 @@ namespace BririNix
             {
                 if (!String.IsNullOrEmpty(password))
                     customClient.UpdateAuthorization(username, password);
-                response = await customClient.DeleteAsync(Instance._ServiceUrl + resource);
+                response = await customClient.DeleteAsync(_ServiceUrl + resource);
 
             }
             catch (WebException e)
