@@ -271,11 +271,12 @@ namespace BririNix
         public class BSaverHttpClient : HttpClient, IHttpClient
         {
             /// <summary>
-            /// Static, so every BSaverHttpClient shares the handler created last, and
-            /// UpdateAuthorization acts on that chain.
+            /// Static, so it holds the handler created last; each client keeps its own in chain,
+            /// and UpdateAuthorization acts on that chain.
             /// </summary>
             static InnerHandler innerHandler = null;
 
+            private InnerHandler chain;
             private string sec;
 
             public BSaverHttpClient(string baseUrl,
@@ -285,6 +286,8 @@ namespace BririNix
                                   string secretCode,
                                   IHttpSecurityMethodsSelector selector = null) : base(CreateHandler(number, appVersion, secretCode, appId, baseUrl, selector), false)
             {
+                // CreateHandler stored this client's handler just before the base constructor ran.
+                chain = innerHandler;
                 sec = secretCode;
                 // Requests taking longer than 45 seconds are cancelled by HttpClient.
                 this.Timeout = TimeSpan.FromSeconds(45);
@@ -305,7 +308,7 @@ namespace BririNix
             {
                 // The cast relies on InnerHandler placing the authorization handler directly
                 // inside it; reordering the chain breaks this.
-                var handler = (BririNix.RequestMessageHandlers.AuthorizationRequestMessageHandler)innerHandler.InnerHandler;
+                var handler = (BririNix.RequestMessageHandlers.AuthorizationRequestMessageHandler)chain.InnerHandler;
                 // An empty user name falls back to the application secret code.
                 if (String.IsNullOrEmpty(userName))
                     userName = sec;
