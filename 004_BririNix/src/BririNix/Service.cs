@@ -68,6 +68,8 @@ namespace BririNix
             _ServiceAppKey = applicationKey;
             _ServiceAppSecurityCode = applicationSecurityCode;
 
+            // A previous built-in client is disposed with its handler chain before it is replaced.
+            (customClient as BSaverHttpClient)?.Dispose();
             // A supplied client is used as given, so the selector and the header handler chain
             // below apply only to the built-in client.
             if (httpClient != null)
@@ -284,7 +286,7 @@ namespace BririNix
                                   long number,
                                   string appVersion,
                                   string secretCode,
-                                  IHttpSecurityMethodsSelector selector = null) : base(CreateHandler(number, appVersion, secretCode, appId, baseUrl, selector), false)
+                                  IHttpSecurityMethodsSelector selector = null) : base(CreateHandler(number, appVersion, secretCode, appId, baseUrl, selector), true)
             {
                 // CreateHandler stored this client's handler just before the base constructor ran.
                 chain = innerHandler;
