@@ -1,4 +1,16 @@
-// The start: the app, launched through the phone stand-in against the backend stand-in.
+// The start: the app, launched through the phone stand-in against the backend stand-in; and the
+// head's splash, renderers and panel as the phone's platform drives them.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using ObdeTec.Android;
+using ObdeTec.Android.App;
+using Xamarin.Forms.Platform.Android;
 using Xunit;
 
 namespace ObdeTec.Tests
@@ -22,6 +34,36 @@ namespace ObdeTec.Tests
                 Assert.Contains("checkbox checkTerms [ ]", screen);
                 Assert.Contains("button acceptButton \"Accept All\"", screen);
             }
+        }
+
+        const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        static void Call(object activity, string method, params object[] args)
+        {
+            activity.GetType().GetMethod(method, Private).Invoke(activity, args);
+        }
+
+        /// <summary>The messages waiting on the main Looper (nothing pumps it in this process).</summary>
+        static int Queued()
+        {
+            var queue = (IList)typeof(Looper).GetField("queue", Private).GetValue(Looper.MainLooper);
+            lock (queue)
+                return queue.Count;
+        }
+
+        [Fact]
+        public void Renderers_let_go_of_their_element_when_the_platform_sets_none()
+        {
+            TestPhone.Start();
+            new MainPageRenderer().SetElement(null);
+            new SwipeAndSavePageRenderer().SetElement(null);
+            new MyOfferListPageRenderer().SetElement(null);
+            var stage = new StageWebLabelRenderer();
+            stage.SetElement(new StageWebLabel());
+            stage.SetElement(null);
+            var lines = new LineLimitLabelRenderer();
+            lines.SetElement(new LineLimitLabel());
+            lines.SetElement(null);
         }
     }
 }

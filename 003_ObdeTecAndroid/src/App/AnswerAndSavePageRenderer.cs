@@ -38,6 +38,8 @@ namespace ObdeTec.Android.App
 		protected override void OnElementChanged(Xamarin.Forms.Platform.Android.ElementChangedEventArgs<Xamarin.Forms.Page> e)
 		{
 			base.OnElementChanged(e);
+			if (e.NewElement == null)
+				return;
 
 			page = e.NewElement as AnswerAndSavePage;
 

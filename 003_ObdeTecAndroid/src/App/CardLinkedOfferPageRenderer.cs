@@ -17,6 +17,8 @@ namespace ObdeTec.Android.App
 		protected override void OnElementChanged(Xamarin.Forms.Platform.Android.ElementChangedEventArgs<Xamarin.Forms.Page> e)
 		{
 			base.OnElementChanged(e);
+			if (e.NewElement == null)
+				return;
 
 			Activity activity = Context as Activity;
 			activity.ActionBar.SetIcon(Resource.Drawable.message);

@@ -16,6 +16,8 @@ namespace ObdeTec.Android.App
 		protected override void OnElementChanged(Xamarin.Forms.Platform.Android.ElementChangedEventArgs<Xamarin.Forms.Page> e)
 		{
 			base.OnElementChanged(e);
+			if (e.NewElement == null)
+				return;
 
 			(e.NewElement as ErrorContactPage).finish = new Action(Finish);
 		}

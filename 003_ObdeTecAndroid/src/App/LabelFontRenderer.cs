@@ -20,6 +20,8 @@ namespace ObdeTec.Android.App
         protected override void OnElementChanged(ElementChangedEventArgs<Label> e)
         {
             base.OnElementChanged(e);
+            if (e.NewElement == null)
+                return;
             label = e.NewElement as LabelFont;
             var control = (global::Android.Widget.TextView)Control;
 

@@ -13,7 +13,7 @@ namespace ObdeTec.Android.App
 
             var customLabel = e.NewElement as LineLimitLabel;
 
-            if (Control != null)
+            if (Control != null && customLabel != null)
             {
                 // Text beyond LineLimit lines is cut at the end with an ellipsis. Expects a
                 // LineLimitLabel element.

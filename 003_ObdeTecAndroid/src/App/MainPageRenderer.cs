@@ -35,6 +35,8 @@ namespace ObdeTec.Android.App
 		protected override void OnElementChanged(ElementChangedEventArgs<Page> e)
 		{
 			base.OnElementChanged(e);
+			if (e.NewElement == null)
+				return;
 			page = e.NewElement as MainPage;
 			// The page calls these delegates. They are assigned again each time a new element is
 			// attached.

@@ -24,6 +24,8 @@ namespace ObdeTec.Android.App
 		protected override void OnElementChanged(ElementChangedEventArgs<Page> e)
 		{
 			base.OnElementChanged(e);
+			if (e.NewElement == null)
+				return;
 
 			// The base class reads this only on later visibility changes, so setting it after the
 			// base call is enough.

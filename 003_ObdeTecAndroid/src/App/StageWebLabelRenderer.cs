@@ -28,6 +28,8 @@ namespace ObdeTec.Android.App
 		protected override void OnElementChanged (ElementChangedEventArgs<Xamarin.Forms.Label> e)
 		{
 			base.OnElementChanged (e);
+			if (e.NewElement == null)
+				return;
 			StageWebLabel label = e.NewElement as StageWebLabel;
 			TextView lblText = base.Control;
 

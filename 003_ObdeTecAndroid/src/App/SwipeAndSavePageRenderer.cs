@@ -23,6 +23,8 @@ namespace ObdeTec.Android.App
 		protected override void OnElementChanged(ElementChangedEventArgs<Page> e)
 		{
 			base.OnElementChanged(e);
+			if (e.NewElement == null)
+				return;
 
 			SwipeAndSavePage page = e.NewElement as SwipeAndSavePage;
 			page.showFakeLockScreen = new Action(ShowFakeLockScreen);

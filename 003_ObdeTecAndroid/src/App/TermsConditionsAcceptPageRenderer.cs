@@ -24,6 +24,8 @@ namespace ObdeTec.Android.App
 		protected override void OnElementChanged(ElementChangedEventArgs<Page> e)
 		{
 			base.OnElementChanged(e);
+			if (e.NewElement == null)
+				return;
 
 			var activity = Context as Activity;
 			activity.ActionBar.SetIcon(Resource.Drawable.ic_alert);

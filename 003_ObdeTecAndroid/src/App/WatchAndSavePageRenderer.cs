@@ -31,6 +31,8 @@ namespace ObdeTec.Android.App
         protected override void OnElementChanged (ElementChangedEventArgs<Page> e)
         {
             base.OnElementChanged (e);
+            if (e.NewElement == null)
+                return;
 
             var activity = this.Context as Activity;
             activity.ActionBar.SetIcon (Resource.Drawable.ic_launcher);
