@@ -52,6 +52,44 @@ namespace ObdeTec.Tests
         }
 
         [Fact]
+        public void The_splash_ticks_once_per_start_and_not_under_the_airplane_mode_dialog()
+        {
+            TestPhone.Start();
+            var splash = new SplashActivity();
+            Call(splash, "OnCreate", (object)null);
+            int before = Queued();
+            Call(splash, "OnStart");
+            Call(splash, "OnStop");
+            Call(splash, "OnStart");
+            Assert.Equal(before + 1, Queued());
+            // Backing out stops the splash: its tick goes with it.
+            Call(splash, "OnStop");
+            Assert.Equal(before, Queued());
+
+            var settings = (IDictionary<string, int>)typeof(global::Android.Provider.Settings).GetField("values", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            settings["airplane_mode_on"] = 1;
+            try
+            {
+                var airplane = new SplashActivity();
+                Call(airplane, "OnCreate", (object)null);
+                Call(airplane, "OnStart");
+                Assert.Equal(before, Queued());
+            }
+            finally
+            {
+                settings["airplane_mode_on"] = 0;
+            }
+        }
+
+        [Fact]
+        public void The_terms_activity_starts_without_the_splashs_title_id()
+        {
+            TestPhone.Start();
+            SplashActivity.titleId = 0;
+            Call(new TermsConditionsActivity(), "OnCreate", (object)null);
+        }
+
+        [Fact]
         public void Renderers_let_go_of_their_element_when_the_platform_sets_none()
         {
             TestPhone.Start();

@@ -38,6 +38,8 @@ namespace ObdeTec.Android.App
         public static int titleId = 0;
 
         private ShowSplashHandler nextPageHandler;
+        // Set while the airplane mode dialog is up; both its buttons finish the activity.
+        private bool airplaneMode;
 
         private const int RequestPermissionId = 0;
         public const int REQUEST_GOOGLE_PLAY_SERVICES = 1972;
@@ -93,8 +95,16 @@ namespace ObdeTec.Android.App
             base.OnStart();
 
             nextPageHandler = new ShowSplashHandler(this);
-            // SplashEnd runs 600 ms later. Every OnStart schedules a fresh tick.
-            nextPageHandler.SendEmptyMessageDelayed(0, 600); 
+            // SplashEnd runs 600 ms later. Every OnStart schedules a fresh tick, and OnStop drops
+            // a pending one; none while the airplane mode dialog is up.
+            if (!airplaneMode)
+                nextPageHandler.SendEmptyMessageDelayed(0, 600); 
+        }
+
+        protected override void OnStop()
+        {
+            base.OnStop();
+            nextPageHandler.RemoveCallbacksAndMessages(null);
         }
 
         protected override void OnDestroy()
@@ -122,6 +132,7 @@ namespace ObdeTec.Android.App
                     Finish();
                 });
                 alertDialog.Show();
+                airplaneMode = true;
                 return true;
             }
             return false;
@@ -394,7 +405,7 @@ namespace ObdeTec.Android.App
         }
         // Returns true only on Success. A user-resolvable problem shows the Google dialog, whose
         // result comes back in OnActivityResult under REQUEST_GOOGLE_PLAY_SERVICES. Any other
-        // problem alerts and finishes.
+        // problem shows an alert whose button finishes.
         public bool IsPlayServicesAvailable()
         {
             int resultCode = GoogleApiAvailability.Instance.IsGooglePlayServicesAvailable(this);
@@ -407,7 +418,6 @@ namespace ObdeTec.Android.App
                 else
                 {
                     Alert("Sorry, this device is not supported");
-                    Finish();
                 }
                 return false;
             }
@@ -460,7 +470,8 @@ namespace ObdeTec.Android.App
 
             TextView txtTitle = this.FindViewById<TextView>(SplashActivity.titleId);
             global::Android.Graphics.Typeface typeFace = global::Android.Graphics.Typeface.CreateFromAsset(this.Assets, AppConstants.FontStagWebMedium);
-            txtTitle.SetTypeface(typeFace, global::Android.Graphics.TypefaceStyle.Bold);
+            if (txtTitle != null)
+                txtTitle.SetTypeface(typeFace, global::Android.Graphics.TypefaceStyle.Bold);
         }
     }
 }

@@ -95,7 +95,8 @@ namespace ObdeTec.Android.App
             var activity = this.Context as Activity;
 
             var tv = activity.FindViewById<TextView>(SplashActivity.titleId);
-            tv.SetTypeface(ObdeTec.Android.App.FontManager.Instance().GetTypeFace(AppConstants.FontStagWebMedium),TypefaceStyle.Bold);
+            if (tv != null)
+                tv.SetTypeface(ObdeTec.Android.App.FontManager.Instance().GetTypeFace(AppConstants.FontStagWebMedium),TypefaceStyle.Bold);
         }
 
         void HandleShowAirPlaneModeSettings()

@@ -152,6 +152,7 @@ namespace Android.OS
 	public class Handler : Java.Lang.Object
 	{
 		readonly Looper looper;
+		readonly List<Action> pending = new List<Action> ();
 
 		public Handler () : this (Looper.MainLooper)
 		{
@@ -174,8 +175,22 @@ namespace Android.OS
 
 		public bool SendEmptyMessageDelayed (int what, long delayMillis)
 		{
-			looper.Post (() => HandleMessage (new Message { What = what }), delayMillis);
+			Action message = null;
+			message = () => { lock (pending) pending.Remove (message); HandleMessage (new Message { What = what }); };
+			lock (pending)
+				pending.Add (message);
+			looper.Post (message, delayMillis);
 			return true;
+		}
+
+		// Drops the messages not yet handled (the token is ignored: nothing posts with one).
+		public void RemoveCallbacksAndMessages (Java.Lang.Object token)
+		{
+			lock (pending) {
+				foreach (var message in pending)
+					looper.Remove (message);
+				pending.Clear ();
+			}
 		}
 	}
 
