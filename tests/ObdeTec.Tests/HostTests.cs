@@ -103,5 +103,18 @@ namespace ObdeTec.Tests
             lines.SetElement(new LineLimitLabel());
             lines.SetElement(null);
         }
+
+        [Fact]
+        public void A_watched_video_is_credited_once_when_the_page_shows_twice_at_once()
+        {
+            TestPhone.NewNumber();
+            var renderer = new WatchAndSavePageRenderer();
+            renderer.SetElement(new WatchAndSavePage());
+            ObdeTec.App.VideoWatchedCredit = true;
+            renderer.ShowVideoWatched();
+            renderer.ShowVideoWatched();
+            Thread.Sleep(1500);
+            Assert.Equal(1, ObdeTecDatabase.Instance().GetAmount().VideoCount);
+        }
     }
 }

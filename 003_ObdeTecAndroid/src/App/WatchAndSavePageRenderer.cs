@@ -119,14 +119,12 @@ namespace ObdeTec.Android.App
         {
             if (ObdeTec.App.VideoWatchedCredit) {
 
-                // The credit banner waits half a second after the page becomes visible; the flag
-                // is cleared only after it has been shown, so a failure before this point leaves
-                // the credit pending for the next visit.
-                await Task.Delay(500).ContinueWith(this.ShowVideoCredit);
-
-                // Clearing the flag keeps a later visibility change from crediting the same video
-                // twice.
+                // Clearing the flag before the wait keeps a later visibility change, even one
+                // within the half second, from crediting the same video twice.
                 ObdeTec.App.VideoWatchedCredit = false;
+
+                // The credit banner waits half a second after the page becomes visible.
+                await Task.Delay(500).ContinueWith(this.ShowVideoCredit);
 
                  this.displayData();
             }
