@@ -68,6 +68,8 @@ namespace ObdeTec.Android
 
 		int panelHeight;
 		int parentHeight;
+		// Show's button handlers, removed again at the next Show so only its own actions run.
+		EventHandler closeClick, yesClick, noClick;
 
 		public NotificationPanel(Context context) : base(context)
 		{
@@ -114,25 +116,33 @@ namespace ObdeTec.Android
 				
 			var line2View = FindViewById<TextView>(Resource.Id.line2);
 			line2View.Text = line2;
+			// ShowThenHide leaves the second line and the buttons Gone.
+			line2View.Visibility = ViewStates.Visible;
 
 			var closeButton = FindViewById<ImageButton>(Resource.Id.closeButton);
+			closeButton.Visibility = ViewStates.Visible;
 
-			closeButton.Click += (sender, e) =>
+			closeButton.Click -= closeClick;
+			closeButton.Click += closeClick = (sender, e) =>
 			{
 				Hide();
 			};
 
 			Button yesButton = FindViewById<Button>(Resource.Id.yesButton);
+			yesButton.Visibility = ViewStates.Visible;
 
-			yesButton.Click += (sender, e) =>
+			yesButton.Click -= yesClick;
+			yesButton.Click += yesClick = (sender, e) =>
 			{
 				yesPressed();
 				Hide();
 			};
 
 			Button noButton = FindViewById<Button>(Resource.Id.noButton);
+			noButton.Visibility = ViewStates.Visible;
 
-			noButton.Click += (sender, e) =>
+			noButton.Click -= noClick;
+			noButton.Click += noClick = (sender, e) =>
 			{
 				noPressed();
 				Hide();

@@ -105,6 +105,25 @@ namespace ObdeTec.Tests
         }
 
         [Fact]
+        public void The_panel_shown_again_asks_with_all_its_buttons_and_runs_only_its_own_answer()
+        {
+            TestPhone.Start();
+            var panel = new NotificationPanel(new global::Android.App.Activity());
+            int first = 0, second = 0;
+            panel.ShowThenHide(1000, "Thanks", -1, -1);
+            panel.Show(1000, "Saved $1", 6, 8, "Like it?", () => first++, () => { });
+            panel.Show(1000, "Saved $2", 6, 8, "Like it?", () => second++, () => { });
+
+            var yes = panel.FindViewById<Button>(Resource.Id.yesButton);
+            Assert.Equal(ViewStates.Visible, panel.FindViewById<TextView>(Resource.Id.line2).Visibility);
+            Assert.Equal(ViewStates.Visible, yes.Visibility);
+            Assert.Equal(ViewStates.Visible, panel.FindViewById<Button>(Resource.Id.noButton).Visibility);
+            yes.PerformClick();
+            Assert.Equal(0, first);
+            Assert.Equal(1, second);
+        }
+
+        [Fact]
         public void A_watched_video_is_credited_once_when_the_page_shows_twice_at_once()
         {
             TestPhone.NewNumber();
