@@ -143,7 +143,7 @@ namespace ObdeTec.Android
 				yPos = rect.Top + rectText.Height() + 10;
 			}
 			p.TextAlign = global::Android.Graphics.Paint.Align.Center;
-			canvas.DrawText(text, rect.Width() / 2, yPos, p);
+			canvas.DrawText(text, rect.Left + rect.Width() / 2, yPos, p);
 		}
 
 		/// <summary>
@@ -174,8 +174,8 @@ namespace ObdeTec.Android
 			float px1 = 22.0f * pixels;
 			float px2 = 16.0f * pixels;
 
-			Rect rect1 = new Rect(cx, cy, rect.Width(), cy + (rect.Height() / 2));
-			Rect rect2 = new Rect(cx, rect1.Bottom, rect.Width(), rect.Bottom);
+			Rect rect1 = new Rect(cx, cy, rect.Right, cy + (rect.Height() / 2));
+			Rect rect2 = new Rect(cx, rect1.Bottom, rect.Right, rect.Bottom);
 			DrawString (canvas, paint, px1, Savings == null ? string.Empty : Savings, global::Android.Graphics.Color.White, rect1, tf, true);
 			DrawString (canvas, paint, px2, Text == null ? string.Empty : Text, global::Android.Graphics.Color.White, rect2, tf, false);
 		}
