@@ -160,6 +160,29 @@ namespace ObdeTec.Tests
         }
 
         [Fact]
+        public void InAirplaneModeAStartWithNoSimNumberKeepsTheStoredOne()
+        {
+            long number = TestPhone.NewNumber();
+            ObdeTecDatabase.Destroy();
+            var settings = (System.Collections.Generic.IDictionary<string, int>)typeof(global::Android.Provider.Settings).GetField("values", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            settings["airplane_mode_on"] = 1;
+            Environment.SetEnvironmentVariable("ANDROID_LINE1_NUMBER", "");
+            ObdeTecApplication app;
+            try
+            {
+                app = new ObdeTecApplication();
+            }
+            finally
+            {
+                settings["airplane_mode_on"] = 0;
+                Environment.SetEnvironmentVariable("ANDROID_LINE1_NUMBER", "+1 (555) 123-4567");
+            }
+
+            Assert.True(app.IsInitialised());
+            Assert.Equal(number, ObdeTec.App.PhoneNumber);
+        }
+
+        [Fact]
         public void UpgradingFromBefore207MakesTermsAcceptersAcceptAgain()
         {
             long upgraded = TestPhone.NewNumber();
