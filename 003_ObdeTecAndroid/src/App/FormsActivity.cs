@@ -39,6 +39,7 @@ namespace ObdeTec.Android.App
 
     {
         DataUsageView dataUsageView;
+        MessageReciever filter;
 
         /// <summary>
         /// Request code used to match the location permission result.
@@ -91,7 +92,7 @@ namespace ObdeTec.Android.App
             // The receiver listens on the local broadcast bus only and finishes this activity when
             // a broadcast carries Finish=true.
             var intentFilter = new IntentFilter("android.intent.action.SEND");
-            MessageReciever filter = new MessageReciever(this);
+            filter = new MessageReciever(this);
             LocalBroadcastManager.GetInstance(this).RegisterReceiver(filter, intentFilter);
             
             GetLocationCompatAsync();
@@ -149,6 +150,7 @@ namespace ObdeTec.Android.App
         {
             base.OnDestroy();
             DataUsageTracker.Instance().UpdateUI -= ShowDataUsage;
+            LocalBroadcastManager.GetInstance(this).UnregisterReceiver(filter);
         }
 
         protected async override void OnResume()
@@ -172,6 +174,11 @@ namespace ObdeTec.Android.App
         protected override void OnNewIntent(Intent intent)
         {
             base.OnNewIntent(intent);
+            // As in OnCreate; OnResume then navigates there.
+            if (intent.Data != null && intent.Data.Path != null)
+            {
+                ObdeTec.App.RequestNavigateToPage = intent.Data.Path;
+            }
         }
 
         public override bool OnCreateOptionsMenu(IMenu menu)
