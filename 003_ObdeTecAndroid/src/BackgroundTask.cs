@@ -310,13 +310,15 @@ namespace ObdeTec.Android
                 {
                     try
                     {
-                        await MessageController.Instance().GetMessages(messageCategories);
+                        uint fetched = messageCategories;
+                        await MessageController.Instance().GetMessages(fetched);
 
                         // once per 12 hours
                         this.getMessagesTaskTime = Utils.TimeNow().AddHours(12);
-                        // Categories and the flag are cleared only after a successful fetch. On
-                        // failure both stay set for a retry.
-                        messageCategories = 0;
+                        // The fetched categories and the flag are cleared only after a successful
+                        // fetch. On failure both stay set for a retry; categories requested
+                        // during the fetch stay set.
+                        messageCategories &= ~fetched;
                         RemoveFlag(BackgroundTask.ActionFlags.FetchMessages);
                     }
                     catch (Exception e)
