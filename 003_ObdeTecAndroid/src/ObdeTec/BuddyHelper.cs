@@ -151,6 +151,7 @@ namespace ObdeTec
             catch (Exception)
             {
                 // Nothing we can do at this point apart from log the error
+                loggingIn = false;
             }
         }
 
