@@ -335,7 +335,7 @@ namespace ObdeTec
         public void DeleteCardLinkedOffer (CardLinkedOffer item) {
             lock (locker) {
                 database.BeginTransaction ();
-                database.Execute ("DELETE FROM CardLinkedOffer");
+                database.Execute ("DELETE FROM CardLinkedOffer WHERE Id=?", item.Id);
                 database.Commit ();
             }
         }

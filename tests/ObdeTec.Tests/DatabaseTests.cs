@@ -125,5 +125,18 @@ namespace ObdeTec.Tests
             Assert.Equal(250, db.GetCurrentBillCycleSavings(end.ToFileTimeUtc(), "cardLinkedOffers"));
             Assert.Equal(370, db.GetTotalSavings());
         }
+
+        [Fact]
+        public void DeletingACardLinkedOfferKeepsTheOthers()
+        {
+            var db = ShopAndSaveDatabase.Instance();
+            var coffee = new CardLinkedOffer { Id = "coffee", CardTypes = "visa", ExpiryDate = DateTime.UtcNow.AddDays(1) };
+            db.AddCardLinkedOffer(coffee);
+            db.AddCardLinkedOffer(new CardLinkedOffer { Id = "cinema", CardTypes = "visa", ExpiryDate = DateTime.UtcNow.AddDays(1) });
+
+            db.DeleteCardLinkedOffer(coffee);
+            Assert.Null(db.GetCardLinkedOffer("coffee"));
+            Assert.NotNull(db.GetCardLinkedOffer("cinema"));
+        }
     }
 }
