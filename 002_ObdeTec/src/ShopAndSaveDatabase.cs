@@ -682,13 +682,13 @@ namespace ObdeTec
 
         /// <summary>
         /// A saving is identified by Category plus SaveCycleFrom. A match is updated in place
-        /// through UpdateFrom, otherwise the value is inserted. The lookup takes its own lock
-        /// before this one.
+        /// through UpdateFrom, otherwise the value is inserted. The lookup runs under the same
+        /// lock, so two saves of one cycle can't both insert.
         /// </summary>
         public void UpdateOrAddSavings(Saving value)
         {
-            Saving currEntry = GetSaving (value);
             lock (locker) {
+                Saving currEntry = GetSaving (value);
                 if (currEntry == null) {
                     database.Insert (value);
                 } else {
