@@ -61,7 +61,7 @@ namespace ObdeTec
             }
 
             // Labels combine type and last four digits, so two cards of the same type can still be
-            // told apart.
+            // told apart; cards that share both get one label, and the first of them is taken.
             string[] cardNames = new string[cards.Count];
             for (int i = 0; i < cards.Count; i++)
                 cardNames[i] = Utils.FormatCardName(cards[i].CardType) + " " + cards[i].DecodedLast4Digits;
@@ -69,7 +69,7 @@ namespace ObdeTec
             Card offerCard = null;
             string action = await DisplayActionSheet(AppConstants.StrChooseCard, AppConstants.StrCancel, null, cardNames);
             if (action != null && action != AppConstants.StrCancel)
-                offerCard = cards.Single(c => Utils.FormatCardName(c.CardType) + " " + c.DecodedLast4Digits == action);
+                offerCard = cards.First(c => Utils.FormatCardName(c.CardType) + " " + c.DecodedLast4Digits == action);
 
             if (offerCard != null)
             {
