@@ -101,8 +101,9 @@ namespace ObdeTec
                     }
                     else
                     {
-                        // Failure to link show card
-                        ShowNotifcationPanel(AppConstants.StrFailedToAddOfferToCard);
+                        // Failure to link show card, if the screen is still showing
+                        if(screenOnShow)
+                            ShowNotifcationPanel(AppConstants.StrFailedToAddOfferToCard);
                     }
                 }
                 catch (pelsarel.ServerErrorException) 
