@@ -121,7 +121,7 @@ namespace ObdeTec
                         try
                         {
                             // The handler is attached only around the request and removed after
-                            // both success and a general failure.
+                            // success, a general failure and a request already running.
                             ShopAndSaveDatabase.Instance().AffiliateOffersReceivedObservers += OffersReceived;
 							// Skip is one past the last offer's Index, for example 20 when the
 							// last Index is 19. The all-offers choice is sent as a null
@@ -132,6 +132,7 @@ namespace ObdeTec
                         {
                             // Another request is already in flight, so the state is left as it
                             // was.
+                            ShopAndSaveDatabase.Instance().AffiliateOffersReceivedObservers -= OffersReceived;
                             return;
                         }
                         catch (System.Exception e)
