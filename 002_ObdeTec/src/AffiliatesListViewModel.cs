@@ -227,8 +227,10 @@ namespace ObdeTec
             }
 
             cancelSource = new System.Threading.CancellationTokenSource();
-            // A position error cancels the pending request instead of waiting out the timeout.
-            geolocator.PositionError += (sender, e) => cancelSource.Cancel();
+            // A position error cancels the pending request instead of waiting out the timeout,
+            // for as long as this request runs.
+            EventHandler<PositionErrorEventArgs> onPositionError = (sender, e) => cancelSource.Cancel();
+            geolocator.PositionError += onPositionError;
 
             try
             {
@@ -247,6 +249,10 @@ namespace ObdeTec
             catch (Exception) 
             {
                 return -1;
+            }
+            finally
+            {
+                geolocator.PositionError -= onPositionError;
             }
 
             return 1;
