@@ -141,10 +141,11 @@ namespace ObdeTec
 			ignoreTaps = true;
 
 			// Category ids follow the same index + 1 scheme, with 0 meaning all offers. They index
-			// categoryList, whose order is fixed once in the constructor.
+			// categoryList, whose order is fixed once in the constructor. A filter that matches no
+			// entry preselects nothing (-1), so all offers can still be picked to clear it.
 			ListPickerPage.ItemContent[] itemContent = new ListPickerPage.ItemContent[ categoryList.Count + 1 ];
 			itemContent[ 0 ] = new ListPickerPage.ItemContent() { Id = 0, Title = AppConstants.StrAllOffers };
-			pickerSelectedindex = 0;
+			pickerSelectedindex = ( viewModel.CategoryFilterText == null && viewModel.SubCategoryFilterText == AppConstants.StrAllOffers ) ? 0 : -1;
 			for( int i = 0; i < categoryList.Count; i++ )
 			{
 				itemContent[ i + 1 ] = new ListPickerPage.ItemContent()

@@ -71,5 +71,32 @@ namespace ObdeTec.Tests
             browser.MessageReceived("{\"a\":\"onhashchange\"}");
             Assert.Null(got);
         }
+
+        [Fact]
+        public void AFilterFromALinkThatNoCategoryListsCanBeClearedWithAllOffers()
+        {
+            Environment.SetEnvironmentVariable("ANDROID_LOCATION", "47.6,-122.3");
+            try
+            {
+                using (var phone = new HostDriver(server.Url, "jalvaria://deeplink.example/affiliateoffers?category=Food#subcategory=wineries"))
+                {
+                    phone.WaitFor("checkTerms");
+                    foreach (string line in new[] { "check checkTerms", "tap \"Accept All\"", "pick dob 1980-05-01", "tap Female", "type zipcode 94105",
+                        "pick maritalStatus Married", "pick income $50,000", "tap childrenNoRadio", "tap Submit", "tap \"Get Started\"", "tap locationFilter" })
+                        phone.Send(line);
+                    phone.WaitFor("row list \"Chicago\"");
+                    phone.Send("tap \"Use my location\"");
+                    phone.WaitFor("label offerFilter \"Wineries\"");
+                    phone.Send("tap offerFilter");
+                    phone.WaitFor("row list \"Salons\"");
+                    phone.Send("tap \"All Offers\"");
+                    Assert.Contains("Two pizzas for one", phone.WaitFor("label offerFilter \"All Offers\""));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ANDROID_LOCATION", null);
+            }
+        }
     }
 }
