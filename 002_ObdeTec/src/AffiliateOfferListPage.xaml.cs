@@ -208,8 +208,8 @@ namespace ObdeTec
 								await DisplayAlert( AppConstants.StrLocationServicesHeading, AppConstants.StrLocationUnableToGet, AppConstants.StrOK );
 							else if( lastStatus == 0 )
 								PromptLocationSettings();
+							viewModel.LoadData( true );
 						}
-						viewModel.LoadData( true );
 					}
 					else
 					{
