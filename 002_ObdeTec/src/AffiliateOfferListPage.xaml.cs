@@ -394,9 +394,6 @@ namespace ObdeTec
 										 Constraint.Constant( 0 ),
 										 Constraint.RelativeToParent( ( parent ) => parent.Width ),
 										 Constraint.Constant( 0.5 ) );
-				layoutImage.Children.Add( savingsBox,
-					Constraint.Constant( 0 ),
-					Constraint.RelativeToView( imageMain, ( parent, view ) => { return view.Height - 60; } ) );
 
 
 				StackLayout layoutText = new StackLayout()
