@@ -252,10 +252,8 @@ namespace ObdeTec
                     // and nothing here marks a row as sent or removes it.
                     foreach (Data.MetaData metaData in metaDatasAzure)
                     {
-                        // Save directly to the cloud. No need to pull in NuGet. No need to merge.
-                        string azureItem = "{ \"Key\" : \"" + metaData.Key + "\"," +
-                                            "\"Data\" : \"" + metaData.Data.Replace("\\", "").Replace("\"", "'") + "\"," +
-                                            "\"Date\" : \"" + metaData.Date + "\"}";
+                        // Save directly to the cloud. No need to merge.
+                        string azureItem = Newtonsoft.Json.JsonConvert.SerializeObject(new { Key = metaData.Key, Data = metaData.Data, Date = metaData.Date.ToString() });
 
                         // A failed save is neither logged nor retried here; the loop simply moves
                         // on to the next row.
