@@ -79,10 +79,10 @@ namespace ObdeTec
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                // Any exception ends the whole upload silently, and no dirty flag is cleared.
-                ;
+                // Any exception ends the whole upload and is logged, and no dirty flag is cleared.
+                App.LogMessage("BackgroundTask", "SendProfile() failed: " + e.Message, true);
             }
         }
 
@@ -334,7 +334,7 @@ namespace ObdeTec
             }
             catch (Exception e)
             {
-                // Unlike the send methods, this one logs the exception message before returning
+                // Unlike most send methods, this one logs the exception message before returning
                 // null.
                 App.LogMessage("ClientLog:GetRulesFromServer", e.Message, true);
             }
