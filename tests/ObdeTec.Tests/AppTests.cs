@@ -117,16 +117,16 @@ namespace ObdeTec.Tests
 			Assert.Equal("B C", model.SubCategoryFilterText);
 			Assert.Null(App.RequestNavigateToPage);
 
-			// Both parts are needed: a link with only a category opens the unfiltered list.
+			// A link with only a category keeps it.
 			App.RequestNavigateToPage = "jalvaria://deeplink.example/affiliateoffers?category=a";
 			await app.NavigateToAsync();
 			model = (AffiliatesListViewModel)Shown().BindingContext;
-			Assert.Null(model.CategoryFilterText);
+			Assert.Equal("a", model.CategoryFilterText);
 			Assert.Equal(2, app.MainPage.Navigation.NavigationStack.Count);
 		}
 
 		[Fact]
-		public async Task DeepLinkToThePageOnTopKeepsTheRequest()
+		public async Task DeepLinkToThePageOnTopIsClearedToo()
 		{
 			ShowMainPage();
 
@@ -138,7 +138,7 @@ namespace ObdeTec.Tests
 			App.RequestNavigateToPage = "jalvaria://deeplink.example/swipeandsave";
 			await app.NavigateToAsync();
 			Assert.Equal(2, app.MainPage.Navigation.NavigationStack.Count);
-			Assert.Equal("jalvaria://deeplink.example/swipeandsave", App.RequestNavigateToPage);
+			Assert.Null(App.RequestNavigateToPage);
 		}
 
 		[Fact]
