@@ -100,6 +100,14 @@ namespace ObdeTec.Tests
             process.StandardInput.Flush();
         }
 
+        /// <summary>Takes a new user through the terms, the profile survey and the intro.</summary>
+        public void Onboard()
+        {
+            foreach (string line in new[] { "check checkTerms", "tap \"Accept All\"", "pick dob 1980-05-01", "tap Female", "type zipcode 94105",
+                "pick maritalStatus Married", "pick income $50,000", "tap childrenNoRadio", "tap Submit", "tap \"Get Started\"" })
+                Send(line);
+        }
+
         /// <summary>Waits until the screen shows the text, and returns the screen.</summary>
         public string WaitFor(string text, int seconds = 60)
         {

@@ -18,19 +18,12 @@ namespace ObdeTec.Tests
             this.server = server;
         }
 
-        static void Onboard(HostDriver phone)
-        {
-            foreach (string line in new[] { "check checkTerms", "tap \"Accept All\"", "pick dob 1980-05-01", "tap Female",
-                "type zipcode 94105", "pick maritalStatus Married", "pick income $50,000", "tap childrenNoRadio", "tap Submit", "tap \"Get Started\"" })
-                phone.Send(line);
-        }
-
         [Fact]
         public void The_savings_link_lists_the_period_and_opens_its_breakdown_and_shop_savings()
         {
             using (var phone = new HostDriver(server.Url, "jalvaria://deeplink.example/savings", "5551300001"))
             {
-                Onboard(phone);
+                phone.Onboard();
                 string screen = phone.WaitFor("/ SavingsPage", 240);
                 Assert.Contains("label totalLabel \"$0.00\"", screen);
 
@@ -67,7 +60,7 @@ namespace ObdeTec.Tests
         {
             using (var phone = new HostDriver(server.Url, null, "5551300002"))
             {
-                Onboard(phone);
+                phone.Onboard();
                 phone.Send("tap action_bar_button_settings.png");
                 phone.Send("tap FAQs");
                 string screen = phone.WaitFor("/ WebViewPage \"FAQs\"", 240);

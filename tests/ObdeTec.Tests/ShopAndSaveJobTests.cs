@@ -23,9 +23,8 @@ namespace ObdeTec.Tests
                 using (var phone = new HostDriver(server.Url))
                 {
                     phone.WaitFor("checkTerms");
-                    foreach (string line in new[] { "check checkTerms", "tap \"Accept All\"", "pick dob 1980-05-01", "tap Female", "type zipcode 94105",
-                        "pick maritalStatus Married", "pick income $50,000", "tap childrenNoRadio", "tap Submit", "tap \"Get Started\"", "tap \"Shop & Save\"" })
-                        phone.Send(line);
+                    phone.Onboard();
+                    phone.Send("tap \"Shop & Save\"");
                     phone.WaitFor("ShopAndSaveGrouponPage");
                     phone.Send("tap \"View Groupon offers\"");
                     Assert.Contains("Set your location", phone.WaitFor("label locationFilter \"Set Location\""));
@@ -81,9 +80,8 @@ namespace ObdeTec.Tests
                 using (var phone = new HostDriver(server.Url, "jalvaria://deeplink.example/affiliateoffers?category=Food#subcategory=wineries"))
                 {
                     phone.WaitFor("checkTerms");
-                    foreach (string line in new[] { "check checkTerms", "tap \"Accept All\"", "pick dob 1980-05-01", "tap Female", "type zipcode 94105",
-                        "pick maritalStatus Married", "pick income $50,000", "tap childrenNoRadio", "tap Submit", "tap \"Get Started\"", "tap locationFilter" })
-                        phone.Send(line);
+                    phone.Onboard();
+                    phone.Send("tap locationFilter");
                     phone.WaitFor("row list \"Chicago\"");
                     phone.Send("tap \"Use my location\"");
                     phone.WaitFor("label offerFilter \"Wineries\"");

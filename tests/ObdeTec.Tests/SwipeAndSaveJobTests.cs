@@ -21,9 +21,7 @@ namespace ObdeTec.Tests
         {
             var phone = new HostDriver(server.Url, null, number);
             phone.WaitFor("/ TermConditionsAcceptPage");
-            foreach (var line in new[] { "check checkTerms", "tap \"Accept All\"", "pick dob 1980-05-01", "tap Female", "type zipcode 94105",
-                "pick maritalStatus Married", "pick income $50,000", "tap childrenNoRadio", "tap Submit", "tap \"Get Started\"" })
-                phone.Send(line);
+            phone.Onboard();
             phone.WaitFor("/ MainPage");
             return phone;
         }
