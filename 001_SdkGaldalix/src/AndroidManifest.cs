@@ -1,3 +1,3 @@
 using Android.Runtime;
 
-[assembly: global::Android.Runtime.ResourceDesignerAttribute ("Galdalix_Android.Resource", IsApplication=false)]
+[assembly: global::Android.Runtime.ResourceDesignerAttribute ("Adenda_Android.Resource", IsApplication=false)]

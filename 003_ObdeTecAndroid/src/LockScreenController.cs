@@ -159,7 +159,7 @@ namespace ObdeTec.Android
 		}
 		public static void FlushCustomContent()
 		{
-			Sdk.Galdalix.Lockscreen.AdendaAgent.RemoveAllCustomContent(Application.Context);
+			Sdk.Adenda.Lockscreen.AdendaAgent.RemoveAllCustomContent(Application.Context);
 		}
 
 		/// <summary>
@@ -171,7 +171,7 @@ namespace ObdeTec.Android
 			global::Android.OS.Bundle bundle = new global::Android.OS.Bundle();
 			bundle.PutString("Message", message);
 			bundle.PutString("Data", data);
-			Sdk.Galdalix.Lockscreen.AdendaAgent.AddCustomFragmentContent(Application.Context, null, "com.jalvaria.obdetec.LockScreenMessageFragment", bundle, null, gtc, insertAtHead);
+			Sdk.Adenda.Lockscreen.AdendaAgent.AddCustomFragmentContent(Application.Context, null, "com.jalvaria.obdetec.LockScreenMessageFragment", bundle, null, gtc, insertAtHead);
 		}
 
 		/// <summary>
@@ -269,23 +269,23 @@ namespace ObdeTec.Android
                 {
                     // A null uuid becomes "0" for the callback and also turns ads off below.
                     AdendaButtonCallback callback = new AdendaButtonCallback(context, uuid == null ? "0" : uuid, dob, gender, lat, lng);
-                    Sdk.Galdalix.Lockscreen.AdendaAgent.LockScreenHelper lockscreenHelper = new Sdk.Galdalix.Lockscreen.AdendaAgent.LockScreenHelper(context, callback);
+                    Sdk.Adenda.Lockscreen.AdendaAgent.LockScreenHelper lockscreenHelper = new Sdk.Adenda.Lockscreen.AdendaAgent.LockScreenHelper(context, callback);
 
-                    if (Sdk.Galdalix.Lockscreen.AdendaAgent.IsOptedIn(context))
+                    if (Sdk.Adenda.Lockscreen.AdendaAgent.IsOptedIn(context))
                     {
-                        Sdk.Galdalix.Lockscreen.AdendaAgent.RemoveAllCustomContent(context);
-                        Sdk.Galdalix.Lockscreen.AdendaAgent.FlushContentCache(context);
+                        Sdk.Adenda.Lockscreen.AdendaAgent.RemoveAllCustomContent(context);
+                        Sdk.Adenda.Lockscreen.AdendaAgent.FlushContentCache(context);
                         lockscreenHelper.StopLockscreen();
                     }
-                    Sdk.Galdalix.Lockscreen.AdendaAgent.SetUnlockType(context, -1); 
-                    Sdk.Galdalix.Lockscreen.AdendaAgent.SetAdendaRatio(context, 100);
-                    Sdk.Galdalix.Lockscreen.AdendaAgent.SetEnableAds(context, uuid == null ? false : true);
-                    Sdk.Galdalix.Lockscreen.AdendaAgent.SetEnableRotatingContent(context, true);
-                    Sdk.Galdalix.Lockscreen.AdendaAgent.SetEnableForegroundService(context, false);
-                    Sdk.Galdalix.Lockscreen.AdendaAgent.SetDefaultUnlockLayout(context, Resource.Layout.LockScreenWindow);
-                    Sdk.Galdalix.Lockscreen.AdendaAgent.SetEnableDataMonitor(context, true);
-                    Sdk.Galdalix.Lockscreen.AdendaAgent.SetAdReportMode(context, 1);
-                    Sdk.Galdalix.Lockscreen.AdendaAgent.SetIgnoreScreenLockNoneSetting(context, true);
+                    Sdk.Adenda.Lockscreen.AdendaAgent.SetUnlockType(context, -1); 
+                    Sdk.Adenda.Lockscreen.AdendaAgent.SetAdendaRatio(context, 100);
+                    Sdk.Adenda.Lockscreen.AdendaAgent.SetEnableAds(context, uuid == null ? false : true);
+                    Sdk.Adenda.Lockscreen.AdendaAgent.SetEnableRotatingContent(context, true);
+                    Sdk.Adenda.Lockscreen.AdendaAgent.SetEnableForegroundService(context, false);
+                    Sdk.Adenda.Lockscreen.AdendaAgent.SetDefaultUnlockLayout(context, Resource.Layout.LockScreenWindow);
+                    Sdk.Adenda.Lockscreen.AdendaAgent.SetEnableDataMonitor(context, true);
+                    Sdk.Adenda.Lockscreen.AdendaAgent.SetAdReportMode(context, 1);
+                    Sdk.Adenda.Lockscreen.AdendaAgent.SetIgnoreScreenLockNoneSetting(context, true);
                     //Create lock screen message for Terms and conditions if required.
                     if (userHasAcceptedTC)
 					{
@@ -331,7 +331,7 @@ namespace ObdeTec.Android
                 // The flag is saved false whatever the stop does; a SIM change found when the app
                 // starts stops the lock screen before any database is open, and is logged like
                 // LockScreenOn's exceptions.
-                Sdk.Galdalix.Lockscreen.AdendaAgent.LockScreenHelper lockscreenHelper = new Sdk.Galdalix.Lockscreen.AdendaAgent.LockScreenHelper(context, new AdendaButtonCallback());
+                Sdk.Adenda.Lockscreen.AdendaAgent.LockScreenHelper lockscreenHelper = new Sdk.Adenda.Lockscreen.AdendaAgent.LockScreenHelper(context, new AdendaButtonCallback());
                 lockscreenHelper.StopLockscreen();
 
                 try
@@ -349,7 +349,7 @@ namespace ObdeTec.Android
 
 		public static void EnableAds(bool value)
 		{
-			Sdk.Galdalix.Lockscreen.AdendaAgent.SetEnableAds(Application.Context, value);
+			Sdk.Adenda.Lockscreen.AdendaAgent.SetEnableAds(Application.Context, value);
 		}
 
 		/// <summary>
@@ -399,7 +399,7 @@ namespace ObdeTec.Android
         /// Hands user details to Adenda. The parameterless constructor leaves the id "1", birth
         /// date and gender null, and the coordinates 0.
         /// </summary>
-        public class AdendaButtonCallback : Java.Lang.Object, Sdk.Galdalix.Widget.IGaldalixButtonCallback
+        public class AdendaButtonCallback : Java.Lang.Object, Sdk.Adenda.Widget.IAdendaButtonCallback
         {
 			string userUuid = "1";
 			string dob = null;

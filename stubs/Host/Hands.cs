@@ -62,7 +62,7 @@ namespace ObdeTec.Host
 				Fling ();
 				return null;
 			case "unlock":
-				return Sdk.Galdalix.Lockscreen.AdendaAgent.Unlock () ? null : "the lock screen is off: nothing to unlock";
+				return Sdk.Adenda.Lockscreen.AdendaAgent.Unlock () ? null : "the lock screen is off: nothing to unlock";
 			case "broadcast":
 				Broadcast (arg1, rest);
 				return null;

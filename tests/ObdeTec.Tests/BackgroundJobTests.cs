@@ -52,7 +52,7 @@ namespace ObdeTec.Tests
 
         static bool LockScreenOptedIn(HostDriver phone)
         {
-            string prefs = Path.Combine(phone.DataDir, "shared_prefs", "sdk.galdalix.lockscreen.json");
+            string prefs = Path.Combine(phone.DataDir, "shared_prefs", "sdk.adenda.lockscreen.json");
             return File.Exists(prefs) && File.ReadAllText(prefs).Contains("\"opted_in\":true");
         }
 

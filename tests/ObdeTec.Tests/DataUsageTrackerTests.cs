@@ -34,7 +34,7 @@ namespace ObdeTec.Tests
 
         static string Ads()
         {
-            return TestPhone.Context.GetSharedPreferences("sdk.galdalix.lockscreen", FileCreationMode.Private).GetString("enable_ads", null);
+            return TestPhone.Context.GetSharedPreferences("sdk.adenda.lockscreen", FileCreationMode.Private).GetString("enable_ads", null);
         }
 
         [Fact]

@@ -122,7 +122,7 @@ namespace ObdeTec.Tests
             Assert.Equal(5550102030, TestPhone.Prefs.GetLong(ObdeTecApplication.PrefsNumber, 0));
             Assert.True(TestPhone.Prefs.GetBoolean(ObdeTecApplication.PrefsMigrationCheck, false));
             Assert.Contains(ObdeTec.App.SIM_CHANGED_NOTIFICATION, NotificationManager.Active.Keys);
-            Assert.False(Sdk.Galdalix.Lockscreen.AdendaAgent.IsOptedIn(TestPhone.Context));
+            Assert.False(Sdk.Adenda.Lockscreen.AdendaAgent.IsOptedIn(TestPhone.Context));
             // The new number has databases of its own.
             Assert.Equal(0, ObdeTecDatabase.Instance().GetProfile().TCAcceptedVersion);
 
@@ -155,7 +155,7 @@ namespace ObdeTec.Tests
             Assert.Equal(5550405060, ObdeTec.App.PhoneNumber);
             Assert.True(TestPhone.Prefs.GetBoolean(ObdeTecApplication.PrefsMigrationCheck, false));
             Assert.Contains(ObdeTec.App.SIM_CHANGED_NOTIFICATION, NotificationManager.Active.Keys);
-            Assert.False(Sdk.Galdalix.Lockscreen.AdendaAgent.IsOptedIn(TestPhone.Context));
+            Assert.False(Sdk.Adenda.Lockscreen.AdendaAgent.IsOptedIn(TestPhone.Context));
             Assert.Equal(0, ObdeTecDatabase.Instance().GetProfile().TCAcceptedVersion);
         }
 

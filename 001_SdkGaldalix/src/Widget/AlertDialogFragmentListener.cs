@@ -2,14 +2,14 @@ using System;
 using System.Runtime.CompilerServices;
 using Android.Runtime;
 
-namespace Sdk.Galdalix.Widget {
-	[global::Android.Runtime.Register ("sdk/galdalix/widget/AlertDialogFragmentListener", DoNotGenerateAcw=true)]
+namespace Sdk.Adenda.Widget {
+	[global::Android.Runtime.Register ("sdk/adenda/widget/AlertDialogFragmentListener", DoNotGenerateAcw=true)]
 	internal partial class IAlertDialogFragmentListenerInvoker : global::Java.Lang.Object, IAlertDialogFragmentListener {
 		/// <summary>
 		/// Same per-type class lookup as the other invokers; a handle that is not an instance of it
 		/// is rejected in Validate.
 		/// </summary>
-		static IntPtr java_class_ref = JNIEnv.FindClass ("sdk/galdalix/widget/AlertDialogFragmentListener");
+		static IntPtr java_class_ref = JNIEnv.FindClass ("sdk/adenda/widget/AlertDialogFragmentListener");
 		IntPtr class_ref;
 
 		protected override IntPtr ThresholdClass {
@@ -29,7 +29,7 @@ namespace Sdk.Galdalix.Widget {
 		{
 			if (!JNIEnv.IsInstanceOf (handle, java_class_ref))
 				throw new InvalidCastException (string.Format ("Unable to convert instance of type '{0}' to type '{1}'.", 
-						JNIEnv.GetClassNameFromInstance (handle), "sdk.galdalix.widget.AlertDialogFragmentListener"));
+						JNIEnv.GetClassNameFromInstance (handle), "sdk.adenda.widget.AlertDialogFragmentListener"));
 			return handle;
 		}
 
@@ -63,7 +63,7 @@ namespace Sdk.Galdalix.Widget {
 
 		static void n_OnCancelButtonPressed_Ljava_lang_String_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
-			global::Sdk.Galdalix.Widget.IAlertDialogFragmentListener __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.IAlertDialogFragmentListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.IAlertDialogFragmentListener __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.IAlertDialogFragmentListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// A null Java string reaches the handler as a null C# string, so handlers need to
 			// allow for null.
 			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
@@ -94,7 +94,7 @@ namespace Sdk.Galdalix.Widget {
 
 		static void n_OnOkButtonPressed_Ljava_lang_String_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
-			global::Sdk.Galdalix.Widget.IAlertDialogFragmentListener __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.IAlertDialogFragmentListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.IAlertDialogFragmentListener __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.IAlertDialogFragmentListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.OnOkButtonPressed (p0);
 		}
@@ -143,14 +143,14 @@ namespace Sdk.Galdalix.Widget {
 		}
 	} /* class OkButtonPressedEventArgs */
 
-	[global::Android.Runtime.Register ("mono/sdk/galdalix/widget/AlertDialogFragmentListenerImplementor")]
+	[global::Android.Runtime.Register ("mono/sdk/adenda/widget/AlertDialogFragmentListenerImplementor")]
 	sealed partial class IAlertDialogFragmentListenerImplementor : global::Java.Lang.Object, IAlertDialogFragmentListener {
 		/// <summary>
 		/// Creates the matching Java peer object with its no-argument constructor;
 		/// FinishCreateInstance has to run before the object is used from Java.
 		/// </summary>
 		public IAlertDialogFragmentListenerImplementor (object sender) : base (
-			global::Android.Runtime.JNIEnv.StartCreateInstance ("mono/sdk/galdalix/widget/AlertDialogFragmentListenerImplementor", "()V"),
+			global::Android.Runtime.JNIEnv.StartCreateInstance ("mono/sdk/adenda/widget/AlertDialogFragmentListenerImplementor", "()V"),
 			JniHandleOwnership.TransferLocalRef)
 		{
 			global::Android.Runtime.JNIEnv.FinishCreateInstance (((global::Java.Lang.Object) this).Handle, "()V");

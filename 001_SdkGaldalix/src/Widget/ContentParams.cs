@@ -1,22 +1,22 @@
 using System;
 using Android.Runtime;
 
-namespace Sdk.Galdalix.Widget {
+namespace Sdk.Adenda.Widget {
 
-	// Metadata.xml XPath class reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='ContentParams']"
-	[global::Android.Runtime.Register ("sdk/galdalix/widget/ContentParams", DoNotGenerateAcw=true)]
+	// Metadata.xml XPath class reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='ContentParams']"
+	[global::Android.Runtime.Register ("sdk/adenda/widget/ContentParams", DoNotGenerateAcw=true)]
 	public class ContentParams : global::Java.Lang.Object {
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='ContentParams']/field[@name='GALDALIX_AD_TYPE']"
-		[Register ("GALDALIX_AD_TYPE")]
-		public const int GaldalixAdType = 1;
+		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='ContentParams']/field[@name='ADENDA_AD_TYPE']"
+		[Register ("ADENDA_AD_TYPE")]
+		public const int AdendaAdType = 1;
 		/// <summary>
 		/// Cached handle for the Java ContentParams class, looked up on first access.
 		/// </summary>
 		internal static new IntPtr java_class_handle;
 		internal static new IntPtr class_ref {
 			get {
-				return JNIEnv.FindClass ("sdk/galdalix/widget/ContentParams", ref java_class_handle);
+				return JNIEnv.FindClass ("sdk/adenda/widget/ContentParams", ref java_class_handle);
 			}
 		}
 
@@ -30,15 +30,15 @@ namespace Sdk.Galdalix.Widget {
 			}
 		}
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='ContentParams']/field[@name='CUSTOM_CONTENT_TYPE']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='ContentParams']/field[@name='CUSTOM_CONTENT_TYPE']"
 		[Register ("CUSTOM_CONTENT_TYPE")]
 		public const int CustomContentType = 3;
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='ContentParams']/field[@name='HOUSE_AD_TYPE']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='ContentParams']/field[@name='HOUSE_AD_TYPE']"
 		[Register ("HOUSE_AD_TYPE")]
 		public const int HouseAdType = 2;
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='ContentParams']/field[@name='NATIVE_CONTENT_TYPE']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='ContentParams']/field[@name='NATIVE_CONTENT_TYPE']"
 		[Register ("NATIVE_CONTENT_TYPE")]
 		public const int NativeContentType = 4;
 
@@ -63,14 +63,14 @@ namespace Sdk.Galdalix.Widget {
 		/// </summary>
 		static IntPtr n_GetActionUri (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.ContentParams __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.ContentParams> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.ContentParams __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.ContentParams> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return JNIEnv.NewString (__this.ActionUri);
 		}
 #pragma warning restore 0169
 
 		static IntPtr id_ctor_ILjava_lang_String_I;
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='ContentParams']/method[@name='getActionUri' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='ContentParams']/method[@name='getActionUri' and count(parameter)=0]"
 		public virtual unsafe string ActionUri {
 			[Register ("getActionUri", "()Ljava/lang/String;", "GetGetActionUriHandler")]
 			get {
@@ -100,13 +100,13 @@ namespace Sdk.Galdalix.Widget {
 
 		static int n_GetDominantColor (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.ContentParams __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.ContentParams> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.ContentParams __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.ContentParams> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// The colour is passed through as a plain int with no conversion.
 			return __this.DominantColor;
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='ContentParams']/method[@name='getDominantColor' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='ContentParams']/method[@name='getDominantColor' and count(parameter)=0]"
 		public virtual unsafe int DominantColor {
 			[Register ("getDominantColor", "()I", "GetGetDominantColorHandler")]
 			get {
@@ -134,12 +134,12 @@ namespace Sdk.Galdalix.Widget {
 
 		static int n_GetType (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.ContentParams __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.ContentParams> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.ContentParams __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.ContentParams> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.Type;
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='ContentParams']/method[@name='getType' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='ContentParams']/method[@name='getType' and count(parameter)=0]"
 		public virtual unsafe int Type {
 			[Register ("getType", "()I", "GetGetTypeHandler")]
 			get {

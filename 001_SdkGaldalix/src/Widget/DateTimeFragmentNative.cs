@@ -1,16 +1,16 @@
 using System;
 using Android.Runtime;
 
-namespace Sdk.Galdalix.Widget {
+namespace Sdk.Adenda.Widget {
 
 	/// <summary>
 	/// This fragment displays the current Date and Time
 	/// </summary>
-	// Metadata.xml XPath class reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='DateTimeFragmentNative']"
-	[global::Android.Runtime.Register ("sdk/galdalix/widget/DateTimeFragmentNative", DoNotGenerateAcw=true)]
+	// Metadata.xml XPath class reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='DateTimeFragmentNative']"
+	[global::Android.Runtime.Register ("sdk/adenda/widget/DateTimeFragmentNative", DoNotGenerateAcw=true)]
 	public class DateTimeFragmentNative : global::Android.App.Fragment {
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='DateTimeFragmentNative']/field[@name='TIME_12HOUR_ARG']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='DateTimeFragmentNative']/field[@name='TIME_12HOUR_ARG']"
 		[Register ("TIME_12HOUR_ARG")]
 		public const string Time12hourArg = "time_12hour_arg";
 		/// <summary>
@@ -19,7 +19,7 @@ namespace Sdk.Galdalix.Widget {
 		internal static new IntPtr java_class_handle;
 		internal static new IntPtr class_ref {
 			get {
-				return JNIEnv.FindClass ("sdk/galdalix/widget/DateTimeFragmentNative", ref java_class_handle);
+				return JNIEnv.FindClass ("sdk/adenda/widget/DateTimeFragmentNative", ref java_class_handle);
 			}
 		}
 
@@ -38,31 +38,31 @@ namespace Sdk.Galdalix.Widget {
 		/// </summary>
 		protected DateTimeFragmentNative (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='DateTimeFragmentNative']/field[@name='TXT_CENTER_JUSTIFY']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='DateTimeFragmentNative']/field[@name='TXT_CENTER_JUSTIFY']"
 		[Register ("TXT_CENTER_JUSTIFY")]
 		public const string TxtCenterJustify = "center";
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='DateTimeFragmentNative']/field[@name='TXT_COLOR_ARG']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='DateTimeFragmentNative']/field[@name='TXT_COLOR_ARG']"
 		[Register ("TXT_COLOR_ARG")]
 		public const string TxtColorArg = "txt_color_arg";
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='DateTimeFragmentNative']/field[@name='TXT_DIRECTION_ARG']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='DateTimeFragmentNative']/field[@name='TXT_DIRECTION_ARG']"
 		[Register ("TXT_DIRECTION_ARG")]
 		public const string TxtDirectionArg = "txt_direction_arg";
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='DateTimeFragmentNative']/field[@name='TXT_LEFT_JUSTIFY']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='DateTimeFragmentNative']/field[@name='TXT_LEFT_JUSTIFY']"
 		[Register ("TXT_LEFT_JUSTIFY")]
 		public const string TxtLeftJustify = "left";
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='DateTimeFragmentNative']/field[@name='TXT_RIGHT_JUSTIFY']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='DateTimeFragmentNative']/field[@name='TXT_RIGHT_JUSTIFY']"
 		[Register ("TXT_RIGHT_JUSTIFY")]
 		public const string TxtRightJustify = "right";
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='DateTimeFragmentNative']/field[@name='TXT_SHADOW_ARG']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='DateTimeFragmentNative']/field[@name='TXT_SHADOW_ARG']"
 		[Register ("TXT_SHADOW_ARG")]
 		public const string TxtShadowArg = "txt_shadow_arg";
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='DateTimeFragmentNative']/field[@name='TXT_SIZE_ARG']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='DateTimeFragmentNative']/field[@name='TXT_SIZE_ARG']"
 		[Register ("TXT_SIZE_ARG")]
 		public const string TxtSizeArg = "txt_size_arg";
 
@@ -70,7 +70,7 @@ namespace Sdk.Galdalix.Widget {
 		/// Cached constructor ID, used only when this exact type is being created.
 		/// </summary>
 		static IntPtr id_ctor;
-		// Metadata.xml XPath constructor reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='DateTimeFragmentNative']/constructor[@name='DateTimeFragmentNative' and count(parameter)=0]"
+		// Metadata.xml XPath constructor reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='DateTimeFragmentNative']/constructor[@name='DateTimeFragmentNative' and count(parameter)=0]"
 		[Register (".ctor", "()V", "")]
 		public DateTimeFragmentNative () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{

@@ -1,6 +1,6 @@
-namespace Sdk.Galdalix.Widget
+namespace Sdk.Adenda.Widget
 {
-	[global::Android.Runtime.Register ("sdk/galdalix/widget/AlertDialogFragmentListener", "", "Sdk.Galdalix.Widget.IAlertDialogFragmentListenerInvoker")]
+	[global::Android.Runtime.Register ("sdk/adenda/widget/AlertDialogFragmentListener", "", "Sdk.Adenda.Widget.IAlertDialogFragmentListenerInvoker")]
 	public interface IAlertDialogFragmentListener : global::Android.Runtime.IJavaObject
 	{
 
@@ -8,10 +8,10 @@ namespace Sdk.Galdalix.Widget
 		/// Both buttons share the "(Ljava/lang/String;)V" signature. The string comes from Java and
 		/// may be null.
 		/// </summary>
-		[global::Android.Runtime.Register ("onCancelButtonPressed", "(Ljava/lang/String;)V", "GetOnCancelButtonPressed_Ljava_lang_String_Handler:Sdk.Galdalix.Widget.IAlertDialogFragmentListenerInvoker, Galdalix.Android")]
+		[global::Android.Runtime.Register ("onCancelButtonPressed", "(Ljava/lang/String;)V", "GetOnCancelButtonPressed_Ljava_lang_String_Handler:Sdk.Adenda.Widget.IAlertDialogFragmentListenerInvoker, Adenda.Android")]
 		void OnCancelButtonPressed (string p0);
 
-		[global::Android.Runtime.Register ("onOkButtonPressed", "(Ljava/lang/String;)V", "GetOnOkButtonPressed_Ljava_lang_String_Handler:Sdk.Galdalix.Widget.IAlertDialogFragmentListenerInvoker, Galdalix.Android")]
+		[global::Android.Runtime.Register ("onOkButtonPressed", "(Ljava/lang/String;)V", "GetOnOkButtonPressed_Ljava_lang_String_Handler:Sdk.Adenda.Widget.IAlertDialogFragmentListenerInvoker, Adenda.Android")]
 		void OnOkButtonPressed (string p0);
 
 	}

@@ -2,10 +2,10 @@ using System;
 using System.Runtime.CompilerServices;
 using Android.Runtime;
 
-namespace Sdk.Galdalix.Widget {
-	// Metadata.xml XPath class reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='LockScreenCallback']"
-	[global::Android.Runtime.Register ("sdk/galdalix/widget/LockScreenCallback", DoNotGenerateAcw=true)]
-	public partial class LockScreenCallback : global::Sdk.Galdalix.Widget.GaldalixButtonHelper.LockscreenLaunchCallback {
+namespace Sdk.Adenda.Widget {
+	// Metadata.xml XPath class reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='LockScreenCallback']"
+	[global::Android.Runtime.Register ("sdk/adenda/widget/LockScreenCallback", DoNotGenerateAcw=true)]
+	public partial class LockScreenCallback : global::Sdk.Adenda.Widget.AdendaButtonHelper.LockscreenLaunchCallback {
 		/// <summary>
 		/// Filled on first access to class_ref through the ref overload of FindClass, then reused
 		/// from then on.
@@ -13,7 +13,7 @@ namespace Sdk.Galdalix.Widget {
 		internal static IntPtr java_class_handle;
 		internal static new IntPtr class_ref {
 			get {
-				return JNIEnv.FindClass ("sdk/galdalix/widget/LockScreenCallback", ref java_class_handle);
+				return JNIEnv.FindClass ("sdk/adenda/widget/LockScreenCallback", ref java_class_handle);
 			}
 		}
 
@@ -30,6 +30,6 @@ namespace Sdk.Galdalix.Widget {
 		/// </summary>
 		protected LockScreenCallback (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
 
-		static IntPtr id_ctor_Lsdk_galdalix_widget_GaldalixButtonCallback_;
+		static IntPtr id_ctor_Lsdk_adenda_widget_AdendaButtonCallback_;
 	}
 }

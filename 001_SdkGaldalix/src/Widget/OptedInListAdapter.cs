@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Android.Runtime;
 
-namespace Sdk.Galdalix.Widget {
-	[global::Android.Runtime.Register ("sdk/galdalix/widget/OptedInListAdapter", DoNotGenerateAcw=true)]
+namespace Sdk.Adenda.Widget {
+	[global::Android.Runtime.Register ("sdk/adenda/widget/OptedInListAdapter", DoNotGenerateAcw=true)]
 	public partial class OptedInListAdapter : global::Android.Widget.BaseAdapter {
 		internal static IntPtr java_class_handle;
 		/// <summary>
@@ -13,7 +13,7 @@ namespace Sdk.Galdalix.Widget {
 		/// </summary>
 		internal static new IntPtr class_ref {
 			get {
-				return JNIEnv.FindClass ("sdk/galdalix/widget/OptedInListAdapter", ref java_class_handle);
+				return JNIEnv.FindClass ("sdk/adenda/widget/OptedInListAdapter", ref java_class_handle);
 			}
 		}
 
@@ -38,7 +38,7 @@ namespace Sdk.Galdalix.Widget {
 
 		static int n_GetCount (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.OptedInListAdapter __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.OptedInListAdapter> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.OptedInListAdapter __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.OptedInListAdapter> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// Java calls into this member when the managed object supplies the implementation, so
 			// a managed override of Count decides what Java sees.
 			return __this.Count;
@@ -76,7 +76,7 @@ namespace Sdk.Galdalix.Widget {
 
 		static IntPtr n_GetOptInChanges (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.OptedInListAdapter __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.OptedInListAdapter> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.OptedInListAdapter __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.OptedInListAdapter> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// Hands Java a fresh local reference to the set; a null set comes back as a null
 			// handle.
 			return JNIEnv.ToLocalJniHandle (__this.OptInChanges);
@@ -111,7 +111,7 @@ namespace Sdk.Galdalix.Widget {
 
 		static IntPtr n_GetItem_I (IntPtr jnienv, IntPtr native__this, int p0)
 		{
-			global::Sdk.Galdalix.Widget.OptedInListAdapter __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.OptedInListAdapter> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.OptedInListAdapter __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.OptedInListAdapter> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return JNIEnv.ToLocalJniHandle (__this.GetItem (p0));
 		}
 #pragma warning restore 0169
@@ -144,7 +144,7 @@ namespace Sdk.Galdalix.Widget {
 
 		static long n_GetItemId_I (IntPtr jnienv, IntPtr native__this, int p0)
 		{
-			global::Sdk.Galdalix.Widget.OptedInListAdapter __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.OptedInListAdapter> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.OptedInListAdapter __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.OptedInListAdapter> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.GetItemId (p0);
 		}
 #pragma warning restore 0169
@@ -177,7 +177,7 @@ namespace Sdk.Galdalix.Widget {
 
 		static IntPtr n_GetView_ILandroid_view_View_Landroid_view_ViewGroup_ (IntPtr jnienv, IntPtr native__this, int p0, IntPtr native_p1, IntPtr native_p2)
 		{
-			global::Sdk.Galdalix.Widget.OptedInListAdapter __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.OptedInListAdapter> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.OptedInListAdapter __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.OptedInListAdapter> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			global::Android.Views.View p1 = global::Java.Lang.Object.GetObject<global::Android.Views.View> (native_p1, JniHandleOwnership.DoNotTransfer);
 			global::Android.Views.ViewGroup p2 = global::Java.Lang.Object.GetObject<global::Android.Views.ViewGroup> (native_p2, JniHandleOwnership.DoNotTransfer);
 			// Whatever view GetView returns, new or recycled, goes back to Java as a new local

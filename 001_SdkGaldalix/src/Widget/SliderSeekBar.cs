@@ -2,8 +2,8 @@ using System;
 using System.Runtime.CompilerServices;
 using Android.Runtime;
 
-namespace Sdk.Galdalix.Widget {
-	[global::Android.Runtime.Register ("sdk/galdalix/widget/SliderSeekBar", DoNotGenerateAcw=true)]
+namespace Sdk.Adenda.Widget {
+	[global::Android.Runtime.Register ("sdk/adenda/widget/SliderSeekBar", DoNotGenerateAcw=true)]
 	public partial class SliderSeekBar : global::Android.Widget.SeekBar {
 		/// <summary>
 		/// "new" hides the SeekBar base type's handle, so this class keeps its own cached class
@@ -12,7 +12,7 @@ namespace Sdk.Galdalix.Widget {
 		internal static new IntPtr java_class_handle;
 		internal static new IntPtr class_ref {
 			get {
-				return JNIEnv.FindClass ("sdk/galdalix/widget/SliderSeekBar", ref java_class_handle);
+				return JNIEnv.FindClass ("sdk/adenda/widget/SliderSeekBar", ref java_class_handle);
 			}
 		}
 

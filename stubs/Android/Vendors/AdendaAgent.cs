@@ -12,9 +12,9 @@ using System.Xml.Linq;
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Sdk.Galdalix.Widget;
+using Sdk.Adenda.Widget;
 
-namespace Sdk.Galdalix.Lockscreen
+namespace Sdk.Adenda.Lockscreen
 {
 	public static class AdendaAgent
 	{
@@ -25,7 +25,7 @@ namespace Sdk.Galdalix.Lockscreen
 
 		static ISharedPreferences Preferences (Context context)
 		{
-			return context.GetSharedPreferences ("sdk.galdalix.lockscreen", FileCreationMode.Private);
+			return context.GetSharedPreferences ("sdk.adenda.lockscreen", FileCreationMode.Private);
 		}
 
 		static void Set (Context context, string key, string value)
@@ -113,9 +113,9 @@ namespace Sdk.Galdalix.Lockscreen
 		public class LockScreenHelper
 		{
 			readonly Context context;
-			readonly IGaldalixButtonCallback callback;
+			readonly IAdendaButtonCallback callback;
 
-			public LockScreenHelper (Context context, IGaldalixButtonCallback callback)
+			public LockScreenHelper (Context context, IAdendaButtonCallback callback)
 			{
 				this.context = context;
 				this.callback = callback;

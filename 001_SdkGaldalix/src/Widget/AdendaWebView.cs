@@ -1,15 +1,15 @@
 using System;
 using Android.Runtime;
 
-namespace Sdk.Galdalix.Widget {
+namespace Sdk.Adenda.Widget {
 
 
 	/// <summary>
 	/// Minimal android.webkit.WebView customization to identify when the view is done loading content
 	/// </summary>
-	// Metadata.xml XPath class reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixWebView']"
-	[global::Android.Runtime.Register("sdk/galdalix/widget/GaldalixWebView", DoNotGenerateAcw=true)]
-	public partial class GaldalixWebView : global::Android.Webkit.WebView {
+	// Metadata.xml XPath class reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaWebView']"
+	[global::Android.Runtime.Register("sdk/adenda/widget/AdendaWebView", DoNotGenerateAcw=true)]
+	public partial class AdendaWebView : global::Android.Webkit.WebView {
 		/// <summary>
 		/// Cached JNI class handle, filled on first use by FindClass and reused afterwards; it
 		/// hides the base WebView's handle so lookups resolve against this Java class.
@@ -17,7 +17,7 @@ namespace Sdk.Galdalix.Widget {
 		internal static new IntPtr java_class_handle;
 		internal static new IntPtr class_ref {
 			get {
-				return JNIEnv.FindClass ("sdk/galdalix/widget/GaldalixWebView", ref java_class_handle);
+				return JNIEnv.FindClass ("sdk/adenda/widget/AdendaWebView", ref java_class_handle);
 			}
 		}
 
@@ -32,7 +32,7 @@ namespace Sdk.Galdalix.Widget {
 
 		protected override global::System.Type ThresholdType {
 			get {
-				return typeof (GaldalixWebView);
+				return typeof (AdendaWebView);
 			}
 		}
 
@@ -40,46 +40,46 @@ namespace Sdk.Galdalix.Widget {
 		/// Used by the runtime to wrap an existing Java instance; transfer says whether this
 		/// wrapper takes ownership of the JNI reference.
 		/// </summary>
-		protected GaldalixWebView (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
+		protected AdendaWebView (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
 
-		static Delegate cb_setOnCompleteListener_Lsdk_galdalix_widget_GaldalixWebView_OnCompleteListener_;
+		static Delegate cb_setOnCompleteListener_Lsdk_adenda_widget_AdendaWebView_OnCompleteListener_;
 #pragma warning disable 0169
 		/// <summary>
 		/// Builds the native-callable delegate once and caches it, so Java-to-managed calls for
 		/// setOnCompleteListener reuse a single wrapper.
 		/// </summary>
-		static Delegate GetSetOnCompleteListener_Lsdk_galdalix_widget_GaldalixWebView_OnCompleteListener_Handler ()
+		static Delegate GetSetOnCompleteListener_Lsdk_adenda_widget_AdendaWebView_OnCompleteListener_Handler ()
 		{
-			if (cb_setOnCompleteListener_Lsdk_galdalix_widget_GaldalixWebView_OnCompleteListener_ == null)
-				cb_setOnCompleteListener_Lsdk_galdalix_widget_GaldalixWebView_OnCompleteListener_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_SetOnCompleteListener_Lsdk_galdalix_widget_GaldalixWebView_OnCompleteListener_);
-			return cb_setOnCompleteListener_Lsdk_galdalix_widget_GaldalixWebView_OnCompleteListener_;
+			if (cb_setOnCompleteListener_Lsdk_adenda_widget_AdendaWebView_OnCompleteListener_ == null)
+				cb_setOnCompleteListener_Lsdk_adenda_widget_AdendaWebView_OnCompleteListener_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_SetOnCompleteListener_Lsdk_adenda_widget_AdendaWebView_OnCompleteListener_);
+			return cb_setOnCompleteListener_Lsdk_adenda_widget_AdendaWebView_OnCompleteListener_;
 		}
 
 		/// <summary>
 		/// Entry point from Java: both handles are wrapped without taking ownership, because the
 		/// JNI references still belong to the caller.
 		/// </summary>
-		static void n_SetOnCompleteListener_Lsdk_galdalix_widget_GaldalixWebView_OnCompleteListener_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		static void n_SetOnCompleteListener_Lsdk_adenda_widget_AdendaWebView_OnCompleteListener_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixWebView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixWebView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-			global::Sdk.Galdalix.Widget.GaldalixWebView.IOnCompleteListener p0 = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixWebView.IOnCompleteListener> (native_p0, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaWebView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaWebView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaWebView.IOnCompleteListener p0 = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaWebView.IOnCompleteListener> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.SetOnCompleteListener (p0);
 		}
 #pragma warning restore 0169
 
-		static IntPtr id_setOnCompleteListener_Lsdk_galdalix_widget_GaldalixWebView_OnCompleteListener_;
-		[Register ("setOnCompleteListener", "(Lsdk/galdalix/widget/GaldalixWebView$OnCompleteListener;)V", "GetSetOnCompleteListener_Lsdk_galdalix_widget_GaldalixWebView_OnCompleteListener_Handler")]
-		public virtual unsafe void SetOnCompleteListener (global::Sdk.Galdalix.Widget.GaldalixWebView.IOnCompleteListener p0)
+		static IntPtr id_setOnCompleteListener_Lsdk_adenda_widget_AdendaWebView_OnCompleteListener_;
+		[Register ("setOnCompleteListener", "(Lsdk/adenda/widget/AdendaWebView$OnCompleteListener;)V", "GetSetOnCompleteListener_Lsdk_adenda_widget_AdendaWebView_OnCompleteListener_Handler")]
+		public virtual unsafe void SetOnCompleteListener (global::Sdk.Adenda.Widget.AdendaWebView.IOnCompleteListener p0)
 		{
-			if (id_setOnCompleteListener_Lsdk_galdalix_widget_GaldalixWebView_OnCompleteListener_ == IntPtr.Zero)
-				id_setOnCompleteListener_Lsdk_galdalix_widget_GaldalixWebView_OnCompleteListener_ = JNIEnv.GetMethodID (class_ref, "setOnCompleteListener", "(Lsdk/galdalix/widget/GaldalixWebView$OnCompleteListener;)V");
+			if (id_setOnCompleteListener_Lsdk_adenda_widget_AdendaWebView_OnCompleteListener_ == IntPtr.Zero)
+				id_setOnCompleteListener_Lsdk_adenda_widget_AdendaWebView_OnCompleteListener_ = JNIEnv.GetMethodID (class_ref, "setOnCompleteListener", "(Lsdk/adenda/widget/AdendaWebView$OnCompleteListener;)V");
 			try {
 				JValue* __args = stackalloc JValue [1];
 				__args [0] = new JValue (p0);
 				if (GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (Handle, id_setOnCompleteListener_Lsdk_galdalix_widget_GaldalixWebView_OnCompleteListener_, __args);
+					JNIEnv.CallVoidMethod (Handle, id_setOnCompleteListener_Lsdk_adenda_widget_AdendaWebView_OnCompleteListener_, __args);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setOnCompleteListener", "(Lsdk/galdalix/widget/GaldalixWebView$OnCompleteListener;)V"), __args);
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setOnCompleteListener", "(Lsdk/adenda/widget/AdendaWebView$OnCompleteListener;)V"), __args);
 			} finally {
 			}
 		}
@@ -90,15 +90,15 @@ namespace Sdk.Galdalix.Widget {
 		/// </summary>
 		WeakReference weak_implementor_SetOnCompleteListener;
 
-		// Metadata.xml XPath interface reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixWebView']/interface[@name='GaldalixWebView.OnCompleteListener']"
-		[Register ("sdk/galdalix/widget/GaldalixWebView$OnCompleteListener", "", "Sdk.Galdalix.Widget.GaldalixWebView/IOnCompleteListenerInvoker")]
+		// Metadata.xml XPath interface reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaWebView']/interface[@name='AdendaWebView.OnCompleteListener']"
+		[Register ("sdk/adenda/widget/AdendaWebView$OnCompleteListener", "", "Sdk.Adenda.Widget.AdendaWebView/IOnCompleteListenerInvoker")]
 		public interface IOnCompleteListener : global::Android.Runtime.IJavaObject {
 			
 			/// <summary>
 			/// The connector string names the invoker type that supplies the handler for Java calls
 			/// to onContentLoaded.
 			/// </summary>
-			[Register ("onContentLoaded", "()V", "GetOnContentLoadedHandler:Sdk.Galdalix.Widget.GaldalixWebView/IOnCompleteListenerInvoker, Galdalix.Android")]
+			[Register ("onContentLoaded", "()V", "GetOnContentLoadedHandler:Sdk.Adenda.Widget.AdendaWebView/IOnCompleteListenerInvoker, Adenda.Android")]
 			void OnContentLoaded ();
 		}
 
@@ -106,7 +106,7 @@ namespace Sdk.Galdalix.Widget {
 		/// Wraps a Java object that implements OnCompleteListener so managed code can call it
 		/// through the interface.
 		/// </summary>
-		[global::Android.Runtime.Register ("sdk/galdalix/widget/GaldalixWebView$OnCompleteListener", DoNotGenerateAcw=true)]
+		[global::Android.Runtime.Register ("sdk/adenda/widget/AdendaWebView$OnCompleteListener", DoNotGenerateAcw=true)]
 		internal class IOnCompleteListenerInvoker : global::Java.Lang.Object, IOnCompleteListener {
 
 			IntPtr class_ref;
@@ -125,7 +125,7 @@ namespace Sdk.Galdalix.Widget {
 				JNIEnv.DeleteLocalRef (local_ref);
 			}
 
-			static IntPtr java_class_ref = JNIEnv.FindClass ("sdk/galdalix/widget/GaldalixWebView$OnCompleteListener");
+			static IntPtr java_class_ref = JNIEnv.FindClass ("sdk/adenda/widget/AdendaWebView$OnCompleteListener");
 
 			protected override IntPtr ThresholdClass {
 				get { return class_ref; }
@@ -137,14 +137,14 @@ namespace Sdk.Galdalix.Widget {
 
 			public static IOnCompleteListener GetObject (IntPtr handle, JniHandleOwnership transfer)
 			{
-				return global::Java.Lang.Object.GetObject<Sdk.Galdalix.Widget.GaldalixWebView.IOnCompleteListener> (handle, transfer);
+				return global::Java.Lang.Object.GetObject<Sdk.Adenda.Widget.AdendaWebView.IOnCompleteListener> (handle, transfer);
 			}
 
 			static IntPtr Validate (IntPtr handle)
 			{
 				if (!JNIEnv.IsInstanceOf (handle, java_class_ref))
 					throw new InvalidCastException (string.Format ("Unable to convert instance of type '{0}' to type '{1}'.",
-							JNIEnv.GetClassNameFromInstance (handle), "sdk.galdalix.widget.GaldalixWebView.OnCompleteListener"));
+							JNIEnv.GetClassNameFromInstance (handle), "sdk.adenda.widget.AdendaWebView.OnCompleteListener"));
 				return handle;
 			}
 
@@ -171,7 +171,7 @@ namespace Sdk.Galdalix.Widget {
 
 			static void n_OnContentLoaded (IntPtr jnienv, IntPtr native__this)
 			{
-				global::Sdk.Galdalix.Widget.GaldalixWebView.IOnCompleteListener __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixWebView.IOnCompleteListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+				global::Sdk.Adenda.Widget.AdendaWebView.IOnCompleteListener __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaWebView.IOnCompleteListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				__this.OnContentLoaded ();
 			}
 #pragma warning restore 0169
@@ -194,7 +194,7 @@ namespace Sdk.Galdalix.Widget {
 		/// Java-side peer created from managed code that forwards onContentLoaded to the Complete
 		/// event handlers.
 		/// </summary>
-		[global::Android.Runtime.Register ("mono/sdk/galdalix/widget/GaldalixWebView_OnCompleteListenerImplementor")]
+		[global::Android.Runtime.Register ("mono/sdk/adenda/widget/AdendaWebView_OnCompleteListenerImplementor")]
 		internal sealed class IOnCompleteListenerImplementor : global::Java.Lang.Object, IOnCompleteListener {
 			object sender;
 
@@ -204,7 +204,7 @@ namespace Sdk.Galdalix.Widget {
 			/// </summary>
 			public IOnCompleteListenerImplementor (object sender) :
 				base (
-					global::Android.Runtime.JNIEnv.StartCreateInstance ("mono/sdk/galdalix/widget/GaldalixWebView_OnCompleteListenerImplementor", "()V"),
+					global::Android.Runtime.JNIEnv.StartCreateInstance ("mono/sdk/adenda/widget/AdendaWebView_OnCompleteListenerImplementor", "()V"),
 					JniHandleOwnership.TransferLocalRef)
 			{
 				global::Android.Runtime.JNIEnv.FinishCreateInstance (((global::Java.Lang.Object) this).Handle, "()V");

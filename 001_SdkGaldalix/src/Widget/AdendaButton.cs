@@ -8,10 +8,10 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 
-namespace Sdk.Galdalix.Widget
+namespace Sdk.Adenda.Widget
 {
-	[Register ("sdk/galdalix/widget/GaldalixButton", DoNotGenerateAcw=true)]
-	public partial class GaldalixButton : Android.Widget.Button, Android.Views.View.IOnClickListener
+	[Register ("sdk/adenda/widget/AdendaButton", DoNotGenerateAcw=true)]
+	public partial class AdendaButton : Android.Widget.Button, Android.Views.View.IOnClickListener
 	{
 		/// <summary>
 		/// Cached ID for the callback field. It is looked up only the first time the Callback
@@ -28,14 +28,14 @@ namespace Sdk.Galdalix.Widget
 		static IntPtr id_onClick_Landroid_view_View_;
 		static Delegate cb_onVisibilityChanged_Landroid_view_View_I;
 		static IntPtr id_onVisibilityChanged_Landroid_view_View_I;
-		static Delegate cb_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_;
-		static IntPtr id_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_;
+		static Delegate cb_setAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_;
+		static IntPtr id_setAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_;
 		static Delegate cb_startLockscreen;
 		static IntPtr id_startLockscreen;
 		static Delegate cb_stopLockscreen;
 		static IntPtr id_stopLockscreen;
 
-		protected GaldalixButton (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		protected AdendaButton (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
 
@@ -43,16 +43,16 @@ namespace Sdk.Galdalix.Widget
 		/// Accesses the Java field directly, without going through the Java setter.
 		/// </summary>
 		[Register ("a")]
-		protected IGaldalixButtonCallback Callback {
+		protected IAdendaButtonCallback Callback {
 			get {
 				if (callback_jfieldId == IntPtr.Zero)
-					callback_jfieldId = JNIEnv.GetFieldID (class_ref, "a", "Lsdk/galdalix/widget/GaldalixButtonCallback;");
+					callback_jfieldId = JNIEnv.GetFieldID (class_ref, "a", "Lsdk/adenda/widget/AdendaButtonCallback;");
 				IntPtr __ret = JNIEnv.GetObjectField (Handle, callback_jfieldId);
-				return Java.Lang.Object.GetObject<IGaldalixButtonCallback> (__ret, JniHandleOwnership.TransferLocalRef);
+				return Java.Lang.Object.GetObject<IAdendaButtonCallback> (__ret, JniHandleOwnership.TransferLocalRef);
 			}
 			set {
 				if (callback_jfieldId == IntPtr.Zero)
-					callback_jfieldId = JNIEnv.GetFieldID (class_ref, "a", "Lsdk/galdalix/widget/GaldalixButtonCallback;");
+					callback_jfieldId = JNIEnv.GetFieldID (class_ref, "a", "Lsdk/adenda/widget/AdendaButtonCallback;");
 				// The local reference is released in finally, even if SetField throws. The Java
 				// field holds its own reference.
 				IntPtr native_value = JNIEnv.ToLocalJniHandle (value);
@@ -66,7 +66,7 @@ namespace Sdk.Galdalix.Widget
 
 		internal static IntPtr class_ref {
 			get {
-				return JNIEnv.FindClass ("sdk/galdalix/widget/GaldalixButton", ref java_class_handle);
+				return JNIEnv.FindClass ("sdk/adenda/widget/AdendaButton", ref java_class_handle);
 			}
 		}
 
@@ -75,7 +75,7 @@ namespace Sdk.Galdalix.Widget
 		}
 
 		protected override Type ThresholdType {
-			get { return typeof (GaldalixButton); }
+			get { return typeof (AdendaButton); }
 		}
 
 		static Delegate GetIsOptedInHandler ()
@@ -87,7 +87,7 @@ namespace Sdk.Galdalix.Widget
 
 		static bool n_IsOptedIn (IntPtr jnienv, IntPtr native__this)
 		{
-			GaldalixButton __this = Java.Lang.Object.GetObject<GaldalixButton> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			AdendaButton __this = Java.Lang.Object.GetObject<AdendaButton> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.IsOptedIn;
 		}
 
@@ -117,7 +117,7 @@ namespace Sdk.Galdalix.Widget
 
 		static void n_OnClick_Landroid_view_View_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
-			GaldalixButton __this = Java.Lang.Object.GetObject<GaldalixButton> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			AdendaButton __this = Java.Lang.Object.GetObject<AdendaButton> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			Android.Views.View p0 = Java.Lang.Object.GetObject<Android.Views.View> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.OnClick (p0);
 		}
@@ -147,7 +147,7 @@ namespace Sdk.Galdalix.Widget
 
 		static void n_OnVisibilityChanged_Landroid_view_View_I (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int native_p1)
 		{
-			GaldalixButton __this = Java.Lang.Object.GetObject<GaldalixButton> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			AdendaButton __this = Java.Lang.Object.GetObject<AdendaButton> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			Android.Views.View p0 = Java.Lang.Object.GetObject<Android.Views.View> (native_p0, JniHandleOwnership.DoNotTransfer);
 			// The int from Java is cast without any check, so a value that no ViewStates member
 			// matches passes through unchanged.
@@ -155,33 +155,33 @@ namespace Sdk.Galdalix.Widget
 			__this.OnVisibilityChanged (p0, p1);
 		}
 
-		static Delegate GetSetGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_Handler ()
+		static Delegate GetSetAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_Handler ()
 		{
-			if (cb_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_ == null)
-				cb_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_SetGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_);
-			return cb_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_;
+			if (cb_setAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_ == null)
+				cb_setAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_SetAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_);
+			return cb_setAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_;
 		}
 
-		static void n_SetGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		static void n_SetAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
 			// Java keeps ownership of both references, so DoNotTransfer is used for each.
-			GaldalixButton __this = Java.Lang.Object.GetObject<GaldalixButton> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-			IGaldalixButtonCallback p0 = Java.Lang.Object.GetObject<IGaldalixButtonCallback> (native_p0, JniHandleOwnership.DoNotTransfer);
-			__this.SetGaldalixCallback (p0);
+			AdendaButton __this = Java.Lang.Object.GetObject<AdendaButton> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			IAdendaButtonCallback p0 = Java.Lang.Object.GetObject<IAdendaButtonCallback> (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.SetAdendaCallback (p0);
 		}
 
-		[Register ("setGaldalixCallback", "(Lsdk/galdalix/widget/GaldalixButtonCallback;)V", "GetSetGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_Handler")]
-		public virtual unsafe void SetGaldalixCallback (global::Sdk.Galdalix.Widget.IGaldalixButtonCallback p0)
+		[Register ("setAdendaCallback", "(Lsdk/adenda/widget/AdendaButtonCallback;)V", "GetSetAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_Handler")]
+		public virtual unsafe void SetAdendaCallback (global::Sdk.Adenda.Widget.IAdendaButtonCallback p0)
 		{
-			if (id_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_ == IntPtr.Zero)
-				id_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_ = JNIEnv.GetMethodID (class_ref, "setGaldalixCallback", "(Lsdk/galdalix/widget/GaldalixButtonCallback;)V");
+			if (id_setAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_ == IntPtr.Zero)
+				id_setAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_ = JNIEnv.GetMethodID (class_ref, "setAdendaCallback", "(Lsdk/adenda/widget/AdendaButtonCallback;)V");
 			try {
 				JValue* __args = stackalloc JValue [1];
 				__args [0] = new JValue (p0);
 				if (GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (Handle, id_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_, __args);
+					JNIEnv.CallVoidMethod (Handle, id_setAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_, __args);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setGaldalixCallback", "(Lsdk/galdalix/widget/GaldalixButtonCallback;)V"), __args);
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setAdendaCallback", "(Lsdk/adenda/widget/AdendaButtonCallback;)V"), __args);
 			} finally {
 			}
 		}
@@ -195,7 +195,7 @@ namespace Sdk.Galdalix.Widget
 
 		static bool n_StartLockscreen (IntPtr jnienv, IntPtr native__this)
 		{
-			GaldalixButton __this = Java.Lang.Object.GetObject<GaldalixButton> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			AdendaButton __this = Java.Lang.Object.GetObject<AdendaButton> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// The bool result goes back to Java as the return value of startLockscreen.
 			return __this.StartLockscreen ();
 		}
@@ -225,7 +225,7 @@ namespace Sdk.Galdalix.Widget
 
 		static void n_StopLockscreen (IntPtr jnienv, IntPtr native__this)
 		{
-			GaldalixButton __this = Java.Lang.Object.GetObject<GaldalixButton> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			AdendaButton __this = Java.Lang.Object.GetObject<AdendaButton> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.StopLockscreen ();
 		}
 

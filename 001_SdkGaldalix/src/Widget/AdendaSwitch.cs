@@ -1,18 +1,18 @@
 using System;
 using Android.Runtime;
 
-namespace Sdk.Galdalix.Widget {
-	// Metadata.xml XPath class reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixSwitch']"
-	[global::Android.Runtime.Register ("sdk/galdalix/widget/GaldalixSwitch", DoNotGenerateAcw=true)]
-	public partial class GaldalixSwitch : global::Android.Widget.Switch, global::Android.Views.View.IOnClickListener {
+namespace Sdk.Adenda.Widget {
+	// Metadata.xml XPath class reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaSwitch']"
+	[global::Android.Runtime.Register ("sdk/adenda/widget/AdendaSwitch", DoNotGenerateAcw=true)]
+	public partial class AdendaSwitch : global::Android.Widget.Switch, global::Android.Views.View.IOnClickListener {
 		/// <summary>
-		/// Caches the global reference to sdk/galdalix/widget/GaldalixSwitch. class_ref fills it on
+		/// Caches the global reference to sdk/adenda/widget/AdendaSwitch. class_ref fills it on
 		/// first access, and all instances share it.
 		/// </summary>
 		internal static IntPtr java_class_handle;
 		internal static IntPtr class_ref {
 			get {
-				return JNIEnv.FindClass ("sdk/galdalix/widget/GaldalixSwitch", ref java_class_handle);
+				return JNIEnv.FindClass ("sdk/adenda/widget/AdendaSwitch", ref java_class_handle);
 			}
 		}
 
@@ -20,7 +20,7 @@ namespace Sdk.Galdalix.Widget {
 		/// The runtime needs this to wrap switches created on the Java side, such as those passed
 		/// to the callbacks below.
 		/// </summary>
-		protected GaldalixSwitch (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		protected AdendaSwitch (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
 
@@ -37,7 +37,7 @@ namespace Sdk.Galdalix.Widget {
 		}
 
 		protected override global::System.Type ThresholdType {
-			get { return typeof (GaldalixSwitch); }
+			get { return typeof (AdendaSwitch); }
 		}
 
 		/// <summary>
@@ -54,14 +54,14 @@ namespace Sdk.Galdalix.Widget {
 
 		static bool n_IsOptedIn (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixSwitch __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixSwitch> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaSwitch __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaSwitch> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.IsOptedIn;
 		}
 #pragma warning restore 0169
 
 		static IntPtr id_isOptedIn;
 		public virtual unsafe bool IsOptedIn {
-			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixSwitch']/method[@name='isOptedIn' and count(parameter)=0]"
+			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaSwitch']/method[@name='isOptedIn' and count(parameter)=0]"
 			[Register ("isOptedIn", "()Z", "GetIsOptedInHandler")]
 			get {
 				// Zero means the ID has not been resolved yet. Once found, it stays valid while
@@ -96,7 +96,7 @@ namespace Sdk.Galdalix.Widget {
 		/// </summary>
 		static void n_OnClick_Landroid_view_View_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixSwitch __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixSwitch> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaSwitch __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaSwitch> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			global::Android.Views.View p0 = global::Java.Lang.Object.GetObject<global::Android.Views.View> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.OnClick (p0);
 		}
@@ -130,7 +130,7 @@ namespace Sdk.Galdalix.Widget {
 
 		static void n_OnVisibilityChanged_Landroid_view_View_I (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int native_p1)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixSwitch __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixSwitch> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaSwitch __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaSwitch> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			global::Android.Views.View p0 = global::Java.Lang.Object.GetObject<global::Android.Views.View> (native_p0, JniHandleOwnership.DoNotTransfer);
 			// The int visibility is cast straight to ViewStates with no range check, so a value
 			// outside the enum passes through as its raw number.
@@ -141,36 +141,36 @@ namespace Sdk.Galdalix.Widget {
 
 		static IntPtr id_onVisibilityChanged_Landroid_view_View_I;
 
-		static Delegate cb_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_;
+		static Delegate cb_setAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_;
 #pragma warning disable 0169
-		static Delegate GetSetGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_Handler ()
+		static Delegate GetSetAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_Handler ()
 		{
-			if (cb_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_ == null)
-				cb_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_SetGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_);
-			return cb_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_;
+			if (cb_setAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_ == null)
+				cb_setAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_SetAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_);
+			return cb_setAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_;
 		}
 
-		static void n_SetGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		static void n_SetAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixSwitch __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixSwitch> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-			global::Sdk.Galdalix.Widget.IGaldalixButtonCallback p0 = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.IGaldalixButtonCallback> (native_p0, JniHandleOwnership.DoNotTransfer);
-			__this.SetGaldalixCallback (p0);
+			global::Sdk.Adenda.Widget.AdendaSwitch __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaSwitch> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.IAdendaButtonCallback p0 = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.IAdendaButtonCallback> (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.SetAdendaCallback (p0);
 		}
 #pragma warning restore 0169
 
-		static IntPtr id_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_;
-		[Register ("setGaldalixCallback", "(Lsdk/galdalix/widget/GaldalixButtonCallback;)V", "GetSetGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_Handler")]
-		public virtual unsafe void SetGaldalixCallback (global::Sdk.Galdalix.Widget.IGaldalixButtonCallback p0)
+		static IntPtr id_setAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_;
+		[Register ("setAdendaCallback", "(Lsdk/adenda/widget/AdendaButtonCallback;)V", "GetSetAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_Handler")]
+		public virtual unsafe void SetAdendaCallback (global::Sdk.Adenda.Widget.IAdendaButtonCallback p0)
 		{
-			if (id_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_ == IntPtr.Zero)
-				id_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_ = JNIEnv.GetMethodID (class_ref, "setGaldalixCallback", "(Lsdk/galdalix/widget/GaldalixButtonCallback;)V");
+			if (id_setAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_ == IntPtr.Zero)
+				id_setAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_ = JNIEnv.GetMethodID (class_ref, "setAdendaCallback", "(Lsdk/adenda/widget/AdendaButtonCallback;)V");
 			try {
 				JValue* __args = stackalloc JValue [1];
 				__args [0] = new JValue (p0);
 				if (GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (Handle, id_setGaldalixCallback_Lsdk_galdalix_widget_GaldalixButtonCallback_, __args);
+					JNIEnv.CallVoidMethod (Handle, id_setAdendaCallback_Lsdk_adenda_widget_AdendaButtonCallback_, __args);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setGaldalixCallback", "(Lsdk/galdalix/widget/GaldalixButtonCallback;)V"), __args);
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setAdendaCallback", "(Lsdk/adenda/widget/AdendaButtonCallback;)V"), __args);
 			} finally {
 			}
 		}
@@ -190,13 +190,13 @@ namespace Sdk.Galdalix.Widget {
 		/// </summary>
 		static bool n_StartLockscreen (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixSwitch __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixSwitch> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaSwitch __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaSwitch> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.StartLockscreen ();
 		}
 #pragma warning restore 0169
 
 		static IntPtr id_startLockscreen;
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixSwitch']/method[@name='startLockscreen' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaSwitch']/method[@name='startLockscreen' and count(parameter)=0]"
 		[Register ("startLockscreen", "()Z", "GetStartLockscreenHandler")]
 		public virtual unsafe bool StartLockscreen ()
 		{
@@ -229,13 +229,13 @@ namespace Sdk.Galdalix.Widget {
 		/// </summary>
 		static void n_StopLockscreen (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixSwitch __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixSwitch> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaSwitch __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaSwitch> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.StopLockscreen ();
 		}
 #pragma warning restore 0169
 
 		static IntPtr id_stopLockscreen;
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixSwitch']/method[@name='stopLockscreen' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaSwitch']/method[@name='stopLockscreen' and count(parameter)=0]"
 		[Register ("stopLockscreen", "()V", "GetStopLockscreenHandler")]
 		public virtual unsafe void StopLockscreen ()
 		{

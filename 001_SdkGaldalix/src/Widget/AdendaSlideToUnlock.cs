@@ -1,10 +1,10 @@
 using System;
 using Android.Runtime;
 
-namespace Sdk.Galdalix.Widget {
-	// Metadata.xml XPath class reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixSlideToUnlock']"
-	[global::Android.Runtime.Register ("sdk/galdalix/widget/GaldalixSlideToUnlock", DoNotGenerateAcw=true)]
-	public partial class GaldalixSlideToUnlock : global::Android.Widget.RelativeLayout, global::Sdk.Galdalix.Widget.IGaldalixUnlockWidget {
+namespace Sdk.Adenda.Widget {
+	// Metadata.xml XPath class reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaSlideToUnlock']"
+	[global::Android.Runtime.Register ("sdk/adenda/widget/AdendaSlideToUnlock", DoNotGenerateAcw=true)]
+	public partial class AdendaSlideToUnlock : global::Android.Widget.RelativeLayout, global::Sdk.Adenda.Widget.IAdendaUnlockWidget {
 		/// <summary>
 		/// Holds the JNI global class reference after the first lookup. Every instance and every
 		/// method ID lookup below shares it.
@@ -16,7 +16,7 @@ namespace Sdk.Galdalix.Widget {
 		/// </summary>
 		internal static IntPtr class_ref {
 			get {
-				return JNIEnv.FindClass ("sdk/galdalix/widget/GaldalixSlideToUnlock", ref java_class_handle);
+				return JNIEnv.FindClass ("sdk/adenda/widget/AdendaSlideToUnlock", ref java_class_handle);
 			}
 		}
 
@@ -25,7 +25,7 @@ namespace Sdk.Galdalix.Widget {
 		/// example through GetObject in the callbacks below. Removing it breaks that wrapping.
 		/// transfer says whether this wrapper takes over the JNI reference.
 		/// </summary>
-		protected GaldalixSlideToUnlock (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		protected AdendaSlideToUnlock (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
 
@@ -42,7 +42,7 @@ namespace Sdk.Galdalix.Widget {
 		}
 
 		protected override global::System.Type ThresholdType {
-			get { return typeof (GaldalixSlideToUnlock); }
+			get { return typeof (AdendaSlideToUnlock); }
 		}
 
 		/// <summary>
@@ -71,14 +71,14 @@ namespace Sdk.Galdalix.Widget {
 		{
 			// DoNotTransfer means the JNI reference belongs to the calling frame, so the wrapper
 			// lookup must not release it.
-			global::Sdk.Galdalix.Widget.GaldalixSlideToUnlock __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixSlideToUnlock> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaSlideToUnlock __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaSlideToUnlock> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.DisableBackgroundAutofill;
 		}
 #pragma warning restore 0169
 
 		static IntPtr id_getDisableBackgroundAutofill;
 		public virtual unsafe bool DisableBackgroundAutofill {
-			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixSlideToUnlock']/method[@name='getDisableBackgroundAutofill' and count(parameter)=0]"
+			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaSlideToUnlock']/method[@name='getDisableBackgroundAutofill' and count(parameter)=0]"
 			[Register ("getDisableBackgroundAutofill", "()Z", "GetGetDisableBackgroundAutofillHandler")]
 			get {
 				// A method ID stays valid while its class is loaded. It is resolved once and
@@ -112,14 +112,14 @@ namespace Sdk.Galdalix.Widget {
 
 		static bool n_GetMaintainAspectRatio (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixSlideToUnlock __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixSlideToUnlock> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaSlideToUnlock __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaSlideToUnlock> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.MaintainAspectRatio;
 		}
 #pragma warning restore 0169
 
 		static IntPtr id_getMaintainAspectRatio;
 		public virtual unsafe bool MaintainAspectRatio {
-			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixSlideToUnlock']/method[@name='getMaintainAspectRatio' and count(parameter)=0]"
+			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaSlideToUnlock']/method[@name='getMaintainAspectRatio' and count(parameter)=0]"
 			[Register ("getMaintainAspectRatio", "()Z", "GetGetMaintainAspectRatioHandler")]
 			get {
 				if (id_getMaintainAspectRatio == IntPtr.Zero)
@@ -150,13 +150,13 @@ namespace Sdk.Galdalix.Widget {
 		/// </summary>
 		static void n_OnClick (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixSlideToUnlock __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixSlideToUnlock> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaSlideToUnlock __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaSlideToUnlock> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.OnClick ();
 		}
 #pragma warning restore 0169
 
 		static IntPtr id_onClick;
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixSlideToUnlock']/method[@name='onClick' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaSlideToUnlock']/method[@name='onClick' and count(parameter)=0]"
 		[Register ("onClick", "()V", "GetOnClickHandler")]
 		public virtual unsafe void OnClick ()
 		{
@@ -172,38 +172,38 @@ namespace Sdk.Galdalix.Widget {
 			}
 		}
 
-		static Delegate cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_;
+		static Delegate cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_;
 #pragma warning disable 0169
-		static Delegate GetOnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_Handler ()
+		static Delegate GetOnCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_Handler ()
 		{
-			if (cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ == null)
-				cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_OnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_);
-			return cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_;
+			if (cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ == null)
+				cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_OnCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_);
+			return cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_;
 		}
 
-		static void n_OnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		static void n_OnCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixSlideToUnlock __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixSlideToUnlock> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaSlideToUnlock __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaSlideToUnlock> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// The CTA status arrives as a Java object and is wrapped rather than converted. The
 			// wrapper does not take ownership of its reference.
-			global::Sdk.Galdalix.Widget.GaldalixUnlockWidgetCTA_STATUS p0 = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixUnlockWidgetCTA_STATUS> (native_p0, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaUnlockWidgetCTA_STATUS p0 = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaUnlockWidgetCTA_STATUS> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.OnCtaEnabledChanged (p0);
 		}
 #pragma warning restore 0169
 
-		static IntPtr id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_;
-		[Register ("onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V", "GetOnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_Handler")]
-		public virtual unsafe void OnCtaEnabledChanged (global::Sdk.Galdalix.Widget.GaldalixUnlockWidgetCTA_STATUS p0)
+		static IntPtr id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_;
+		[Register ("onCtaEnabledChanged", "(Lsdk/adenda/widget/AdendaUnlockWidget$CTA_STATUS;)V", "GetOnCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_Handler")]
+		public virtual unsafe void OnCtaEnabledChanged (global::Sdk.Adenda.Widget.AdendaUnlockWidgetCTA_STATUS p0)
 		{
-			if (id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ == IntPtr.Zero)
-				id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ = JNIEnv.GetMethodID (class_ref, "onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V");
+			if (id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ == IntPtr.Zero)
+				id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ = JNIEnv.GetMethodID (class_ref, "onCtaEnabledChanged", "(Lsdk/adenda/widget/AdendaUnlockWidget$CTA_STATUS;)V");
 			try {
 				JValue* __args = stackalloc JValue [1];
 				__args [0] = new JValue (p0);
 				if (GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (Handle, id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_, __args);
+					JNIEnv.CallVoidMethod (Handle, id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_, __args);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V"), __args);
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onCtaEnabledChanged", "(Lsdk/adenda/widget/AdendaUnlockWidget$CTA_STATUS;)V"), __args);
 			} finally {
 			}
 		}
@@ -223,13 +223,13 @@ namespace Sdk.Galdalix.Widget {
 		/// </summary>
 		static void n_OnNewImpression (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixSlideToUnlock __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixSlideToUnlock> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaSlideToUnlock __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaSlideToUnlock> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.OnNewImpression ();
 		}
 #pragma warning restore 0169
 
 		static IntPtr id_onNewImpression;
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixSlideToUnlock']/method[@name='onNewImpression' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaSlideToUnlock']/method[@name='onNewImpression' and count(parameter)=0]"
 		[Register ("onNewImpression", "()V", "GetOnNewImpressionHandler")]
 		public virtual unsafe void OnNewImpression ()
 		{
@@ -245,38 +245,38 @@ namespace Sdk.Galdalix.Widget {
 			}
 		}
 
-		static Delegate cb_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_;
+		static Delegate cb_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_;
 #pragma warning disable 0169
-		static Delegate GetSetGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_Handler ()
+		static Delegate GetSetAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_Handler ()
 		{
-			if (cb_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ == null)
-				cb_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_SetGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_);
-			return cb_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_;
+			if (cb_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ == null)
+				cb_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_SetAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_);
+			return cb_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_;
 		}
 
-		static void n_SetGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		static void n_SetAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixSlideToUnlock __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixSlideToUnlock> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaSlideToUnlock __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaSlideToUnlock> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// The argument is wrapped as the managed interface type, and its JNI reference stays
 			// owned by the caller.
-			global::Sdk.Galdalix.Widget.IGaldalixUnlockInterface p0 = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.IGaldalixUnlockInterface> (native_p0, JniHandleOwnership.DoNotTransfer);
-			__this.SetGaldalixUnlockInterface (p0);
+			global::Sdk.Adenda.Widget.IAdendaUnlockInterface p0 = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.IAdendaUnlockInterface> (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.SetAdendaUnlockInterface (p0);
 		}
 #pragma warning restore 0169
 
-		static IntPtr id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_;
-		[Register ("setGaldalixUnlockInterface", "(Lsdk/galdalix/widget/GaldalixUnlockInterface;)V", "GetSetGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_Handler")]
-		public virtual unsafe void SetGaldalixUnlockInterface (global::Sdk.Galdalix.Widget.IGaldalixUnlockInterface p0)
+		static IntPtr id_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_;
+		[Register ("setAdendaUnlockInterface", "(Lsdk/adenda/widget/AdendaUnlockInterface;)V", "GetSetAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_Handler")]
+		public virtual unsafe void SetAdendaUnlockInterface (global::Sdk.Adenda.Widget.IAdendaUnlockInterface p0)
 		{
-			if (id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ == IntPtr.Zero)
-				id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ = JNIEnv.GetMethodID (class_ref, "setGaldalixUnlockInterface", "(Lsdk/galdalix/widget/GaldalixUnlockInterface;)V");
+			if (id_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ == IntPtr.Zero)
+				id_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ = JNIEnv.GetMethodID (class_ref, "setAdendaUnlockInterface", "(Lsdk/adenda/widget/AdendaUnlockInterface;)V");
 			try {
 				JValue* __args = stackalloc JValue [1];
 				__args [0] = new JValue (p0);
 				if (GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (Handle, id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_, __args);
+					JNIEnv.CallVoidMethod (Handle, id_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_, __args);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setGaldalixUnlockInterface", "(Lsdk/galdalix/widget/GaldalixUnlockInterface;)V"), __args);
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setAdendaUnlockInterface", "(Lsdk/adenda/widget/AdendaUnlockInterface;)V"), __args);
 			} finally {
 			}
 		}

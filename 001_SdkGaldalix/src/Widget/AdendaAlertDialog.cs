@@ -9,10 +9,10 @@ using Android.App;
 
 using Java.Interop;
 
-namespace Sdk.Galdalix.Widget
+namespace Sdk.Adenda.Widget
 {
-	[Register ("sdk/galdalix/widget/GaldalixAlertDialog", DoNotGenerateAcw=true)]
-	public partial class GaldalixAlertDialog : Android.App.AlertDialog
+	[Register ("sdk/adenda/widget/AdendaAlertDialog", DoNotGenerateAcw=true)]
+	public partial class AdendaAlertDialog : Android.App.AlertDialog
 	{
 		/// <summary>
 		/// Field IDs are looked up lazily, on first use, and shared by all instances.
@@ -23,10 +23,10 @@ namespace Sdk.Galdalix.Widget
 		static IntPtr id_ctor_Landroid_content_Context_;
 		static Delegate cb_setLayout_I;
 		static IntPtr id_setLayout_I;
-		static Delegate cb_setListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_;
-		static IntPtr id_setListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_;
+		static Delegate cb_setListener_Lsdk_adenda_widget_AlertDialogFragmentListener_;
+		static IntPtr id_setListener_Lsdk_adenda_widget_AlertDialogFragmentListener_;
 
-		protected GaldalixAlertDialog (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		protected AdendaAlertDialog (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
 
@@ -37,7 +37,7 @@ namespace Sdk.Galdalix.Widget
 		protected IAlertDialogFragmentListener Listener {
 			get {
 				if (listener_jfieldId == IntPtr.Zero)
-					listener_jfieldId = JNIEnv.GetFieldID (class_ref, "a", "Lsdk/galdalix/widget/AlertDialogFragmentListener;");
+					listener_jfieldId = JNIEnv.GetFieldID (class_ref, "a", "Lsdk/adenda/widget/AlertDialogFragmentListener;");
 				IntPtr __ret = JNIEnv.GetObjectField (Handle, listener_jfieldId);
 				// TransferLocalRef frees the local reference made by GetObjectField once it is
 				// wrapped.
@@ -45,7 +45,7 @@ namespace Sdk.Galdalix.Widget
 			}
 			set {
 				if (listener_jfieldId == IntPtr.Zero)
-					listener_jfieldId = JNIEnv.GetFieldID (class_ref, "a", "Lsdk/galdalix/widget/AlertDialogFragmentListener;");
+					listener_jfieldId = JNIEnv.GetFieldID (class_ref, "a", "Lsdk/adenda/widget/AlertDialogFragmentListener;");
 				// ToLocalJniHandle makes a new local reference, so it must be deleted after the
 				// field is set. The Java field keeps its own reference.
 				IntPtr native_value = JNIEnv.ToLocalJniHandle (value);
@@ -78,7 +78,7 @@ namespace Sdk.Galdalix.Widget
 
 		internal static IntPtr class_ref {
 			get {
-				return JNIEnv.FindClass ("sdk/galdalix/widget/GaldalixAlertDialog", ref java_class_handle);
+				return JNIEnv.FindClass ("sdk/adenda/widget/AdendaAlertDialog", ref java_class_handle);
 			}
 		}
 
@@ -87,7 +87,7 @@ namespace Sdk.Galdalix.Widget
 		}
 
 		protected override Type ThresholdType {
-			get { return typeof (GaldalixAlertDialog); }
+			get { return typeof (AdendaAlertDialog); }
 		}
 
 		static Delegate GetSetLayout_IHandler ()
@@ -99,7 +99,7 @@ namespace Sdk.Galdalix.Widget
 
 		static void n_SetLayout_I (IntPtr jnienv, IntPtr native__this, int p0)
 		{
-			GaldalixAlertDialog __this = Java.Lang.Object.GetObject<GaldalixAlertDialog> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			AdendaAlertDialog __this = Java.Lang.Object.GetObject<AdendaAlertDialog> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.SetLayout (p0);
 		}
 
@@ -119,33 +119,33 @@ namespace Sdk.Galdalix.Widget
 			}
 		}
 
-		static Delegate GetSetListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_Handler ()
+		static Delegate GetSetListener_Lsdk_adenda_widget_AlertDialogFragmentListener_Handler ()
 		{
-			if (cb_setListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_ == null)
-				cb_setListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_SetListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_);
-			return cb_setListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_;
+			if (cb_setListener_Lsdk_adenda_widget_AlertDialogFragmentListener_ == null)
+				cb_setListener_Lsdk_adenda_widget_AlertDialogFragmentListener_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_SetListener_Lsdk_adenda_widget_AlertDialogFragmentListener_);
+			return cb_setListener_Lsdk_adenda_widget_AlertDialogFragmentListener_;
 		}
 
-		static void n_SetListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		static void n_SetListener_Lsdk_adenda_widget_AlertDialogFragmentListener_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
-			GaldalixAlertDialog __this = Java.Lang.Object.GetObject<GaldalixAlertDialog> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			AdendaAlertDialog __this = Java.Lang.Object.GetObject<AdendaAlertDialog> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// The listener is wrapped without taking over the caller's reference.
 			IAlertDialogFragmentListener p0 = Java.Lang.Object.GetObject<IAlertDialogFragmentListener> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.SetListener (p0);
 		}
 
-		[Register ("setListener", "(Lsdk/galdalix/widget/AlertDialogFragmentListener;)V", "GetSetListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_Handler")]
-		public virtual unsafe void SetListener (global::Sdk.Galdalix.Widget.IAlertDialogFragmentListener p0)
+		[Register ("setListener", "(Lsdk/adenda/widget/AlertDialogFragmentListener;)V", "GetSetListener_Lsdk_adenda_widget_AlertDialogFragmentListener_Handler")]
+		public virtual unsafe void SetListener (global::Sdk.Adenda.Widget.IAlertDialogFragmentListener p0)
 		{
-			if (id_setListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_ == IntPtr.Zero)
-				id_setListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_ = JNIEnv.GetMethodID (class_ref, "setListener", "(Lsdk/galdalix/widget/AlertDialogFragmentListener;)V");
+			if (id_setListener_Lsdk_adenda_widget_AlertDialogFragmentListener_ == IntPtr.Zero)
+				id_setListener_Lsdk_adenda_widget_AlertDialogFragmentListener_ = JNIEnv.GetMethodID (class_ref, "setListener", "(Lsdk/adenda/widget/AlertDialogFragmentListener;)V");
 			try {
 				JValue* __args = stackalloc JValue [1];
 				__args [0] = new JValue (p0);
 				if (GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (Handle, id_setListener_Lsdk_galdalix_widget_AlertDialogFragmentListener_, __args);
+					JNIEnv.CallVoidMethod (Handle, id_setListener_Lsdk_adenda_widget_AlertDialogFragmentListener_, __args);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setListener", "(Lsdk/galdalix/widget/AlertDialogFragmentListener;)V"), __args);
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setListener", "(Lsdk/adenda/widget/AlertDialogFragmentListener;)V"), __args);
 			} finally {
 			}
 		}

@@ -1,9 +1,9 @@
 using System;
 
-namespace Sdk.Galdalix.Widget
+namespace Sdk.Adenda.Widget
 {
-    [global::Android.Runtime.Register("sdk/galdalix/widget/GaldalixGestureListener", DoNotGenerateAcw = true)]
-    public partial class GaldalixGestureListener : global::Android.Views.GestureDetector.SimpleOnGestureListener, IGaldalixUnlockWidget
+    [global::Android.Runtime.Register("sdk/adenda/widget/AdendaGestureListener", DoNotGenerateAcw = true)]
+    public partial class AdendaGestureListener : global::Android.Views.GestureDetector.SimpleOnGestureListener, IAdendaUnlockWidget
     {
         /// <summary>
         /// The static delegates and method IDs below are filled lazily and kept for the life of the
@@ -18,20 +18,20 @@ namespace Sdk.Galdalix.Widget
         private static IntPtr id_getMaintainAspectRatio;
         private static Delegate cb_onClick;
         private static IntPtr id_onClick;
-        private static Delegate cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_;
-        private static IntPtr id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_;
+        private static Delegate cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_;
+        private static IntPtr id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_;
         private static Delegate cb_onNewImpression;
         private static IntPtr id_onNewImpression;
         private static Delegate cb_onUp_Landroid_view_MotionEvent_;
         private static IntPtr id_onUp_Landroid_view_MotionEvent_;
-        private static Delegate cb_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_;
-        private static IntPtr id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_;
+        private static Delegate cb_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_;
+        private static IntPtr id_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_;
 
         /// <summary>
         /// This is used when the runtime wraps an existing Java instance. The transfer argument
         /// decides whether this wrapper takes ownership of the JNI reference.
         /// </summary>
-        protected GaldalixGestureListener(IntPtr javaReference, global::Android.Runtime.JniHandleOwnership transfer)
+        protected AdendaGestureListener(IntPtr javaReference, global::Android.Runtime.JniHandleOwnership transfer)
             : base(javaReference, transfer)
         {
         }
@@ -42,7 +42,7 @@ namespace Sdk.Galdalix.Widget
             {
                 // FindClass fills java_class_handle on first use and reuses it after that, so the
                 // Java class is looked up once per process.
-                return global::Android.Runtime.JNIEnv.FindClass("sdk/galdalix/widget/GaldalixGestureListener", ref java_class_handle);
+                return global::Android.Runtime.JNIEnv.FindClass("sdk/adenda/widget/AdendaGestureListener", ref java_class_handle);
             }
         }
 
@@ -53,7 +53,7 @@ namespace Sdk.Galdalix.Widget
 
         protected override Type ThresholdType
         {
-            get { return typeof(GaldalixGestureListener); }
+            get { return typeof(AdendaGestureListener); }
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace Sdk.Galdalix.Widget
         {
             // DoNotTransfer is used because the reference belongs to the JNI call frame. The
             // wrapper must not release it.
-            var listener = global::Java.Lang.Object.GetObject<GaldalixGestureListener>(jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
+            var listener = global::Java.Lang.Object.GetObject<AdendaGestureListener>(jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
             return listener.DisableBackgroundAutofill;
         }
 
@@ -118,7 +118,7 @@ namespace Sdk.Galdalix.Widget
 
         private static bool n_GetMaintainAspectRatio(IntPtr jnienv, IntPtr native__this)
         {
-            var listener = global::Java.Lang.Object.GetObject<GaldalixGestureListener>(jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
+            var listener = global::Java.Lang.Object.GetObject<AdendaGestureListener>(jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
             return listener.MaintainAspectRatio;
         }
 
@@ -152,7 +152,7 @@ namespace Sdk.Galdalix.Widget
 
         private static void n_OnClick(IntPtr jnienv, IntPtr native__this)
         {
-            var listener = global::Java.Lang.Object.GetObject<GaldalixGestureListener>(jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
+            var listener = global::Java.Lang.Object.GetObject<AdendaGestureListener>(jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
             listener.OnClick();
         }
 
@@ -163,7 +163,7 @@ namespace Sdk.Galdalix.Widget
             {
                 id_onClick = global::Android.Runtime.JNIEnv.GetMethodID(class_ref, "onClick", "()V");
             }
-            // The same rule applies here. Only an exact GaldalixGestureListener instance uses the
+            // The same rule applies here. Only an exact AdendaGestureListener instance uses the
             // cached ID and virtual dispatch. A subclass calls the Java base onClick
             // non-virtually, so its own override is not re-entered.
             if (GetType() == ThresholdType)
@@ -180,40 +180,40 @@ namespace Sdk.Galdalix.Widget
         /// The signature fragments in these names mirror the JNI descriptors and must match the
         /// strings in the matching Register attributes.
         /// </summary>
-        private static Delegate GetOnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_Handler()
+        private static Delegate GetOnCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_Handler()
         {
-            if (cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ == null)
+            if (cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ == null)
             {
-                cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ = global::Android.Runtime.JNINativeWrapper.CreateDelegate((Action<IntPtr, IntPtr, IntPtr>)n_OnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_);
+                cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ = global::Android.Runtime.JNINativeWrapper.CreateDelegate((Action<IntPtr, IntPtr, IntPtr>)n_OnCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_);
             }
-            return cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_;
+            return cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_;
         }
 
-        private static void n_OnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_(IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+        private static void n_OnCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_(IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
         {
-            var listener = global::Java.Lang.Object.GetObject<GaldalixGestureListener>(jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
+            var listener = global::Java.Lang.Object.GetObject<AdendaGestureListener>(jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
             // The status argument is wrapped without taking ownership. If Java passes null, this
             // yields null and null is forwarded.
-            var status = global::Java.Lang.Object.GetObject<GaldalixUnlockWidgetCTA_STATUS>(native_p0, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
+            var status = global::Java.Lang.Object.GetObject<AdendaUnlockWidgetCTA_STATUS>(native_p0, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
             listener.OnCtaEnabledChanged(status);
         }
 
-        [global::Android.Runtime.Register("onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V", "GetOnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_Handler")]
-        public virtual unsafe void OnCtaEnabledChanged(GaldalixUnlockWidgetCTA_STATUS status)
+        [global::Android.Runtime.Register("onCtaEnabledChanged", "(Lsdk/adenda/widget/AdendaUnlockWidget$CTA_STATUS;)V", "GetOnCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_Handler")]
+        public virtual unsafe void OnCtaEnabledChanged(AdendaUnlockWidgetCTA_STATUS status)
         {
-            if (id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ == IntPtr.Zero)
+            if (id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ == IntPtr.Zero)
             {
-                id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ = global::Android.Runtime.JNIEnv.GetMethodID(class_ref, "onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V");
+                id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ = global::Android.Runtime.JNIEnv.GetMethodID(class_ref, "onCtaEnabledChanged", "(Lsdk/adenda/widget/AdendaUnlockWidget$CTA_STATUS;)V");
             }
             global::Android.Runtime.JValue* __args = stackalloc global::Android.Runtime.JValue[1];
             __args[0] = new global::Android.Runtime.JValue(status);
             if (GetType() == ThresholdType)
             {
-                global::Android.Runtime.JNIEnv.CallVoidMethod(Handle, id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_, __args);
+                global::Android.Runtime.JNIEnv.CallVoidMethod(Handle, id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_, __args);
             }
             else
             {
-                global::Android.Runtime.JNIEnv.CallNonvirtualVoidMethod(Handle, ThresholdClass, global::Android.Runtime.JNIEnv.GetMethodID(ThresholdClass, "onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V"), __args);
+                global::Android.Runtime.JNIEnv.CallNonvirtualVoidMethod(Handle, ThresholdClass, global::Android.Runtime.JNIEnv.GetMethodID(ThresholdClass, "onCtaEnabledChanged", "(Lsdk/adenda/widget/AdendaUnlockWidget$CTA_STATUS;)V"), __args);
             }
         }
 
@@ -228,7 +228,7 @@ namespace Sdk.Galdalix.Widget
 
         private static void n_OnNewImpression(IntPtr jnienv, IntPtr native__this)
         {
-            var listener = global::Java.Lang.Object.GetObject<GaldalixGestureListener>(jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
+            var listener = global::Java.Lang.Object.GetObject<AdendaGestureListener>(jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
             listener.OnNewImpression();
         }
 
@@ -262,7 +262,7 @@ namespace Sdk.Galdalix.Widget
 
         private static void n_OnUp_Landroid_view_MotionEvent_(IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
         {
-            var listener = global::Java.Lang.Object.GetObject<GaldalixGestureListener>(jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
+            var listener = global::Java.Lang.Object.GetObject<AdendaGestureListener>(jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
             // The MotionEvent belongs to the caller and may be recycled after onUp returns, so it
             // should not be kept past this call.
             var e = global::Java.Lang.Object.GetObject<global::Android.Views.MotionEvent>(native_p0, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
@@ -288,40 +288,40 @@ namespace Sdk.Galdalix.Widget
             }
         }
 
-        private static Delegate GetSetGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_Handler()
+        private static Delegate GetSetAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_Handler()
         {
-            if (cb_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ == null)
+            if (cb_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ == null)
             {
-                cb_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ = global::Android.Runtime.JNINativeWrapper.CreateDelegate((Action<IntPtr, IntPtr, IntPtr>)n_SetGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_);
+                cb_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ = global::Android.Runtime.JNINativeWrapper.CreateDelegate((Action<IntPtr, IntPtr, IntPtr>)n_SetAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_);
             }
-            return cb_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_;
+            return cb_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_;
         }
 
-        private static void n_SetGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_(IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+        private static void n_SetAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_(IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
         {
-            var listener = global::Java.Lang.Object.GetObject<GaldalixGestureListener>(jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
+            var listener = global::Java.Lang.Object.GetObject<AdendaGestureListener>(jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
             // The interface is resolved from a raw Java reference. A null argument gives a null
             // interface.
-            var unlockInterface = global::Java.Lang.Object.GetObject<IGaldalixUnlockInterface>(native_p0, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
-            listener.SetGaldalixUnlockInterface(unlockInterface);
+            var unlockInterface = global::Java.Lang.Object.GetObject<IAdendaUnlockInterface>(native_p0, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
+            listener.SetAdendaUnlockInterface(unlockInterface);
         }
 
-        [global::Android.Runtime.Register("setGaldalixUnlockInterface", "(Lsdk/galdalix/widget/GaldalixUnlockInterface;)V", "GetSetGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_Handler")]
-        public virtual unsafe void SetGaldalixUnlockInterface(IGaldalixUnlockInterface unlockInterface)
+        [global::Android.Runtime.Register("setAdendaUnlockInterface", "(Lsdk/adenda/widget/AdendaUnlockInterface;)V", "GetSetAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_Handler")]
+        public virtual unsafe void SetAdendaUnlockInterface(IAdendaUnlockInterface unlockInterface)
         {
-            if (id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ == IntPtr.Zero)
+            if (id_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ == IntPtr.Zero)
             {
-                id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ = global::Android.Runtime.JNIEnv.GetMethodID(class_ref, "setGaldalixUnlockInterface", "(Lsdk/galdalix/widget/GaldalixUnlockInterface;)V");
+                id_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ = global::Android.Runtime.JNIEnv.GetMethodID(class_ref, "setAdendaUnlockInterface", "(Lsdk/adenda/widget/AdendaUnlockInterface;)V");
             }
             global::Android.Runtime.JValue* __args = stackalloc global::Android.Runtime.JValue[1];
             __args[0] = new global::Android.Runtime.JValue(unlockInterface);
             if (GetType() == ThresholdType)
             {
-                global::Android.Runtime.JNIEnv.CallVoidMethod(Handle, id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_, __args);
+                global::Android.Runtime.JNIEnv.CallVoidMethod(Handle, id_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_, __args);
             }
             else
             {
-                global::Android.Runtime.JNIEnv.CallNonvirtualVoidMethod(Handle, ThresholdClass, global::Android.Runtime.JNIEnv.GetMethodID(ThresholdClass, "setGaldalixUnlockInterface", "(Lsdk/galdalix/widget/GaldalixUnlockInterface;)V"), __args);
+                global::Android.Runtime.JNIEnv.CallNonvirtualVoidMethod(Handle, ThresholdClass, global::Android.Runtime.JNIEnv.GetMethodID(ThresholdClass, "setAdendaUnlockInterface", "(Lsdk/adenda/widget/AdendaUnlockInterface;)V"), __args);
             }
         }
     }

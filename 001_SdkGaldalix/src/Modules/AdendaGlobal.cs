@@ -8,43 +8,43 @@ using Android.Telephony;
 using System.IO;
 using Android.Graphics;
 
-namespace Sdk.Galdalix.Modules
+namespace Sdk.Adenda.Modules
 {
-	[Register("sdk/galdalix/modules/GaldalixGlobal", DoNotGenerateAcw=true)]
-	public partial class GaldalixGlobal : Java.Lang.Object
+	[Register("sdk/adenda/modules/AdendaGlobal", DoNotGenerateAcw=true)]
+	public partial class AdendaGlobal : Java.Lang.Object
 	{
 		/// <summary>
 		/// These strings are the keys the Java side reads and writes, so each value must match it
 		/// exactly. Being const, they are compiled into callers, so a changed value only reaches
 		/// code that is rebuilt.
 		/// </summary>
-		[Register ("GALDALIX_DATE_DP_PARAM")]
-		public const string GaldalixDateDpParam = "galdalixDP";
+		[Register ("ADENDA_DATE_DP_PARAM")]
+		public const string AdendaDateDpParam = "adendaDP";
 
-		[Register ("GALDALIX_FIRST_TIME")]
-		public const string GaldalixFirstTime = "first_time_app_launched";
+		[Register ("ADENDA_FIRST_TIME")]
+		public const string AdendaFirstTime = "first_time_app_launched";
 
-		[Register ("GALDALIX_FIRST_TIME_REWARD")]
-		public const string GaldalixFirstTimeReward = "first_time_reward";
+		[Register ("ADENDA_FIRST_TIME_REWARD")]
+		public const string AdendaFirstTimeReward = "first_time_reward";
 
-		[Register ("GALDALIX_LAST_CACHE_CLEANUP")]
-		public const string GaldalixLastCacheCleanup = "last_cache_cleanup";
+		[Register ("ADENDA_LAST_CACHE_CLEANUP")]
+		public const string AdendaLastCacheCleanup = "last_cache_cleanup";
 
 		/// <summary>
 		/// -360 lies outside every real latitude (-90 to 90) and longitude (-180 to 180), so it
 		/// cannot be mistaken for a real coordinate.
 		/// </summary>
-		[Register ("GALDALIX_LAT_LONG_DEFAULT")]
-		public const float GaldalixLatLongDefault = -360f;
+		[Register ("ADENDA_LAT_LONG_DEFAULT")]
+		public const float AdendaLatLongDefault = -360f;
 
 		[Register ("DEBUG")]
 		public const bool Debug = false;
 
 		[Register ("KEY_VOLUME_DOWN")]
-		public const string KeyVolumeDown = "sdk.galdalix.lockscreen.VOLUME_DOWN";
+		public const string KeyVolumeDown = "sdk.adenda.lockscreen.VOLUME_DOWN";
 
 		[Register ("KEY_VOLUME_UP")]
-		public const string KeyVolumeUp = "sdk.galdalix.lockscreen.VOLUME_UP";
+		public const string KeyVolumeUp = "sdk.adenda.lockscreen.VOLUME_UP";
 
 		[Register ("UNITY_DEFAULT_ICON_NAME")]
 		public const string UnityDefaultIconName = "app_icon";
@@ -62,8 +62,8 @@ namespace Sdk.Galdalix.Modules
 		static IntPtr id_getLocalAdInputStream;
 		static IntPtr id_checkCameraHardware_Landroid_content_Context_;
 		static IntPtr id_getActionIntentFromString_Landroid_content_Context_Ljava_lang_String_;
-		static Delegate cb_getGaldalixAdImage_Ljava_lang_String_;
-		static IntPtr id_getGaldalixAdImage_Ljava_lang_String_;
+		static Delegate cb_getAdendaAdImage_Ljava_lang_String_;
+		static IntPtr id_getAdendaAdImage_Ljava_lang_String_;
 		static IntPtr id_getAppId_Landroid_content_Context_;
 		static IntPtr id_getAppIntent_Landroid_content_Context_Ljava_lang_String_;
 		static IntPtr id_getAppKey_Landroid_content_Context_;
@@ -88,13 +88,13 @@ namespace Sdk.Galdalix.Modules
 		/// Used when Java hands back an existing object. The transfer flag decides whether this
 		/// wrapper takes over the passed reference.
 		/// </summary>
-		protected GaldalixGlobal (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		protected AdendaGlobal (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
 
 		internal static IntPtr class_ref {
 			get {
-				return JNIEnv.FindClass ("sdk/galdalix/modules/GaldalixGlobal", ref java_class_handle);
+				return JNIEnv.FindClass ("sdk/adenda/modules/AdendaGlobal", ref java_class_handle);
 			}
 		}
 
@@ -103,7 +103,7 @@ namespace Sdk.Galdalix.Modules
 		}
 
 		protected override Type ThresholdType {
-			get { return typeof (GaldalixGlobal); }
+			get { return typeof (AdendaGlobal); }
 		}
 
 		public static string AssetImgSubFolder {
@@ -135,7 +135,7 @@ namespace Sdk.Galdalix.Modules
 		{
 			// DoNotTransfer is used because Java still owns the reference it passed in, and it
 			// must not be freed here.
-			GaldalixGlobal __this = Java.Lang.Object.GetObject<GaldalixGlobal> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			AdendaGlobal __this = Java.Lang.Object.GetObject<AdendaGlobal> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// Java receives a new local reference to the bitmap, or null if the property returns
 			// null.
 			return JNIEnv.ToLocalJniHandle (__this.LocalAdImage);
@@ -168,7 +168,7 @@ namespace Sdk.Galdalix.Modules
 
 		static IntPtr n_GetLocalAdInputStream (IntPtr jnienv, IntPtr native__this)
 		{
-			GaldalixGlobal __this = Java.Lang.Object.GetObject<GaldalixGlobal> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			AdendaGlobal __this = Java.Lang.Object.GetObject<AdendaGlobal> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// The managed Stream is wrapped as a Java InputStream before it is returned to Java.
 			return InputStreamAdapter.ToLocalJniHandle (__this.LocalAdInputStream);
 		}
@@ -188,36 +188,36 @@ namespace Sdk.Galdalix.Modules
 			}
 		}
 
-		static Delegate GetGetGaldalixAdImage_Ljava_lang_String_Handler ()
+		static Delegate GetGetAdendaAdImage_Ljava_lang_String_Handler ()
 		{
-			if (cb_getGaldalixAdImage_Ljava_lang_String_ == null)
-				cb_getGaldalixAdImage_Ljava_lang_String_ = JNINativeWrapper.CreateDelegate ((Func<IntPtr, IntPtr, IntPtr, IntPtr>) n_GetGaldalixAdImage_Ljava_lang_String_);
-			return cb_getGaldalixAdImage_Ljava_lang_String_;
+			if (cb_getAdendaAdImage_Ljava_lang_String_ == null)
+				cb_getAdendaAdImage_Ljava_lang_String_ = JNINativeWrapper.CreateDelegate ((Func<IntPtr, IntPtr, IntPtr, IntPtr>) n_GetAdendaAdImage_Ljava_lang_String_);
+			return cb_getAdendaAdImage_Ljava_lang_String_;
 		}
 
-		static IntPtr n_GetGaldalixAdImage_Ljava_lang_String_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		static IntPtr n_GetAdendaAdImage_Ljava_lang_String_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
-			GaldalixGlobal __this = Java.Lang.Object.GetObject<GaldalixGlobal> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			AdendaGlobal __this = Java.Lang.Object.GetObject<AdendaGlobal> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// The Java string is copied into a managed string without freeing the caller's
 			// reference.
 			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
-			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.GetGaldalixAdImage (p0));
+			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.GetAdendaAdImage (p0));
 			return __ret;
 		}
 
-		[Register ("getGaldalixAdImage", "(Ljava/lang/String;)Landroid/graphics/Bitmap;", "GetGetGaldalixAdImage_Ljava_lang_String_Handler")]
-		public virtual unsafe Android.Graphics.Bitmap GetGaldalixAdImage (string p0)
+		[Register ("getAdendaAdImage", "(Ljava/lang/String;)Landroid/graphics/Bitmap;", "GetGetAdendaAdImage_Ljava_lang_String_Handler")]
+		public virtual unsafe Android.Graphics.Bitmap GetAdendaAdImage (string p0)
 		{
-			if (id_getGaldalixAdImage_Ljava_lang_String_ == IntPtr.Zero)
-				id_getGaldalixAdImage_Ljava_lang_String_ = JNIEnv.GetMethodID (class_ref, "getGaldalixAdImage", "(Ljava/lang/String;)Landroid/graphics/Bitmap;");
+			if (id_getAdendaAdImage_Ljava_lang_String_ == IntPtr.Zero)
+				id_getAdendaAdImage_Ljava_lang_String_ = JNIEnv.GetMethodID (class_ref, "getAdendaAdImage", "(Ljava/lang/String;)Landroid/graphics/Bitmap;");
 			IntPtr native_p0 = JNIEnv.NewString (p0);
 			try {
 				JValue* __args = stackalloc JValue [1];
 				__args [0] = new JValue (native_p0);
 				if (GetType () == ThresholdType)
-					return Java.Lang.Object.GetObject<Android.Graphics.Bitmap> (JNIEnv.CallObjectMethod (Handle, id_getGaldalixAdImage_Ljava_lang_String_, __args), JniHandleOwnership.TransferLocalRef);
+					return Java.Lang.Object.GetObject<Android.Graphics.Bitmap> (JNIEnv.CallObjectMethod (Handle, id_getAdendaAdImage_Ljava_lang_String_, __args), JniHandleOwnership.TransferLocalRef);
 				else
-					return Java.Lang.Object.GetObject<Android.Graphics.Bitmap> (JNIEnv.CallNonvirtualObjectMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getGaldalixAdImage", "(Ljava/lang/String;)Landroid/graphics/Bitmap;"), __args), JniHandleOwnership.TransferLocalRef);
+					return Java.Lang.Object.GetObject<Android.Graphics.Bitmap> (JNIEnv.CallNonvirtualObjectMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getAdendaAdImage", "(Ljava/lang/String;)Landroid/graphics/Bitmap;"), __args), JniHandleOwnership.TransferLocalRef);
 			} finally {
 				JNIEnv.DeleteLocalRef (native_p0);
 			}
@@ -232,7 +232,7 @@ namespace Sdk.Galdalix.Modules
 
 		static IntPtr n_GetSavedImage_Ljava_lang_String_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
-			GaldalixGlobal __this = Java.Lang.Object.GetObject<GaldalixGlobal> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			AdendaGlobal __this = Java.Lang.Object.GetObject<AdendaGlobal> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
 			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.GetSavedImage (p0));
 			return __ret;

@@ -2,15 +2,15 @@ using System;
 using System.Runtime.CompilerServices;
 using Android.Runtime;
 
-namespace Sdk.Galdalix.Widget {
-	[global::Android.Runtime.Register ("sdk/galdalix/widget/GaldalixUnlockWidget", DoNotGenerateAcw=true)]
-	internal partial class IGaldalixUnlockWidgetInvoker : global::Java.Lang.Object, IGaldalixUnlockWidget {
+namespace Sdk.Adenda.Widget {
+	[global::Android.Runtime.Register ("sdk/adenda/widget/AdendaUnlockWidget", DoNotGenerateAcw=true)]
+	internal partial class IAdendaUnlockWidgetInvoker : global::Java.Lang.Object, IAdendaUnlockWidget {
 
 		/// <summary>
 		/// Resolved once per process when the type is first touched; Validate checks every incoming
 		/// handle against this class reference.
 		/// </summary>
-		static IntPtr java_class_ref = JNIEnv.FindClass ("sdk/galdalix/widget/GaldalixUnlockWidget");
+		static IntPtr java_class_ref = JNIEnv.FindClass ("sdk/adenda/widget/AdendaUnlockWidget");
 		/// <summary>
 		/// Global reference to the runtime class of this particular instance, which may be a
 		/// subclass of the interface; method IDs are looked up on it.
@@ -22,16 +22,16 @@ namespace Sdk.Galdalix.Widget {
 		}
 
 		protected override global::System.Type ThresholdType {
-			get { return typeof (IGaldalixUnlockWidgetInvoker); }
+			get { return typeof (IAdendaUnlockWidgetInvoker); }
 		}
 
 		/// <summary>
 		/// Returns an existing managed peer for the handle if there is one, so callers should use
 		/// this rather than constructing an invoker directly.
 		/// </summary>
-		public static new IGaldalixUnlockWidget GetObject (IntPtr handle, JniHandleOwnership transfer)
+		public static new IAdendaUnlockWidget GetObject (IntPtr handle, JniHandleOwnership transfer)
 		{
-			return global::Java.Lang.Object.GetObject<IGaldalixUnlockWidget> (handle, transfer);
+			return global::Java.Lang.Object.GetObject<IAdendaUnlockWidget> (handle, transfer);
 		}
 
 		/// <summary>
@@ -42,7 +42,7 @@ namespace Sdk.Galdalix.Widget {
 		{
 			if (!JNIEnv.IsInstanceOf (handle, java_class_ref))
 				throw new InvalidCastException (string.Format ("Unable to convert instance of type '{0}' to type '{1}'.", 
-						JNIEnv.GetClassNameFromInstance (handle), "sdk.galdalix.widget.GaldalixUnlockWidget"));
+						JNIEnv.GetClassNameFromInstance (handle), "sdk.adenda.widget.AdendaUnlockWidget"));
 			return handle;
 		}
 
@@ -62,7 +62,7 @@ namespace Sdk.Galdalix.Widget {
 		/// The class reference is built from the live object rather than the interface, so later
 		/// GetMethodID calls resolve overrides on the concrete Java class.
 		/// </summary>
-		public IGaldalixUnlockWidgetInvoker (IntPtr handle, JniHandleOwnership transfer) : base (Validate (handle), transfer)
+		public IAdendaUnlockWidgetInvoker (IntPtr handle, JniHandleOwnership transfer) : base (Validate (handle), transfer)
 		{
 			// GetObjectClass returns a local reference, which is only valid in the current JNI
 			// frame, so it is promoted to a global one and the local is released straight away.
@@ -90,7 +90,7 @@ namespace Sdk.Galdalix.Widget {
 		/// </summary>
 		static bool n_GetDisableBackgroundAutofill (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.IGaldalixUnlockWidget __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.IGaldalixUnlockWidget> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.IAdendaUnlockWidget __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.IAdendaUnlockWidget> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.DisableBackgroundAutofill;
 		}
 #pragma warning restore 0169
@@ -121,7 +121,7 @@ namespace Sdk.Galdalix.Widget {
 
 		static bool n_GetMaintainAspectRatio (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.IGaldalixUnlockWidget __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.IGaldalixUnlockWidget> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.IAdendaUnlockWidget __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.IAdendaUnlockWidget> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.MaintainAspectRatio;
 		}
 #pragma warning restore 0169
@@ -146,7 +146,7 @@ namespace Sdk.Galdalix.Widget {
 
 		static void n_OnClick (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.IGaldalixUnlockWidget __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.IGaldalixUnlockWidget> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.IAdendaUnlockWidget __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.IAdendaUnlockWidget> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.OnClick ();
 		}
 #pragma warning restore 0169
@@ -159,33 +159,33 @@ namespace Sdk.Galdalix.Widget {
 			JNIEnv.CallVoidMethod  (((global::Java.Lang.Object) this).Handle, id_onClick);
 		}
 
-		static Delegate cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_;
+		static Delegate cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_;
 #pragma warning disable 0169
-		static Delegate GetOnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_Handler ()
+		static Delegate GetOnCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_Handler ()
 		{
-			if (cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ == null)
-				cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_OnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_);
-			return cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_;
+			if (cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ == null)
+				cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_OnCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_);
+			return cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_;
 		}
 
-		static void n_OnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		static void n_OnCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
-			global::Sdk.Galdalix.Widget.IGaldalixUnlockWidget __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.IGaldalixUnlockWidget> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.IAdendaUnlockWidget __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.IAdendaUnlockWidget> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// The status argument is wrapped without taking ownership; the Java caller keeps its
 			// reference.
-			global::Sdk.Galdalix.Widget.GaldalixUnlockWidgetCTA_STATUS p0 = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixUnlockWidgetCTA_STATUS> (native_p0, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaUnlockWidgetCTA_STATUS p0 = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaUnlockWidgetCTA_STATUS> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.OnCtaEnabledChanged (p0);
 		}
 #pragma warning restore 0169
 
-		IntPtr id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_;
-		public unsafe void OnCtaEnabledChanged (global::Sdk.Galdalix.Widget.GaldalixUnlockWidgetCTA_STATUS p0)
+		IntPtr id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_;
+		public unsafe void OnCtaEnabledChanged (global::Sdk.Adenda.Widget.AdendaUnlockWidgetCTA_STATUS p0)
 		{
-			if (id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ == IntPtr.Zero)
-				id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ = JNIEnv.GetMethodID (class_ref, "onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V");
+			if (id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ == IntPtr.Zero)
+				id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ = JNIEnv.GetMethodID (class_ref, "onCtaEnabledChanged", "(Lsdk/adenda/widget/AdendaUnlockWidget$CTA_STATUS;)V");
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (p0);
-			JNIEnv.CallVoidMethod  (((global::Java.Lang.Object) this).Handle, id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_, __args);
+			JNIEnv.CallVoidMethod  (((global::Java.Lang.Object) this).Handle, id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_, __args);
 		}
 
 		static Delegate cb_onNewImpression;
@@ -199,7 +199,7 @@ namespace Sdk.Galdalix.Widget {
 
 		static void n_OnNewImpression (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.IGaldalixUnlockWidget __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.IGaldalixUnlockWidget> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.IAdendaUnlockWidget __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.IAdendaUnlockWidget> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.OnNewImpression ();
 		}
 #pragma warning restore 0169
@@ -212,33 +212,33 @@ namespace Sdk.Galdalix.Widget {
 			JNIEnv.CallVoidMethod  (((global::Java.Lang.Object) this).Handle, id_onNewImpression);
 		}
 
-		static Delegate cb_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_;
+		static Delegate cb_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_;
 #pragma warning disable 0169
-		static Delegate GetSetGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_Handler ()
+		static Delegate GetSetAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_Handler ()
 		{
-			if (cb_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ == null)
-				cb_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_SetGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_);
-			return cb_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_;
+			if (cb_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ == null)
+				cb_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_SetAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_);
+			return cb_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_;
 		}
 
-		static void n_SetGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		static void n_SetAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
-			global::Sdk.Galdalix.Widget.IGaldalixUnlockWidget __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.IGaldalixUnlockWidget> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.IAdendaUnlockWidget __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.IAdendaUnlockWidget> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// The same rule applies to the interface argument: DoNotTransfer leaves the Java
 			// reference with the caller.
-			global::Sdk.Galdalix.Widget.IGaldalixUnlockInterface p0 = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.IGaldalixUnlockInterface> (native_p0, JniHandleOwnership.DoNotTransfer);
-			__this.SetGaldalixUnlockInterface (p0);
+			global::Sdk.Adenda.Widget.IAdendaUnlockInterface p0 = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.IAdendaUnlockInterface> (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.SetAdendaUnlockInterface (p0);
 		}
 #pragma warning restore 0169
 
-		IntPtr id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_;
-		public unsafe void SetGaldalixUnlockInterface (global::Sdk.Galdalix.Widget.IGaldalixUnlockInterface p0)
+		IntPtr id_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_;
+		public unsafe void SetAdendaUnlockInterface (global::Sdk.Adenda.Widget.IAdendaUnlockInterface p0)
 		{
-			if (id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ == IntPtr.Zero)
-				id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ = JNIEnv.GetMethodID (class_ref, "setGaldalixUnlockInterface", "(Lsdk/galdalix/widget/GaldalixUnlockInterface;)V");
+			if (id_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ == IntPtr.Zero)
+				id_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ = JNIEnv.GetMethodID (class_ref, "setAdendaUnlockInterface", "(Lsdk/adenda/widget/AdendaUnlockInterface;)V");
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (p0);
-			JNIEnv.CallVoidMethod  (((global::Java.Lang.Object) this).Handle, id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_, __args);
+			JNIEnv.CallVoidMethod  (((global::Java.Lang.Object) this).Handle, id_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_, __args);
 		}
 	}
 }

@@ -1,9 +1,9 @@
 using System;
 using Android.Runtime;
 
-namespace Sdk.Galdalix.Widget {
-	[global::Android.Runtime.Register ("sdk/galdalix/widget/GaldalixOptedInDialog", DoNotGenerateAcw=true)]
-	public partial class GaldalixOptedInDialog : global::Sdk.Galdalix.Widget.GaldalixDialog {
+namespace Sdk.Adenda.Widget {
+	[global::Android.Runtime.Register ("sdk/adenda/widget/AdendaOptedInDialog", DoNotGenerateAcw=true)]
+	public partial class AdendaOptedInDialog : global::Sdk.Adenda.Widget.AdendaDialog {
 
 		internal static IntPtr java_class_handle;
 		static IntPtr id_ctor;
@@ -13,7 +13,7 @@ namespace Sdk.Galdalix.Widget {
 		/// body.
 		/// </summary>
 		[Register (".ctor", "()V", "")]
-		public GaldalixOptedInDialog () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public AdendaOptedInDialog () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// A handle already exists when the object was built from the Java side, so no second
 			// Java instance is created.
@@ -22,8 +22,8 @@ namespace Sdk.Galdalix.Widget {
 
 			try {
 				// Subclasses must create an instance of their own generated Java class, looked up
-				// from GetType(), not of GaldalixOptedInDialog.
-				if (GetType () != typeof (GaldalixOptedInDialog)) {
+				// from GetType(), not of AdendaOptedInDialog.
+				if (GetType () != typeof (AdendaOptedInDialog)) {
 					// StartCreateInstance returns a local reference; TransferLocalRef lets
 					// SetHandle take ownership of it.
 					SetHandle (
@@ -51,13 +51,13 @@ namespace Sdk.Galdalix.Widget {
 		/// Used by the runtime to wrap a Java dialog that already exists; transfer controls
 		/// ownership of the reference.
 		/// </summary>
-		protected GaldalixOptedInDialog (global::System.IntPtr javaReference, global::Android.Runtime.JniHandleOwnership transfer) : base (javaReference, transfer)
+		protected AdendaOptedInDialog (global::System.IntPtr javaReference, global::Android.Runtime.JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
 
 		internal static IntPtr class_ref {
 			get {
-				return JNIEnv.FindClass ("sdk/galdalix/widget/GaldalixOptedInDialog", ref java_class_handle);
+				return JNIEnv.FindClass ("sdk/adenda/widget/AdendaOptedInDialog", ref java_class_handle);
 			}
 		}
 
@@ -66,7 +66,7 @@ namespace Sdk.Galdalix.Widget {
 		}
 
 		protected override global::System.Type ThresholdType {
-			get { return typeof (GaldalixOptedInDialog); }
+			get { return typeof (AdendaOptedInDialog); }
 		}
 	}
 }

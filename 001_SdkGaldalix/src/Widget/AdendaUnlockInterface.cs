@@ -3,11 +3,11 @@ using Android.Content;
 using Android.Runtime;
 using Java.Interop;
 
-namespace Sdk.Galdalix.Widget
+namespace Sdk.Adenda.Widget
 {
-	// IGaldalixUnlockInterface itself is declared in IGaldalixUnlockInterface.cs.
-	[Register("sdk/galdalix/widget/GaldalixUnlockInterface", DoNotGenerateAcw = true)]
-	internal partial class IGaldalixUnlockInterfaceInvoker : Java.Lang.Object, IGaldalixUnlockInterface
+	// IAdendaUnlockInterface itself is declared in IAdendaUnlockInterface.cs.
+	[Register("sdk/adenda/widget/AdendaUnlockInterface", DoNotGenerateAcw = true)]
+	internal partial class IAdendaUnlockInterfaceInvoker : Java.Lang.Object, IAdendaUnlockInterface
 	{
 		/// <summary>
 		/// Global reference to the wrapped object's runtime class, not to the interface. Method IDs
@@ -17,8 +17,8 @@ namespace Sdk.Galdalix.Widget
 
 		static Delegate cb_getContentParams;
 		IntPtr id_getContentParams;
-		static Delegate cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_;
-		IntPtr id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_;
+		static Delegate cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_;
+		IntPtr id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_;
 		static Delegate cb_reportContent_Ljava_lang_String_Ljava_lang_String_Z;
 		IntPtr id_reportContent_Ljava_lang_String_Ljava_lang_String_Z;
 		static Delegate cb_simpleUnlock;
@@ -32,7 +32,7 @@ namespace Sdk.Galdalix.Widget
 		/// Validate runs before the base constructor takes the handle. An object that does not
 		/// implement the interface throws InvalidCastException before any wrapper state exists.
 		/// </summary>
-		public IGaldalixUnlockInterfaceInvoker(IntPtr handle, JniHandleOwnership transfer) : base(Validate(handle), transfer)
+		public IAdendaUnlockInterfaceInvoker(IntPtr handle, JniHandleOwnership transfer) : base(Validate(handle), transfer)
 		{
 			// GetObjectClass returns a local ref that dies with the current JNI frame. Promoting
 			// it to a global ref and deleting the local keeps the class usable across calls
@@ -52,12 +52,12 @@ namespace Sdk.Galdalix.Widget
 
 		protected override Type ThresholdType
 		{
-			get { return typeof(IGaldalixUnlockInterfaceInvoker); }
+			get { return typeof(IAdendaUnlockInterfaceInvoker); }
 		}
 
-		public static IGaldalixUnlockInterface GetObject(IntPtr handle, JniHandleOwnership transfer)
+		public static IAdendaUnlockInterface GetObject(IntPtr handle, JniHandleOwnership transfer)
 		{
-			return GetObject<IGaldalixUnlockInterface>(handle, transfer);
+			return GetObject<IAdendaUnlockInterface>(handle, transfer);
 		}
 
 		static IntPtr Validate(IntPtr handle)
@@ -65,7 +65,7 @@ namespace Sdk.Galdalix.Widget
 			if (!JNIEnv.IsInstanceOf(handle, java_class_ref))
 			{
 				throw new InvalidCastException(string.Format("Unable to convert instance of type '{0}' to type '{1}'.",
-					JNIEnv.GetClassNameFromInstance(handle), "sdk.galdalix.widget.GaldalixUnlockInterface"));
+					JNIEnv.GetClassNameFromInstance(handle), "sdk.adenda.widget.AdendaUnlockInterface"));
 			}
 			return handle;
 		}
@@ -95,7 +95,7 @@ namespace Sdk.Galdalix.Widget
 		{
 			// DoNotTransfer because the handle belongs to the JNI call frame. The wrapper must
 			// neither take nor free it.
-			var __this = GetObject<IGaldalixUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			var __this = GetObject<IAdendaUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// Hands Java a new local ref as the method result.
 			return JNIEnv.ToLocalJniHandle((IJavaObject)__this.ContentParams);
 		}
@@ -107,36 +107,36 @@ namespace Sdk.Galdalix.Widget
 				// Cached per instance because class_ref is per instance. The zero check limits the
 				// lookup to the first call.
 				if (id_getContentParams == IntPtr.Zero)
-					id_getContentParams = JNIEnv.GetMethodID(class_ref, "getContentParams", "()Lsdk/galdalix/widget/ContentParams;");
+					id_getContentParams = JNIEnv.GetMethodID(class_ref, "getContentParams", "()Lsdk/adenda/widget/ContentParams;");
 				// TransferLocalRef lets the wrapper take over, and later release, the local ref
 				// returned by CallObjectMethod.
 				return GetObject<ContentParams>(JNIEnv.CallObjectMethod(Handle, id_getContentParams), JniHandleOwnership.TransferLocalRef);
 			}
 		}
 
-		static Delegate GetOnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_Handler()
+		static Delegate GetOnCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_Handler()
 		{
-			if (cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ == null)
-				cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ = JNINativeWrapper.CreateDelegate((Action<IntPtr, IntPtr, IntPtr>)n_OnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_);
-			return cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_;
+			if (cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ == null)
+				cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ = JNINativeWrapper.CreateDelegate((Action<IntPtr, IntPtr, IntPtr>)n_OnCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_);
+			return cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_;
 		}
 
-		static void n_OnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_(IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		static void n_OnCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_(IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
-			var __this = GetObject<IGaldalixUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			var __this = GetObject<IAdendaUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// The enum argument is wrapped without taking ownership, since the Java caller still
 			// holds the reference.
-			var status = GetObject<GaldalixUnlockWidgetCTA_STATUS>(native_p0, JniHandleOwnership.DoNotTransfer);
+			var status = GetObject<AdendaUnlockWidgetCTA_STATUS>(native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.OnCtaEnabledChanged(status);
 		}
 
-		public unsafe void OnCtaEnabledChanged(GaldalixUnlockWidgetCTA_STATUS status)
+		public unsafe void OnCtaEnabledChanged(AdendaUnlockWidgetCTA_STATUS status)
 		{
-			if (id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ == IntPtr.Zero)
-				id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ = JNIEnv.GetMethodID(class_ref, "onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V");
+			if (id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ == IntPtr.Zero)
+				id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ = JNIEnv.GetMethodID(class_ref, "onCtaEnabledChanged", "(Lsdk/adenda/widget/AdendaUnlockWidget$CTA_STATUS;)V");
 			JValue* __args = stackalloc JValue[1];
 			__args[0] = new JValue(status);
-			JNIEnv.CallVoidMethod(Handle, id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_, __args);
+			JNIEnv.CallVoidMethod(Handle, id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_, __args);
 		}
 
 		static Delegate GetReportContent_Ljava_lang_String_Ljava_lang_String_ZHandler()
@@ -148,7 +148,7 @@ namespace Sdk.Galdalix.Widget
 
 		static void n_ReportContent_Ljava_lang_String_Ljava_lang_String_Z(IntPtr jnienv, IntPtr native__this, IntPtr native_p0, IntPtr native_p1, bool p2)
 		{
-			var __this = GetObject<IGaldalixUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			var __this = GetObject<IAdendaUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// Both strings are copied into managed strings while the frame's local refs are still
 			// live.
 			string str = JNIEnv.GetString(native_p0, JniHandleOwnership.DoNotTransfer);
@@ -186,7 +186,7 @@ namespace Sdk.Galdalix.Widget
 
 		static void n_SimpleUnlock(IntPtr jnienv, IntPtr native__this)
 		{
-			var __this = GetObject<IGaldalixUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			var __this = GetObject<IAdendaUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.SimpleUnlock();
 		}
 
@@ -206,7 +206,7 @@ namespace Sdk.Galdalix.Widget
 
 		static void n_UnlockAndEngage(IntPtr jnienv, IntPtr native__this)
 		{
-			var __this = GetObject<IGaldalixUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			var __this = GetObject<IAdendaUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.UnlockAndEngage();
 		}
 
@@ -226,7 +226,7 @@ namespace Sdk.Galdalix.Widget
 
 		static void n_UnlockAndPerformIntent_Landroid_content_Intent_(IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
-			var __this = GetObject<IGaldalixUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			var __this = GetObject<IAdendaUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			var intent = GetObject<Intent>(native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.UnlockAndPerformIntent(intent);
 		}
@@ -244,6 +244,6 @@ namespace Sdk.Galdalix.Widget
 		/// Resolved once, when the type is first used. Validate checks every incoming handle
 		/// against it.
 		/// </summary>
-		static IntPtr java_class_ref = JNIEnv.FindClass("sdk/galdalix/widget/GaldalixUnlockInterface");
+		static IntPtr java_class_ref = JNIEnv.FindClass("sdk/adenda/widget/AdendaUnlockInterface");
 	}
 }

@@ -1,10 +1,10 @@
 using System;
 using Android.Runtime;
 
-namespace Sdk.Galdalix.Glowpad
+namespace Sdk.Adenda.Glowpad
 {
-	// Metadata.xml XPath class reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']"
-	[global::Android.Runtime.Register ("sdk/galdalix/glowpad/GlowPadView", DoNotGenerateAcw=true)]
+	// Metadata.xml XPath class reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']"
+	[global::Android.Runtime.Register ("sdk/adenda/glowpad/GlowPadView", DoNotGenerateAcw=true)]
 	public class GlowPadView : global::Android.Views.View {
 
 		/// <summary>
@@ -16,7 +16,7 @@ namespace Sdk.Galdalix.Glowpad
 			get {
 				// FindClass with ref performs the lookup only while java_class_handle is still
 				// zero; after that it returns the cached value.
-				return JNIEnv.FindClass ("sdk/galdalix/glowpad/GlowPadView", ref java_class_handle);
+				return JNIEnv.FindClass ("sdk/adenda/glowpad/GlowPadView", ref java_class_handle);
 			}
 		}
 
@@ -57,7 +57,7 @@ namespace Sdk.Galdalix.Glowpad
 		/// </summary>
 		static int n_GetDirectionDescriptionsResourceId (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.DirectionDescriptionsResourceId;
 		}
 #pragma warning restore 0169
@@ -73,7 +73,7 @@ namespace Sdk.Galdalix.Glowpad
 
 		static void n_SetDirectionDescriptionsResourceId_I (IntPtr jnienv, IntPtr native__this, int p0)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.DirectionDescriptionsResourceId = p0;
 		}
 #pragma warning restore 0169
@@ -85,7 +85,7 @@ namespace Sdk.Galdalix.Glowpad
 		/// Java calls reach the override through the handlers named in the Register attributes.
 		/// </summary>
 		public virtual unsafe int DirectionDescriptionsResourceId {
-			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='getDirectionDescriptionsResourceId' and count(parameter)=0]"
+			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='getDirectionDescriptionsResourceId' and count(parameter)=0]"
 			[Register ("getDirectionDescriptionsResourceId", "()I", "GetGetDirectionDescriptionsResourceIdHandler")]
 			get {
 				// The method ID is looked up on first use and then cached; if two threads race,
@@ -107,7 +107,7 @@ namespace Sdk.Galdalix.Glowpad
 				} finally {
 				}
 			}
-			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='setDirectionDescriptionsResourceId' and count(parameter)=1 and parameter[1][@type='int']]"
+			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='setDirectionDescriptionsResourceId' and count(parameter)=1 and parameter[1][@type='int']]"
 			[Register ("setDirectionDescriptionsResourceId", "(I)V", "GetSetDirectionDescriptionsResourceId_IHandler")]
 			set {
 				if (id_setDirectionDescriptionsResourceId_I == IntPtr.Zero)
@@ -137,7 +137,7 @@ namespace Sdk.Galdalix.Glowpad
 
 		static bool n_IsShowTargetsOnIdle (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.ShowTargetsOnIdle;
 		}
 #pragma warning restore 0169
@@ -153,7 +153,7 @@ namespace Sdk.Galdalix.Glowpad
 
 		static void n_SetShowTargetsOnIdle_Z (IntPtr jnienv, IntPtr native__this, bool p0)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.ShowTargetsOnIdle = p0;
 		}
 #pragma warning restore 0169
@@ -164,7 +164,7 @@ namespace Sdk.Galdalix.Glowpad
 		/// Uses JNI boolean calls, with the same dispatch split as the int properties.
 		/// </summary>
 		public virtual unsafe bool ShowTargetsOnIdle {
-			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='isShowTargetsOnIdle' and count(parameter)=0]"
+			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='isShowTargetsOnIdle' and count(parameter)=0]"
 			[Register ("isShowTargetsOnIdle", "()Z", "GetIsShowTargetsOnIdleHandler")]
 			get {
 				if (id_isShowTargetsOnIdle == IntPtr.Zero)
@@ -178,7 +178,7 @@ namespace Sdk.Galdalix.Glowpad
 				} finally {
 				}
 			}
-			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='setShowTargetsOnIdle' and count(parameter)=1 and parameter[1][@type='boolean']]"
+			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='setShowTargetsOnIdle' and count(parameter)=1 and parameter[1][@type='boolean']]"
 			[Register ("setShowTargetsOnIdle", "(Z)V", "GetSetShowTargetsOnIdle_ZHandler")]
 			set {
 				if (id_setShowTargetsOnIdle_Z == IntPtr.Zero)
@@ -206,7 +206,7 @@ namespace Sdk.Galdalix.Glowpad
 
 		static int n_GetTargetDescriptionsResourceId (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.TargetDescriptionsResourceId;
 		}
 #pragma warning restore 0169
@@ -222,7 +222,7 @@ namespace Sdk.Galdalix.Glowpad
 
 		static void n_SetTargetDescriptionsResourceId_I (IntPtr jnienv, IntPtr native__this, int p0)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.TargetDescriptionsResourceId = p0;
 		}
 #pragma warning restore 0169
@@ -230,7 +230,7 @@ namespace Sdk.Galdalix.Glowpad
 		static IntPtr id_getTargetDescriptionsResourceId;
 		static IntPtr id_setTargetDescriptionsResourceId_I;
 		public virtual unsafe int TargetDescriptionsResourceId {
-			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='getTargetDescriptionsResourceId' and count(parameter)=0]"
+			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='getTargetDescriptionsResourceId' and count(parameter)=0]"
 			[Register ("getTargetDescriptionsResourceId", "()I", "GetGetTargetDescriptionsResourceIdHandler")]
 			get {
 				if (id_getTargetDescriptionsResourceId == IntPtr.Zero)
@@ -244,7 +244,7 @@ namespace Sdk.Galdalix.Glowpad
 				} finally {
 				}
 			}
-			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='setTargetDescriptionsResourceId' and count(parameter)=1 and parameter[1][@type='int']]"
+			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='setTargetDescriptionsResourceId' and count(parameter)=1 and parameter[1][@type='int']]"
 			[Register ("setTargetDescriptionsResourceId", "(I)V", "GetSetTargetDescriptionsResourceId_IHandler")]
 			set {
 				if (id_setTargetDescriptionsResourceId_I == IntPtr.Zero)
@@ -272,7 +272,7 @@ namespace Sdk.Galdalix.Glowpad
 
 		static int n_GetTargetResourceId (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.TargetResourceId;
 		}
 #pragma warning restore 0169
@@ -282,7 +282,7 @@ namespace Sdk.Galdalix.Glowpad
 		/// Read-only: only the Java getter is bound.
 		/// </summary>
 		public virtual unsafe int TargetResourceId {
-			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='getTargetResourceId' and count(parameter)=0]"
+			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='getTargetResourceId' and count(parameter)=0]"
 			[Register ("getTargetResourceId", "()I", "GetGetTargetResourceIdHandler")]
 			get {
 				if (id_getTargetResourceId == IntPtr.Zero)
@@ -298,7 +298,7 @@ namespace Sdk.Galdalix.Glowpad
 			}
 		}
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='getResourceIdForTarget' and count(parameter)=1 and parameter[1][@type='int']]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='getResourceIdForTarget' and count(parameter)=1 and parameter[1][@type='int']]"
 		[Register ("getResourceIdForTarget", "(I)I", "GetGetResourceIdForTarget_IHandler")]
 		public virtual unsafe int GetResourceIdForTarget (int index)
 		{
@@ -329,14 +329,14 @@ namespace Sdk.Galdalix.Glowpad
 
 		static int n_GetResourceIdForTarget_I (IntPtr jnienv, IntPtr native__this, int index)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.GetResourceIdForTarget (index);
 		}
 #pragma warning restore 0169
 
 		static IntPtr id_getResourceIdForTarget_I;
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='getTargetDescription' and count(parameter)=1 and parameter[1][@type='int']]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='getTargetDescription' and count(parameter)=1 and parameter[1][@type='int']]"
 		[Register ("getTargetDescription", "(I)Ljava/lang/String;", "GetGetTargetDescription_IHandler")]
 		public virtual unsafe string GetTargetDescription (int index)
 		{
@@ -365,7 +365,7 @@ namespace Sdk.Galdalix.Glowpad
 
 		static IntPtr n_GetTargetDescription_I (IntPtr jnienv, IntPtr native__this, int index)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// The new Java string is handed back to Java as the return value, so its reference is
 			// not deleted here.
 			return JNIEnv.NewString (__this.GetTargetDescription (index));
@@ -374,7 +374,7 @@ namespace Sdk.Galdalix.Glowpad
 
 		static IntPtr id_getTargetDescription_I;
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='getTargetPosition' and count(parameter)=1 and parameter[1][@type='int']]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='getTargetPosition' and count(parameter)=1 and parameter[1][@type='int']]"
 		[Register ("getTargetPosition", "(I)I", "GetGetTargetPosition_IHandler")]
 		public virtual unsafe int GetTargetPosition (int resid)
 		{
@@ -403,14 +403,14 @@ namespace Sdk.Galdalix.Glowpad
 
 		static int n_GetTargetPosition_I (IntPtr jnienv, IntPtr native__this, int resid)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.GetTargetPosition (resid);
 		}
 #pragma warning restore 0169
 
 		static IntPtr id_getTargetPosition_I;
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='ping' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='ping' and count(parameter)=0]"
 		[Register ("ping", "()V", "GetPingHandler")]
 		public virtual unsafe void Ping ()
 		{
@@ -437,14 +437,14 @@ namespace Sdk.Galdalix.Glowpad
 
 		static void n_Ping (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.Ping ();
 		}
 #pragma warning restore 0169
 
 		static IntPtr id_ping;
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='replaceTargetDrawablesIfPresent' and count(parameter)=3 and parameter[1][@type='android.content.ComponentName'] and parameter[2][@type='java.lang.String'] and parameter[3][@type='int']]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='replaceTargetDrawablesIfPresent' and count(parameter)=3 and parameter[1][@type='android.content.ComponentName'] and parameter[2][@type='java.lang.String'] and parameter[3][@type='int']]"
 		[Register ("replaceTargetDrawablesIfPresent", "(Landroid/content/ComponentName;Ljava/lang/String;I)Z", "GetReplaceTargetDrawablesIfPresent_Landroid_content_ComponentName_Ljava_lang_String_IHandler")]
 		public virtual unsafe bool ReplaceTargetDrawablesIfPresent (global::Android.Content.ComponentName component, string name, int replacementResourceId)
 		{
@@ -481,7 +481,7 @@ namespace Sdk.Galdalix.Glowpad
 
 		static bool n_ReplaceTargetDrawablesIfPresent_Landroid_content_ComponentName_Ljava_lang_String_I (IntPtr jnienv, IntPtr native__this, IntPtr native_component, IntPtr native_name, int replacementResourceId)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			global::Android.Content.ComponentName component = global::Java.Lang.Object.GetObject<global::Android.Content.ComponentName> (native_component, JniHandleOwnership.DoNotTransfer);
 			// DoNotTransfer is used because these argument references belong to the JVM frame that
 			// made the call.
@@ -493,7 +493,7 @@ namespace Sdk.Galdalix.Glowpad
 
 		static IntPtr id_replaceTargetDrawablesIfPresent_Landroid_content_ComponentName_Ljava_lang_String_I;
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='reset' and count(parameter)=1 and parameter[1][@type='boolean']]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='reset' and count(parameter)=1 and parameter[1][@type='boolean']]"
 		[Register ("reset", "(Z)V", "GetReset_ZHandler")]
 		public virtual unsafe void Reset (bool animate)
 		{
@@ -522,14 +522,14 @@ namespace Sdk.Galdalix.Glowpad
 
 		static void n_Reset_Z (IntPtr jnienv, IntPtr native__this, bool animate)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.Reset (animate);
 		}
 #pragma warning restore 0169
 
 		static IntPtr id_reset_Z;
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='resumeAnimations' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='resumeAnimations' and count(parameter)=0]"
 		[Register ("resumeAnimations", "()V", "GetResumeAnimationsHandler")]
 		public virtual unsafe void ResumeAnimations ()
 		{
@@ -556,14 +556,14 @@ namespace Sdk.Galdalix.Glowpad
 
 		static void n_ResumeAnimations (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.ResumeAnimations ();
 		}
 #pragma warning restore 0169
 
 		static IntPtr id_resumeAnimations;
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='setEnableTarget' and count(parameter)=2 and parameter[1][@type='int'] and parameter[2][@type='boolean']]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='setEnableTarget' and count(parameter)=2 and parameter[1][@type='int'] and parameter[2][@type='boolean']]"
 		[Register ("setEnableTarget", "(IZ)V", "GetSetEnableTarget_IZHandler")]
 		public virtual unsafe void SetEnableTarget (int resid, bool enabled)
 		{
@@ -593,14 +593,14 @@ namespace Sdk.Galdalix.Glowpad
 
 		static void n_SetEnableTarget_IZ (IntPtr jnienv, IntPtr native__this, int resid, bool enabled)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.SetEnableTarget (resid, enabled);
 		}
 #pragma warning restore 0169
 
 		static IntPtr id_setEnableTarget_IZ;
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='setHandleResources' and count(parameter)=2 and parameter[1][@type='android.content.Context'] and parameter[2][@type='int']]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='setHandleResources' and count(parameter)=2 and parameter[1][@type='android.content.Context'] and parameter[2][@type='int']]"
 		[Register ("setHandleResources", "(Landroid/content/Context;I)V", "GetSetHandleResources_Landroid_content_Context_IHandler")]
 		public virtual unsafe void SetHandleResources (global::Android.Content.Context context, int resourceId)
 		{
@@ -629,7 +629,7 @@ namespace Sdk.Galdalix.Glowpad
 
 		static void n_SetHandleResources_Landroid_content_Context_I (IntPtr jnienv, IntPtr native__this, IntPtr native_context, int resourceId)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			global::Android.Content.Context context = global::Java.Lang.Object.GetObject<global::Android.Content.Context> (native_context, JniHandleOwnership.DoNotTransfer);
 			__this.SetHandleResources (context, resourceId);
 		}
@@ -637,45 +637,45 @@ namespace Sdk.Galdalix.Glowpad
 
 		static IntPtr id_setHandleResources_Landroid_content_Context_I;
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='setOnTriggerListener' and count(parameter)=1 and parameter[1][@type='sdk.galdalix.glowpad.GlowPadView.OnTriggerListener']]"
-		[Register ("setOnTriggerListener", "(Lsdk/galdalix/glowpad/GlowPadView$OnTriggerListener;)V", "GetSetOnTriggerListener_Lsdk_galdalix_glowpad_GlowPadView_OnTriggerListener_Handler")]
-		public virtual unsafe void SetOnTriggerListener (global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener listener)
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='setOnTriggerListener' and count(parameter)=1 and parameter[1][@type='sdk.adenda.glowpad.GlowPadView.OnTriggerListener']]"
+		[Register ("setOnTriggerListener", "(Lsdk/adenda/glowpad/GlowPadView$OnTriggerListener;)V", "GetSetOnTriggerListener_Lsdk_adenda_glowpad_GlowPadView_OnTriggerListener_Handler")]
+		public virtual unsafe void SetOnTriggerListener (global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener listener)
 		{
-			if (id_setOnTriggerListener_Lsdk_galdalix_glowpad_GlowPadView_OnTriggerListener_ == IntPtr.Zero)
-				id_setOnTriggerListener_Lsdk_galdalix_glowpad_GlowPadView_OnTriggerListener_ = JNIEnv.GetMethodID (class_ref, "setOnTriggerListener", "(Lsdk/galdalix/glowpad/GlowPadView$OnTriggerListener;)V");
+			if (id_setOnTriggerListener_Lsdk_adenda_glowpad_GlowPadView_OnTriggerListener_ == IntPtr.Zero)
+				id_setOnTriggerListener_Lsdk_adenda_glowpad_GlowPadView_OnTriggerListener_ = JNIEnv.GetMethodID (class_ref, "setOnTriggerListener", "(Lsdk/adenda/glowpad/GlowPadView$OnTriggerListener;)V");
 			try {
 				JValue* __args = stackalloc JValue [1];
 				// Java keeps this listener. Passing another object, or null, replaces whatever the
 				// events below registered.
 				__args [0] = new JValue (listener);
 				if (GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setOnTriggerListener_Lsdk_galdalix_glowpad_GlowPadView_OnTriggerListener_, __args);
+					JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setOnTriggerListener_Lsdk_adenda_glowpad_GlowPadView_OnTriggerListener_, __args);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setOnTriggerListener", "(Lsdk/galdalix/glowpad/GlowPadView$OnTriggerListener;)V"), __args);
+					JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setOnTriggerListener", "(Lsdk/adenda/glowpad/GlowPadView$OnTriggerListener;)V"), __args);
 			} finally {
 			}
 		}
 
-		static Delegate cb_setOnTriggerListener_Lsdk_galdalix_glowpad_GlowPadView_OnTriggerListener_;
+		static Delegate cb_setOnTriggerListener_Lsdk_adenda_glowpad_GlowPadView_OnTriggerListener_;
 #pragma warning disable 0169
-		static Delegate GetSetOnTriggerListener_Lsdk_galdalix_glowpad_GlowPadView_OnTriggerListener_Handler ()
+		static Delegate GetSetOnTriggerListener_Lsdk_adenda_glowpad_GlowPadView_OnTriggerListener_Handler ()
 		{
-			if (cb_setOnTriggerListener_Lsdk_galdalix_glowpad_GlowPadView_OnTriggerListener_ == null)
-				cb_setOnTriggerListener_Lsdk_galdalix_glowpad_GlowPadView_OnTriggerListener_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_SetOnTriggerListener_Lsdk_galdalix_glowpad_GlowPadView_OnTriggerListener_);
-			return cb_setOnTriggerListener_Lsdk_galdalix_glowpad_GlowPadView_OnTriggerListener_;
+			if (cb_setOnTriggerListener_Lsdk_adenda_glowpad_GlowPadView_OnTriggerListener_ == null)
+				cb_setOnTriggerListener_Lsdk_adenda_glowpad_GlowPadView_OnTriggerListener_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_SetOnTriggerListener_Lsdk_adenda_glowpad_GlowPadView_OnTriggerListener_);
+			return cb_setOnTriggerListener_Lsdk_adenda_glowpad_GlowPadView_OnTriggerListener_;
 		}
 
-		static void n_SetOnTriggerListener_Lsdk_galdalix_glowpad_GlowPadView_OnTriggerListener_ (IntPtr jnienv, IntPtr native__this, IntPtr native_listener)
+		static void n_SetOnTriggerListener_Lsdk_adenda_glowpad_GlowPadView_OnTriggerListener_ (IntPtr jnienv, IntPtr native__this, IntPtr native_listener)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-			global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener listener = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener> (native_listener, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener listener = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener> (native_listener, JniHandleOwnership.DoNotTransfer);
 			__this.SetOnTriggerListener (listener);
 		}
 #pragma warning restore 0169
 
-		static IntPtr id_setOnTriggerListener_Lsdk_galdalix_glowpad_GlowPadView_OnTriggerListener_;
+		static IntPtr id_setOnTriggerListener_Lsdk_adenda_glowpad_GlowPadView_OnTriggerListener_;
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='setTargetResources' and count(parameter)=1 and parameter[1][@type='int']]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='setTargetResources' and count(parameter)=1 and parameter[1][@type='int']]"
 		[Register ("setTargetResources", "(I)V", "GetSetTargetResources_IHandler")]
 		public virtual unsafe void SetTargetResources (int resid)
 		{
@@ -704,14 +704,14 @@ namespace Sdk.Galdalix.Glowpad
 
 		static void n_SetTargetResources_I (IntPtr jnienv, IntPtr native__this, int resid)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.SetTargetResources (resid);
 		}
 #pragma warning restore 0169
 
 		static IntPtr id_setTargetResources_I;
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='setVibrateEnabled' and count(parameter)=1 and parameter[1][@type='boolean']]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='setVibrateEnabled' and count(parameter)=1 and parameter[1][@type='boolean']]"
 		[Register ("setVibrateEnabled", "(Z)V", "GetSetVibrateEnabled_ZHandler")]
 		public virtual unsafe void SetVibrateEnabled (bool enabled)
 		{
@@ -740,14 +740,14 @@ namespace Sdk.Galdalix.Glowpad
 
 		static void n_SetVibrateEnabled_Z (IntPtr jnienv, IntPtr native__this, bool enabled)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.SetVibrateEnabled (enabled);
 		}
 #pragma warning restore 0169
 
 		static IntPtr id_setVibrateEnabled_Z;
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView']/method[@name='suspendAnimations' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView']/method[@name='suspendAnimations' and count(parameter)=0]"
 		[Register ("suspendAnimations", "()V", "GetSuspendAnimationsHandler")]
 		public virtual unsafe void SuspendAnimations ()
 		{
@@ -774,7 +774,7 @@ namespace Sdk.Galdalix.Glowpad
 
 		static void n_SuspendAnimations (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Glowpad.GlowPadView __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.SuspendAnimations ();
 		}
 #pragma warning restore 0169
@@ -796,16 +796,16 @@ namespace Sdk.Galdalix.Glowpad
 		/// </summary>
 		public event global::System.EventHandler FinishFinalAnimation {
 			add {
-				global::Java.Interop.EventHelper.AddEventHandler<global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
+				global::Java.Interop.EventHelper.AddEventHandler<global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
 						ref weak_implementor_SetOnTriggerListener,
 						__CreateIOnTriggerListenerImplementor,
 						SetOnTriggerListener,
 						(__h) => __h.OnFinishFinalAnimationHandler += value);
 			}
 			remove {
-				global::Java.Interop.EventHelper.RemoveEventHandler<global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
+				global::Java.Interop.EventHelper.RemoveEventHandler<global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
 						ref weak_implementor_SetOnTriggerListener,
-						global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListenerImplementor.__IsEmpty,
+						global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListenerImplementor.__IsEmpty,
 						v => SetOnTriggerListener (null),
 						(__h) => __h.OnFinishFinalAnimationHandler -= value);
 			}
@@ -815,18 +815,18 @@ namespace Sdk.Galdalix.Glowpad
 		/// Delivers onGrabbed's View and int through GrabbedEventArgs, sharing the implementor and
 		/// listener slot with the other four events.
 		/// </summary>
-		public event global::System.EventHandler<global::Sdk.Galdalix.Glowpad.GlowPadView.GrabbedEventArgs> Grabbed {
+		public event global::System.EventHandler<global::Sdk.Adenda.Glowpad.GlowPadView.GrabbedEventArgs> Grabbed {
 			add {
-				global::Java.Interop.EventHelper.AddEventHandler<global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
+				global::Java.Interop.EventHelper.AddEventHandler<global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
 						ref weak_implementor_SetOnTriggerListener,
 						__CreateIOnTriggerListenerImplementor,
 						SetOnTriggerListener,
 						(__h) => __h.OnGrabbedHandler += value);
 			}
 			remove {
-				global::Java.Interop.EventHelper.RemoveEventHandler<global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
+				global::Java.Interop.EventHelper.RemoveEventHandler<global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
 						ref weak_implementor_SetOnTriggerListener,
-						global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListenerImplementor.__IsEmpty,
+						global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListenerImplementor.__IsEmpty,
 						v => SetOnTriggerListener (null),
 						(__h) => __h.OnGrabbedHandler -= value);
 			}
@@ -836,18 +836,18 @@ namespace Sdk.Galdalix.Glowpad
 		/// Delivers onGrabbedStateChange's View and int through GrabbedStateChangeEventArgs, using
 		/// the same shared implementor.
 		/// </summary>
-		public event global::System.EventHandler<global::Sdk.Galdalix.Glowpad.GlowPadView.GrabbedStateChangeEventArgs> GrabbedStateChange {
+		public event global::System.EventHandler<global::Sdk.Adenda.Glowpad.GlowPadView.GrabbedStateChangeEventArgs> GrabbedStateChange {
 			add {
-				global::Java.Interop.EventHelper.AddEventHandler<global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
+				global::Java.Interop.EventHelper.AddEventHandler<global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
 						ref weak_implementor_SetOnTriggerListener,
 						__CreateIOnTriggerListenerImplementor,
 						SetOnTriggerListener,
 						(__h) => __h.OnGrabbedStateChangeHandler += value);
 			}
 			remove {
-				global::Java.Interop.EventHelper.RemoveEventHandler<global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
+				global::Java.Interop.EventHelper.RemoveEventHandler<global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
 						ref weak_implementor_SetOnTriggerListener,
-						global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListenerImplementor.__IsEmpty,
+						global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListenerImplementor.__IsEmpty,
 						v => SetOnTriggerListener (null),
 						(__h) => __h.OnGrabbedStateChangeHandler -= value);
 			}
@@ -857,18 +857,18 @@ namespace Sdk.Galdalix.Glowpad
 		/// Delivers onReleased's View and int through ReleasedEventArgs, using the same shared
 		/// implementor.
 		/// </summary>
-		public event global::System.EventHandler<global::Sdk.Galdalix.Glowpad.GlowPadView.ReleasedEventArgs> Released {
+		public event global::System.EventHandler<global::Sdk.Adenda.Glowpad.GlowPadView.ReleasedEventArgs> Released {
 			add {
-				global::Java.Interop.EventHelper.AddEventHandler<global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
+				global::Java.Interop.EventHelper.AddEventHandler<global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
 						ref weak_implementor_SetOnTriggerListener,
 						__CreateIOnTriggerListenerImplementor,
 						SetOnTriggerListener,
 						(__h) => __h.OnReleasedHandler += value);
 			}
 			remove {
-				global::Java.Interop.EventHelper.RemoveEventHandler<global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
+				global::Java.Interop.EventHelper.RemoveEventHandler<global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
 						ref weak_implementor_SetOnTriggerListener,
-						global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListenerImplementor.__IsEmpty,
+						global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListenerImplementor.__IsEmpty,
 						v => SetOnTriggerListener (null),
 						(__h) => __h.OnReleasedHandler -= value);
 			}
@@ -878,18 +878,18 @@ namespace Sdk.Galdalix.Glowpad
 		/// Delivers onTrigger's View and int through TriggerEventArgs, using the same shared
 		/// implementor.
 		/// </summary>
-		public event global::System.EventHandler<global::Sdk.Galdalix.Glowpad.GlowPadView.TriggerEventArgs> Trigger {
+		public event global::System.EventHandler<global::Sdk.Adenda.Glowpad.GlowPadView.TriggerEventArgs> Trigger {
 			add {
-				global::Java.Interop.EventHelper.AddEventHandler<global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
+				global::Java.Interop.EventHelper.AddEventHandler<global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
 						ref weak_implementor_SetOnTriggerListener,
 						__CreateIOnTriggerListenerImplementor,
 						SetOnTriggerListener,
 						(__h) => __h.OnTriggerHandler += value);
 			}
 			remove {
-				global::Java.Interop.EventHelper.RemoveEventHandler<global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
+				global::Java.Interop.EventHelper.RemoveEventHandler<global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListenerImplementor>(
 						ref weak_implementor_SetOnTriggerListener,
-						global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListenerImplementor.__IsEmpty,
+						global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListenerImplementor.__IsEmpty,
 						v => SetOnTriggerListener (null),
 						(__h) => __h.OnTriggerHandler -= value);
 			}
@@ -899,18 +899,18 @@ namespace Sdk.Galdalix.Glowpad
 		/// The view is passed as the sender, so every event handler receives this GlowPadView as
 		/// its sender argument.
 		/// </summary>
-		private global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListenerImplementor __CreateIOnTriggerListenerImplementor ()
+		private global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListenerImplementor __CreateIOnTriggerListenerImplementor ()
 		{
-			return new global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListenerImplementor (this);
+			return new global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListenerImplementor (this);
 		}
 
-		// Metadata.xml XPath class reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView.OnTriggerListener']"
-		[global::Android.Runtime.Register ("sdk/galdalix/glowpad/GlowPadView$OnTriggerListener", DoNotGenerateAcw=true)]
+		// Metadata.xml XPath class reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView.OnTriggerListener']"
+		[global::Android.Runtime.Register ("sdk/adenda/glowpad/GlowPadView$OnTriggerListener", DoNotGenerateAcw=true)]
 		public abstract class OnTriggerListener : global::Java.Lang.Object {
-			// Metadata.xml XPath field reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView.OnTriggerListener']/field[@name='CENTER_HANDLE']"
+			// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView.OnTriggerListener']/field[@name='CENTER_HANDLE']"
 			[Register ("CENTER_HANDLE")]
 			public const int CenterHandle = (int) 1;
-			// Metadata.xml XPath field reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView.OnTriggerListener']/field[@name='NO_HANDLE']"
+			// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView.OnTriggerListener']/field[@name='NO_HANDLE']"
 			[Register ("NO_HANDLE")]
 			public const int NoHandle = (int) 0;
 			/// <summary>
@@ -921,7 +921,7 @@ namespace Sdk.Galdalix.Glowpad
 		}
 
 		[global::System.Obsolete ("Use the 'OnTriggerListener' type. This type will be removed in a future release.")]
-		[global::Android.Runtime.Register ("sdk/galdalix/glowpad/GlowPadView$OnTriggerListener", DoNotGenerateAcw=true)]
+		[global::Android.Runtime.Register ("sdk/adenda/glowpad/GlowPadView$OnTriggerListener", DoNotGenerateAcw=true)]
 		public abstract class OnTriggerListenerConsts : GlowPadView.OnTriggerListener {
 			/// <summary>
 			/// Private, so the obsolete alias cannot be created either. It registers the same Java
@@ -935,7 +935,7 @@ namespace Sdk.Galdalix.Glowpad
 		/// managed code can call it through IOnTriggerListener. The interface's Register attribute
 		/// names this type for that purpose.
 		/// </summary>
-		[global::Android.Runtime.Register ("sdk/galdalix/glowpad/GlowPadView$OnTriggerListener", DoNotGenerateAcw=true)]
+		[global::Android.Runtime.Register ("sdk/adenda/glowpad/GlowPadView$OnTriggerListener", DoNotGenerateAcw=true)]
 		internal class IOnTriggerListenerInvoker : global::Java.Lang.Object, IOnTriggerListener {
 
 			/// <summary>
@@ -958,7 +958,7 @@ namespace Sdk.Galdalix.Glowpad
 			{
 				if (!JNIEnv.IsInstanceOf (handle, java_class_ref))
 					throw new InvalidCastException (string.Format ("Unable to convert instance of type '{0}' to type '{1}'.",
-								JNIEnv.GetClassNameFromInstance (handle), "sdk.galdalix.glowpad.GlowPadView.OnTriggerListener"));
+								JNIEnv.GetClassNameFromInstance (handle), "sdk.adenda.glowpad.GlowPadView.OnTriggerListener"));
 				return handle;
 			}
 
@@ -987,7 +987,7 @@ namespace Sdk.Galdalix.Glowpad
 			/// Looked up once when the type is initialised, and used only by Validate for the
 			/// instance check.
 			/// </summary>
-			static IntPtr java_class_ref = JNIEnv.FindClass ("sdk/galdalix/glowpad/GlowPadView$OnTriggerListener");
+			static IntPtr java_class_ref = JNIEnv.FindClass ("sdk/adenda/glowpad/GlowPadView$OnTriggerListener");
 
 			/// <summary>
 			/// Returns the wrapped object's own runtime class rather than the interface class.
@@ -1000,7 +1000,7 @@ namespace Sdk.Galdalix.Glowpad
 				get { return typeof (IOnTriggerListenerInvoker); }
 			}
 
-			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.glowpad']/class[@name='GlowPadView.OnTriggerListener']/method[@name='onFinishFinalAnimation' and count(parameter)=0]"
+			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView.OnTriggerListener']/method[@name='onFinishFinalAnimation' and count(parameter)=0]"
 			public unsafe void OnFinishFinalAnimation ()
 			{
 				// There is no nonvirtual branch, because the call must reach the wrapped Java
@@ -1030,7 +1030,7 @@ namespace Sdk.Galdalix.Glowpad
 			/// </summary>
 			static void n_OnFinishFinalAnimation (IntPtr jnienv, IntPtr native__this)
 			{
-				global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+				global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				__this.OnFinishFinalAnimation ();
 			}
 #pragma warning restore 0169
@@ -1054,7 +1054,7 @@ namespace Sdk.Galdalix.Glowpad
 			/// </summary>
 			static void n_OnGrabbed_Landroid_view_View_I (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int p1)
 			{
-				global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+				global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				global::Android.Views.View p0 = global::Java.Lang.Object.GetObject<global::Android.Views.View> (native_p0, JniHandleOwnership.DoNotTransfer);
 				__this.OnGrabbed (p0, p1);
 			}
@@ -1089,7 +1089,7 @@ namespace Sdk.Galdalix.Glowpad
 
 			static void n_OnGrabbedStateChange_Landroid_view_View_I (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int p1)
 			{
-				global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+				global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				global::Android.Views.View p0 = global::Java.Lang.Object.GetObject<global::Android.Views.View> (native_p0, JniHandleOwnership.DoNotTransfer);
 				__this.OnGrabbedStateChange (p0, p1);
 			}
@@ -1119,7 +1119,7 @@ namespace Sdk.Galdalix.Glowpad
 
 			static void n_OnReleased_Landroid_view_View_I (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int p1)
 			{
-				global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+				global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				global::Android.Views.View p0 = global::Java.Lang.Object.GetObject<global::Android.Views.View> (native_p0, JniHandleOwnership.DoNotTransfer);
 				__this.OnReleased (p0, p1);
 			}
@@ -1149,7 +1149,7 @@ namespace Sdk.Galdalix.Glowpad
 
 			static void n_OnTrigger_Landroid_view_View_I (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int p1)
 			{
-				global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+				global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				global::Android.Views.View p0 = global::Java.Lang.Object.GetObject<global::Android.Views.View> (native_p0, JniHandleOwnership.DoNotTransfer);
 				__this.OnTrigger (p0, p1);
 			}
@@ -1270,7 +1270,7 @@ namespace Sdk.Galdalix.Glowpad
 		/// This Register name is the Java name of this class's callable wrapper. The string passed
 		/// to StartCreateInstance below must match it exactly.
 		/// </summary>
-		[global::Android.Runtime.Register ("mono/sdk/galdalix/glowpad/GlowPadView_OnTriggerListenerImplementor")]
+		[global::Android.Runtime.Register ("mono/sdk/adenda/glowpad/GlowPadView_OnTriggerListenerImplementor")]
 		internal sealed class IOnTriggerListenerImplementor : global::Java.Lang.Object, IOnTriggerListener {
 
 			object sender;
@@ -1283,7 +1283,7 @@ namespace Sdk.Galdalix.Glowpad
 			/// </summary>
 			public IOnTriggerListenerImplementor (object sender) : 
 				base (
-					global::Android.Runtime.JNIEnv.StartCreateInstance ("mono/sdk/galdalix/glowpad/GlowPadView_OnTriggerListenerImplementor", "()V"), 
+					global::Android.Runtime.JNIEnv.StartCreateInstance ("mono/sdk/adenda/glowpad/GlowPadView_OnTriggerListenerImplementor", "()V"), 
 					JniHandleOwnership.TransferLocalRef)
 			{
 				global::Android.Runtime.JNIEnv.FinishCreateInstance (((global::Java.Lang.Object) this).Handle, "()V");
@@ -1303,36 +1303,36 @@ namespace Sdk.Galdalix.Glowpad
 					__h (sender, new EventArgs ());
 			}
 
-			public EventHandler<global::Sdk.Galdalix.Glowpad.GlowPadView.GrabbedEventArgs> OnGrabbedHandler;
+			public EventHandler<global::Sdk.Adenda.Glowpad.GlowPadView.GrabbedEventArgs> OnGrabbedHandler;
 			public void OnGrabbed (global::Android.Views.View p0, int p1)
 			{
 				var __h = OnGrabbedHandler;
 				if (__h != null)
-					__h (sender, new global::Sdk.Galdalix.Glowpad.GlowPadView.GrabbedEventArgs (p0, p1));
+					__h (sender, new global::Sdk.Adenda.Glowpad.GlowPadView.GrabbedEventArgs (p0, p1));
 			}
 
-			public EventHandler<global::Sdk.Galdalix.Glowpad.GlowPadView.GrabbedStateChangeEventArgs> OnGrabbedStateChangeHandler;
+			public EventHandler<global::Sdk.Adenda.Glowpad.GlowPadView.GrabbedStateChangeEventArgs> OnGrabbedStateChangeHandler;
 			public void OnGrabbedStateChange (global::Android.Views.View p0, int p1)
 			{
 				var __h = OnGrabbedStateChangeHandler;
 				if (__h != null)
-					__h (sender, new global::Sdk.Galdalix.Glowpad.GlowPadView.GrabbedStateChangeEventArgs (p0, p1));
+					__h (sender, new global::Sdk.Adenda.Glowpad.GlowPadView.GrabbedStateChangeEventArgs (p0, p1));
 			}
 
-			public EventHandler<global::Sdk.Galdalix.Glowpad.GlowPadView.ReleasedEventArgs> OnReleasedHandler;
+			public EventHandler<global::Sdk.Adenda.Glowpad.GlowPadView.ReleasedEventArgs> OnReleasedHandler;
 			public void OnReleased (global::Android.Views.View p0, int p1)
 			{
 				var __h = OnReleasedHandler;
 				if (__h != null)
-					__h (sender, new global::Sdk.Galdalix.Glowpad.GlowPadView.ReleasedEventArgs (p0, p1));
+					__h (sender, new global::Sdk.Adenda.Glowpad.GlowPadView.ReleasedEventArgs (p0, p1));
 			}
 
-			public EventHandler<global::Sdk.Galdalix.Glowpad.GlowPadView.TriggerEventArgs> OnTriggerHandler;
+			public EventHandler<global::Sdk.Adenda.Glowpad.GlowPadView.TriggerEventArgs> OnTriggerHandler;
 			public void OnTrigger (global::Android.Views.View p0, int p1)
 			{
 				var __h = OnTriggerHandler;
 				if (__h != null)
-					__h (sender, new global::Sdk.Galdalix.Glowpad.GlowPadView.TriggerEventArgs (p0, p1));
+					__h (sender, new global::Sdk.Adenda.Glowpad.GlowPadView.TriggerEventArgs (p0, p1));
 			}
 
 			/// <summary>
@@ -1350,27 +1350,27 @@ namespace Sdk.Galdalix.Glowpad
 		/// The third Register argument names the invoker type the runtime uses to wrap Java objects
 		/// that implement this interface.
 		/// </summary>
-		[global::Android.Runtime.Register ("sdk/galdalix/glowpad/GlowPadView$OnTriggerListener", "", "Sdk.Galdalix.Glowpad.GlowPadView/IOnTriggerListenerInvoker")]
+		[global::Android.Runtime.Register ("sdk/adenda/glowpad/GlowPadView$OnTriggerListener", "", "Sdk.Adenda.Glowpad.GlowPadView/IOnTriggerListenerInvoker")]
 		public interface IOnTriggerListener : IJavaObject {
 
 			/// <summary>
 			/// The connector string names the handler method, the invoker type and the
-			/// Galdalix.Android assembly. All three must match for managed implementations to
+			/// Adenda.Android assembly. All three must match for managed implementations to
 			/// receive onFinishFinalAnimation.
 			/// </summary>
-			[global::Android.Runtime.Register ("onFinishFinalAnimation", "()V", "GetOnFinishFinalAnimationHandler:Sdk.Galdalix.Glowpad.GlowPadView/IOnTriggerListenerInvoker, Galdalix.Android")]
+			[global::Android.Runtime.Register ("onFinishFinalAnimation", "()V", "GetOnFinishFinalAnimationHandler:Sdk.Adenda.Glowpad.GlowPadView/IOnTriggerListenerInvoker, Adenda.Android")]
 			void OnFinishFinalAnimation ();
 
-			[global::Android.Runtime.Register ("onGrabbed", "(Landroid/view/View;I)V", "GetOnGrabbed_Landroid_view_View_IHandler:Sdk.Galdalix.Glowpad.GlowPadView/IOnTriggerListenerInvoker, Galdalix.Android")]
+			[global::Android.Runtime.Register ("onGrabbed", "(Landroid/view/View;I)V", "GetOnGrabbed_Landroid_view_View_IHandler:Sdk.Adenda.Glowpad.GlowPadView/IOnTriggerListenerInvoker, Adenda.Android")]
 			void OnGrabbed (global::Android.Views.View p0, int p1);
 
-			[global::Android.Runtime.Register ("onGrabbedStateChange", "(Landroid/view/View;I)V", "GetOnGrabbedStateChange_Landroid_view_View_IHandler:Sdk.Galdalix.Glowpad.GlowPadView/IOnTriggerListenerInvoker, Galdalix.Android")]
+			[global::Android.Runtime.Register ("onGrabbedStateChange", "(Landroid/view/View;I)V", "GetOnGrabbedStateChange_Landroid_view_View_IHandler:Sdk.Adenda.Glowpad.GlowPadView/IOnTriggerListenerInvoker, Adenda.Android")]
 			void OnGrabbedStateChange (global::Android.Views.View p0, int p1);
 
-			[global::Android.Runtime.Register ("onReleased", "(Landroid/view/View;I)V", "GetOnReleased_Landroid_view_View_IHandler:Sdk.Galdalix.Glowpad.GlowPadView/IOnTriggerListenerInvoker, Galdalix.Android")]
+			[global::Android.Runtime.Register ("onReleased", "(Landroid/view/View;I)V", "GetOnReleased_Landroid_view_View_IHandler:Sdk.Adenda.Glowpad.GlowPadView/IOnTriggerListenerInvoker, Adenda.Android")]
 			void OnReleased (global::Android.Views.View p0, int p1);
 
-			[global::Android.Runtime.Register ("onTrigger", "(Landroid/view/View;I)V", "GetOnTrigger_Landroid_view_View_IHandler:Sdk.Galdalix.Glowpad.GlowPadView/IOnTriggerListenerInvoker, Galdalix.Android")]
+			[global::Android.Runtime.Register ("onTrigger", "(Landroid/view/View;I)V", "GetOnTrigger_Landroid_view_View_IHandler:Sdk.Adenda.Glowpad.GlowPadView/IOnTriggerListenerInvoker, Adenda.Android")]
 			void OnTrigger (global::Android.Views.View p0, int p1);
 		}
 	}

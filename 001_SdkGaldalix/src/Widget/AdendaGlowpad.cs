@@ -1,11 +1,11 @@
 using System;
 using Android.Runtime;
 
-namespace Sdk.Galdalix.Widget {
-	[global::Android.Runtime.Register ("sdk/galdalix/widget/GaldalixGlowpad", DoNotGenerateAcw=true)]
-	public partial class GaldalixGlowpad : global::Sdk.Galdalix.Glowpad.GlowPadView, global::Sdk.Galdalix.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Galdalix.Widget.IGaldalixUnlockWidget {
+namespace Sdk.Adenda.Widget {
+	[global::Android.Runtime.Register ("sdk/adenda/widget/AdendaGlowpad", DoNotGenerateAcw=true)]
+	public partial class AdendaGlowpad : global::Sdk.Adenda.Glowpad.GlowPadView, global::Sdk.Adenda.Glowpad.GlowPadView.IOnTriggerListener, global::Sdk.Adenda.Widget.IAdendaUnlockWidget {
 		/// <summary>
-		/// Cached JNI class reference for sdk/galdalix/widget/GaldalixGlowpad, filled on first use of
+		/// Cached JNI class reference for sdk/adenda/widget/AdendaGlowpad, filled on first use of
 		/// class_ref and reused afterwards.
 		/// </summary>
 		internal static IntPtr java_class_handle;
@@ -16,7 +16,7 @@ namespace Sdk.Galdalix.Widget {
 		/// Wraps an existing Java instance; transfer decides whether this wrapper takes ownership
 		/// of the incoming JNI reference.
 		/// </summary>
-		protected GaldalixGlowpad (global::System.IntPtr javaReference, global::Android.Runtime.JniHandleOwnership transfer) : base (javaReference, transfer)
+		protected AdendaGlowpad (global::System.IntPtr javaReference, global::Android.Runtime.JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
 
@@ -26,7 +26,7 @@ namespace Sdk.Galdalix.Widget {
 	/// </summary>
 	public static class InterfaceConsts {
 
-		// The following are fields from: sdk/galdalix/widget/GaldalixGlowpad
+		// The following are fields from: sdk/adenda/widget/AdendaGlowpad
 
 		[Register ("CENTER_HANDLE")]
 		public const int CenterHandle = (int) 1;
@@ -40,7 +40,7 @@ namespace Sdk.Galdalix.Widget {
 			get {
 				// FindClass looks the class up only while java_class_handle is still zero, then
 				// keeps returning the cached reference.
-				return JNIEnv.FindClass ("sdk/galdalix/widget/GaldalixGlowpad", ref java_class_handle);
+				return JNIEnv.FindClass ("sdk/adenda/widget/AdendaGlowpad", ref java_class_handle);
 			}
 		}
 
@@ -53,7 +53,7 @@ namespace Sdk.Galdalix.Widget {
 		}
 
 		protected override global::System.Type ThresholdType {
-			get { return typeof (GaldalixGlowpad); }
+			get { return typeof (AdendaGlowpad); }
 		}
 
 		/// <summary>
@@ -76,13 +76,13 @@ namespace Sdk.Galdalix.Widget {
 		/// </summary>
 		static bool n_GetDisableBackgroundAutofill (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.DisableBackgroundAutofill;
 		}
 #pragma warning restore 0169
 
 		public virtual unsafe bool DisableBackgroundAutofill {
-			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixGlowpad']/method[@name='getDisableBackgroundAutofill' and count(parameter)=0]"
+			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaGlowpad']/method[@name='getDisableBackgroundAutofill' and count(parameter)=0]"
 			[Register ("getDisableBackgroundAutofill", "()Z", "GetGetDisableBackgroundAutofillHandler")]
 			get {
 				// The method id is looked up on first access and cached; a zero id means it has
@@ -115,7 +115,7 @@ namespace Sdk.Galdalix.Widget {
 
 		static bool n_GetMaintainAspectRatio (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.MaintainAspectRatio;
 		}
 #pragma warning restore 0169
@@ -125,7 +125,7 @@ namespace Sdk.Galdalix.Widget {
 		/// nonvirtual for subclasses.
 		/// </summary>
 		public virtual unsafe bool MaintainAspectRatio {
-			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixGlowpad']/method[@name='getMaintainAspectRatio' and count(parameter)=0]"
+			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaGlowpad']/method[@name='getMaintainAspectRatio' and count(parameter)=0]"
 			[Register ("getMaintainAspectRatio", "()Z", "GetGetMaintainAspectRatioHandler")]
 			get {
 				if (id_getMaintainAspectRatio == IntPtr.Zero)
@@ -157,12 +157,12 @@ namespace Sdk.Galdalix.Widget {
 		/// </summary>
 		static void n_OnClick (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.OnClick ();
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixGlowpad']/method[@name='onClick' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaGlowpad']/method[@name='onClick' and count(parameter)=0]"
 		[Register ("onClick", "()V", "GetOnClickHandler")]
 		public virtual unsafe void OnClick ()
 		{
@@ -180,46 +180,46 @@ namespace Sdk.Galdalix.Widget {
 			}
 		}
 
-		static Delegate cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_;
-		static IntPtr id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_;
+		static Delegate cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_;
+		static IntPtr id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_;
 #pragma warning disable 0169
-		static Delegate GetOnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_Handler ()
+		static Delegate GetOnCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_Handler ()
 		{
-			if (cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ == null)
-				cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_OnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_);
-			return cb_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_;
+			if (cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ == null)
+				cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_OnCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_);
+			return cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_;
 		}
 
 		/// <summary>
 		/// Both the instance and the CTA status argument are borrowed from the Java caller and are
 		/// wrapped without taking ownership.
 		/// </summary>
-		static void n_OnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		static void n_OnCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-			var p0 = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixUnlockWidgetCTA_STATUS> (native_p0, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			var p0 = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaUnlockWidgetCTA_STATUS> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.OnCtaEnabledChanged (p0);
 		}
 
-		[Register ("onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V", "GetOnCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_Handler")]
-		public virtual unsafe void OnCtaEnabledChanged (global::Sdk.Galdalix.Widget.GaldalixUnlockWidgetCTA_STATUS p0)
+		[Register ("onCtaEnabledChanged", "(Lsdk/adenda/widget/AdendaUnlockWidget$CTA_STATUS;)V", "GetOnCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_Handler")]
+		public virtual unsafe void OnCtaEnabledChanged (global::Sdk.Adenda.Widget.AdendaUnlockWidgetCTA_STATUS p0)
 		{
-			if (id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ == IntPtr.Zero)
-				id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_ = JNIEnv.GetMethodID (class_ref, "onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V");
+			if (id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ == IntPtr.Zero)
+				id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ = JNIEnv.GetMethodID (class_ref, "onCtaEnabledChanged", "(Lsdk/adenda/widget/AdendaUnlockWidget$CTA_STATUS;)V");
 			try {
 				JValue* __args = stackalloc JValue [1];
 				__args [0] = new JValue (p0);
 				if (GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (Handle, id_onCtaEnabledChanged_Lsdk_galdalix_widget_GaldalixUnlockWidget_CTA_STATUS_, __args);
+					JNIEnv.CallVoidMethod (Handle, id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_, __args);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onCtaEnabledChanged", "(Lsdk/galdalix/widget/GaldalixUnlockWidget$CTA_STATUS;)V"), __args);
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onCtaEnabledChanged", "(Lsdk/adenda/widget/AdendaUnlockWidget$CTA_STATUS;)V"), __args);
 			} finally {
 			}
 		}
 
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixGlowpad']/method[@name='onFinishFinalAnimation' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaGlowpad']/method[@name='onFinishFinalAnimation' and count(parameter)=0]"
 		[Register ("onFinishFinalAnimation", "()V", "GetOnFinishFinalAnimationHandler")]
 		public virtual unsafe void OnFinishFinalAnimation ()
 		{
@@ -249,7 +249,7 @@ namespace Sdk.Galdalix.Widget {
 
 		static void n_OnFinishFinalAnimation (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.OnFinishFinalAnimation ();
 		}
 #pragma warning restore 0169
@@ -270,7 +270,7 @@ namespace Sdk.Galdalix.Widget {
 		/// </summary>
 		static void n_OnGrabbed_Landroid_view_View_I (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int p1)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			var p0 = global::Java.Lang.Object.GetObject<global::Android.Views.View> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.OnGrabbed (p0, p1);
 		}
@@ -306,7 +306,7 @@ namespace Sdk.Galdalix.Widget {
 
 		static void n_OnGrabbedStateChange_Landroid_view_View_I (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int p1)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			var p0 = global::Java.Lang.Object.GetObject<global::Android.Views.View> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.OnGrabbedStateChange (p0, p1);
 		}
@@ -345,12 +345,12 @@ namespace Sdk.Galdalix.Widget {
 		/// </summary>
 		static void n_OnNewImpression (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.OnNewImpression ();
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixGlowpad']/method[@name='onNewImpression' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaGlowpad']/method[@name='onNewImpression' and count(parameter)=0]"
 		[Register ("onNewImpression", "()V", "GetOnNewImpressionHandler")]
 		public virtual unsafe void OnNewImpression ()
 		{
@@ -378,7 +378,7 @@ namespace Sdk.Galdalix.Widget {
 
 		static void n_OnReleased_Landroid_view_View_I (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int p1)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			var p0 = global::Java.Lang.Object.GetObject<global::Android.Views.View> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.OnReleased (p0, p1);
 		}
@@ -418,7 +418,7 @@ namespace Sdk.Galdalix.Widget {
 		/// </summary>
 		static void n_OnTrigger_Landroid_view_View_I (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int p1)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Sdk.Adenda.Widget.AdendaGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			var p0 = global::Java.Lang.Object.GetObject<global::Android.Views.View> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.OnTrigger (p0, p1);
 		}
@@ -442,39 +442,39 @@ namespace Sdk.Galdalix.Widget {
 
 #pragma warning restore 0169
 
-		static Delegate cb_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_;
-		static IntPtr id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_;
+		static Delegate cb_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_;
+		static IntPtr id_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_;
 #pragma warning disable 0169
-		static Delegate GetSetGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_Handler ()
+		static Delegate GetSetAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_Handler ()
 		{
-			if (cb_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ == null)
-				cb_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_SetGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_);
-			return cb_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_;
+			if (cb_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ == null)
+				cb_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_SetAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_);
+			return cb_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_;
 		}
 
 		/// <summary>
 		/// The interface argument is wrapped from a borrowed reference before being handed to the
 		/// managed setter.
 		/// </summary>
-		static void n_SetGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		static void n_SetAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
-			global::Sdk.Galdalix.Widget.GaldalixGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.GaldalixGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-			var p0 = global::Java.Lang.Object.GetObject<global::Sdk.Galdalix.Widget.IGaldalixUnlockInterface> (native_p0, JniHandleOwnership.DoNotTransfer);
-			__this.SetGaldalixUnlockInterface (p0);
+			global::Sdk.Adenda.Widget.AdendaGlowpad __this = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.AdendaGlowpad> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			var p0 = global::Java.Lang.Object.GetObject<global::Sdk.Adenda.Widget.IAdendaUnlockInterface> (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.SetAdendaUnlockInterface (p0);
 		}
 
-		[Register ("setGaldalixUnlockInterface", "(Lsdk/galdalix/widget/GaldalixUnlockInterface;)V", "GetSetGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_Handler")]
-		public virtual unsafe void SetGaldalixUnlockInterface (global::Sdk.Galdalix.Widget.IGaldalixUnlockInterface p0)
+		[Register ("setAdendaUnlockInterface", "(Lsdk/adenda/widget/AdendaUnlockInterface;)V", "GetSetAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_Handler")]
+		public virtual unsafe void SetAdendaUnlockInterface (global::Sdk.Adenda.Widget.IAdendaUnlockInterface p0)
 		{
-			if (id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ == IntPtr.Zero)
-				id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_ = JNIEnv.GetMethodID (class_ref, "setGaldalixUnlockInterface", "(Lsdk/galdalix/widget/GaldalixUnlockInterface;)V");
+			if (id_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ == IntPtr.Zero)
+				id_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ = JNIEnv.GetMethodID (class_ref, "setAdendaUnlockInterface", "(Lsdk/adenda/widget/AdendaUnlockInterface;)V");
 			try {
 				JValue* __args = stackalloc JValue [1];
 				__args [0] = new JValue (p0);
 				if (GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (Handle, id_setGaldalixUnlockInterface_Lsdk_galdalix_widget_GaldalixUnlockInterface_, __args);
+					JNIEnv.CallVoidMethod (Handle, id_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_, __args);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setGaldalixUnlockInterface", "(Lsdk/galdalix/widget/GaldalixUnlockInterface;)V"), __args);
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setAdendaUnlockInterface", "(Lsdk/adenda/widget/AdendaUnlockInterface;)V"), __args);
 			} finally {
 			}
 		}

@@ -1,11 +1,11 @@
 using System;
 using Android.Runtime;
 
-namespace Sdk.Galdalix.Widget
+namespace Sdk.Adenda.Widget
 {
-	// IGaldalixButtonCallback itself is declared in IGaldalixButtonCallback.cs.
-	[Register("sdk/galdalix/widget/GaldalixButtonCallback", DoNotGenerateAcw = true)]
-	internal class IGaldalixButtonCallbackInvoker : Java.Lang.Object, IGaldalixButtonCallback
+	// IAdendaButtonCallback itself is declared in IAdendaButtonCallback.cs.
+	[Register("sdk/adenda/widget/AdendaButtonCallback", DoNotGenerateAcw = true)]
+	internal class IAdendaButtonCallbackInvoker : Java.Lang.Object, IAdendaButtonCallback
 	{
 		/// <summary>
 		/// Global reference to the wrapped object's runtime class. Every cached method ID below
@@ -36,7 +36,7 @@ namespace Sdk.Galdalix.Widget
 		/// Validate rejects non-implementing objects before the base constructor takes the handle.
 		/// The class ref is then promoted to global and the local ref deleted, freeing its slot.
 		/// </summary>
-		public IGaldalixButtonCallbackInvoker(IntPtr handle, JniHandleOwnership transfer) : base(Validate(handle), transfer)
+		public IAdendaButtonCallbackInvoker(IntPtr handle, JniHandleOwnership transfer) : base(Validate(handle), transfer)
 		{
 			IntPtr localRef = JNIEnv.GetObjectClass(Handle);
 			class_ref = JNIEnv.NewGlobalRef(localRef);
@@ -50,12 +50,12 @@ namespace Sdk.Galdalix.Widget
 
 		protected override Type ThresholdType
 		{
-			get { return typeof(IGaldalixButtonCallbackInvoker); }
+			get { return typeof(IAdendaButtonCallbackInvoker); }
 		}
 
-		public static IGaldalixButtonCallback GetObject(IntPtr handle, JniHandleOwnership transfer)
+		public static IAdendaButtonCallback GetObject(IntPtr handle, JniHandleOwnership transfer)
 		{
-			return GetObject<IGaldalixButtonCallback>(handle, transfer);
+			return GetObject<IAdendaButtonCallback>(handle, transfer);
 		}
 
 		static IntPtr Validate(IntPtr handle)
@@ -63,7 +63,7 @@ namespace Sdk.Galdalix.Widget
 			if (!JNIEnv.IsInstanceOf(handle, java_class_ref))
 			{
 				throw new InvalidCastException(string.Format("Unable to convert instance of type '{0}' to type '{1}'.",
-					JNIEnv.GetClassNameFromInstance(handle), "sdk.galdalix.widget.GaldalixButtonCallback"));
+					JNIEnv.GetClassNameFromInstance(handle), "sdk.adenda.widget.AdendaButtonCallback"));
 			}
 			return handle;
 		}
@@ -93,7 +93,7 @@ namespace Sdk.Galdalix.Widget
 		static IntPtr n_GetUserDob(IntPtr jnienv, IntPtr native__this)
 		{
 			// DoNotTransfer because the handle belongs to the JNI frame, not the wrapper.
-			var __this = GetObject<IGaldalixButtonCallback>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			var __this = GetObject<IAdendaButtonCallback>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// The managed value is copied into a new Java string that is returned to the caller as
 			// a local ref.
 			return JNIEnv.NewString(__this.UserDob);
@@ -122,7 +122,7 @@ namespace Sdk.Galdalix.Widget
 
 		static IntPtr n_GetUserGender(IntPtr jnienv, IntPtr native__this)
 		{
-			var __this = GetObject<IGaldalixButtonCallback>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			var __this = GetObject<IAdendaButtonCallback>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return JNIEnv.NewString(__this.UserGender);
 		}
 
@@ -145,7 +145,7 @@ namespace Sdk.Galdalix.Widget
 
 		static IntPtr n_GetUserId(IntPtr jnienv, IntPtr native__this)
 		{
-			var __this = GetObject<IGaldalixButtonCallback>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			var __this = GetObject<IAdendaButtonCallback>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return JNIEnv.NewString(__this.UserId);
 		}
 
@@ -169,7 +169,7 @@ namespace Sdk.Galdalix.Widget
 		static float n_GetUserLatitude(IntPtr jnienv, IntPtr native__this)
 		{
 			// A float crosses JNI by value, so there is no reference to create or release.
-			var __this = GetObject<IGaldalixButtonCallback>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			var __this = GetObject<IAdendaButtonCallback>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.UserLatitude;
 		}
 
@@ -193,7 +193,7 @@ namespace Sdk.Galdalix.Widget
 
 		static float n_GetUserLongitude(IntPtr jnienv, IntPtr native__this)
 		{
-			var __this = GetObject<IGaldalixButtonCallback>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			var __this = GetObject<IAdendaButtonCallback>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.UserLongitude;
 		}
 
@@ -217,7 +217,7 @@ namespace Sdk.Galdalix.Widget
 		static void n_OnPostOptIn(IntPtr jnienv, IntPtr native__this)
 		{
 			// Notifications carry no arguments, so only the target object needs wrapping.
-			var __this = GetObject<IGaldalixButtonCallback>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			var __this = GetObject<IAdendaButtonCallback>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.OnPostOptIn();
 		}
 
@@ -238,7 +238,7 @@ namespace Sdk.Galdalix.Widget
 
 		static void n_OnPostOptOut(IntPtr jnienv, IntPtr native__this)
 		{
-			var __this = GetObject<IGaldalixButtonCallback>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			var __this = GetObject<IAdendaButtonCallback>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.OnPostOptOut();
 		}
 
@@ -258,7 +258,7 @@ namespace Sdk.Galdalix.Widget
 
 		static void n_OnPreOptIn(IntPtr jnienv, IntPtr native__this)
 		{
-			var __this = GetObject<IGaldalixButtonCallback>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			var __this = GetObject<IAdendaButtonCallback>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.OnPreOptIn();
 		}
 
@@ -278,7 +278,7 @@ namespace Sdk.Galdalix.Widget
 
 		static void n_OnPreOptOut(IntPtr jnienv, IntPtr native__this)
 		{
-			var __this = GetObject<IGaldalixButtonCallback>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			var __this = GetObject<IAdendaButtonCallback>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			__this.OnPreOptOut();
 		}
 
@@ -293,6 +293,6 @@ namespace Sdk.Galdalix.Widget
 		/// Resolved when the type is first used. Validate checks every handle passed to the
 		/// constructor against it.
 		/// </summary>
-		static IntPtr java_class_ref = JNIEnv.FindClass("sdk/galdalix/widget/GaldalixButtonCallback");
+		static IntPtr java_class_ref = JNIEnv.FindClass("sdk/adenda/widget/AdendaButtonCallback");
 	}
 }

@@ -3,23 +3,23 @@ using System.Text;
 
 using Android.Runtime;
 
-namespace Sdk.Galdalix.Widget {
-	// Metadata.xml XPath class reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixButtonHelper']"
-	[global::Android.Runtime.Register ("sdk/galdalix/widget/GaldalixButtonHelper", DoNotGenerateAcw=true)]
-	public class GaldalixButtonHelper : global::Java.Lang.Object {
-		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixButtonHelper']/field[@name='ERROR_BAD_APP_ID']"
+namespace Sdk.Adenda.Widget {
+	// Metadata.xml XPath class reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaButtonHelper']"
+	[global::Android.Runtime.Register ("sdk/adenda/widget/AdendaButtonHelper", DoNotGenerateAcw=true)]
+	public class AdendaButtonHelper : global::Java.Lang.Object {
+		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaButtonHelper']/field[@name='ERROR_BAD_APP_ID']"
 		[Register ("ERROR_BAD_APP_ID")]
 		public const int ErrorBadAppId = -1;
-		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixButtonHelper']/field[@name='ERROR_NO_STORAGE']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaButtonHelper']/field[@name='ERROR_NO_STORAGE']"
 		[Register ("ERROR_NO_STORAGE")]
 		public const int ErrorNoStorage = -2;
-		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixButtonHelper']/field[@name='OPTED_IN_STATE']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaButtonHelper']/field[@name='OPTED_IN_STATE']"
 		[Register ("OPTED_IN_STATE")]
 		public const int OptedInState = 1;
-		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixButtonHelper']/field[@name='OPTED_OUT_STATE']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaButtonHelper']/field[@name='OPTED_OUT_STATE']"
 		[Register ("OPTED_OUT_STATE")]
 		public const int OptedOutState = 0;
-		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixButtonHelper']/field[@name='PERMISSION_RESULTS']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaButtonHelper']/field[@name='PERMISSION_RESULTS']"
 		[Register ("PERMISSION_RESULTS")]
 		protected const int PermissionResults = 98;
 
@@ -32,7 +32,7 @@ namespace Sdk.Galdalix.Widget {
 			get {
 				// FindClass stores the looked-up class into java_class_handle and returns the
 				// cached value on later calls, so the lookup cost is paid once per process.
-				return JNIEnv.FindClass ("sdk/galdalix/widget/GaldalixButtonHelper", ref java_class_handle);
+				return JNIEnv.FindClass ("sdk/adenda/widget/AdendaButtonHelper", ref java_class_handle);
 			}
 		}
 
@@ -46,19 +46,19 @@ namespace Sdk.Galdalix.Widget {
 		}
 
 		protected override global::System.Type ThresholdType {
-			get { return typeof (GaldalixButtonHelper); }
+			get { return typeof (AdendaButtonHelper); }
 		}
 
 		/// <summary>
 		/// Used by the runtime when wrapping an existing Java instance; the transfer flag decides
 		/// whether this wrapper takes over the JNI reference it is handed.
 		/// </summary>
-		protected GaldalixButtonHelper (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
+		protected AdendaButtonHelper (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
 
 		static IntPtr id_ctor;
-		// Metadata.xml XPath constructor reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixButtonHelper']/constructor[@name='GaldalixButtonHelper' and count(parameter)=0]"
+		// Metadata.xml XPath constructor reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaButtonHelper']/constructor[@name='AdendaButtonHelper' and count(parameter)=0]"
 		[Register (".ctor", "()V", "")]
-		public unsafe GaldalixButtonHelper () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe AdendaButtonHelper () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// A handle already set means the runtime built this object around an existing Java
 			// peer, so no new Java instance may be created.
@@ -69,7 +69,7 @@ namespace Sdk.Galdalix.Widget {
 				// A managed subclass needs its own generated Java peer so that overrides are
 				// reachable from Java; the Java class is then derived from the runtime type, not
 				// from class_ref.
-				if (GetType () != typeof (GaldalixButtonHelper)) {
+				if (GetType () != typeof (AdendaButtonHelper)) {
 					SetHandle (
 							JNIEnv.StartCreateInstance (GetType (), "()V"),
 							JniHandleOwnership.TransferLocalRef);
@@ -92,8 +92,8 @@ namespace Sdk.Galdalix.Widget {
 			}
 		}
 
-		// Metadata.xml XPath class reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixButtonHelper.LockscreenLaunchCallback']"
-		[global::Android.Runtime.Register ("sdk/galdalix/widget/GaldalixButtonHelper$LockscreenLaunchCallback", DoNotGenerateAcw=true)]
+		// Metadata.xml XPath class reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaButtonHelper.LockscreenLaunchCallback']"
+		[global::Android.Runtime.Register ("sdk/adenda/widget/AdendaButtonHelper$LockscreenLaunchCallback", DoNotGenerateAcw=true)]
 		public class LockscreenLaunchCallback : global::Java.Lang.Object {
 
 			/// <summary>
@@ -103,7 +103,7 @@ namespace Sdk.Galdalix.Widget {
 			internal static new IntPtr java_class_handle;
 			internal static new IntPtr class_ref {
 				get {
-					return JNIEnv.FindClass ("sdk/galdalix/widget/GaldalixButtonHelper$LockscreenLaunchCallback", ref java_class_handle);
+					return JNIEnv.FindClass ("sdk/adenda/widget/AdendaButtonHelper$LockscreenLaunchCallback", ref java_class_handle);
 				}
 			}
 
@@ -112,7 +112,7 @@ namespace Sdk.Galdalix.Widget {
 			}
 
 			protected override global::System.Type ThresholdType {
-				get { return typeof (GaldalixButtonHelper.LockscreenLaunchCallback); }
+				get { return typeof (AdendaButtonHelper.LockscreenLaunchCallback); }
 			}
 
 			/// <summary>
@@ -121,7 +121,7 @@ namespace Sdk.Galdalix.Widget {
 			protected LockscreenLaunchCallback (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
 
 			static IntPtr id_ctor;
-			// Metadata.xml XPath constructor reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixButtonHelper.LockscreenLaunchCallback']/constructor[@name='GaldalixButtonHelper.LockscreenLaunchCallback' and count(parameter)=0]"
+			// Metadata.xml XPath constructor reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaButtonHelper.LockscreenLaunchCallback']/constructor[@name='AdendaButtonHelper.LockscreenLaunchCallback' and count(parameter)=0]"
 			[Register (".ctor", "()V", "")]
 			public unsafe LockscreenLaunchCallback () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 			{
@@ -175,7 +175,7 @@ namespace Sdk.Galdalix.Widget {
 			/// </summary>
 			static IntPtr n_GetUserDob (IntPtr jnienv, IntPtr native__this)
 			{
-				GaldalixButtonHelper.LockscreenLaunchCallback __this = global::Java.Lang.Object.GetObject<GaldalixButtonHelper.LockscreenLaunchCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+				AdendaButtonHelper.LockscreenLaunchCallback __this = global::Java.Lang.Object.GetObject<AdendaButtonHelper.LockscreenLaunchCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				// NewString returns a local reference that JNI releases when the native call
 				// returns to Java.
 				return JNIEnv.NewString (__this.UserDob);
@@ -187,7 +187,7 @@ namespace Sdk.Galdalix.Widget {
 			/// </summary>
 			static IntPtr id_getUserDob;
 
-			// occurs in xml: native-getter/getter[@for="GaldalixButtonHelper/LockscreenLaunchCallback.getUserDob()"]
+			// occurs in xml: native-getter/getter[@for="AdendaButtonHelper/LockscreenLaunchCallback.getUserDob()"]
 			protected virtual string UserDob {
 				[Register ("getUserDob", "()Ljava/lang/String;", "GetGetUserDobHandler")]
 				get {
@@ -224,14 +224,14 @@ namespace Sdk.Galdalix.Widget {
 			/// </summary>
 			static IntPtr n_GetUserGender (IntPtr jnienv, IntPtr native__this)
 			{
-				GaldalixButtonHelper.LockscreenLaunchCallback __this = global::Java.Lang.Object.GetObject<GaldalixButtonHelper.LockscreenLaunchCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+				AdendaButtonHelper.LockscreenLaunchCallback __this = global::Java.Lang.Object.GetObject<AdendaButtonHelper.LockscreenLaunchCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				return JNIEnv.NewString (__this.UserGender);
 			}
 #pragma warning restore 0169
 
 			static IntPtr id_getUserGender;
 
-			// occurs in xml: native-getter/getter[@for="GaldalixButtonHelper/LockscreenLaunchCallback.getUserGender()"]
+			// occurs in xml: native-getter/getter[@for="AdendaButtonHelper/LockscreenLaunchCallback.getUserGender()"]
 			protected virtual string UserGender {
 				[Register ("getUserGender", "()Ljava/lang/String;", "GetGetUserGenderHandler")]
 				get {
@@ -261,14 +261,14 @@ namespace Sdk.Galdalix.Widget {
 			/// </summary>
 			static IntPtr n_GetUserId (IntPtr jnienv, IntPtr native__this)
 			{
-				GaldalixButtonHelper.LockscreenLaunchCallback __this = global::Java.Lang.Object.GetObject<GaldalixButtonHelper.LockscreenLaunchCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+				AdendaButtonHelper.LockscreenLaunchCallback __this = global::Java.Lang.Object.GetObject<AdendaButtonHelper.LockscreenLaunchCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				return JNIEnv.NewString (__this.UserId);
 			}
 #pragma warning restore 0169
 
 			static IntPtr id_getUserId;
 
-			// occurs in xml: native-getter/getter[@for="GaldalixButtonHelper/LockscreenLaunchCallback.getUserId()"]
+			// occurs in xml: native-getter/getter[@for="AdendaButtonHelper/LockscreenLaunchCallback.getUserId()"]
 			protected virtual string UserId {
 				[Register ("getUserId", "()Ljava/lang/String;", "GetGetUserIdHandler")]
 				get {
@@ -302,14 +302,14 @@ namespace Sdk.Galdalix.Widget {
 			/// </summary>
 			static float n_GetUserLatitude (IntPtr jnienv, IntPtr native__this)
 			{
-				GaldalixButtonHelper.LockscreenLaunchCallback __this = global::Java.Lang.Object.GetObject<GaldalixButtonHelper.LockscreenLaunchCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+				AdendaButtonHelper.LockscreenLaunchCallback __this = global::Java.Lang.Object.GetObject<AdendaButtonHelper.LockscreenLaunchCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				return __this.UserLatitude;
 			}
 #pragma warning restore 0169
 
 			static IntPtr id_getUserLatitude;
 
-			// occurs in xml: native-getter/getter[@for="GaldalixButtonHelper/LockscreenLaunchCallback.getUserLatitude()"]
+			// occurs in xml: native-getter/getter[@for="AdendaButtonHelper/LockscreenLaunchCallback.getUserLatitude()"]
 			protected virtual float UserLatitude {
 				[Register ("getUserLatitude", "()F", "GetGetUserLatitudeHandler")]
 				get {
@@ -338,14 +338,14 @@ namespace Sdk.Galdalix.Widget {
 
 			static float n_GetUserLongitude (IntPtr jnienv, IntPtr native__this)
 			{
-				GaldalixButtonHelper.LockscreenLaunchCallback __this = global::Java.Lang.Object.GetObject<GaldalixButtonHelper.LockscreenLaunchCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+				AdendaButtonHelper.LockscreenLaunchCallback __this = global::Java.Lang.Object.GetObject<AdendaButtonHelper.LockscreenLaunchCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				return __this.UserLongitude;
 			}
 #pragma warning restore 0169
 
 			static IntPtr id_getUserLongitude;
 
-			// occurs in xml: native-getter/getter[@for="GaldalixButtonHelper/LockscreenLaunchCallback.getUserLongitude()"]
+			// occurs in xml: native-getter/getter[@for="AdendaButtonHelper/LockscreenLaunchCallback.getUserLongitude()"]
 			protected virtual float UserLongitude {
 				[Register ("getUserLongitude", "()F", "GetGetUserLongitudeHandler")]
 				get {
@@ -378,13 +378,13 @@ namespace Sdk.Galdalix.Widget {
 			/// </summary>
 			static void n_OnPostStartLockscreen (IntPtr jnienv, IntPtr native__this)
 			{
-				GaldalixButtonHelper.LockscreenLaunchCallback __this = global::Java.Lang.Object.GetObject<GaldalixButtonHelper.LockscreenLaunchCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+				AdendaButtonHelper.LockscreenLaunchCallback __this = global::Java.Lang.Object.GetObject<AdendaButtonHelper.LockscreenLaunchCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				__this.OnPostStartLockscreen ();
 			}
 #pragma warning restore 0169
 
 			static IntPtr id_onPostStartLockscreen;
-			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixButtonHelper.LockscreenLaunchCallback']/method[@name='onPostStartLockscreen' and count(parameter)=0]"
+			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaButtonHelper.LockscreenLaunchCallback']/method[@name='onPostStartLockscreen' and count(parameter)=0]"
 			[Register ("onPostStartLockscreen", "()V", "GetOnPostStartLockscreenHandler")]
 			protected virtual void OnPostStartLockscreen ()
 			{
@@ -415,13 +415,13 @@ namespace Sdk.Galdalix.Widget {
 			/// </summary>
 			static void n_OnPostStopLockscreen (IntPtr jnienv, IntPtr native__this)
 			{
-				GaldalixButtonHelper.LockscreenLaunchCallback __this = global::Java.Lang.Object.GetObject<GaldalixButtonHelper.LockscreenLaunchCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+				AdendaButtonHelper.LockscreenLaunchCallback __this = global::Java.Lang.Object.GetObject<AdendaButtonHelper.LockscreenLaunchCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				__this.OnPostStopLockscreen ();
 			}
 #pragma warning restore 0169
 
 			static IntPtr id_onPostStopLockscreen;
-			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixButtonHelper.LockscreenLaunchCallback']/method[@name='onPostStopLockscreen' and count(parameter)=0]"
+			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaButtonHelper.LockscreenLaunchCallback']/method[@name='onPostStopLockscreen' and count(parameter)=0]"
 			[Register ("onPostStopLockscreen", "()V", "GetOnPostStopLockscreenHandler")]
 			protected virtual void OnPostStopLockscreen ()
 			{
@@ -450,13 +450,13 @@ namespace Sdk.Galdalix.Widget {
 			/// </summary>
 			static void n_OnPreStartLockscreen (IntPtr jnienv, IntPtr native__this)
 			{
-				GaldalixButtonHelper.LockscreenLaunchCallback __this = global::Java.Lang.Object.GetObject<GaldalixButtonHelper.LockscreenLaunchCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+				AdendaButtonHelper.LockscreenLaunchCallback __this = global::Java.Lang.Object.GetObject<AdendaButtonHelper.LockscreenLaunchCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				__this.OnPreStartLockscreen ();
 			}
 #pragma warning restore 0169
 
 			static IntPtr id_onPreStartLockscreen;
-			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixButtonHelper.LockscreenLaunchCallback']/method[@name='onPreStartLockscreen' and count(parameter)=0]"
+			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaButtonHelper.LockscreenLaunchCallback']/method[@name='onPreStartLockscreen' and count(parameter)=0]"
 			[Register ("onPreStartLockscreen", "()V", "GetOnPreStartLockscreenHandler")]
 			protected virtual void OnPreStartLockscreen ()
 			{
@@ -485,13 +485,13 @@ namespace Sdk.Galdalix.Widget {
 			/// </summary>
 			static void n_OnPreStopLockscreen (IntPtr jnienv, IntPtr native__this)
 			{
-				GaldalixButtonHelper.LockscreenLaunchCallback __this = global::Java.Lang.Object.GetObject<GaldalixButtonHelper.LockscreenLaunchCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+				AdendaButtonHelper.LockscreenLaunchCallback __this = global::Java.Lang.Object.GetObject<AdendaButtonHelper.LockscreenLaunchCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				__this.OnPreStopLockscreen ();
 			}
 #pragma warning restore 0169
 
 			static IntPtr id_onPreStopLockscreen;
-			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.galdalix.widget']/class[@name='GaldalixButtonHelper.LockscreenLaunchCallback']/method[@name='onPreStopLockscreen' and count(parameter)=0]"
+			// Metadata.xml XPath method reference: path="/api/package[@name='sdk.adenda.widget']/class[@name='AdendaButtonHelper.LockscreenLaunchCallback']/method[@name='onPreStopLockscreen' and count(parameter)=0]"
 			[Register ("onPreStopLockscreen", "()V", "GetOnPreStopLockscreenHandler")]
 			protected virtual void OnPreStopLockscreen ()
 			{
