@@ -101,9 +101,9 @@ namespace Sdk.Adenda.Glowpad
 					// is made nonvirtually against ThresholdClass, which reaches the Java base
 					// implementation. Every member below splits the same way.
 					if (GetType () == ThresholdType)
-						return JNIEnv.CallIntMethod (((global::Java.Lang.Object) this).Handle, id_getDirectionDescriptionsResourceId);
+						return JNIEnv.CallIntMethod (Handle, id_getDirectionDescriptionsResourceId);
 					else
-						return JNIEnv.CallNonvirtualIntMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getDirectionDescriptionsResourceId", "()I"));
+						return JNIEnv.CallNonvirtualIntMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getDirectionDescriptionsResourceId", "()I"));
 				} finally {
 				}
 			}
@@ -118,9 +118,9 @@ namespace Sdk.Adenda.Glowpad
 					JValue* __args = stackalloc JValue [1];
 					__args [0] = new JValue (value);
 					if (GetType () == ThresholdType)
-						JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setDirectionDescriptionsResourceId_I, __args);
+						JNIEnv.CallVoidMethod (Handle, id_setDirectionDescriptionsResourceId_I, __args);
 					else
-						JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setDirectionDescriptionsResourceId", "(I)V"), __args);
+						JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setDirectionDescriptionsResourceId", "(I)V"), __args);
 				} finally {
 				}
 			}
@@ -172,9 +172,9 @@ namespace Sdk.Adenda.Glowpad
 				try {
 
 					if (GetType () == ThresholdType)
-						return JNIEnv.CallBooleanMethod (((global::Java.Lang.Object) this).Handle, id_isShowTargetsOnIdle);
+						return JNIEnv.CallBooleanMethod (Handle, id_isShowTargetsOnIdle);
 					else
-						return JNIEnv.CallNonvirtualBooleanMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "isShowTargetsOnIdle", "()Z"));
+						return JNIEnv.CallNonvirtualBooleanMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "isShowTargetsOnIdle", "()Z"));
 				} finally {
 				}
 			}
@@ -187,9 +187,9 @@ namespace Sdk.Adenda.Glowpad
 					JValue* __args = stackalloc JValue [1];
 					__args [0] = new JValue (value);
 					if (GetType () == ThresholdType)
-						JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setShowTargetsOnIdle_Z, __args);
+						JNIEnv.CallVoidMethod (Handle, id_setShowTargetsOnIdle_Z, __args);
 					else
-						JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setShowTargetsOnIdle", "(Z)V"), __args);
+						JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setShowTargetsOnIdle", "(Z)V"), __args);
 				} finally {
 				}
 			}
@@ -238,9 +238,9 @@ namespace Sdk.Adenda.Glowpad
 				try {
 
 					if (GetType () == ThresholdType)
-						return JNIEnv.CallIntMethod (((global::Java.Lang.Object) this).Handle, id_getTargetDescriptionsResourceId);
+						return JNIEnv.CallIntMethod (Handle, id_getTargetDescriptionsResourceId);
 					else
-						return JNIEnv.CallNonvirtualIntMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getTargetDescriptionsResourceId", "()I"));
+						return JNIEnv.CallNonvirtualIntMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getTargetDescriptionsResourceId", "()I"));
 				} finally {
 				}
 			}
@@ -253,9 +253,9 @@ namespace Sdk.Adenda.Glowpad
 					JValue* __args = stackalloc JValue [1];
 					__args [0] = new JValue (value);
 					if (GetType () == ThresholdType)
-						JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setTargetDescriptionsResourceId_I, __args);
+						JNIEnv.CallVoidMethod (Handle, id_setTargetDescriptionsResourceId_I, __args);
 					else
-						JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setTargetDescriptionsResourceId", "(I)V"), __args);
+						JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setTargetDescriptionsResourceId", "(I)V"), __args);
 				} finally {
 				}
 			}
@@ -290,9 +290,9 @@ namespace Sdk.Adenda.Glowpad
 				try {
 
 					if (GetType () == ThresholdType)
-						return JNIEnv.CallIntMethod (((global::Java.Lang.Object) this).Handle, id_getTargetResourceId);
+						return JNIEnv.CallIntMethod (Handle, id_getTargetResourceId);
 					else
-						return JNIEnv.CallNonvirtualIntMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getTargetResourceId", "()I"));
+						return JNIEnv.CallNonvirtualIntMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getTargetResourceId", "()I"));
 				} finally {
 				}
 			}
@@ -311,9 +311,9 @@ namespace Sdk.Adenda.Glowpad
 				__args [0] = new JValue (index);
 
 				if (GetType () == ThresholdType)
-					return JNIEnv.CallIntMethod (((global::Java.Lang.Object) this).Handle, id_getResourceIdForTarget_I, __args);
+					return JNIEnv.CallIntMethod (Handle, id_getResourceIdForTarget_I, __args);
 				else
-					return JNIEnv.CallNonvirtualIntMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getResourceIdForTarget", "(I)I"), __args);
+					return JNIEnv.CallNonvirtualIntMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getResourceIdForTarget", "(I)I"), __args);
 			} finally {
 			}
 		}
@@ -347,9 +347,9 @@ namespace Sdk.Adenda.Glowpad
 				__args [0] = new JValue (index);
 
 				if (GetType () == ThresholdType)
-					return JNIEnv.GetString (JNIEnv.CallObjectMethod (((global::Java.Lang.Object) this).Handle, id_getTargetDescription_I, __args), JniHandleOwnership.TransferLocalRef);
+					return JNIEnv.GetString (JNIEnv.CallObjectMethod (Handle, id_getTargetDescription_I, __args), JniHandleOwnership.TransferLocalRef);
 				else
-					return JNIEnv.GetString (JNIEnv.CallNonvirtualObjectMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getTargetDescription", "(I)Ljava/lang/String;"), __args), JniHandleOwnership.TransferLocalRef);
+					return JNIEnv.GetString (JNIEnv.CallNonvirtualObjectMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getTargetDescription", "(I)Ljava/lang/String;"), __args), JniHandleOwnership.TransferLocalRef);
 			} finally {
 			}
 		}
@@ -385,9 +385,9 @@ namespace Sdk.Adenda.Glowpad
 				__args [0] = new JValue (resid);
 
 				if (GetType () == ThresholdType)
-					return JNIEnv.CallIntMethod (((global::Java.Lang.Object) this).Handle, id_getTargetPosition_I, __args);
+					return JNIEnv.CallIntMethod (Handle, id_getTargetPosition_I, __args);
 				else
-					return JNIEnv.CallNonvirtualIntMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getTargetPosition", "(I)I"), __args);
+					return JNIEnv.CallNonvirtualIntMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getTargetPosition", "(I)I"), __args);
 			} finally {
 			}
 		}
@@ -419,9 +419,9 @@ namespace Sdk.Adenda.Glowpad
 			try {
 
 				if (GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_ping);
+					JNIEnv.CallVoidMethod (Handle, id_ping);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "ping", "()V"));
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "ping", "()V"));
 			} finally {
 			}
 		}
@@ -462,9 +462,9 @@ namespace Sdk.Adenda.Glowpad
 				__args [1] = new JValue (native_name);
 				__args [2] = new JValue (replacementResourceId);
 				if (GetType () == ThresholdType)
-					return JNIEnv.CallBooleanMethod (((global::Java.Lang.Object) this).Handle, id_replaceTargetDrawablesIfPresent_Landroid_content_ComponentName_Ljava_lang_String_I, __args);
+					return JNIEnv.CallBooleanMethod (Handle, id_replaceTargetDrawablesIfPresent_Landroid_content_ComponentName_Ljava_lang_String_I, __args);
 				else
-					return JNIEnv.CallNonvirtualBooleanMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "replaceTargetDrawablesIfPresent", "(Landroid/content/ComponentName;Ljava/lang/String;I)Z"), __args);
+					return JNIEnv.CallNonvirtualBooleanMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "replaceTargetDrawablesIfPresent", "(Landroid/content/ComponentName;Ljava/lang/String;I)Z"), __args);
 			} finally {
 				JNIEnv.DeleteLocalRef (native_name);
 			}
@@ -504,9 +504,9 @@ namespace Sdk.Adenda.Glowpad
 				__args [0] = new JValue (animate);
 
 				if (GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_reset_Z, __args);
+					JNIEnv.CallVoidMethod (Handle, id_reset_Z, __args);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "reset", "(Z)V"), __args);
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "reset", "(Z)V"), __args);
 			} finally {
 			}
 		}
@@ -538,9 +538,9 @@ namespace Sdk.Adenda.Glowpad
 			try {
 
 				if (GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_resumeAnimations);
+					JNIEnv.CallVoidMethod (Handle, id_resumeAnimations);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "resumeAnimations", "()V"));
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "resumeAnimations", "()V"));
 			} finally {
 			}
 		}
@@ -575,9 +575,9 @@ namespace Sdk.Adenda.Glowpad
 				__args [1] = new JValue (enabled);
 
 				if (GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setEnableTarget_IZ, __args);
+					JNIEnv.CallVoidMethod (Handle, id_setEnableTarget_IZ, __args);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setEnableTarget", "(IZ)V"), __args);
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setEnableTarget", "(IZ)V"), __args);
 			} finally {
 			}
 		}
@@ -611,9 +611,9 @@ namespace Sdk.Adenda.Glowpad
 				__args [0] = new JValue (context);
 				__args [1] = new JValue (resourceId);
 				if (GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setHandleResources_Landroid_content_Context_I, __args);
+					JNIEnv.CallVoidMethod (Handle, id_setHandleResources_Landroid_content_Context_I, __args);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setHandleResources", "(Landroid/content/Context;I)V"), __args);
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setHandleResources", "(Landroid/content/Context;I)V"), __args);
 			} finally {
 			}
 		}
@@ -649,9 +649,9 @@ namespace Sdk.Adenda.Glowpad
 				// events below registered.
 				__args [0] = new JValue (listener);
 				if (GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setOnTriggerListener_Lsdk_adenda_glowpad_GlowPadView_OnTriggerListener_, __args);
+					JNIEnv.CallVoidMethod (Handle, id_setOnTriggerListener_Lsdk_adenda_glowpad_GlowPadView_OnTriggerListener_, __args);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setOnTriggerListener", "(Lsdk/adenda/glowpad/GlowPadView$OnTriggerListener;)V"), __args);
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setOnTriggerListener", "(Lsdk/adenda/glowpad/GlowPadView$OnTriggerListener;)V"), __args);
 			} finally {
 			}
 		}
@@ -686,9 +686,9 @@ namespace Sdk.Adenda.Glowpad
 				__args [0] = new JValue (resid);
 
 				if (GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setTargetResources_I, __args);
+					JNIEnv.CallVoidMethod (Handle, id_setTargetResources_I, __args);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setTargetResources", "(I)V"), __args);
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setTargetResources", "(I)V"), __args);
 			} finally {
 			}
 		}
@@ -722,9 +722,9 @@ namespace Sdk.Adenda.Glowpad
 				__args [0] = new JValue (enabled);
 
 				if (GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setVibrateEnabled_Z, __args);
+					JNIEnv.CallVoidMethod (Handle, id_setVibrateEnabled_Z, __args);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setVibrateEnabled", "(Z)V"), __args);
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setVibrateEnabled", "(Z)V"), __args);
 			} finally {
 			}
 		}
@@ -756,9 +756,9 @@ namespace Sdk.Adenda.Glowpad
 			try {
 
 				if (GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_suspendAnimations);
+					JNIEnv.CallVoidMethod (Handle, id_suspendAnimations);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "suspendAnimations", "()V"));
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "suspendAnimations", "()V"));
 			} finally {
 			}
 		}
@@ -978,7 +978,7 @@ namespace Sdk.Adenda.Glowpad
 				// GetObjectClass returns a local reference that becomes invalid when the current
 				// native frame ends. It is promoted to a global reference for the wrapper's
 				// lifetime, and the local one is freed straight away.
-				IntPtr local_ref = JNIEnv.GetObjectClass (((global::Java.Lang.Object) this).Handle);
+				IntPtr local_ref = JNIEnv.GetObjectClass (Handle);
 				this.class_ref = JNIEnv.NewGlobalRef (local_ref);
 				JNIEnv.DeleteLocalRef (local_ref);
 			}
@@ -1007,7 +1007,7 @@ namespace Sdk.Adenda.Glowpad
 				// object's own implementation.
 				if (id_onFinishFinalAnimation == IntPtr.Zero)
 					id_onFinishFinalAnimation = JNIEnv.GetMethodID (class_ref, "onFinishFinalAnimation", "()V");
-				JNIEnv.CallVoidMethod  (((global::Java.Lang.Object) this).Handle, id_onFinishFinalAnimation);
+				JNIEnv.CallVoidMethod  (Handle, id_onFinishFinalAnimation);
 			}
 
 #pragma warning disable 0169
@@ -1069,7 +1069,7 @@ namespace Sdk.Adenda.Glowpad
 				JValue* __args = stackalloc JValue [2];
 				__args [0] = new JValue (p0);
 				__args [1] = new JValue (p1);
-				JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_onGrabbed_Landroid_view_View_I, __args);
+				JNIEnv.CallVoidMethod (Handle, id_onGrabbed_Landroid_view_View_I, __args);
 			}
 
 			static Delegate cb_onGrabbed_Landroid_view_View_I;
@@ -1102,7 +1102,7 @@ namespace Sdk.Adenda.Glowpad
 				JValue* __args = stackalloc JValue [2];
 				__args [0] = new JValue (p0);
 				__args [1] = new JValue (p1);
-				JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_onGrabbedStateChange_Landroid_view_View_I, __args);
+				JNIEnv.CallVoidMethod (Handle, id_onGrabbedStateChange_Landroid_view_View_I, __args);
 			}
 
 			static Delegate cb_onReleased_Landroid_view_View_I;
@@ -1132,7 +1132,7 @@ namespace Sdk.Adenda.Glowpad
 				JValue* __args = stackalloc JValue [2];
 				__args [0] = new JValue (p0);
 				__args [1] = new JValue (p1);
-				JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_onReleased_Landroid_view_View_I, __args);
+				JNIEnv.CallVoidMethod (Handle, id_onReleased_Landroid_view_View_I, __args);
 			}
 
 			static Delegate cb_onTrigger_Landroid_view_View_I;
@@ -1162,7 +1162,7 @@ namespace Sdk.Adenda.Glowpad
 				JValue* __args = stackalloc JValue [2];
 				__args [0] = new JValue (p0);
 				__args [1] = new JValue (p1);
-				JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_onTrigger_Landroid_view_View_I, __args);
+				JNIEnv.CallVoidMethod (Handle, id_onTrigger_Landroid_view_View_I, __args);
 			}
 
 			/// <summary>
@@ -1286,7 +1286,7 @@ namespace Sdk.Adenda.Glowpad
 					global::Android.Runtime.JNIEnv.StartCreateInstance ("mono/sdk/adenda/glowpad/GlowPadView_OnTriggerListenerImplementor", "()V"), 
 					JniHandleOwnership.TransferLocalRef)
 			{
-				global::Android.Runtime.JNIEnv.FinishCreateInstance (((global::Java.Lang.Object) this).Handle, "()V");
+				global::Android.Runtime.JNIEnv.FinishCreateInstance (Handle, "()V");
 				// Stored after the Java object exists. Every event raised below uses it as the
 				// sender.
 				this.sender = sender;
