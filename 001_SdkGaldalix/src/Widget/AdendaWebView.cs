@@ -120,7 +120,7 @@ namespace Sdk.Adenda.Widget {
 				// The object's class is pinned as a global reference for later method lookups, and
 				// the local reference is released at once to avoid filling the local reference
 				// table.
-				IntPtr local_ref = JNIEnv.GetObjectClass (((global::Java.Lang.Object) this).Handle);
+				IntPtr local_ref = JNIEnv.GetObjectClass (Handle);
 				class_ref = JNIEnv.NewGlobalRef (local_ref);
 				JNIEnv.DeleteLocalRef (local_ref);
 			}
@@ -185,7 +185,7 @@ namespace Sdk.Adenda.Widget {
 			{
 				if (id_onContentLoaded == IntPtr.Zero)
 					id_onContentLoaded = JNIEnv.GetMethodID (class_ref, "onContentLoaded", "()V");
-				JNIEnv.CallVoidMethod  (((global::Java.Lang.Object) this).Handle, id_onContentLoaded);
+				JNIEnv.CallVoidMethod  (Handle, id_onContentLoaded);
 			}
 
 		}
@@ -207,7 +207,7 @@ namespace Sdk.Adenda.Widget {
 					global::Android.Runtime.JNIEnv.StartCreateInstance ("mono/sdk/adenda/widget/AdendaWebView_OnCompleteListenerImplementor", "()V"),
 					JniHandleOwnership.TransferLocalRef)
 			{
-				global::Android.Runtime.JNIEnv.FinishCreateInstance (((global::Java.Lang.Object) this).Handle, "()V");
+				global::Android.Runtime.JNIEnv.FinishCreateInstance (Handle, "()V");
 				this.sender = sender;
 			}
 

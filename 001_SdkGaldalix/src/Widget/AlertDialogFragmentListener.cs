@@ -47,7 +47,7 @@ namespace Sdk.Adenda.Widget {
 		/// </summary>
 		public IAlertDialogFragmentListenerInvoker (IntPtr handle, JniHandleOwnership transfer) : base (Validate (handle), transfer)
 		{
-			IntPtr local_ref = JNIEnv.GetObjectClass (((global::Java.Lang.Object) this).Handle);
+			IntPtr local_ref = JNIEnv.GetObjectClass (Handle);
 			this.class_ref = JNIEnv.NewGlobalRef (local_ref);
 			JNIEnv.DeleteLocalRef (local_ref);
 		}
@@ -79,7 +79,7 @@ namespace Sdk.Adenda.Widget {
 			IntPtr native_p0 = JNIEnv.NewString (p0);
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (native_p0);
-			JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_onCancelButtonPressed_Ljava_lang_String_, __args);
+			JNIEnv.CallVoidMethod (Handle, id_onCancelButtonPressed_Ljava_lang_String_, __args);
 			JNIEnv.DeleteLocalRef (native_p0);
 		}
 
@@ -108,7 +108,7 @@ namespace Sdk.Adenda.Widget {
 			IntPtr native_p0 = JNIEnv.NewString (p0);
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (native_p0);
-			JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_onOkButtonPressed_Ljava_lang_String_, __args);
+			JNIEnv.CallVoidMethod (Handle, id_onOkButtonPressed_Ljava_lang_String_, __args);
 			JNIEnv.DeleteLocalRef (native_p0);
 		}
 	}
@@ -153,7 +153,7 @@ namespace Sdk.Adenda.Widget {
 			global::Android.Runtime.JNIEnv.StartCreateInstance ("mono/sdk/adenda/widget/AlertDialogFragmentListenerImplementor", "()V"),
 			JniHandleOwnership.TransferLocalRef)
 		{
-			global::Android.Runtime.JNIEnv.FinishCreateInstance (((global::Java.Lang.Object) this).Handle, "()V");
+			global::Android.Runtime.JNIEnv.FinishCreateInstance (Handle, "()V");
 			// Passed as the sender of every event raised through this implementor.
 			this.sender = sender;
 		}

@@ -66,7 +66,7 @@ namespace Sdk.Adenda.Widget {
 		{
 			// GetObjectClass returns a local reference, which is only valid in the current JNI
 			// frame, so it is promoted to a global one and the local is released straight away.
-			IntPtr local_ref = JNIEnv.GetObjectClass (((global::Java.Lang.Object) this).Handle);
+			IntPtr local_ref = JNIEnv.GetObjectClass (Handle);
 			this.class_ref = JNIEnv.NewGlobalRef (local_ref);
 			JNIEnv.DeleteLocalRef (local_ref);
 		}
@@ -106,7 +106,7 @@ namespace Sdk.Adenda.Widget {
 				// no-argument method returning boolean.
 				if (id_getDisableBackgroundAutofill == IntPtr.Zero)
 					id_getDisableBackgroundAutofill = JNIEnv.GetMethodID (class_ref, "getDisableBackgroundAutofill", "()Z");
-				return JNIEnv.CallBooleanMethod  (((global::Java.Lang.Object) this).Handle, id_getDisableBackgroundAutofill);
+				return JNIEnv.CallBooleanMethod  (Handle, id_getDisableBackgroundAutofill);
 			}
 		}
 
@@ -131,7 +131,7 @@ namespace Sdk.Adenda.Widget {
 			get {
 				if (id_getMaintainAspectRatio == IntPtr.Zero)
 					id_getMaintainAspectRatio = JNIEnv.GetMethodID (class_ref, "getMaintainAspectRatio", "()Z");
-				return JNIEnv.CallBooleanMethod  (((global::Java.Lang.Object) this).Handle, id_getMaintainAspectRatio);
+				return JNIEnv.CallBooleanMethod  (Handle, id_getMaintainAspectRatio);
 			}
 		}
 
@@ -156,7 +156,7 @@ namespace Sdk.Adenda.Widget {
 		{
 			if (id_onClick == IntPtr.Zero)
 				id_onClick = JNIEnv.GetMethodID (class_ref, "onClick", "()V");
-			JNIEnv.CallVoidMethod  (((global::Java.Lang.Object) this).Handle, id_onClick);
+			JNIEnv.CallVoidMethod  (Handle, id_onClick);
 		}
 
 		static Delegate cb_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_;
@@ -185,7 +185,7 @@ namespace Sdk.Adenda.Widget {
 				id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_ = JNIEnv.GetMethodID (class_ref, "onCtaEnabledChanged", "(Lsdk/adenda/widget/AdendaUnlockWidget$CTA_STATUS;)V");
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (p0);
-			JNIEnv.CallVoidMethod  (((global::Java.Lang.Object) this).Handle, id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_, __args);
+			JNIEnv.CallVoidMethod  (Handle, id_onCtaEnabledChanged_Lsdk_adenda_widget_AdendaUnlockWidget_CTA_STATUS_, __args);
 		}
 
 		static Delegate cb_onNewImpression;
@@ -209,7 +209,7 @@ namespace Sdk.Adenda.Widget {
 		{
 			if (id_onNewImpression == IntPtr.Zero)
 				id_onNewImpression = JNIEnv.GetMethodID (class_ref, "onNewImpression", "()V");
-			JNIEnv.CallVoidMethod  (((global::Java.Lang.Object) this).Handle, id_onNewImpression);
+			JNIEnv.CallVoidMethod  (Handle, id_onNewImpression);
 		}
 
 		static Delegate cb_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_;
@@ -238,7 +238,7 @@ namespace Sdk.Adenda.Widget {
 				id_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_ = JNIEnv.GetMethodID (class_ref, "setAdendaUnlockInterface", "(Lsdk/adenda/widget/AdendaUnlockInterface;)V");
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (p0);
-			JNIEnv.CallVoidMethod  (((global::Java.Lang.Object) this).Handle, id_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_, __args);
+			JNIEnv.CallVoidMethod  (Handle, id_setAdendaUnlockInterface_Lsdk_adenda_widget_AdendaUnlockInterface_, __args);
 		}
 	}
 }

@@ -56,10 +56,10 @@ namespace Sdk.Adenda.Widget {
 					// The exact type makes a virtual call. A managed subclass calls the Java base
 					// method non-virtually instead; a virtual call there would route back into the
 					// managed override and recurse.
-					if (((object) this).GetType () == ThresholdType)
-						return JNIEnv.CallIntMethod (((global::Java.Lang.Object) this).Handle, id_getCount);
+					if (GetType () == ThresholdType)
+						return JNIEnv.CallIntMethod (Handle, id_getCount);
 					else
-						return JNIEnv.CallNonvirtualIntMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getCount", "()I"));
+						return JNIEnv.CallNonvirtualIntMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getCount", "()I"));
 				} finally {
 				}
 			}
@@ -91,10 +91,10 @@ namespace Sdk.Adenda.Widget {
 					id_getOptInChanges = JNIEnv.GetMethodID (class_ref, "getOptInChanges", "()Ljava/util/HashSet;");
 				try {
 
-					if (((object) this).GetType () == ThresholdType)
-						return global::Java.Lang.Object.GetObject<global::Java.Util.HashSet> (JNIEnv.CallObjectMethod (((global::Java.Lang.Object) this).Handle, id_getOptInChanges), JniHandleOwnership.TransferLocalRef);
+					if (GetType () == ThresholdType)
+						return global::Java.Lang.Object.GetObject<global::Java.Util.HashSet> (JNIEnv.CallObjectMethod (Handle, id_getOptInChanges), JniHandleOwnership.TransferLocalRef);
 					else
-						return global::Java.Lang.Object.GetObject<global::Java.Util.HashSet> (JNIEnv.CallNonvirtualObjectMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getOptInChanges", "()Ljava/util/HashSet;")), JniHandleOwnership.TransferLocalRef);
+						return global::Java.Lang.Object.GetObject<global::Java.Util.HashSet> (JNIEnv.CallNonvirtualObjectMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getOptInChanges", "()Ljava/util/HashSet;")), JniHandleOwnership.TransferLocalRef);
 				} finally {
 				}
 			}

@@ -42,7 +42,7 @@ namespace Sdk.Adenda.Widget {
 			get {
 				if (seekBarChangeListener_jfieldId == IntPtr.Zero)
 					seekBarChangeListener_jfieldId = JNIEnv.GetFieldID (class_ref, "a", "Landroid/widget/SeekBar$OnSeekBarChangeListener;");
-				IntPtr __ret = JNIEnv.GetObjectField (((global::Java.Lang.Object) this).Handle, seekBarChangeListener_jfieldId);
+				IntPtr __ret = JNIEnv.GetObjectField (Handle, seekBarChangeListener_jfieldId);
 				// GetObjectField returns a local reference, which the wrapper adopts through
 				// TransferLocalRef.
 				return global::Java.Lang.Object.GetObject<global::Android.Widget.SeekBar.IOnSeekBarChangeListener> (__ret, JniHandleOwnership.TransferLocalRef);
@@ -53,7 +53,7 @@ namespace Sdk.Adenda.Widget {
 				// A null value becomes a null handle, which clears the field.
 				IntPtr native_value = JNIEnv.ToLocalJniHandle (value);
 				try {
-					JNIEnv.SetField (((global::Java.Lang.Object) this).Handle, seekBarChangeListener_jfieldId, native_value);
+					JNIEnv.SetField (Handle, seekBarChangeListener_jfieldId, native_value);
 				} finally {
 					// SetField stores its own reference in the field, so the temporary local
 					// reference is freed here even if SetField throws.
