@@ -22,7 +22,7 @@ namespace BririNix
         private string _ServiceAppKey = String.Empty;
         private string _ServiceAppSecurityCode = String.Empty;
 
-        private IHttpClient customClient;
+        private IHttpClient client;
 
         private static Service instance;
 
@@ -69,13 +69,13 @@ namespace BririNix
             _ServiceAppSecurityCode = applicationSecurityCode;
 
             // A previous built-in client is disposed with its handler chain before it is replaced.
-            (customClient as BSaverHttpClient)?.Dispose();
+            (client as BSaverHttpClient)?.Dispose();
             // A supplied client is used as given, so the selector and the header handler chain
             // below apply only to the built-in client.
             if (httpClient != null)
-                customClient = httpClient;
+                client = httpClient;
             else
-                customClient = new BSaverHttpClient(_ServiceUrl,
+                client = new BSaverHttpClient(_ServiceUrl,
                                                 _ServiceAppKey,
                                                 _PhoneNumber,
                                                 _AppVersion,
@@ -118,8 +118,8 @@ namespace BririNix
                 // Credentials are pushed to the client only when a password is given; otherwise
                 // the client's current credentials are reused.
                 if (!String.IsNullOrEmpty(password))
-                    customClient.UpdateAuthorization(username, password);
-                response = await customClient.SendAsync(message);
+                    client.UpdateAuthorization(username, password);
+                response = await client.SendAsync(message);
             }
             catch (WebException e)
             {
@@ -182,8 +182,8 @@ namespace BririNix
             try
             {
                 if (!String.IsNullOrEmpty(password))
-                    customClient.UpdateAuthorization(username, password);
-                response = await customClient.SendAsync(message);
+                    client.UpdateAuthorization(username, password);
+                response = await client.SendAsync(message);
             }
             catch (WebException e)
             {
@@ -214,8 +214,8 @@ namespace BririNix
             try
             {
                 if (!String.IsNullOrEmpty(password))
-                    customClient.UpdateAuthorization(username, password);
-                response = await customClient.DeleteAsync(_ServiceUrl + resource);
+                    client.UpdateAuthorization(username, password);
+                response = await client.DeleteAsync(_ServiceUrl + resource);
 
             }
             catch (WebException e)
@@ -267,7 +267,7 @@ namespace BririNix
         public IHttpClient Client
         {
             // Null until Initialize has run.
-            get { return customClient; }
+            get { return client; }
         }
 
         public class BSaverHttpClient : HttpClient, IHttpClient
@@ -279,7 +279,7 @@ namespace BririNix
             static InnerHandler innerHandler = null;
 
             private InnerHandler chain;
-            private string sec;
+            private string secretCode;
 
             public BSaverHttpClient(string baseUrl,
                                   string appId,
@@ -290,7 +290,7 @@ namespace BririNix
             {
                 // CreateHandler stored this client's handler just before the base constructor ran.
                 chain = innerHandler;
-                sec = secretCode;
+                this.secretCode = secretCode;
                 // Requests taking longer than 45 seconds are cancelled by HttpClient.
                 this.Timeout = TimeSpan.FromSeconds(45);
             }
@@ -313,7 +313,7 @@ namespace BririNix
                 var handler = (BririNix.RequestMessageHandlers.AuthorizationRequestMessageHandler)chain.InnerHandler;
                 // An empty user name falls back to the application secret code.
                 if (String.IsNullOrEmpty(userName))
-                    userName = sec;
+                    userName = secretCode;
                 handler.UpdateCredentials(userName, password);
             }
 
