@@ -909,10 +909,10 @@ namespace Sdk.Adenda.Glowpad
 		public abstract class OnTriggerListener : global::Java.Lang.Object {
 			// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView.OnTriggerListener']/field[@name='CENTER_HANDLE']"
 			[Register ("CENTER_HANDLE")]
-			public const int CenterHandle = (int) 1;
+			public const int CenterHandle = 1;
 			// Metadata.xml XPath field reference: path="/api/package[@name='sdk.adenda.glowpad']/class[@name='GlowPadView.OnTriggerListener']/field[@name='NO_HANDLE']"
 			[Register ("NO_HANDLE")]
-			public const int NoHandle = (int) 0;
+			public const int NoHandle = 0;
 			/// <summary>
 			/// Internal, so code outside this assembly cannot create or subclass it. The type
 			/// carries the CENTER_HANDLE and NO_HANDLE constants.

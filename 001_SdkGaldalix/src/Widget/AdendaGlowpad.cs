@@ -29,10 +29,10 @@ namespace Sdk.Adenda.Widget {
 		// The following are fields from: sdk/adenda/widget/AdendaGlowpad
 
 		[Register ("CENTER_HANDLE")]
-		public const int CenterHandle = (int) 1;
+		public const int CenterHandle = 1;
 
 		[Register ("NO_HANDLE")]
-		public const int NoHandle = (int) 0;
+		public const int NoHandle = 0;
 
 	}
 

@@ -97,7 +97,7 @@ namespace Sdk.Adenda.Widget
 			// neither take nor free it.
 			var __this = GetObject<IAdendaUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// Hands Java a new local ref as the method result.
-			return JNIEnv.ToLocalJniHandle((IJavaObject)__this.ContentParams);
+			return JNIEnv.ToLocalJniHandle(__this.ContentParams);
 		}
 
 		public ContentParams ContentParams
