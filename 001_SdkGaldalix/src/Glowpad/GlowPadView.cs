@@ -486,8 +486,7 @@ namespace Sdk.Adenda.Glowpad
 			// DoNotTransfer is used because these argument references belong to the JVM frame that
 			// made the call.
 			string name = JNIEnv.GetString (native_name, JniHandleOwnership.DoNotTransfer);
-			bool __ret = __this.ReplaceTargetDrawablesIfPresent (component, name, replacementResourceId);
-			return __ret;
+			return __this.ReplaceTargetDrawablesIfPresent (component, name, replacementResourceId);
 		}
 #pragma warning restore 0169
 

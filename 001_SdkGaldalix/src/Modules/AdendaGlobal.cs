@@ -201,8 +201,7 @@ namespace Sdk.Adenda.Modules
 			// The Java string is copied into a managed string without freeing the caller's
 			// reference.
 			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
-			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.GetAdendaAdImage (p0));
-			return __ret;
+			return JNIEnv.ToLocalJniHandle (__this.GetAdendaAdImage (p0));
 		}
 
 		[Register ("getAdendaAdImage", "(Ljava/lang/String;)Landroid/graphics/Bitmap;", "GetGetAdendaAdImage_Ljava_lang_String_Handler")]
@@ -234,8 +233,7 @@ namespace Sdk.Adenda.Modules
 		{
 			AdendaGlobal __this = Java.Lang.Object.GetObject<AdendaGlobal> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
-			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.GetSavedImage (p0));
-			return __ret;
+			return JNIEnv.ToLocalJniHandle (__this.GetSavedImage (p0));
 		}
 
 		[Register ("getSavedImage", "(Ljava/lang/String;)Landroid/graphics/Bitmap;", "GetGetSavedImage_Ljava_lang_String_Handler")]

@@ -182,8 +182,7 @@ namespace Sdk.Adenda.Widget {
 			global::Android.Views.ViewGroup p2 = global::Java.Lang.Object.GetObject<global::Android.Views.ViewGroup> (native_p2, JniHandleOwnership.DoNotTransfer);
 			// Whatever view GetView returns, new or recycled, goes back to Java as a new local
 			// reference.
-			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.GetView (p0, p1, p2));
-			return __ret;
+			return JNIEnv.ToLocalJniHandle (__this.GetView (p0, p1, p2));
 		}
 #pragma warning restore 0169
 
