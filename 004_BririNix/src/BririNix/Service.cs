@@ -146,11 +146,9 @@ namespace BririNix
             var responseContent = await response.Content.ReadAsStringAsync();
             // Parsing runs on a pool thread, and IsoDateTimeConverter reads ISO 8601 date strings
             // into DateTime values.
-            var formatedResponse = await Task.Run<U>(() => {
+            return await Task.Run<U>(() => {
                 return JsonConvert.DeserializeObject<U>(responseContent, new IsoDateTimeConverter());
             });
-
-            return formatedResponse;
         }
 
         public async Task<T> CallCustomApiAsyncGet<T>(string api, string username = null, string password = null)
@@ -203,7 +201,7 @@ namespace BririNix
                 throw new GenericServiceCallException(message, response);
             }
 
-            var responseContent = await response.Content.ReadAsStringAsync();
+            await response.Content.ReadAsStringAsync();
 
             return true;
         }
@@ -227,7 +225,7 @@ namespace BririNix
                 throw new UnknownError(e);
             }
 
-            var content = await response.Content.ReadAsStringAsync();
+            await response.Content.ReadAsStringAsync();
 
 
             if (response == null || !response.IsSuccessStatusCode)
