@@ -16,15 +16,15 @@ namespace BririNix.RequestMessageHandlers
 
         private IHttpSecurityMethodsSelector securityMethodsSelector;
 
-        private long id = -1;
-        private string stringId = string.Empty;
+        private long phoneNumber = -1;
+        private string phoneNumberText = string.Empty;
         private string app_version = string.Empty;
 
-        public AuthorizationRequestMessageHandler(long id, string appVersion, string appSecretCode, IHttpSecurityMethodsSelector selector = null)
+        public AuthorizationRequestMessageHandler(long phoneNumber, string appVersion, string appSecretCode, IHttpSecurityMethodsSelector selector = null)
             : base()
         {
-            this.id = id;
-            stringId = string.Format("{0}", this.id);
+            this.phoneNumber = phoneNumber;
+            phoneNumberText = string.Format("{0}", this.phoneNumber);
             app_version = appVersion; 
             app_secret = appSecretCode;
             if (selector == null)
@@ -33,7 +33,7 @@ namespace BririNix.RequestMessageHandlers
             }
             securityMethodsSelector = selector;
 
-            credentials = CalculateBasicCredentials(id);
+            credentials = CalculateBasicCredentials(phoneNumber);
         }
 
         public void UpdateCredentials(string username, string password)
@@ -53,7 +53,7 @@ namespace BririNix.RequestMessageHandlers
             request.Headers.Add(Headers.APPLICATION_VERSION, app_version);
             if (UsePhoneNumber)
             {
-                request.Headers.Add(Headers.APPLICATION_PHONE_NUMBER_KEY, stringId);
+                request.Headers.Add(Headers.APPLICATION_PHONE_NUMBER_KEY, phoneNumberText);
             }
 
             if (UseAppSecretCode)
