@@ -32,7 +32,7 @@ namespace BririNix
 		/// <summary>
 		/// Does nothing, so selections are not recorded.
 		/// </summary>
-		public void ReportSelectedMethods(HttpRequestMessage request, bool baic, bool phone, bool secret)
+		public void ReportSelectedMethods(HttpRequestMessage request, bool basic, bool phone, bool secret)
 		{
 		}
 	}
