@@ -10,7 +10,7 @@ namespace BririNix.Constants
         public const string RatioAOLContent = "RatioAOLContent";
         public const string RatioAOLAds = "RatioAOLAds";
         public const string TCVersion = "TCVersion";
-        public const string PoolFishTCVersion = "PollFishTCVersion";
+        public const string PollFishTCVersion = "PollFishTCVersion";
         public const string Function = "Function";
         public const string SwipesPerSwipeMinutes = "SwipesPerSwipeMinutes";
         public const string SwipeMinutes = "SwipeMinutes";
