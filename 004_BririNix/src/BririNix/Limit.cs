@@ -44,7 +44,7 @@ namespace BririNix
             {
                 return await Service.Instance.CallCustomApiAsyncGet<Limit>(Constants.ApiEndpoints.Limit_Get);
             }
-            catch(Exception e)
+            catch(Exception)
             {
             }
             return null;
@@ -63,7 +63,7 @@ namespace BririNix
 			    assignValuesFrom(nl);
 				return true;
 			}
-            catch (Exception e) 
+            catch (Exception) 
             {
             }
 			return false;

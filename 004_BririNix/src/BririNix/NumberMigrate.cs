@@ -78,7 +78,7 @@ namespace BririNix
         {
             try
             {
-                var patchResult = await Service.Instance.CallCustomApiAsync<NumberMigrate, NumberMigrate>(string.Format(BririNix.Constants.ApiEndpoints.NumberMigrate_Patch, this.Id), this, BaseModel.PatchMethod);
+                await Service.Instance.CallCustomApiAsync<NumberMigrate, NumberMigrate>(string.Format(BririNix.Constants.ApiEndpoints.NumberMigrate_Patch, this.Id), this, BaseModel.PatchMethod);
                 return true;
             }
             catch (Exception)

@@ -68,7 +68,7 @@ namespace BririNix
         public int SubscriberState { get; set; }
 
         /// <summary>
-        /// Returns null on any exception; the message is read but discarded.
+        /// Returns null on any exception.
         /// </summary>
         public static async Task<Profile> Get()
         {
@@ -76,9 +76,8 @@ namespace BririNix
             {
                 return await Service.Instance.CallCustomApiAsyncGet<Profile>(BririNix.Constants.ApiEndpoints.Profile_Get);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                String xxx = e.Message;
             }
             return null;
         }
@@ -97,9 +96,8 @@ namespace BririNix
                 this.assignValuesFrom(savedProfile);
                 return true;
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                String xx = e.Message;
             }
             return false;
         }

@@ -26,9 +26,8 @@ namespace BririNix
                     return p.Pin;
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                string xxx = e.Message;
             }
             return null;
         }

@@ -139,7 +139,7 @@ namespace BririNix
                 reply = await Service.Instance.CallCustomApiAsyncGet<Rules.RuleRecord.Reply>(
                     ApiEndpoints.Rules_Get);
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 // The exception is discarded. Null is the only failure signal, and no partially
                 // filled Rules is returned.

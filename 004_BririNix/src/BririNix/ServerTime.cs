@@ -60,7 +60,7 @@ namespace BririNix
                 return await Service.Instance.CallCustomApiAsyncGet<ServerTime>(
                     ApiEndpoints.ServerTime_Get);
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return null;
             }
