@@ -37,8 +37,6 @@ namespace pelsarel
             httpRequest.Method = "POST";
             httpRequest.Headers["Analytics-API-Key"] = key;
 
-            string strResult = string.Empty;
-
             try
             {
                 var strJson = JsonConvert.SerializeObject(this);
@@ -47,9 +45,9 @@ namespace pelsarel
                 using (var stream = await httpRequest.GetRequestStreamAsync())
                     stream.Write(bytes, 0, bytes.Length);
 
-                using var rep = await httpRequest.GetResponseAsync();
-                using var sr = new System.IO.StreamReader(rep.GetResponseStream());
-                strResult = sr.ReadToEnd();
+                using var response = await httpRequest.GetResponseAsync();
+                using var sr = new System.IO.StreamReader(response.GetResponseStream());
+                sr.ReadToEnd();
                 return true;
             }
             catch (WebException wex)
@@ -57,13 +55,12 @@ namespace pelsarel
                 if (wex.Response != null)
                 {
                     using var errorResponse = wex.Response;
-                    using var httpResponse = new System.IO.StreamReader(errorResponse.GetResponseStream());
-                    var result = httpResponse.ReadToEnd();
+                    using var errorReader = new System.IO.StreamReader(errorResponse.GetResponseStream());
+                    errorReader.ReadToEnd();
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                ex.Message.ToString();
             }
             return false;
         }
