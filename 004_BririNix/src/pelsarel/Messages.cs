@@ -128,11 +128,11 @@ namespace pelsarel
             }
             if (groupon_category != null && groupon_category.Length > 0)
             {
-                paramString += (paramString.Length == 0 ? "?" : "&") + "groupon_category=" + groupon_category + string.Empty;
+                paramString += (paramString.Length == 0 ? "?" : "&") + "groupon_category=" + groupon_category;
             }
             if (groupon_subcategory != null && groupon_subcategory.Length > 0)
             {
-                paramString += (paramString.Length == 0 ? "?" : "&") + "groupon_subcategory=" + groupon_subcategory + string.Empty;
+                paramString += (paramString.Length == 0 ? "?" : "&") + "groupon_subcategory=" + groupon_subcategory;
             }
             // A value of 0 still sends "categories=" with an empty list, which differs from
             // CategoryAll, where the parameter is left out.
