@@ -59,8 +59,8 @@ namespace BririNix
 			{
                 // Sends this instance with BaseModel.PatchMethod and copies the server's reply
                 // back, so after true the fields hold what the server stored.
-                Limit nl = await Service.Instance.CallCustomApiAsync<Limit, Limit>(Constants.ApiEndpoints.Limit_Patch, this, BaseModel.PatchMethod);
-			    assignValuesFrom(nl);
+                Limit savedLimit = await Service.Instance.CallCustomApiAsync<Limit, Limit>(Constants.ApiEndpoints.Limit_Patch, this, BaseModel.PatchMethod);
+			    assignValuesFrom(savedLimit);
 				return true;
 			}
             catch (Exception) 
