@@ -359,9 +359,9 @@ namespace pelsarel
 
 		private class EnrollOfferBody
 		{
-			public EnrollOfferBody(string txt)
+			public EnrollOfferBody(string token)
 			{
-				Token = txt;
+				Token = token;
 			}
 
 			[JsonProperty("token")]
