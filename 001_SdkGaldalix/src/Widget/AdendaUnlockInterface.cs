@@ -151,29 +151,29 @@ namespace Sdk.Adenda.Widget
 			var __this = GetObject<IAdendaUnlockInterface>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// Both strings are copied into managed strings while the frame's local refs are still
 			// live.
-			string str = JNIEnv.GetString(native_p0, JniHandleOwnership.DoNotTransfer);
-			string str2 = JNIEnv.GetString(native_p1, JniHandleOwnership.DoNotTransfer);
-			__this.ReportContent(str, str2, p2);
+			string p0 = JNIEnv.GetString(native_p0, JniHandleOwnership.DoNotTransfer);
+			string p1 = JNIEnv.GetString(native_p1, JniHandleOwnership.DoNotTransfer);
+			__this.ReportContent(p0, p1, p2);
 		}
 
-		public unsafe void ReportContent(string str, string str2, bool p2)
+		public unsafe void ReportContent(string p0, string p1, bool p2)
 		{
 			if (id_reportContent_Ljava_lang_String_Ljava_lang_String_Z == IntPtr.Zero)
 				id_reportContent_Ljava_lang_String_Ljava_lang_String_Z = JNIEnv.GetMethodID(class_ref, "reportContent", "(Ljava/lang/String;Ljava/lang/String;Z)V");
-			IntPtr native_str = JNIEnv.NewString(str);
-			IntPtr native_str2 = JNIEnv.NewString(str2);
+			IntPtr native_p0 = JNIEnv.NewString(p0);
+			IntPtr native_p1 = JNIEnv.NewString(p1);
 			try
 			{
 				JValue* __args = stackalloc JValue[3];
-				__args[0] = new JValue(native_str);
-				__args[1] = new JValue(native_str2);
+				__args[0] = new JValue(native_p0);
+				__args[1] = new JValue(native_p1);
 				__args[2] = new JValue(p2);
 				JNIEnv.CallVoidMethod(Handle, id_reportContent_Ljava_lang_String_Ljava_lang_String_Z, __args);
 			}
 			finally
 			{
-				JNIEnv.DeleteLocalRef(native_str);
-				JNIEnv.DeleteLocalRef(native_str2);
+				JNIEnv.DeleteLocalRef(native_p0);
+				JNIEnv.DeleteLocalRef(native_p1);
 			}
 		}
 
