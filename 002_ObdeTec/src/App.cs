@@ -104,11 +104,11 @@ namespace ObdeTec
                     // then clears the flag, so the next launch goes to the main page.
                     if ((appData.ApplicationFlags & AppData.AppFlags.ShowSubscriptionState) == AppData.AppFlags.ShowSubscriptionState)
                     {
-                        if (profile.SubscriberState == 2)
-                            SetErrorContactPage(2);
-                        else if (profile.SubscriberState == 3)
+                        if (profile.SubscriberState == BririNix.Profile.SUBSCRIBER_PRE_PAID)
+                            SetErrorContactPage(BririNix.UserContactRequest.REASON_JALVARIA_PREPAID);
+                        else if (profile.SubscriberState == BririNix.Profile.SUBSCRIBER_NON_JALVARIA)
                         {
-                            SetErrorContactPage(1);
+                            SetErrorContactPage(BririNix.UserContactRequest.REASON_NON_JALVARIA);
                             // Cleared and saved only after the error page is set, so a crash
                             // before saving shows the page again.
                             appData.ApplicationFlags = appData.ApplicationFlags & ~AppData.AppFlags.ShowSubscriptionState;

@@ -289,7 +289,7 @@ namespace ObdeTec
                     Data.Profile myLocalProfile = ObdeTecDatabase.Instance().GetProfile();
                     myLocalProfile.SubscriberState = cloudProfile.SubscriberState;
                     // If the user is no longer subscribed, they must accept the new terms when they subscribe again.
-                    if (cloudProfile.SubscriberState == 2)
+                    if (cloudProfile.SubscriberState == BririNix.Profile.SUBSCRIBER_PRE_PAID)
                     {
                         myLocalProfile.TCAcceptedVersion = 0;
                         myLocalProfile.TCAcceptedDate = 0;
