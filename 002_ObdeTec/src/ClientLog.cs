@@ -258,8 +258,8 @@ namespace ObdeTec
                 // later, starting at stage 0 for new accounts and 4 for existing ones.
                 if (p.DOB == -1)
                 {
-                    appData.ProfileCompletionReminderDate = DateTime.Now.AddDays(1).ToFileTimeUtc();
-                    appData.ProfileCompletionReminderStage = term.IsNewAccount == true ? 0 : 4;
+                    appData.ProfileCompletionReminderDate = DateTime.Now.AddDays(App.ReminderTime1).ToFileTimeUtc();
+                    appData.ProfileCompletionReminderStage = term.IsNewAccount == true ? App.ProfileCompletionReminderNewUser : App.ProfileCompletionReminderExistingUser;
                 }
 
                 ObdeTecDatabase.Instance().SaveAppData(appData);
