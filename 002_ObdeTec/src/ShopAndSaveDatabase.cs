@@ -130,8 +130,7 @@ namespace ObdeTec
                     byte[] decodedByteArray = cardCrypto.Decrypt(data);
                     result = Encoding.UTF8.GetString (decodedByteArray, 0, decodedByteArray.Length);
                 }
-            } catch (Exception e) {
-                string message = e.Message;
+            } catch (Exception) {
                 // bad key
             }
             return result;
@@ -229,8 +228,7 @@ namespace ObdeTec
                 }
                 // Offers kept from both groups are merged and then ordered by Order, so the order
                 // they were added in does not matter.
-                var sortedList = tempList.OrderBy (x => x.Order).ToList();
-                return sortedList;
+                return tempList.OrderBy (x => x.Order).ToList();
             }
         }
         public List<CardLinkedOffer> GetCardLinkedOffersPending() {
@@ -294,15 +292,13 @@ namespace ObdeTec
                 // lower-cases both sides anyway. A null CardTypes throws before anything is
                 // inserted.
                 item.CardTypes = item.CardTypes.ToLower ();
-                var result = database.Insert (item);
-                return result;
+                return database.Insert (item);
             }
         }
 
         public int UpdateCardLinkedOffer(CardLinkedOffer item) {
             lock (locker) {
-                var result = database.Update (item);
-                return result;
+                return database.Update (item);
             }
         }
 
@@ -378,8 +374,7 @@ namespace ObdeTec
 
         public Card GetCard(string token) {
             lock (locker) {
-                var c = database.Table<Card> ().FirstOrDefault(x => x.Token == token);
-                return c;
+                return database.Table<Card> ().FirstOrDefault(x => x.Token == token);
             }
         }
 
@@ -470,8 +465,7 @@ namespace ObdeTec
                 if (DateTime.UtcNow > cardTracker.DateToExpireWaiting) {
                     var items = from i in database.Table<Card>()
                                 select i;
-                    var number = items.Count ();
-                    cardTracker.ExpectedNumberOfCards = number;
+                    cardTracker.ExpectedNumberOfCards = items.Count ();
                     database.Update (cardTracker);
                 }
                 return cardTracker.ExpectedNumberOfCards;
@@ -483,8 +477,7 @@ namespace ObdeTec
                 var cardTracker = database.Table<CardTracker> ().FirstOrDefault(x => x.Id == 1);
                 var items = from i in database.Table<Card>()
                     select i;
-                var number = items.Count ();
-                cardTracker.ExpectedNumberOfCards = number;
+                cardTracker.ExpectedNumberOfCards = items.Count ();
                 database.Update (cardTracker);
             }
         }
@@ -503,29 +496,25 @@ namespace ObdeTec
         /// </summary>
         public JoinCardLinkedOfferCard GetJoinCardLinkedOfferCard(string token, string id) {
             lock (locker) {
-                var c = database.Table<JoinCardLinkedOfferCard> ().FirstOrDefault(x => x.CardToken == token && x.CardLinkedOfferId == id);
-                return c;
+                return database.Table<JoinCardLinkedOfferCard> ().FirstOrDefault(x => x.CardToken == token && x.CardLinkedOfferId == id);
             }
         }
 
         public JoinCardLinkedOfferCard GetJoinCardLinkedOfferCard(string token) {
             lock (locker) {
-                var c = database.Table<JoinCardLinkedOfferCard> ().FirstOrDefault(x => x.CardToken == token);
-                return c;
+                return database.Table<JoinCardLinkedOfferCard> ().FirstOrDefault(x => x.CardToken == token);
             }
         }
 
         public int AddJoinCardLinkedOfferCard(JoinCardLinkedOfferCard item) {
             lock (locker) {
-                var result = database.Insert (item);
-                return result;
+                return database.Insert (item);
             }
         }
 
         public int UpdateJoinCardLinkedOfferCard(JoinCardLinkedOfferCard item) {
             lock (locker) {
-                var result = database.Update (item);
-                return result;
+                return database.Update (item);
             }
         }
 
@@ -559,8 +548,7 @@ namespace ObdeTec
         public Settings GetSettings()
         {
             lock (locker) {
-                var item = database.Table<Settings>().FirstOrDefault();
-                return item;
+                return database.Table<Settings>().FirstOrDefault();
             }
         }
 
@@ -592,15 +580,13 @@ namespace ObdeTec
 
         public int AddAffiliateDivision(AffiliateDivision item) {
             lock (locker) {
-                var result = database.Insert (item);
-                return result;
+                return database.Insert (item);
             }
         }
 
         public int UpdateAffiliateDivision(AffiliateDivision item) {
             lock (locker) {
-                var result = database.Update (item);
-                return result;
+                return database.Update (item);
             }
         }
 
@@ -752,8 +738,7 @@ namespace ObdeTec
         public UIData GetUIData()
         {
             lock (locker) {
-                var item = database.Table<UIData>().FirstOrDefault();
-                return item;
+                return database.Table<UIData>().FirstOrDefault();
             }
         }
 
