@@ -615,8 +615,7 @@ namespace ObdeTec
             }
             else
             {
-                DateTime dt = server.ServerUtcTime;
-                return dt;
+                return server.ServerUtcTime;
             }
         }
 

@@ -732,17 +732,13 @@ namespace ObdeTec
             {
                 if (item.ID != 0)
                 {
-                    int count = database.Update(item);
-
-                    return count;
+                    return database.Update(item);
                 }
                 else
                 {
                     // Returns Insert's result, not the new ID, whereas SaveAdvertImage returns
                     // item.ID after insert; callers should not treat the two the same way.
-                    var rowId = database.Insert(item);
-
-                    return rowId;
+                    return database.Insert(item);
                 }
             }
         }
