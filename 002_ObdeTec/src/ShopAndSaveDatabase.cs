@@ -150,11 +150,11 @@ namespace ObdeTec
 
                 //Hide any offers that have less than 1hr left, because the server won't let us activate it
                 var dtNow = DateTime.UtcNow.AddHours(1);
-                var allCards = database.Table<CardLinkedOffer> ().Where(i => i.ExpiryDate > dtNow).ToList();
+                var offers = database.Table<CardLinkedOffer> ().Where(i => i.ExpiryDate > dtNow).ToList();
                 if (cardFilter != null) {
                     // The filter is a case-insensitive substring match on CardTypes. A null
                     // CardTypes on a stored offer throws here.
-                    allCards = allCards.Where(i1 => i1.CardTypes.ToLower().Contains(cardFilter.ToLower())).ToList();
+                    offers = offers.Where(offer => offer.CardTypes.ToLower().Contains(cardFilter.ToLower())).ToList();
                 }
 
                 // now remove the ones from the user in the join table
@@ -163,16 +163,16 @@ namespace ObdeTec
 
                 // Offers with no join row for any card are always offered. The offers that do have
                 // join rows are screened one by one in the loop below.
-                var alreadyActivatedCards = allCards.Where(p => !allCardLinkedOfferCardList.Any(p2 => p2.CardLinkedOfferId == p.Id)).ToList();
+                var unlinkedOffers = offers.Where(offer => !allCardLinkedOfferCardList.Any(link => link.CardLinkedOfferId == offer.Id)).ToList();
 
-                tempList.AddRange(alreadyActivatedCards);
+                tempList.AddRange(unlinkedOffers);
 
                 // now add the cards that weren't added previously cause of join table record
-                var foundCardsThatAlreadyExist = allCards.Where(p => allCardLinkedOfferCardList.Any(p2 => p2.CardLinkedOfferId == p.Id)).ToList();
+                var linkedOffers = offers.Where(offer => allCardLinkedOfferCardList.Any(link => link.CardLinkedOfferId == offer.Id)).ToList();
 
                 // An offer with join rows is hidden while any of its rows is pending or activated.
                 // Otherwise the redemption limits below decide whether it shows.
-                foreach (var offerWithCardLink in foundCardsThatAlreadyExist) {
+                foreach (var offerWithCardLink in linkedOffers) {
                     var linkCardOfferRecords = database.Table<JoinCardLinkedOfferCard> ()
                                                        .Where (x => x.CardLinkedOfferId == offerWithCardLink.Id && (x.Status == STATUS_PENDING || x.Status == STATUS_ACTIVATED))
                                                        .ToList ();
@@ -201,7 +201,7 @@ namespace ObdeTec
                             daysSinceRedeem = (int)(DateTime.UtcNow - last).TotalDays;
                         }
 
-                        foreach (var first in redeemedOrRedeemingRecords) {
+                        foreach (var redemption in redeemedOrRedeemingRecords) {
                             // A CompletionCap of 0 means no cap. For example, a cap of 2 with two
                             // redeemed rows hides the offer, and a cap of 3 lets it show.
                             if (offerWithCardLink.CompletionCap != 0) {
