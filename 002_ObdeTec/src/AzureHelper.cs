@@ -165,7 +165,7 @@ namespace ObdeTec
                         int iCount = Math.Min(MAX_AZURE_TABLE_RECORDS, count);
 
                         List<Data.Metric> subSet = metricsAzure.GetRange(idx, iCount);
-                        bool response = await SentMetricToAzure(subSet);
+                        bool response = await SendMetricsToAzure(subSet);
                         // Stops at the first failed batch. Batches already posted have been
                         // cleared or deleted, and the rest stay in the local list for the next
                         // run.
@@ -202,7 +202,7 @@ namespace ObdeTec
         /// </summary>
         /// <param name="metricsAzure">Metrics azure.</param>
         /// <returns>The metric sent to azure.</returns>
-        private static async Task<bool> SentMetricToAzure(List<Data.Metric> metricsAzure)
+        private static async Task<bool> SendMetricsToAzure(List<Data.Metric> metricsAzure)
         {
             ShopAndSave.Settings settings = ShopAndSaveDatabase.Instance().GetSettings();
             // Without a non-empty user UUID nothing is posted, and false is returned, so
@@ -220,14 +220,14 @@ namespace ObdeTec
                 // metric in the batch dirty and able to be resent.
                 if (result)
                 {
-                    foreach (Data.Metric metric2 in metricsAzure)
+                    foreach (Data.Metric sentMetric in metricsAzure)
                     {
                         // Only the DIRTY bit is cleared. A metric that still carries another flag
                         // stays in the database; one left with no flags is deleted.
-                        metric2.Flags &= ~Data.Metric.eFlags.DIRTY;
+                        sentMetric.Flags &= ~Data.Metric.eFlags.DIRTY;
 
-                        if (metric2.Flags == Data.Metric.eFlags.NONE)
-                            ObdeTecDatabase.Instance().DeleteMetric(metric2.ID);
+                        if (sentMetric.Flags == Data.Metric.eFlags.NONE)
+                            ObdeTecDatabase.Instance().DeleteMetric(sentMetric.ID);
                     }
 
                     return true;
