@@ -8,7 +8,7 @@ namespace ObdeTec
 {
 	public class AdvertImageDownloader
 	{
-		BlockingCollection<int> dataItems = new BlockingCollection<int> ();
+		BlockingCollection<int> advertIds = new BlockingCollection<int> ();
 		HttpClient httpClient = new HttpClient ();
 
 		public AdvertImageDownloader ()
@@ -17,10 +17,10 @@ namespace ObdeTec
 				// Loops until the collection is marked complete and empty. Take throws
 				// InvalidOperationException once adding is complete, so item stays -1 and nothing
 				// is processed.
-				while (!dataItems.IsCompleted) {
+				while (!advertIds.IsCompleted) {
 					var item = -1;
 					try {
-						item = dataItems.Take ();
+						item = advertIds.Take ();
 					} catch (InvalidOperationException) {
 					}
 					if (item != -1) {
@@ -35,7 +35,7 @@ namespace ObdeTec
 		{
 			// -1 is the empty marker for the consumer loop, so it is never queued.
 			if (id != -1) {
-				dataItems.Add (id);
+				advertIds.Add (id);
 			}
 		}
 
