@@ -87,11 +87,11 @@ namespace ObdeTec
 
                 if (numMigration != null)
                 {
-                    BririNix.NumberMigrate n = await BririNix.NumberMigrate.MigrateNumber(numMigration.Id);
+                    BririNix.NumberMigrate migrated = await BririNix.NumberMigrate.MigrateNumber(numMigration.Id);
 
                     // A pending phone number migration must reach Complete before terms can be
                     // accepted under the new number.
-                    if (n == null || n.State != BririNix.NumberMigrate.STATE_COMPLETE)
+                    if (migrated == null || migrated.State != BririNix.NumberMigrate.STATE_COMPLETE)
                     {
                         return null;
                     }
