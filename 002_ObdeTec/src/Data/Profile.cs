@@ -139,12 +139,10 @@ namespace ObdeTec.Data
 		public byte[] Upgrade( int userVersion, byte[] value )
 		{
 			byte[] decryptedBytes = Crypto.Decrypt(value);
-			MemoryStream readMs = new MemoryStream(decryptedBytes);
-			byte[] decryptedOldBytes = readMs.ToArray();
 
 			MemoryStream ms = new MemoryStream ();
 			BinaryWriter bw = new BinaryWriter(ms);
-			bw.Write(decryptedOldBytes);
+			bw.Write(decryptedBytes);
 
 			// v0 -> v1
 			if (userVersion == 0)
