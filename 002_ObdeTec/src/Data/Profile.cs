@@ -14,7 +14,7 @@ namespace ObdeTec.Data
 			Crypto = crypto;
 
 			PhoneNumber = 0;
-			SubscriberState = 0;
+			SubscriberState = BririNix.Profile.SUBSCRIBER_UNKNOWN;
 			// -1 marks Gender and DOB as not given; a phone number of 0 means none is set.
 			Gender = -1;
 			DOB = -1;
