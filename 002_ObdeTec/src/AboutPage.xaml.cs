@@ -30,7 +30,7 @@ namespace ObdeTec
 		public AboutPage ()
 		{
 			InitializeComponent ();
-			ClientLog.Instance().RecordMetricAsync(AppConstants.MetricPageViewed, "{\"name\":\"About\"}", Metric.eFlags.SendBuddy);
+			ClientLog.Instance().RecordMetric(AppConstants.MetricPageViewed, "{\"name\":\"About\"}", Metric.eFlags.SendBuddy);
 
 			// One recognizer is shared by every row, so OnTapped tells rows apart by comparing the
 			// sender with the stored fields.

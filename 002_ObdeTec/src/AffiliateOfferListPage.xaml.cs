@@ -23,7 +23,7 @@ namespace ObdeTec
 
 		public AffiliateOfferListPage( string category = null, string subcategory = null )
 		{
-			ClientLog.Instance().RecordMetricAsync( AppConstants.MetricAffliliateOfferMallViewed, string.Empty, Metric.eFlags.SendBuddy );
+			ClientLog.Instance().RecordMetric( AppConstants.MetricAffliliateOfferMallViewed, string.Empty, Metric.eFlags.SendBuddy );
 
 			InitializeComponent ();
 

@@ -31,7 +31,7 @@ namespace ObdeTec
 		{
 			// The id is concatenated into the JSON text unescaped, so a quote in it yields invalid
 			// JSON.
-			ClientLog.Instance().RecordMetricAsync(AppConstants.MetricAffliliateOfferFinePrintViewed, "{\"permalink\":\"" + viewModel.Id + "\"}", Data.Metric.eFlags.SendBuddy);
+			ClientLog.Instance().RecordMetric(AppConstants.MetricAffliliateOfferFinePrintViewed, "{\"permalink\":\"" + viewModel.Id + "\"}", Data.Metric.eFlags.SendBuddy);
 			InitializeComponent();
 			Title = AppConstants.StrOffer;
 
@@ -62,7 +62,7 @@ namespace ObdeTec
 		protected override void OnDisappearing()
 		{
 			base.OnDisappearing();
-			ClientLog.Instance().RecordMetricAsync(AppConstants.MetricAffliliateOfferReturnToNativApp, "{\"permalink\":\"" + viewModel.Id + "\"}", Data.Metric.eFlags.SendBuddy);
+			ClientLog.Instance().RecordMetric(AppConstants.MetricAffliliateOfferReturnToNativApp, "{\"permalink\":\"" + viewModel.Id + "\"}", Data.Metric.eFlags.SendBuddy);
 		}
 
 		private void BrowserNavigating(object sender, WebNavigatingEventArgs e)
@@ -80,7 +80,7 @@ namespace ObdeTec
 			}
 			else if (e.Url.Contains(receiptMatch))
 			{
-				ClientLog.Instance().RecordMetricAsync(AppConstants.MetricAffliliateOfferClickBuyNow, "{\"permalink\":\"" + viewModel.Id + "\"}", Data.Metric.eFlags.SendBuddy);
+				ClientLog.Instance().RecordMetric(AppConstants.MetricAffliliateOfferClickBuyNow, "{\"permalink\":\"" + viewModel.Id + "\"}", Data.Metric.eFlags.SendBuddy);
 				ShowReturnToOffers();
 			}
 			else if (openInNewWindow)

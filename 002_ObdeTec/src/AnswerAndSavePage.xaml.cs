@@ -18,7 +18,7 @@ namespace ObdeTec
 		{
 			InitializeComponent();
 
-			ClientLog.Instance().RecordMetricAsync(AppConstants.MetricPageViewed, "{\"name\":\"AnswerAndSave\"}", Metric.eFlags.SendBuddy);
+			ClientLog.Instance().RecordMetric(AppConstants.MetricPageViewed, "{\"name\":\"AnswerAndSave\"}", Metric.eFlags.SendBuddy);
 			SetupToolbar();
 
 
@@ -115,8 +115,8 @@ namespace ObdeTec
 		public void PollfishSurveyComplete(int amount)
 		{
 			ClientLog.Instance().IncrementSurveyAmount(amount);
-			ClientLog.Instance().RecordMetricAsync(AppConstants.MetricSurveyCompleted, "{\"amount\":\"" + amount+ "\"}", Metric.eFlags.SendBuddy);
-			ClientLog.Instance().RecordMetaDataAsync(AppConstants.MetricSurveyCompleted, "{\"amount\":\"" + amount + "\"}");
+			ClientLog.Instance().RecordMetric(AppConstants.MetricSurveyCompleted, "{\"amount\":\"" + amount+ "\"}", Metric.eFlags.SendBuddy);
+			ClientLog.Instance().RecordMetaData(AppConstants.MetricSurveyCompleted, "{\"amount\":\"" + amount + "\"}");
 
 			EnableTakeSurveyButton(false);
 		}

@@ -18,7 +18,7 @@ namespace ObdeTec
 
         public CardLinkedOfferListPage()
         {
-            ClientLog.Instance().RecordMetricAsync(AppConstants.MetricCardLinkedOfferMallViewed, string.Empty, ObdeTec.Data.Metric.eFlags.SendBuddy);
+            ClientLog.Instance().RecordMetric(AppConstants.MetricCardLinkedOfferMallViewed, string.Empty, ObdeTec.Data.Metric.eFlags.SendBuddy);
             InitializeComponent();
 
             Icon = "home_icon_shop.png";

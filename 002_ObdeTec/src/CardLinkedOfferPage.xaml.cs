@@ -21,7 +21,7 @@ namespace ObdeTec
 
         public CardLinkedOfferPage(CardLinkedOffer viewModel, bool showAddButton)
         {
-            ClientLog.Instance().RecordMetricAsync(
+            ClientLog.Instance().RecordMetric(
                 AppConstants.MetricCardLinkedOfferFinePrintViewed,
                 "{\"campaign_id\":\"" + viewModel.Id + "\"}",
                 ObdeTec.Data.Metric.eFlags.SendBuddy);
@@ -86,7 +86,7 @@ namespace ObdeTec
                         ((CardLinkedOffer)BindingContext).Id);
                     if (joinCardLinkedOfferCard != null)
                     {
-                        ClientLog.Instance().RecordMetricAsync(
+                        ClientLog.Instance().RecordMetric(
                             AppConstants.MetricCardLinkedOfferEnrolledCard,
                             "{\"campaign_id\":\"" + ((CardLinkedOffer)BindingContext).Id + "\"}",
                             ObdeTec.Data.Metric.eFlags.SendBuddy);

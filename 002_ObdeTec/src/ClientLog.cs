@@ -153,7 +153,7 @@ namespace ObdeTec
                         ObdeTecDatabase.Instance().SaveProfile(p);
                         ObdeTecDatabase.Instance().SaveLockScreenMessage(new Data.LockScreenMessage(AppConstants.StrLockWelcome, 0, null));
 				        
-                        ClientLog.Instance().RecordMetricAsync(AppConstants.MetricFirstRun, null);
+                        ClientLog.Instance().RecordMetric(AppConstants.MetricFirstRun, null);
 				    } 
 				    else {
                         term.IsNewAccount = false;
@@ -242,7 +242,7 @@ namespace ObdeTec
                     ObdeTecDatabase.Instance().SaveProfile(p);
                 }
 
-                ClientLog.Instance().RecordMetricAsync(AppConstants.MetricTermsAccepted, "{\"start\":\"" + p.GetSignUpStartDate().ToString("MM/dd/yy") + "\",\"TCAcceptedDate\":\"" + p.GetTCAcceptedDate().ToString("MM/dd/yy") + "\"}");
+                ClientLog.Instance().RecordMetric(AppConstants.MetricTermsAccepted, "{\"start\":\"" + p.GetSignUpStartDate().ToString("MM/dd/yy") + "\",\"TCAcceptedDate\":\"" + p.GetTCAcceptedDate().ToString("MM/dd/yy") + "\"}");
 
 
                 if (App.ActionAllBackgroundTasks != null)
@@ -361,7 +361,7 @@ namespace ObdeTec
 					{
 						App.AndroidNotification(AppConstants.StrBillCycleEndTitle, String.Format(AppConstants.StrBillCycleEndBody, Utils.GetStringFromAmount(totalSaved), Utils.GetShortDate(dt)), false, App.END_BILL_CYCLE_NOTIFICATION);
 					}
-                    ClientLog.Instance().RecordMetricAsync(AppConstants.MetricBillCycleComplete,
+                    ClientLog.Instance().RecordMetric(AppConstants.MetricBillCycleComplete,
                         "{\"saved\":\"" + totalSaved.ToString() + "\",\"qualified\":\"" + (amounts.SwipeAmount > 0 ? "true" : "false") + "\",\"date\":\"" + dt.ToString("MM/dd/yyyy") + "\"}");
                 }
 
@@ -661,10 +661,9 @@ namespace ObdeTec
         #region "Log Functions for Metrics"
 
         /// <summary>
-        /// Despite the name this is synchronous; it only queues the metric in the local database
-        /// with the given flags.
+        /// Synchronous: it only queues the metric in the local database with the given flags.
         /// </summary>
-        public void RecordMetricAsync(string key, string json, Data.Metric.eFlags flags = Data.Metric.eFlags.SendBuddy)
+        public void RecordMetric(string key, string json, Data.Metric.eFlags flags = Data.Metric.eFlags.SendBuddy)
         {
             Data.Metric metric = new Data.Metric();
             metric.Key = key;
@@ -673,7 +672,7 @@ namespace ObdeTec
             ObdeTecDatabase.Instance().RecordMetric(metric);
         }
 
-        public void RecordMetaDataAsync(string key, string json)
+        public void RecordMetaData(string key, string json)
         {
             Data.MetaData metaData = new Data.MetaData();
             metaData.Key = key;
@@ -954,7 +953,7 @@ namespace ObdeTec
                     }
                 }
                 
-				RecordMetricAsync(AppConstants.MetricResetApp, null);
+				RecordMetric(AppConstants.MetricResetApp, null);
                 return true;
             }
             catch (Exception)

@@ -41,7 +41,7 @@ namespace ObdeTec
 		}
 		public EarningsPage()
 		{
-			ClientLog.Instance ().RecordMetricAsync (AppConstants.MetricPageViewed, "{\"name\":\"Earnings\"}", Metric.eFlags.SendBuddy);
+			ClientLog.Instance ().RecordMetric (AppConstants.MetricPageViewed, "{\"name\":\"Earnings\"}", Metric.eFlags.SendBuddy);
 
 			Title = AppConstants.StrObdeTec;
 

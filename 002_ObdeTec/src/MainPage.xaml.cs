@@ -33,7 +33,7 @@ namespace ObdeTec
         /// </summary>
         public MainPage()
         {
-            ClientLog.Instance().RecordMetricAsync(AppConstants.MetricPageViewed, "{\"name\":\"Main\"}", Metric.eFlags.SendBuddy);
+            ClientLog.Instance().RecordMetric(AppConstants.MetricPageViewed, "{\"name\":\"Main\"}", Metric.eFlags.SendBuddy);
 
             InitializeComponent();
 

@@ -17,7 +17,7 @@ namespace ObdeTec
         {
             InitializeComponent();
 
-            ClientLog.Instance().RecordMetricAsync(AppConstants.MetricPageViewed, "{\"name\":\"Savings\"}", Data.Metric.eFlags.SendBuddy);
+            ClientLog.Instance().RecordMetric(AppConstants.MetricPageViewed, "{\"name\":\"Savings\"}", Data.Metric.eFlags.SendBuddy);
 
             Data.Profile profile = ObdeTecDatabase.Instance().GetProfile();
             amounts_list = ObdeTecDatabase.Instance().GetAmounts();

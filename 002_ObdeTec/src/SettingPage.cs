@@ -173,7 +173,7 @@ namespace ObdeTec
             }
             // The metric reports the checkbox state after any revert, so a cancelled stop is
             // logged as "on".
-            ClientLog.Instance().RecordMetricAsync(AppConstants.MetricLockScreenStatus, "{\"state\":\"" + (simpleSaveCheckBox.Checked ? "on" : "off") + "\"}", ObdeTec.Data.Metric.eFlags.SendBuddy);
+            ClientLog.Instance().RecordMetric(AppConstants.MetricLockScreenStatus, "{\"state\":\"" + (simpleSaveCheckBox.Checked ? "on" : "off") + "\"}", ObdeTec.Data.Metric.eFlags.SendBuddy);
 
             // The weather and clock options can only be changed while savings is checked, which
             // matches the rule applied in the constructor.

@@ -14,7 +14,7 @@ namespace ObdeTec
 		public SwipeAndSavePage ()
 		{
 			InitializeComponent ();
-			ClientLog.Instance().RecordMetricAsync(AppConstants.MetricPageViewed, "{\"name\":\"SwipeAndSave\"}", Metric.eFlags.SendBuddy);
+			ClientLog.Instance().RecordMetric(AppConstants.MetricPageViewed, "{\"name\":\"SwipeAndSave\"}", Metric.eFlags.SendBuddy);
 			learnMore.Clicked += OnLearnMoreClicked;
 			showHowWorks.Clicked += OnShowMeHowClicked;
 		}

@@ -12,7 +12,7 @@ namespace ObdeTec
 		{
 			InitializeComponent ();
 
-			ClientLog.Instance().RecordMetricAsync(AppConstants.MetricPageViewed, "{\"name\":\"TermsAndConditions\"}", Metric.eFlags.SendBuddy);
+			ClientLog.Instance().RecordMetric(AppConstants.MetricPageViewed, "{\"name\":\"TermsAndConditions\"}", Metric.eFlags.SendBuddy);
 
 			BindingContext = this;
 

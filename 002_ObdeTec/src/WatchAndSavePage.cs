@@ -21,7 +21,7 @@ namespace ObdeTec
 
 		public WatchAndSavePage()
 		{
-			ClientLog.Instance().RecordMetricAsync(AppConstants.MetricPageViewed, "{\"name\":\"WatchAndSave\"}", Metric.eFlags.SendBuddy);
+			ClientLog.Instance().RecordMetric(AppConstants.MetricPageViewed, "{\"name\":\"WatchAndSave\"}", Metric.eFlags.SendBuddy);
 
 			Title = AppConstants.StrWatchAndSave;
 

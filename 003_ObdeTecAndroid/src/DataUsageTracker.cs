@@ -214,7 +214,7 @@ namespace ObdeTec.Android
                             double mbKb = totalMobile / OneKb;
                             double wifiKb = totalWifi / OneKb;
 
-                            ClientLog.Instance().RecordMetricAsync(AppConstants.MetricDataCapReached,
+                            ClientLog.Instance().RecordMetric(AppConstants.MetricDataCapReached,
                                                                  "{\"mobileKB\":\"" + mbKb.ToString() + "\",\"capKB\":\"" + rules.MobileDataLimitKB.ToString() + "\"}",
                                                                   ObdeTec.Data.Metric.eFlags.Buddy |
                                                                   ObdeTec.Data.Metric.eFlags.Console);
@@ -239,7 +239,7 @@ namespace ObdeTec.Android
                     {
                         double mbKb = totalMobile / OneKb;
                         double wifiKb = totalWifi / OneKb;
-                        ClientLog.Instance().RecordMetricAsync(AppConstants.MetricDataUsage,
+                        ClientLog.Instance().RecordMetric(AppConstants.MetricDataUsage,
                                                               "{\"mobileKB\":\"" + mbKb.ToString() + "\"" +
                                                               ",\"wifiKB\":\"" + wifiKb.ToString() + "\"}",
                                                               ObdeTec.Data.Metric.eFlags.Buddy |

@@ -62,7 +62,7 @@ namespace ObdeTec.Android
 			}
 			if(LockScreenController.CheckService())
 			{
-				ClientLog.Instance().RecordMetricAsync(key, messageType, (ObdeTec.Data.Metric.eFlags)flags);
+				ClientLog.Instance().RecordMetric(key, messageType, (ObdeTec.Data.Metric.eFlags)flags);
 			}
 		}
 	}

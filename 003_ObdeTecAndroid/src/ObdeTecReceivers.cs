@@ -33,7 +33,7 @@ namespace ObdeTec.Android
         }
         private void HandleScreenOn(Context context)
         {
-            ClientLog.Instance().RecordMetricAsync(AppConstants.MetricScreenOn, string.Empty, Metric.eFlags.RemoteAndMandatory);
+            ClientLog.Instance().RecordMetric(AppConstants.MetricScreenOn, string.Empty, Metric.eFlags.RemoteAndMandatory);
         }
 
         bool IsInteractive(Context context)

@@ -31,8 +31,8 @@ namespace ObdeTec.Tests
         [Fact]
         public async Task MetricsStayQueuedUntilTheMetricsServiceTakesThem()
         {
-            ClientLog.Instance().RecordMetricAsync("page", "{}");
-            ClientLog.Instance().RecordMetricAsync("screen", "{}", Metric.eFlags.RemoteAndMandatory);
+            ClientLog.Instance().RecordMetric("page", "{}");
+            ClientLog.Instance().RecordMetric("screen", "{}", Metric.eFlags.RemoteAndMandatory);
 
             listener.Status = 500;
             await AzureHelper.SendMetrics();
@@ -50,7 +50,7 @@ namespace ObdeTec.Tests
             Environment.SetEnvironmentVariable("OBDETEC_SERVICE_URL", listener.Url);
             Service.Destroy();
             AzureHelper.Setup("Android");
-            ClientLog.Instance().RecordMetaDataAsync("survey", "{\"amount\":\"83\"}");
+            ClientLog.Instance().RecordMetaData("survey", "{\"amount\":\"83\"}");
 
             await AzureHelper.SendMetaData();
             Assert.Equal("YOUR_APPLICATION_KEY", Assert.Single(listener.Requests)["X-ZUMO-APPLICATION"]);

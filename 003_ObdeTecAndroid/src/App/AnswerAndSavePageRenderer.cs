@@ -95,7 +95,7 @@ namespace ObdeTec.Android.App
 
         void HandleShowSurvey()
         {
-			ClientLog.Instance().RecordMetricAsync(AppConstants.MetricStartedSurvey, "", Data.Metric.eFlags.LOG_TO_FLURRY);
+			ClientLog.Instance().RecordMetric(AppConstants.MetricStartedSurvey, "", Data.Metric.eFlags.LOG_TO_FLURRY);
 			PollFishSDK.Main.PollFish.Show();
         }
         /// <summary>

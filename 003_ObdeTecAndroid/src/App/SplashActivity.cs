@@ -244,7 +244,7 @@ namespace ObdeTec.Android.App
                     BackgroundTask.StartService(this, BackgroundTask.ActionCheckEarningEnd);
 
                     // The payload looks like {"version":"1.2.3"} for app version 1.2.3.
-                    ClientLog.Instance().RecordMetricAsync(AppConstants.MetricAppLaunch, "{\"version\":\"" + ObdeTec.App.AppVersion + "\"}", Metric.eFlags.Force);
+                    ClientLog.Instance().RecordMetric(AppConstants.MetricAppLaunch, "{\"version\":\"" + ObdeTec.App.AppVersion + "\"}", Metric.eFlags.Force);
 
                     // Finishing after the start removes the splash from the back stack.
                     StartActivity(typeof(FormsActivity));

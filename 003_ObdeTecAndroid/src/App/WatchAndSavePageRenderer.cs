@@ -107,12 +107,12 @@ namespace ObdeTec.Android.App
 
         void LikePressed()
         {
-            ClientLog.Instance().RecordMetricAsync(AppConstants.MetricCommericalStatus, "{\"status\":\"liked\"}", Metric.eFlags.Remote);
+            ClientLog.Instance().RecordMetric(AppConstants.MetricCommericalStatus, "{\"status\":\"liked\"}", Metric.eFlags.Remote);
         }
 
         void DislikePressed()
         {
-            ClientLog.Instance().RecordMetricAsync(AppConstants.MetricCommericalStatus, "{\"status\":\"disliked\"}", Metric.eFlags.Remote);
+            ClientLog.Instance().RecordMetric(AppConstants.MetricCommericalStatus, "{\"status\":\"disliked\"}", Metric.eFlags.Remote);
         }
            
         public async void ShowVideoWatched()
