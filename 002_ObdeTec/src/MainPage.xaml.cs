@@ -53,12 +53,12 @@ namespace ObdeTec
 
             // Bit 8 of rules.Function enables shop and save. DisplayData also reads bit 4
             // (unlock), bit 2 (answer) and bit 1 (watch).
-            bool shopSaveEnabled = (rules.Function & 8) == 8;
+            bool shopSaveEnabled = (rules.Function & (int)Rules.FunctionType.ShopAndSave) == (int)Rules.FunctionType.ShopAndSave;
 
             shopAndSaveGrid = AddOther("home_icon_shop", AppConstants.StrShopAndSave, AppConstants.StrShopSaveSubText, ref shopSaveSubText, true, shopSaveEnabled, showNewIcon);
             items.Children.Add(shopAndSaveGrid);
 
-            bool answerSaveEnabled = (rules.Function & 2) == 2;
+            bool answerSaveEnabled = (rules.Function & (int)Rules.FunctionType.AnswerAndSave) == (int)Rules.FunctionType.AnswerAndSave;
 
             // Answer and save
             answerAndSaveGrid = AddOther("home_icon_answer", AppConstants.StrAnswerAndSave, AppConstants.StrNoSurveyAvailable, ref answerSaveSubText, Device.OS == TargetPlatform.Android, answerSaveEnabled);
@@ -229,7 +229,7 @@ namespace ObdeTec
 
                 Rules rules = ObdeTecDatabase.Instance().GetRules();
 
-                if ((rules.Function & 8) == 8)
+                if ((rules.Function & (int)Rules.FunctionType.ShopAndSave) == (int)Rules.FunctionType.ShopAndSave)
                 {
                     await Navigation.PushAsync(new ShopAndSaveGrouponPage());
                 }
@@ -385,7 +385,7 @@ namespace ObdeTec
 
                     // When unlock earning (bit 4) is disabled, the bar turns grey and overrides
                     // the colour chosen above.
-                    if ((rules.Function & 4) == 4)
+                    if ((rules.Function & (int)Rules.FunctionType.SwipeAndSave) == (int)Rules.FunctionType.SwipeAndSave)
                     {
                         swipeSaveSubText.Text = String.Format(AppConstants.StrUnlockAndSave, Utils.GetStringFromAmountNoZero(amount.LockScreenCredit));
                     }
@@ -398,7 +398,7 @@ namespace ObdeTec
 
                 // The second assignment overwrites the first, so when videos are enabled the label
                 // shows the coming-soon text.
-                if ((rules.Function & 1) == 1 && watchAndSaveGrid.IsVisible && ClientLog.Instance().CanWatchVideo())
+                if ((rules.Function & (int)Rules.FunctionType.WatchAndSave) == (int)Rules.FunctionType.WatchAndSave && watchAndSaveGrid.IsVisible && ClientLog.Instance().CanWatchVideo())
                 {
                     watchSaveSubText.Text = AppConstants.StrWatchCommericals;
                     watchSaveSubText.Text = AppConstants.StrComingSoon;
@@ -408,7 +408,7 @@ namespace ObdeTec
                     watchSaveSubText.Text = AppConstants.StrNoVideoAvailable;
                 }
 
-                if((rules.Function & 8) == 8)
+                if((rules.Function & (int)Rules.FunctionType.ShopAndSave) == (int)Rules.FunctionType.ShopAndSave)
                 {
                     // The second assignment overwrites the first, so the label ends up with the
                     // shop subtext.

@@ -53,7 +53,7 @@ namespace ObdeTec
                 simpleSaveCheckBox.Checked = appData.LockScreenOn;
                 // Bit 0x04 of rules.Function must be set for the user to change lock-screen
                 // savings. Without it, the checkbox still shows the stored state but is read-only.
-                if (0x04 != (rules.Function & 0X04))
+                if ((int)Rules.FunctionType.SwipeAndSave != (rules.Function & (int)Rules.FunctionType.SwipeAndSave))
                 {
                     simpleSaveCheckBox.IsEnabled = false;
                 }

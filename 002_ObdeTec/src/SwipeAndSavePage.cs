@@ -173,7 +173,7 @@ namespace ObdeTec
 				}
 
 				// (paused) no access to locked screen
-				if ((brrule.Function & 4) != 4)
+				if ((brrule.Function & (int)Rules.FunctionType.SwipeAndSave) != (int)Rules.FunctionType.SwipeAndSave)
 				{
 					// This block runs last so a paused rule overrides everything above: it
 					// rewrites the header, hides the counter, payout date and message, and greys
