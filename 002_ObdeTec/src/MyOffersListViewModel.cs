@@ -14,9 +14,9 @@ namespace ObdeTec
 		/// <summary>
 		/// Id must match the cases in OnHeaderSelected: 0 pending, 1 linked, 2 redeemed.
 		/// </summary>
-		MyOffersGroupModel pendingList = new MyOffersGroupModel { Id = 0, LongName = AppConstants.StrEnrollmentOffers };
-		MyOffersGroupModel linkedList = new MyOffersGroupModel { Id = 1, LongName = AppConstants.StrLinkedOffers };
-		MyOffersGroupModel redeemedList = new MyOffersGroupModel { Id = 2, LongName = AppConstants.StrRedeemedOffers };
+		MyOffersGroupModel pendingList = new MyOffersGroupModel { Id = MyOffersGroupModel.ENROLLMENT_PENDING_LIST_HEADER, LongName = AppConstants.StrEnrollmentOffers };
+		MyOffersGroupModel linkedList = new MyOffersGroupModel { Id = MyOffersGroupModel.LINKED_LIST_HEADER, LongName = AppConstants.StrLinkedOffers };
+		MyOffersGroupModel redeemedList = new MyOffersGroupModel { Id = MyOffersGroupModel.REDEEMED_LIST_HEADER, LongName = AppConstants.StrRedeemedOffers };
 		ObservableCollection<MyOffersGroupModel> list = new ObservableCollection<MyOffersGroupModel>();
 
 		#endregion
@@ -127,13 +127,13 @@ namespace ObdeTec
 		{
 			switch (id)
 			{
-				case 0:
+				case MyOffersGroupModel.ENROLLMENT_PENDING_LIST_HEADER:
 					await CurrentPage.DisplayAlert(string.Empty, AppConstants.StrPendingHelp, AppConstants.StrOK);
 					break;
-				case 1:
+				case MyOffersGroupModel.LINKED_LIST_HEADER:
 					await CurrentPage.DisplayAlert(string.Empty, AppConstants.StrLinkedHelp, AppConstants.StrOK);
 					break;
-				case 2:
+				case MyOffersGroupModel.REDEEMED_LIST_HEADER:
 					await CurrentPage.DisplayAlert(string.Empty, AppConstants.StrRedeemedHelp, AppConstants.StrOK);
 					break;
 			}

@@ -66,7 +66,7 @@ namespace ObdeTec
 			var appData = ObdeTecDatabase.Instance ().GetAppData ();
 			// Stage 4 selects the intro text for an existing user; any other stage shows the
 			// new-user text.
-			if (appData.ProfileCompletionReminderStage == 4)
+			if (appData.ProfileCompletionReminderStage == App.ProfileCompletionReminderExistingUser)
 				introLabel.Text = AppConstants.StrUserProfileIntroExisting;
 			else
 				introLabel.Text = AppConstants.StrUserProfileIntroNew;
