@@ -82,7 +82,7 @@ namespace ObdeTec
 
 		public async void OnSwitchClicked(int data)
 		{
-			(App.Application as App).lastLink = AppConstants.SwitchLink;
+			App.Application.lastLink = AppConstants.SwitchLink;
 
 			await Navigation.PushAsync (new WebViewPage (AppConstants.SwitchLink, AppConstants.StrWhySwitch));
 		}

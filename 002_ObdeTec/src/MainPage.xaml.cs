@@ -433,7 +433,7 @@ namespace ObdeTec
             {
                 Icon = "action_bar_button_settings.png",
                 Order = ToolbarItemOrder.Primary,
-                Command = new Command(() => ToobarNavigate((int)0))
+                Command = new Command(() => ToobarNavigate(0))
             });
         }
 

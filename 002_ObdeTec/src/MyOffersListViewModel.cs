@@ -117,7 +117,7 @@ namespace ObdeTec
 		async void OnItemSelected(CardLinkedOffer item)
 		{
 			if (item != null)
-				await ((Page)CurrentPage).Navigation.PushAsync(new CardLinkedOfferPage(item, false));
+				await CurrentPage.Navigation.PushAsync(new CardLinkedOfferPage(item, false));
 		}
 			
 		/// <summary>

@@ -210,7 +210,7 @@ namespace ObdeTec
 				// device culture.
 				details.DateOfBirth = dob.Date.ToString("dd'/'MM'/'yyyy");
 				details.Gender = genderOption[genderStr];
-				details.ZipCode = zipcode.Text.ToString().Trim();
+				details.ZipCode = zipcode.Text.Trim();
                 // ElementAt relies on the dictionary enumerating in insertion order, the same
                 // order the keys were added to the picker; index 0 is the blank " " entry, which
                 // Validate rejects.
