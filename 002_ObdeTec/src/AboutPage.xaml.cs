@@ -173,11 +173,10 @@ namespace ObdeTec
 				TextColor = AppConstants.LightGrayColor,
 				FontSize = AppConstants.TextSmall
 			};
-			var ss = new StackLayout {
+			return new StackLayout {
 				Orientation = StackOrientation.Vertical,
 				Children = { titleLabel, detailLabel }
 			};
-			return ss;
 		}
 
 		/// <summary>

@@ -90,8 +90,7 @@ namespace ObdeTec
 				{
 					try
 					{
-						Uri urlUri = new Uri(e.Url);
-						Device.OpenUri(urlUri);
+						Device.OpenUri(uri);
 					}
 					catch (Exception)
 					{

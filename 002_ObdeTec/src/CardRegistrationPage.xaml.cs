@@ -30,8 +30,7 @@ namespace ObdeTec
             ObdeTec.ShopAndSave.Settings settings = ShopAndSaveDatabase.Instance().GetSettings();
             try
             {
-                string s = settings.CardLinkedRedirectUrl + "?pid=" + settings.CardLinkedPid + "&email=" + WebUtility.UrlEncode(settings.CardLinkedUserEmailAddress) + "&uid=" + WebUtility.UrlEncode(settings.UserUuid);
-                browser.Source = s; 
+                browser.Source = settings.CardLinkedRedirectUrl + "?pid=" + settings.CardLinkedPid + "&email=" + WebUtility.UrlEncode(settings.CardLinkedUserEmailAddress) + "&uid=" + WebUtility.UrlEncode(settings.UserUuid);
                 allowableAuthorities.Add(new Uri(settings.CardLinkedUrl).Authority);
                 allowableAuthorities.Add(new Uri(settings.CardLinkedRedirectUrl).Authority);
                 browser.Navigating += BrowserNavigating;
@@ -59,8 +58,7 @@ namespace ObdeTec
                 try
                 {
 
-                    Uri newUrl = new Uri(e.Url);
-                    Device.OpenUri(newUrl);
+                    Device.OpenUri(uri);
                 }
                 catch (Exception)
                 {

@@ -28,16 +28,14 @@ namespace ObdeTec
 		{
 			ToolbarItems.Clear ();
 
-			var toolbarItems = this.ToolbarItems;
-			ToolbarItem toolbarItem = new ToolbarItem {
+			ToolbarItems.Add (new ToolbarItem {
 				Icon = "action_bar_button_settings.png",
 				Order = ToolbarItemOrder.Primary,
 				Command = new Command (() => {
 					// Passes 0, which ToobarNavigate ignores.
 					ToobarNavigate (0);
 				})
-			};
-			toolbarItems.Add (toolbarItem);
+			});
 		}
 		public EarningsPage()
 		{
