@@ -262,7 +262,7 @@ namespace ObdeTec
         {
             get
             {
-                return (_state == eState.ShowingOffers) ? true : false;
+                return _state == eState.ShowingOffers;
             }
         }
 
@@ -270,7 +270,7 @@ namespace ObdeTec
         {
             get
             {
-                return (_state == eState.ShowingNoOffers) ? true : false;
+                return _state == eState.ShowingNoOffers;
             }
         }
 
@@ -278,7 +278,7 @@ namespace ObdeTec
         {
             get
             {
-                return (_state == eState.Loading) ? true : false;
+                return _state == eState.Loading;
             }
         }
 
@@ -286,7 +286,7 @@ namespace ObdeTec
         {
             get
             {
-                return (_state == eState.ShowingSetLocation) ? true : false;
+                return _state == eState.ShowingSetLocation;
             }
         }
 
@@ -295,7 +295,7 @@ namespace ObdeTec
             get
             {
                 // Filters are hidden while loading and while no location is set.
-                return (IsLoading || IsShowingSetLocation) ? false : true;
+                return !(IsLoading || IsShowingSetLocation);
             }
         }
 

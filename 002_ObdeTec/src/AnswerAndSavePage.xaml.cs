@@ -166,7 +166,7 @@ namespace ObdeTec
 				Amount model = ObdeTecDatabase.Instance().GetAmount();
 				savingLabel.Text = Utils.GetStringFromAmount(model.SurveyAmount);
 				// A zero total shows the "earn every survey" prompt instead of earnings.
-				earnEverySurvey.IsVisible = model.SurveyAmount == 0 ? true : false;
+				earnEverySurvey.IsVisible = model.SurveyAmount == 0;
 				earnings.IsVisible = !earnEverySurvey.IsVisible;
 
 				if (PollfishHelper.Instance().IsSurveyAvailable())

@@ -131,7 +131,7 @@ namespace ObdeTec
         {
             get
             {
-                return (_state == eState.ShowingOffers) ? true : false;
+                return _state == eState.ShowingOffers;
             }
         }
 
@@ -139,7 +139,7 @@ namespace ObdeTec
         {
             get
             {
-                return (_state == eState.ShowingNoOffers) ? true : false;
+                return _state == eState.ShowingNoOffers;
             }
         }
 
@@ -147,7 +147,7 @@ namespace ObdeTec
         {
             get
             {
-                return (_state == eState.Loading) ? true : false;
+                return _state == eState.Loading;
             }
         }
 

@@ -115,7 +115,7 @@ namespace ObdeTec
                 // Only the entry whose position equals selectedIndex starts as selected; an
                 // out-of-range or negative index leaves every entry unselected and selectedItem
                 // null.
-                var item = new Item() { Id = items[i].Id, _selectedIcon = items[i].SelectedIcon, _unselectedIcon = items[i].UnSelectedIcon, Title = items[i].Title, Selected = (i == selectedIndex) ? true : false };
+                var item = new Item() { Id = items[i].Id, _selectedIcon = items[i].SelectedIcon, _unselectedIcon = items[i].UnSelectedIcon, Title = items[i].Title, Selected = i == selectedIndex };
                 listItems.Add(item);
 
                 if (item.Selected)
