@@ -140,12 +140,12 @@ namespace ObdeTec
                 Order = ToolbarItemOrder.Secondary,
                 Command = new Command(() =>
                 {
-                    ToobarNavigate(0);
+                    ToolbarNavigate(0);
                 })
             });
         }
 
-        void ToobarNavigate(int command)
+        void ToolbarNavigate(int command)
         {
             if (ignoreTaps)
                 return;

@@ -17,7 +17,7 @@ namespace ObdeTec
 		/// <summary>
 		/// Only command 1 navigates. Any other value does nothing.
 		/// </summary>
-		async void ToobarNavigate(int command)
+		async void ToolbarNavigate(int command)
 		{
 			switch (command)
 			{
@@ -32,8 +32,8 @@ namespace ObdeTec
 				Icon = "action_bar_button_settings.png",
 				Order = ToolbarItemOrder.Primary,
 				Command = new Command (() => {
-					// Passes 0, which ToobarNavigate ignores.
-					ToobarNavigate (0);
+					// Passes 0, which ToolbarNavigate ignores.
+					ToolbarNavigate (0);
 				})
 			});
 		}

@@ -120,7 +120,7 @@ namespace ObdeTec
 
             DisplayData();
 
-            // Reopens taps that OnTapped, OnEarningTapped or ToobarNavigate blocked before pushing
+            // Reopens taps that OnTapped, OnEarningTapped or ToolbarNavigate blocked before pushing
             // a page. Coming back to this page is what unblocks them.
             ignoreTaps = false;
 
@@ -433,7 +433,7 @@ namespace ObdeTec
             {
                 Icon = "action_bar_button_settings.png",
                 Order = ToolbarItemOrder.Primary,
-                Command = new Command(() => ToobarNavigate(0))
+                Command = new Command(() => ToolbarNavigate(0))
             });
         }
 
@@ -441,7 +441,7 @@ namespace ObdeTec
         /// Command 0 is the settings button added in SetupToolbar. Any other value sets ignoreTaps
         /// without navigating, which blocks taps until the page appears again.
         /// </summary>
-        private async void ToobarNavigate(int command)
+        private async void ToolbarNavigate(int command)
         {
             if (ignoreTaps == true)
             {
