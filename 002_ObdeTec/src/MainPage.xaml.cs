@@ -292,15 +292,15 @@ namespace ObdeTec
 
                 AppData appData = ObdeTecDatabase.Instance().GetAppData();
 
-                Int32 Earnings = amount.GetEarnings();
+                Int32 totalEarnings = amount.GetEarnings();
 
                 // Earnings are in cents. Shop savings for the cycle that ends at EarningsEndDate
                 // are truncated to Int32 and added to them.
-                Earnings += (Int32)ShopAndSaveDatabase.Instance().GetCurrentBillCycleSavings(amount.EarningsEndDate);
+                totalEarnings += (Int32)ShopAndSaveDatabase.Instance().GetCurrentBillCycleSavings(amount.EarningsEndDate);
 
                 // The promo replaces the amount only when nothing has been earned and the lock
                 // screen is off.
-                if ((Earnings == 0) && (appData.LockScreenOn == false))
+                if ((totalEarnings == 0) && (appData.LockScreenOn == false))
                 {
                     selectPromo.IsVisible = true;
                     earnings.IsVisible = false;
@@ -313,8 +313,8 @@ namespace ObdeTec
 
                 // For example, 1234 cents gives dollars 12 and cents "34", and 5 cents gives 0 and
                 // "05". A negative total would give a negative cents value.
-                Int32 dollars = Earnings / 100;
-                Int32 cents = Earnings % 100;
+                Int32 dollars = totalEarnings / 100;
+                Int32 cents = totalEarnings % 100;
 
                 expectSavingsDollar.Text = dollars.ToString();
                 expectSavingsCents.Text = cents.ToString("00");
@@ -325,11 +325,11 @@ namespace ObdeTec
                 {
                     // The swipe count is capped at the goal, so a count above the goal still
                     // counts as goal reached (green).
-                    Int32 swipegoal = Math.Min(amount.SwipeCount, amount.SwipeGoal);
+                    Int32 swipeCount = Math.Min(amount.SwipeCount, amount.SwipeGoal);
 
                     var start = Utils.GetStartEarningDate(profile.GetSignUpStartDate(), profile.GetEarningsEndDate());
 
-                    var onpace = Utils.IsOnPace(amount.SwipeGoal, swipegoal, start, profile.GetEarningsEndDate(), Utils.TimeNow());
+                    var onpace = Utils.IsOnPace(amount.SwipeGoal, swipeCount, start, profile.GetEarningsEndDate(), Utils.TimeNow());
 
                     // Coloured progress needs the user to be able to earn, either through the lock
                     // screen reward or an existing SwipeAmount, and also needs
@@ -337,7 +337,7 @@ namespace ObdeTec
                     bool canShowMessage = profile.CanEarnLockScreenReward() || amount.SwipeAmount > 0;
                     canShowMessage = canShowMessage && amount.ImpressionQualified;
 
-                    if (canShowMessage && (swipegoal == amount.SwipeGoal) && appData.LockScreenOn)
+                    if (canShowMessage && (swipeCount == amount.SwipeGoal) && appData.LockScreenOn)
                     {
                         swipeSaveProgress.BarFrontColor = AppConstants.GreenColor;
                     }

@@ -11,7 +11,7 @@ namespace ObdeTec
 
 		/// <summary>
 		/// Builds the breakdown for one cycle: a header row, then the swipe, survey and shop rows.
-		/// The headline total is survey earnings plus shop-and-save for the cycle ending at
+		/// The headline total is the cycle's earnings plus shop-and-save for the cycle ending at
 		/// amount.EarningsEndDate.
 		/// </summary>
 		public SavingsBreakdownPage(Data.Amount amount)
@@ -27,11 +27,11 @@ namespace ObdeTec
 
 			items.Children.Add(AddItemHeader(AppConstants.StrSavingHeaderType, AppConstants.StrSavingHeaderAmount));
 
-			int surveyEarning = amount.GetEarnings();
+			int earnings = amount.GetEarnings();
 			int shopAndSave = ShopAndSaveDatabase.Instance().GetCurrentBillCycleSavings(amount.EarningsEndDate);
 			// For example, GetEarnings 300 and shop-and-save 150 give a total formatted from 450,
 			// in whatever units GetStringFromAmount expects.
-			totalLabel.Text = Utils.GetStringFromAmount(surveyEarning + shopAndSave);
+			totalLabel.Text = Utils.GetStringFromAmount(earnings + shopAndSave);
 
 			DateTime earningsEnd = amount.GetEarningsEndDate();
 			DateTime earningsStart = Utils.GetStartEarningDate(profile.GetSignUpStartDate(), earningsEnd);

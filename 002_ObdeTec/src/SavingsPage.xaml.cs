@@ -8,7 +8,7 @@ namespace ObdeTec
     public partial class SavingsPage
     {
         bool ignoreTaps = false;
-        List<Data.Amount> amounts_list;
+        List<Data.Amount> amounts;
 
         /// <summary>
         /// Lists one row per billing cycle, newest first, with a total across the cycles shown.
@@ -20,7 +20,7 @@ namespace ObdeTec
             ClientLog.Instance().RecordMetric(AppConstants.MetricPageViewed, "{\"name\":\"Savings\"}", Data.Metric.eFlags.SendBuddy);
 
             Data.Profile profile = ObdeTecDatabase.Instance().GetProfile();
-            amounts_list = ObdeTecDatabase.Instance().GetAmounts();
+            amounts = ObdeTecDatabase.Instance().GetAmounts();
 
             headline.Text = AppConstants.StrTotalSavingsSoFar;
 
@@ -33,13 +33,13 @@ namespace ObdeTec
             gesture.Tapped += OnTapped;
 
             int index = 0;
-            // This reverses the field in place, so amounts_list stays newest first and OnTapped
+            // This reverses the field in place, so amounts stays newest first and OnTapped
             // indexes into this order.
-            amounts_list.Reverse();
+            amounts.Reverse();
 
             int totalSavings = 0;
 
-            foreach (Data.Amount amount in amounts_list)
+            foreach (Data.Amount amount in amounts)
             {
                 // Cycles ending before this fixed tick value are skipped: they get no row and add
                 // nothing to the total.
@@ -48,11 +48,11 @@ namespace ObdeTec
                     continue;
                 }
 
-                int surveyEarning = amount.GetEarnings();
-                // Each row shows survey plus shop-and-save for its cycle, the same sum the
+                int cycleEarning = amount.GetEarnings();
+                // Each row shows the cycle's earnings plus shop-and-save, the same sum the
                 // breakdown page shows as its total.
-                surveyEarning += ShopAndSaveDatabase.Instance().GetCurrentBillCycleSavings(amount.EarningsEndDate);
-                totalSavings += surveyEarning;
+                cycleEarning += ShopAndSaveDatabase.Instance().GetCurrentBillCycleSavings(amount.EarningsEndDate);
+                totalSavings += cycleEarning;
 
                 DateTime earningsEnd = amount.GetEarningsEndDate();
                 DateTime earningsStart = Utils.GetStartEarningDate(profile.GetSignUpStartDate(), earningsEnd);
@@ -69,7 +69,7 @@ namespace ObdeTec
 
                 String label = earningsStart.ToLocalTime().ToString("MMM dd") + " - " + earningsEnd.ToLocalTime().ToString("MMM dd");
                 // The first row shown is the newest cycle and is marked in progress.
-                var row = AddItem(label + ((index == 0) ? "\nin progress" : String.Empty), Utils.GetStringFromAmount(surveyEarning));
+                var row = AddItem(label + ((index == 0) ? "\nin progress" : String.Empty), Utils.GetStringFromAmount(cycleEarning));
                 // The row keeps its position among the shown rows so OnTapped can pick its Amount.
                 row.index = index;
                 row.GestureRecognizers.Add(gesture);
@@ -181,7 +181,7 @@ namespace ObdeTec
             SavingItemGrid item = (SavingItemGrid)sender;
             if (item != null)
             {
-                await this.Navigation.PushAsync(new SavingsBreakdownPage(amounts_list[item.index]));
+                await this.Navigation.PushAsync(new SavingsBreakdownPage(amounts[item.index]));
             }
             else
             {

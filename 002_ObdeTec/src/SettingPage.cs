@@ -146,8 +146,8 @@ namespace ObdeTec
                         // Outside the earning window, the message shows the next start date,
                         // derived from the sign-up start and the current earnings end.
                         DateTime earningsEndDate = Utils.GetEarningsEndDate(profile.GetSignUpStartDate(), profile.GetEarningsEndDate());
-                        DateTime nextEndDate = Utils.GetStartEarningDate(profile.GetSignUpStartDate(), earningsEndDate);
-                        showPopupCallback(string.Format(AppConstants.StrEnableSwipeAndSaveOutsideTime, Utils.GetStringFromAmountNoZero(amount.LockScreenCredit), Utils.GetShortDateLongMonth(nextEndDate.ToLocalTime())));
+                        DateTime nextStartDate = Utils.GetStartEarningDate(profile.GetSignUpStartDate(), earningsEndDate);
+                        showPopupCallback(string.Format(AppConstants.StrEnableSwipeAndSaveOutsideTime, Utils.GetStringFromAmountNoZero(amount.LockScreenCredit), Utils.GetShortDateLongMonth(nextStartDate.ToLocalTime())));
                     }
                     ClientLog.Instance().LockScreenTurnedOn(true);
                 }
@@ -157,8 +157,8 @@ namespace ObdeTec
                     // earning start date.
                     Profile profile = ObdeTecDatabase.Instance().GetProfile();
                     DateTime earningsEndDate = Utils.GetEarningsEndDate(profile.GetSignUpStartDate(), profile.GetEarningsEndDate());
-                    DateTime nextEndDate = Utils.GetStartEarningDate(profile.GetSignUpStartDate(), earningsEndDate);
-                    showPopupCallback(string.Format(AppConstants.StrDisabledSwipeAndSave, Utils.GetStringFromAmountNoZero(amount.LockScreenCredit), Utils.GetShortDateLongMonth(nextEndDate.ToLocalTime())));
+                    DateTime nextStartDate = Utils.GetStartEarningDate(profile.GetSignUpStartDate(), earningsEndDate);
+                    showPopupCallback(string.Format(AppConstants.StrDisabledSwipeAndSave, Utils.GetStringFromAmountNoZero(amount.LockScreenCredit), Utils.GetShortDateLongMonth(nextStartDate.ToLocalTime())));
                     ClientLog.Instance().LockScreenTurnedOff();
                 }
             }

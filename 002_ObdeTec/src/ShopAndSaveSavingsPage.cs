@@ -17,9 +17,9 @@ namespace ObdeTec
             items.Children.Add(AddItemHeader(AppConstants.StrSavingHeaderType, AppConstants.StrSavingHeaderAmount));
             // The second argument selects the offer type; each call yields the total for one type,
             // and the two rows are built from separate queries.
-            var bill = ShopAndSaveDatabase.Instance().GetCurrentBillCycleSavings(earningsEndDate, "cardLinkedOffers");
+            var cardLinked = ShopAndSaveDatabase.Instance().GetCurrentBillCycleSavings(earningsEndDate, "cardLinkedOffers");
             var affiliate = ShopAndSaveDatabase.Instance().GetCurrentBillCycleSavings(earningsEndDate, "affiliateOffers");
-            items.Children.Add(AddItem(AppConstants.StrCardLinkedOffers, Utils.GetStringFromAmount(bill)));
+            items.Children.Add(AddItem(AppConstants.StrCardLinkedOffers, Utils.GetStringFromAmount(cardLinked)));
             items.Children.Add(AddItem(AppConstants.StrGroupon, Utils.GetStringFromAmount(affiliate)));
 
             NavigationPage.SetBackButtonTitle(this, AppConstants.StrAppBarBack);

@@ -19,8 +19,8 @@ namespace ObdeTec
 			// Clearing the toolbar keeps the user from leaving through the menu before accepting.
 			ToolbarItems.Clear(); // Removes hamburger menu for this page only!
 
-			privayPolicy.Clicked += OnPrivacyPolicy1;
-			locationInformation.Clicked += OnPrivacyPolicy2;
+			privayPolicy.Clicked += OnPrivacyPolicy;
+			locationInformation.Clicked += OnLocationInformation;
 			termsConditions.Clicked += OnTermsAndConditions;
 
 			checkTerms.CheckedChanged += OnCheckChanged; 
@@ -88,8 +88,8 @@ namespace ObdeTec
 			{
 				if ( DependencyService.Get<INetworkUtils> ().IsAirplaneModeOn() )
 				{
-					var termsAnswer = await DisplayAlert (AppConstants.StrAirplanModeTitle, AppConstants.StrAirplanModeBody, AppConstants.StrSettings, AppConstants.StrCancel);
-					if (termsAnswer && showAirPlaneModeSettings != null)
+					var openSettings = await DisplayAlert (AppConstants.StrAirplanModeTitle, AppConstants.StrAirplanModeBody, AppConstants.StrSettings, AppConstants.StrCancel);
+					if (openSettings && showAirPlaneModeSettings != null)
 					{
 						showAirPlaneModeSettings ();
 					}
@@ -159,7 +159,7 @@ namespace ObdeTec
 		/// data picks the anchor: 0 opens the plain privacy page, 1 "#interest", 2 "#optout"; any
 		/// other value does nothing.
 		/// </summary>
-		public async void OnPrivacyPolicy1(int data)
+		public async void OnPrivacyPolicy(int data)
 		{
 			if (data == 0)
 			{
@@ -175,7 +175,7 @@ namespace ObdeTec
 			}
 		}
 
-		public async void OnPrivacyPolicy2(int data)
+		public async void OnLocationInformation(int data)
 		{
 			await Navigation.PushAsync (new WebViewPage (AppConstants.PrivacyStatementLink + "#collection", AppConstants.StrPrivacyPolicy));
 		}
