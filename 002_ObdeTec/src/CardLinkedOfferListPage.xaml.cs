@@ -31,12 +31,12 @@ namespace ObdeTec
             list.SetBinding(BindableListView.ItemClickedCommandProperty, new Binding("ItemSelectedCommand"));
             list.SeparatorColor = Color.Silver;
 
-            TapGestureRecognizer cardFilterTapRight = new TapGestureRecognizer();
-            cardFilterTapRight.Tapped += OnCardFilterTapped;
-            cardFilterTap.GestureRecognizers.Add(cardFilterTapRight);
-            TapGestureRecognizer myOffersTapRight = new TapGestureRecognizer();
-            myOffersTapRight.Tapped += OnMyOffersTapped;
-            myOffersTap.GestureRecognizers.Add(myOffersTapRight);
+            TapGestureRecognizer cardFilterGesture = new TapGestureRecognizer();
+            cardFilterGesture.Tapped += OnCardFilterTapped;
+            cardFilterTap.GestureRecognizers.Add(cardFilterGesture);
+            TapGestureRecognizer myOffersGesture = new TapGestureRecognizer();
+            myOffersGesture.Tapped += OnMyOffersTapped;
+            myOffersTap.GestureRecognizers.Add(myOffersGesture);
 
             NavigationPage.SetBackButtonTitle(this, AppConstants.StrAppBarBack);
         }

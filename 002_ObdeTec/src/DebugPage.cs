@@ -15,7 +15,7 @@ namespace ObdeTec
         {
             Amount model = ObdeTecDatabase.Instance().GetAmount();
 
-            Button button1 = new Button()
+            Button addSwipesButton = new Button()
             {
                 Text = "Add 10 swipes",
                 Font = Font.SystemFontOfSize (NamedSize.Large),
@@ -24,7 +24,7 @@ namespace ObdeTec
                 VerticalOptions = LayoutOptions.CenterAndExpand
             };
 
-            button1.Clicked += OnButtonClicked;
+            addSwipesButton.Clicked += OnButtonClicked;
 
             label = new Label()
             {
@@ -38,7 +38,7 @@ namespace ObdeTec
             Padding = new Thickness (10, Device.OnPlatform (20, 0, 0), 10, 5);
 
             StackLayout stackLayout = new StackLayout();
-            stackLayout.Children.Add(button1);
+            stackLayout.Children.Add(addSwipesButton);
             stackLayout.Children.Add(label);
 
             // Build the page.

@@ -60,18 +60,18 @@ namespace ObdeTec
                 }
             }
 
-            public string _selectedIcon { get; set; }
-            public string _unselectedIcon { get; set; }
+            public string SelectedIcon { get; set; }
+            public string UnSelectedIcon { get; set; }
             public bool IconVisible
             {
                 get
                 {
                     // A row shows an icon only when the name for its current state is non-null, so
                     // an option may have an icon in one state and none in the other.
-                    if (_selected && _selectedIcon != null)
+                    if (_selected && SelectedIcon != null)
                         return true;
                     
-                    if (!_selected && _unselectedIcon != null)
+                    if (!_selected && UnSelectedIcon != null)
                         return true;
 
                     return false;
@@ -82,9 +82,9 @@ namespace ObdeTec
                 get
                 {
                     if (_selected)
-                        return _selectedIcon;
+                        return SelectedIcon;
                     
-                    return _unselectedIcon;
+                    return UnSelectedIcon;
                 }
             }
             public Color TextColor
@@ -115,7 +115,7 @@ namespace ObdeTec
                 // Only the entry whose position equals selectedIndex starts as selected; an
                 // out-of-range or negative index leaves every entry unselected and selectedItem
                 // null.
-                var item = new Item() { Id = items[i].Id, _selectedIcon = items[i].SelectedIcon, _unselectedIcon = items[i].UnSelectedIcon, Title = items[i].Title, Selected = i == selectedIndex };
+                var item = new Item() { Id = items[i].Id, SelectedIcon = items[i].SelectedIcon, UnSelectedIcon = items[i].UnSelectedIcon, Title = items[i].Title, Selected = i == selectedIndex };
                 listItems.Add(item);
 
                 if (item.Selected)

@@ -83,11 +83,11 @@ namespace ObdeTec
                         //Remove the card
                         viewModel.IsDeleteingCard = true;
 
-                        bool OK = false;
+                        bool deleted = false;
                         try
                         {
-                            OK = await MessageController.Instance().DeleteCard(card.Token);     //Issue the actual command
-                            if(OK)
+                            deleted = await MessageController.Instance().DeleteCard(card.Token);     //Issue the actual command
+                            if(deleted)
                             {
                                 // The tracker is decremented only when the delete reports success.
                                 ShopAndSaveDatabase.Instance().DecrementCardTracker();
@@ -100,7 +100,7 @@ namespace ObdeTec
 
                         // The error alert is skipped if the user has left the page while the
                         // request was running.
-                        if (!OK && screenOnShow)
+                        if (!deleted && screenOnShow)
                         {
                             //Error
                             await DisplayAlert(string.Empty, AppConstants.StrErrorDeletingCard, AppConstants.StrOK);

@@ -45,14 +45,14 @@ namespace ObdeTec
 
 				// Trimming first means surrounding spaces neither pass nor fail the ten-character
 				// minimum.
-				String phoneN = phoneNumber.Text.Trim();
-				if (phoneN.Length >= 10)
+				String number = phoneNumber.Text.Trim();
+				if (number.Length >= 10)
 				{
 					IsGettingPin = true;
 
 					// Convert.ToInt64 throws on non-digit input; the catch below turns that into
 					// the same invalid-number alert and clears IsGettingPin.
-					App.PhoneNumber = Convert.ToInt64(phoneN);
+					App.PhoneNumber = Convert.ToInt64(number);
 					AzureHelper.Setup("iOS", true);
 
 					string pin = await BririNix.RandomPin.GetPin();
@@ -62,7 +62,7 @@ namespace ObdeTec
 
 					if (pin != null)
 					{
-						await Navigation.PushAsync(new CodeValidationPage(phoneN, pin));
+						await Navigation.PushAsync(new CodeValidationPage(number, pin));
 					}
 				}
 				else

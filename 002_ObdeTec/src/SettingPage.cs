@@ -15,7 +15,7 @@ namespace ObdeTec
         /// <summary>
         /// When true, the next lock-screen change event is skipped once; see OnLockScreenChanged.
         /// </summary>
-        bool ignore = false;
+        bool ignoreLockScreenChange = false;
         bool contentSettingsEnabled = true;
         public System.Action<string> showPopupCallback;
         public System.Func<string, Task<bool>> keepSavingPrompt;
@@ -105,10 +105,10 @@ namespace ObdeTec
         /// </summary>
         async void OnLockScreenChanged(object sender, bool e)
         {
-            // While ignore is true, exactly one change event is dropped and the flag is cleared.
-            if (ignore)
+            // While ignoreLockScreenChange is true, exactly one change event is dropped and the flag is cleared.
+            if (ignoreLockScreenChange)
             {
-                ignore = false;
+                ignoreLockScreenChange = false;
                 return;
             }
             bool checkboxStatus = true;

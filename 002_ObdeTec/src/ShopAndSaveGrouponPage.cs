@@ -22,9 +22,9 @@ namespace ObdeTec
             Settings settings = ShopAndSaveDatabase.Instance().GetSettings();
             affliateTip.Text = String.Format(AppConstants.StrAffliateTip, settings.AffiliateOffersPercentage);
 
-            var groupon_gesture = new TapGestureRecognizer();
-            groupon_gesture.Tapped += OnGrouponHelp;
-            Groupon.GestureRecognizers.Add(groupon_gesture);
+            var grouponTap = new TapGestureRecognizer();
+            grouponTap.Tapped += OnGrouponHelp;
+            Groupon.GestureRecognizers.Add(grouponTap);
             
             // set the back button title
             NavigationPage.SetBackButtonTitle(this, AppConstants.StrAppBarBack);

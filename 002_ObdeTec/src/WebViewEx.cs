@@ -58,10 +58,10 @@ namespace ObdeTec
 			{
 				// The handler is copied first so that Cleanup nulling the field cannot race the
 				// null check.
-				var handle = JavaScriptLoadRequested;
-				if (handle != null) 
+				var handler = JavaScriptLoadRequested;
+				if (handler != null) 
 				{
-					handle ( this, script );
+					handler ( this, script );
 				}
 			}
 		}
@@ -88,10 +88,10 @@ namespace ObdeTec
 			// Messages that fail to parse to an object, or carry no action name, are dropped.
 			if (parsedMessage == null || parsedMessage.Action == null) return;
 
-			Action<string> a;
-			if (TryGetAction( parsedMessage.Action, out a )) 
+			Action<string> action;
+			if (TryGetAction( parsedMessage.Action, out action )) 
 			{
-				a (parsedMessage.Data?.ToString() );
+				action (parsedMessage.Data?.ToString() );
 				return;
 			}
 		}
