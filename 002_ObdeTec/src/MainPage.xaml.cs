@@ -295,8 +295,8 @@ namespace ObdeTec
                 Int32 totalEarnings = amount.GetEarnings();
 
                 // Earnings are in cents. Shop savings for the cycle that ends at EarningsEndDate
-                // are truncated to Int32 and added to them.
-                totalEarnings += (Int32)ShopAndSaveDatabase.Instance().GetCurrentBillCycleSavings(amount.EarningsEndDate);
+                // are added to them.
+                totalEarnings += ShopAndSaveDatabase.Instance().GetCurrentBillCycleSavings(amount.EarningsEndDate);
 
                 // The promo replaces the amount only when nothing has been earned and the lock
                 // screen is off.
