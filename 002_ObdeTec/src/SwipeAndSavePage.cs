@@ -9,7 +9,7 @@ namespace ObdeTec
 {
 	public partial class SwipeAndSavePage : ContentPage
 	{				
-		public Action showFakeLockScreen; // this is set in App.xaml.cs 
+		public Action showFakeLockScreen; // this is set by the Android SwipeAndSavePageRenderer
 
 		public SwipeAndSavePage ()
 		{
