@@ -172,14 +172,14 @@ namespace ObdeTec
 				if (PollfishHelper.Instance().IsSurveyAvailable())
 				{
 					EnableTakeSurveyButton(true);
-					BlurbLabel2.TextColor = AppConstants.LightGrayColor;
-					BlurbLabel2.Text = string.Format(AppConstants.StrSurveyAndSaveBlurbWithValue, Utils.GetStringFromAmount(PollfishHelper.Instance().GetSurveyAvailableAmount()));
+					valueBlurbLabel.TextColor = AppConstants.LightGrayColor;
+					valueBlurbLabel.Text = string.Format(AppConstants.StrSurveyAndSaveBlurbWithValue, Utils.GetStringFromAmount(PollfishHelper.Instance().GetSurveyAvailableAmount()));
 					takeSurveyButton.Text = AppConstants.StrTakeSurvey;
 				}
 				else
 				{
 					EnableTakeSurveyButton(false);
-					BlurbLabel2.TextColor = Color.White;
+					valueBlurbLabel.TextColor = Color.White;
 				}
 			});
 		}
