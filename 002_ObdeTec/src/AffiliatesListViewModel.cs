@@ -152,15 +152,15 @@ namespace ObdeTec
         /// Merges one page into List. Offers with Id "-1" are skipped, and Ids already present are
         /// not added again, so repeated pages don't double up.
         /// </summary>
-        public void OffersReceived(List<AffiliateOffer> list)
+        public void OffersReceived(List<AffiliateOffer> offers)
         {
             try
             {
-                foreach (var o in list)
+                foreach (var offer in offers)
                 {
-                    if (o.Id != "-1" && List.FirstOrDefault(x => x.Id == o.Id) == null)
+                    if (offer.Id != "-1" && List.FirstOrDefault(x => x.Id == offer.Id) == null)
                     {
-                        List.Add(o);
+                        List.Add(offer);
                     }
                         
                 }
@@ -179,7 +179,7 @@ namespace ObdeTec
 
                     // Compares the incoming page, not the total. A full page means more may
                     // follow.
-                    if (list.Count >= TAKE)
+                    if (offers.Count >= TAKE)
                     {
                         page.ShowFooter();
                     }
