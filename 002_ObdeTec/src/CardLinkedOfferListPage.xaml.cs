@@ -78,7 +78,7 @@ namespace ObdeTec
             else
             {
                 // Create list of card types
-                List<string> cardNames = new List<string>(); ;
+                List<string> cardNames = new List<string>();
                 // Index 0 is always the "all cards" entry; choosing it clears the filter further
                 // down.
                 cardNames.Add(AppConstants.StrAllCards);  // This will always be first

@@ -77,7 +77,6 @@ namespace ObdeTec
 				// Throws if finish was never assigned.
 				finish();
 			}
-			return;
 		}
 
 		public async void OnSwitchClicked(int data)
