@@ -184,10 +184,10 @@ namespace ObdeTec
             {
                 if (Device.OS == TargetPlatform.Android)
                 {
-                    // On Android the check is asynchronous. CheckLimitAdTrackingEnabled receives
+                    // On Android the check is asynchronous. OnLimitAdTrackingChecked receives
                     // the result and either navigates or resets ignoreTaps.
                     // checkLimitAdTrackingEnabled must be set by the host first.
-                    checkLimitAdTrackingEnabled(CheckLimitAdTrackingEnabled);
+                    checkLimitAdTrackingEnabled(OnLimitAdTrackingChecked);
                 }
                 else
                 {
@@ -247,11 +247,11 @@ namespace ObdeTec
         {
             var profile = ObdeTecDatabase.Instance().GetProfile();
 
-            var sd = Utils.GetStartEarningDate(profile.GetSignUpStartDate(), profile.GetEarningsEndDate());
+            var startDate = Utils.GetStartEarningDate(profile.GetSignUpStartDate(), profile.GetEarningsEndDate());
 
             var message = String.Format(
                     AppConstants.StrSavingsEarnedFrom,
-                    Utils.GetShortDate(sd.ToLocalTime()),
+                    Utils.GetShortDate(startDate.ToLocalTime()),
                     Utils.GetShortDate(profile.GetEarningsEndDate().ToLocalTime()));
 
             await DisplayAlert(AppConstants.StrPayoutDate, message, AppConstants.StrOK);
@@ -627,7 +627,7 @@ namespace ObdeTec
         /// navigation is marshalled to the main thread. Surveys open only when ad tracking is not
         /// limited (false). Otherwise taps are re-enabled.
         /// </summary>
-        void CheckLimitAdTrackingEnabled(bool result)
+        void OnLimitAdTrackingChecked(bool result)
         {
             if (result == false)
             {
