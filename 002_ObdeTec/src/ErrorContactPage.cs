@@ -23,7 +23,7 @@ namespace ObdeTec
 			InitializeComponent ();
 			
             this.reason = reason;
-			if (reason == 1) {
+			if (reason == BririNix.UserContactRequest.REASON_NON_JALVARIA) {
 				Title = AppConstants.StrJoinJALVARIA;
 				line1.Text = AppConstants.StrSubscriberNonJalvariaTitle;
 				line2.Text = AppConstants.StrSubscriberNonJalvariaBody1;
@@ -62,7 +62,7 @@ namespace ObdeTec
 
 		public void OnFinish(object sender, EventArgs args)
 		{
-			if (reason == 1) {
+			if (reason == BririNix.UserContactRequest.REASON_NON_JALVARIA) {
 				ObdeTec.Data.AppData appData = ObdeTecDatabase.Instance().GetAppData ();
 				// Onboarding is cleared and saved before the intro is shown, so it appears only
 				// once.
