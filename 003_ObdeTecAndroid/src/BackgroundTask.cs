@@ -340,7 +340,7 @@ namespace ObdeTec.Android
                 }
 
                 var prefs = PreferenceManager.GetDefaultSharedPreferences(global::Android.App.Application.Context);
-                var migrate = prefs.GetBoolean("migrationCheck", false);
+                var migrate = prefs.GetBoolean(ObdeTecApplication.PrefsMigrationCheck, false);
 
                 if (migrate)
                 {
@@ -540,7 +540,7 @@ namespace ObdeTec.Android
 
                         // The check preference is cleared only after the server data has been
                         // restored.
-                        editor.PutBoolean("migrationCheck", false).Commit();
+                        editor.PutBoolean(ObdeTecApplication.PrefsMigrationCheck, false).Commit();
                     }
 
                     return true;

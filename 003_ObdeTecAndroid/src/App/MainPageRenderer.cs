@@ -112,14 +112,14 @@ namespace ObdeTec.Android.App
 
 			var prefs = PreferenceManager.GetDefaultSharedPreferences(global::Android.App.Application.Context);
 			var editor = prefs.Edit();
-			bool allowPrompt = prefs.GetBoolean("isAllowedToShowLockNonePrompt", true);
+			bool allowPrompt = prefs.GetBoolean(ObdeTecApplication.PrefsIsAllowedToShowLockNonePrompt, true);
 
 			if (allowPrompt && ObdeTecDatabase.Instance().GetAppData().LockScreenOn)
 			{
-				showLockScreenNonePrompt = prefs.GetBoolean("showlockprompt", false);
+				showLockScreenNonePrompt = prefs.GetBoolean(ObdeTecApplication.PrefsShowLockPrompt, false);
 				// The flag is cleared as soon as it is read, so each time it is set the dialog
 				// shows at most once.
-				editor.PutBoolean("showlockprompt", false).Commit();
+				editor.PutBoolean(ObdeTecApplication.PrefsShowLockPrompt, false).Commit();
 			}
 
 			if (showLockScreenNonePrompt)
@@ -139,7 +139,7 @@ namespace ObdeTec.Android.App
 					// PromptUser2 have their own switches.
 					if (r.Checked)
 					{
-						editor.PutBoolean("isAllowedToShowLockNonePrompt", false).Commit();
+						editor.PutBoolean(ObdeTecApplication.PrefsIsAllowedToShowLockNonePrompt, false).Commit();
 					}
 				}), AppConstants.StrAppNoneLockScreenHeader, string.Format(AppConstants.StrAppNoneLockScreenBody, Utils.GetStringFromAmountNoZero(amount.LockScreenCredit)), AppConstants.StrSettings, AppConstants.StrCancel, true);
 			}
@@ -158,13 +158,13 @@ namespace ObdeTec.Android.App
 		{
 			var appData = ObdeTecDatabase.Instance().GetAppData();
 			var prefs = PreferenceManager.GetDefaultSharedPreferences(global::Android.App.Application.Context);
-			long promptCount = prefs.GetLong("promptCount", 0);
-			bool firstAdTrackingPrompt = prefs.GetBoolean("firstAdTrackingPrompt", true);
+			long promptCount = prefs.GetLong(ObdeTecApplication.PrefsPromptCount, 0);
+			bool firstAdTrackingPrompt = prefs.GetBoolean(ObdeTecApplication.PrefsFirstAdTrackingPrompt, true);
 
 			if (promptCount > 0)
 			{
 				var editor = prefs.Edit();
-				editor.PutLong("promptCount", promptCount - 1).Commit();
+				editor.PutLong(ObdeTecApplication.PrefsPromptCount, promptCount - 1).Commit();
 			}
 
 			bool askedAdTracking = false;
@@ -176,10 +176,10 @@ namespace ObdeTec.Android.App
 				{
 					var editor = prefs.Edit();
 
-					editor.PutLong("promptCount", 5).Commit();
+					editor.PutLong(ObdeTecApplication.PrefsPromptCount, 5).Commit();
 					// firstAdTrackingPrompt was read before this write. So the first ad-tracking
 					// dialog hides the "don't show again" check box, and later ones show it.
-					editor.PutBoolean("firstAdTrackingPrompt", false).Commit();
+					editor.PutBoolean(ObdeTecApplication.PrefsFirstAdTrackingPrompt, false).Commit();
 
 					var prompt = AppConstants.StrInterestBasedAdsBody;
 					AlertWithCheckBoxAsync((r) =>

@@ -162,7 +162,7 @@ namespace ObdeTec.Android.App
             View onView = layoutInflater.Inflate(Resource.Layout.PromptPhoneNumberDialog, null);
             var edit = onView.FindViewById<EditText>(Resource.Id.editTextPhoneNumber);
             var p = global::Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(global::Android.App.Application.Context);
-            long phoneNumber = p.GetLong("number", 0);
+            long phoneNumber = p.GetLong(ObdeTecApplication.PrefsNumber, 0);
             if (phoneNumber != 0)
             {
                 edit.Text = phoneNumber.ToString();
