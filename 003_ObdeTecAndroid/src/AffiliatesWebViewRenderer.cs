@@ -18,7 +18,7 @@ namespace ObdeTec.Android
                 {
                     // Third-party cookies can be enabled per WebView only from API 21. A failure
                     // is logged instead of stopping the rest of the setup.
-                    if ((int)global::Android.OS.Build.VERSION.SdkInt >= 21)
+                    if (global::Android.OS.Build.VERSION.SdkInt >= global::Android.OS.BuildVersionCodes.Lollipop)
                     {
                         CookieManager.Instance.SetAcceptThirdPartyCookies(Control, true);
                     }

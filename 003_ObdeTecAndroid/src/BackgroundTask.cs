@@ -38,11 +38,11 @@ namespace ObdeTec.Android
         }
 
         const int BACKGROUNDTASK_SCHEDULE_REQUEST_CODE = 62525;
-		public static string ActionCheckEarningEnd = "CheckEarningEnd";
-		public static string ActionDataChanged = "DataChanged";
-        public static string ActionGetMessages = "GetMessages";
-        public static string ActionAll = "ActionAll";
-        public static string ActionPackageUpdated = "ActionPackageUpdated";
+		public const string ActionCheckEarningEnd = "CheckEarningEnd";
+		public const string ActionDataChanged = "DataChanged";
+        public const string ActionGetMessages = "GetMessages";
+        public const string ActionAll = "ActionAll";
+        public const string ActionPackageUpdated = "ActionPackageUpdated";
 
 		public static object flagsLocker = new object();
 		public static bool isRunning = false;
@@ -106,23 +106,23 @@ namespace ObdeTec.Android
             {
                 switch (intent.Action)
                 {
-                    case "DataChanged":
+                    case ActionDataChanged:
                         DataChanged();
                         break;
-                    case "CheckEarningEnd":
+                    case ActionCheckEarningEnd:
                         AddFlag(BackgroundTask.ActionFlags.CheckEarnsEnd);
                         break;
-                    case "GetMessages":
+                    case ActionGetMessages:
                         // Requested categories are OR-ed together until a fetch succeeds. This
                         // lets several GetMessages intents that arrive before a run all be served
                         // in one fetch.
                         messageCategories |= (uint)intent.GetLongExtra("categories", pelsarel.Messages.CategoryAllNoAffiliateOffers);
                         AddFlag(BackgroundTask.ActionFlags.FetchMessages);
                         break;
-                    case "ActionAll":
+                    case ActionAll:
                         AddFlag(BackgroundTask.ActionFlags.CheckEarnsEnd | BackgroundTask.ActionFlags.UploadData | BackgroundTask.ActionFlags.DownloadData | BackgroundTask.ActionFlags.FetchMessages);
                         break;
-                    case "ActionPackageUpdated":
+                    case ActionPackageUpdated:
                         ObdeTecApplication.Instance().LockScreenOn(global::Android.App.Application.Context);
                         break;
                 }
@@ -153,15 +153,15 @@ namespace ObdeTec.Android
                 var filter = new IntentFilter();
                 filter.AddAction("android.intent.action.TIME_TICK");
                 filter.AddAction("android.intent.action.DATE_CHANGED");
-                filter.AddAction("android.intent.action.TIME_SET");
+                filter.AddAction(Intent.ActionTimeChanged);
 				RegisterReceiver(timeChangeReceiver, filter);
 			}
 
             if (screenOnOffReceiver == null)
             {
                 var screenOnOffFilter = new IntentFilter();
-                screenOnOffFilter.AddAction("android.intent.action.SCREEN_OFF");
-                screenOnOffFilter.AddAction("android.intent.action.SCREEN_ON");
+                screenOnOffFilter.AddAction(Intent.ActionScreenOff);
+                screenOnOffFilter.AddAction(Intent.ActionScreenOn);
                 screenOnOffReceiver = new ScreenOffReceiver();
                 RegisterReceiver(screenOnOffReceiver, screenOnOffFilter);
             }

@@ -27,7 +27,7 @@ namespace ObdeTec.Android
         /// </summary>
         public static bool IsConnected()
         {
-            var connectivityManager = (global::Android.Net.ConnectivityManager)global::Android.App.Application.Context.GetSystemService("connectivity");
+            var connectivityManager = (global::Android.Net.ConnectivityManager)global::Android.App.Application.Context.GetSystemService(global::Android.Content.Context.ConnectivityService);
             // ActiveNetworkInfo is null when no network is active, so it must be checked before
             // IsConnected.
             var activeConnection = connectivityManager.ActiveNetworkInfo;
@@ -46,7 +46,7 @@ namespace ObdeTec.Android
 
         public bool IsConnectedToWifi()
         {
-            var connectivityManager = (global::Android.Net.ConnectivityManager)global::Android.App.Application.Context.GetSystemService("connectivity");
+            var connectivityManager = (global::Android.Net.ConnectivityManager)global::Android.App.Application.Context.GetSystemService(global::Android.Content.Context.ConnectivityService);
 
             // Each condition re-reads ActiveNetworkInfo, and the null check must come first
             // because the && short-circuits.

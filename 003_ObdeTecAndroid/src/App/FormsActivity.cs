@@ -91,7 +91,7 @@ namespace ObdeTec.Android.App
 
             // The receiver listens on the local broadcast bus only and finishes this activity when
             // a broadcast carries Finish=true.
-            var intentFilter = new IntentFilter("android.intent.action.SEND");
+            var intentFilter = new IntentFilter(Intent.ActionSend);
             filter = new MessageReciever(this);
             LocalBroadcastManager.GetInstance(this).RegisterReceiver(filter, intentFilter);
             

@@ -39,7 +39,7 @@ namespace ObdeTec.Android.App
 		void HandleShowAirPlaneModeSettings()
 		{
 			var activity = Context as Activity;
-			activity.StartActivity(new Intent("android.settings.AIRPLANE_MODE_SETTINGS"));
+			activity.StartActivity(new Intent(global::Android.Provider.Settings.ActionAirplaneModeSettings));
 		}
 
 		/// <summary>
