@@ -62,7 +62,7 @@ namespace ObdeTec.Android
 
         public BackgroundTask()
         {
-            var qualifier = ObdeTecApplication.Instance();
+            ObdeTecApplication.Instance();
 
             // Both times start at now, so the first run fetches messages and downloads rules at
             // once.

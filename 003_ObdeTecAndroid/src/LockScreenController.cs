@@ -279,7 +279,7 @@ namespace ObdeTec.Android
                     }
                     Sdk.Adenda.Lockscreen.AdendaAgent.SetUnlockType(context, -1); 
                     Sdk.Adenda.Lockscreen.AdendaAgent.SetAdendaRatio(context, 100);
-                    Sdk.Adenda.Lockscreen.AdendaAgent.SetEnableAds(context, uuid == null ? false : true);
+                    Sdk.Adenda.Lockscreen.AdendaAgent.SetEnableAds(context, uuid != null);
                     Sdk.Adenda.Lockscreen.AdendaAgent.SetEnableRotatingContent(context, true);
                     Sdk.Adenda.Lockscreen.AdendaAgent.SetEnableForegroundService(context, false);
                     Sdk.Adenda.Lockscreen.AdendaAgent.SetDefaultUnlockLayout(context, Resource.Layout.LockScreenWindow);

@@ -91,7 +91,7 @@ namespace ObdeTec.Android
 			font = FontManager.Instance().GetTypeFace(AppConstants.FontStagWebMedium);
 
 			LayoutInflater inflater = LayoutInflater.FromContext(Context);
-			inflater.Inflate(Resource.Layout.panel, (ViewGroup) this, true);
+			inflater.Inflate(Resource.Layout.panel, this, true);
 			Visibility = ViewStates.Gone;
 
 			this.SetOnTouchListener(this);

@@ -30,9 +30,8 @@ namespace ObdeTec.Android
         {
             existing = false;
 
-            var sqliteFilename = DBName;
             string documentsPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments); // Documents folder
-            string path = Path.Combine(documentsPath, sqliteFilename);
+            string path = Path.Combine(documentsPath, DBName);
 
             Console.WriteLine(path);
 
@@ -44,10 +43,8 @@ namespace ObdeTec.Android
                 Console.WriteLine("Found Existing DB");
             }
 
-            var conn = new SQLiteConnection(path);
             // Return the database connection
-
-            return conn;
+            return new SQLiteConnection(path);
         }
 
         /// <summary>

@@ -65,7 +65,6 @@ namespace ObdeTec.Android
 			view.Savings = Element.Savings;
 			view.Text = Element.Text;
 
-			float pixels = Resources.DisplayMetrics.ScaledDensity;
 			view.FillWidth = (int)global::Android.Util.TypedValue.ApplyDimension (global::Android.Util.ComplexUnitType.Dip, (float)Element.WidthRequest, this.Resources.DisplayMetrics);
 			view.FillHeight = (int)global::Android.Util.TypedValue.ApplyDimension (global::Android.Util.ComplexUnitType.Dip, (float)Element.HeightRequest, this.Resources.DisplayMetrics);
 

@@ -39,13 +39,13 @@ namespace ObdeTec.Android.App
 
 			for (int i = 0; i < message.Length; i++)
 			{
-				char c = message.ToCharArray()[i];
+				char c = message[i];
 				if (c == '[' || c == ']')
 				{
 					spans.Add(strippedMessage.Length);
 				}
 				else
-					strippedMessage += message.ToCharArray()[i];
+					strippedMessage += c;
 			}
 			ShowNotifcationPanel(strippedMessage, spans[0], spans[1]);
 

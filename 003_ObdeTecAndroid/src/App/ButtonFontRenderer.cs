@@ -15,8 +15,7 @@ namespace ObdeTec.Android.App
             base.OnElementChanged(e);
             // When the control is created, every button gets the medium font, replacing any
             // FontFamily set on the Forms element.
-            var label = (global::Android.Widget.Button)Control;
-            label.Typeface = FontManager.Instance().GetTypeFace(AppConstants.FontStagWebMedium);
+            Control.Typeface = FontManager.Instance().GetTypeFace(AppConstants.FontStagWebMedium);
         }
     }
 }

@@ -23,20 +23,19 @@ namespace ObdeTec.Android.App
             if (e.NewElement == null)
                 return;
             label = e.NewElement as LabelFont;
-            var control = (global::Android.Widget.TextView)Control;
 
             // A null or empty FontFamily keeps the default typeface. Size is always in sp.
             // Underline is only ever added, never cleared.
             if (label.FontFamily != null && label.FontFamily.Length > 0)
             {
-                control.Typeface = FontManager.Instance().GetTypeFace(label.FontFamily);
+                Control.Typeface = FontManager.Instance().GetTypeFace(label.FontFamily);
             }
 
-            control.SetTextSize(ComplexUnitType.Sp, (float)label.FontSize);
+            Control.SetTextSize(ComplexUnitType.Sp, (float)label.FontSize);
 
             if (label.IsUnderline)
             {
-                control.PaintFlags |= PaintFlags.UnderlineText;
+                Control.PaintFlags |= PaintFlags.UnderlineText;
             }
         }
 
@@ -44,11 +43,10 @@ namespace ObdeTec.Android.App
         {
             base.OnElementPropertyChanged(sender, e);
 
-            var control = (global::Android.Widget.TextView)Control;
             // Only the typeface is reapplied on each property change; size and underline are not.
             if (label.FontFamily != null && label.FontFamily.Length > 0)
             {
-                control.Typeface = FontManager.Instance().GetTypeFace(label.FontFamily);
+                Control.Typeface = FontManager.Instance().GetTypeFace(label.FontFamily);
             }
         }
     }

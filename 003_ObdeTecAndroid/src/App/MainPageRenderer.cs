@@ -181,7 +181,6 @@ namespace ObdeTec.Android.App
 					// dialog hides the "don't show again" check box, and later ones show it.
 					editor.PutBoolean(ObdeTecApplication.PrefsFirstAdTrackingPrompt, false).Commit();
 
-					var prompt = AppConstants.StrInterestBasedAdsBody;
 					AlertWithCheckBoxAsync((r) =>
 					{
 						if (r.Result)
@@ -194,7 +193,7 @@ namespace ObdeTec.Android.App
 							appData.AllowAdTrackingPrompt = false;
 							ObdeTecDatabase.Instance().SaveAppData(appData);
 						}
-					}, AppConstants.StrInterestBasedAds, prompt, AppConstants.StrGoogleSettings, AppConstants.StrCancel, !firstAdTrackingPrompt);
+					}, AppConstants.StrInterestBasedAds, AppConstants.StrInterestBasedAdsBody, AppConstants.StrGoogleSettings, AppConstants.StrCancel, !firstAdTrackingPrompt);
 				}
 				else
 				{

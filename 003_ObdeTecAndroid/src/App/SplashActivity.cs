@@ -335,7 +335,7 @@ namespace ObdeTec.Android.App
 
             for (int i = 0; i < permissions.Length; i++)
             {
-                if ((int)grantResults[i] == (int)global::Android.Content.PM.Permission.Granted)
+                if (grantResults[i] == global::Android.Content.PM.Permission.Granted)
                 {
                     noPermissions++;
                 }

@@ -38,8 +38,7 @@ namespace ObdeTec.Android.App
             activity.ActionBar.SetIcon (Resource.Drawable.ic_launcher);
             actionBarIconResId = Resource.Drawable.ic_launcher;
 
-            Page page = e.NewElement;
-            WatchAndSavePage watch = page as WatchAndSavePage;
+            WatchAndSavePage watch = e.NewElement as WatchAndSavePage;
             // These handlers let the shared page call into Android-only dialogs, settings screens
             // and fonts.
             watch.showAdvertCallback = this.HandleShowAd;
