@@ -408,21 +408,21 @@ namespace ObdeTec.Android
             {
                 DateTime? serverDateTime = await ClientLog.Instance().GetDateTime();
 
-                DateTime earningsEndDateServer;
+                DateTime serverNow;
 
                 if (!serverDateTime.HasValue)
                 {
-                    earningsEndDateServer = now;
+                    serverNow = now;
                 }
                 else
                 {
-                    earningsEndDateServer = serverDateTime.Value;
+                    serverNow = serverDateTime.Value;
                 }
 
                 // The remaining time is measured against server time when it is available. For
                 // example, with 8 minutes left the next run is in 60 seconds; with 90 minutes left
                 // it is in 20 minutes.
-                ts = earningsEndDate - earningsEndDateServer;
+                ts = earningsEndDate - serverNow;
                 // A negative remaining time, meaning the end has already passed by server time,
                 // also falls into the 30 second tier.
                 if (ts.TotalMinutes <= 5)
@@ -494,9 +494,9 @@ namespace ObdeTec.Android
                     Version serverVersion = new Version(rules.AndroidClientVersion);
 
                     // get app version
-                    Version read = new Version(ObdeTec.App.AppVersion);
+                    Version installedVersion = new Version(ObdeTec.App.AppVersion);
 
-                    int compare = serverVersion.CompareTo(read);
+                    int compare = serverVersion.CompareTo(installedVersion);
 
                     // A positive result means the server lists a newer client than the installed
                     // one. A malformed version string throws, and the catch below swallows that.

@@ -145,14 +145,14 @@ namespace ObdeTec.Android
             if (UpdateUI != null)
             {
                 Rules rules = ObdeTecDatabase.Instance().GetRules();
-                string a = rules.MobileDataLimitKB.ToString() + "/" + rules.MobileDataLimitMinutes.ToString();
+                string limits = rules.MobileDataLimitKB.ToString() + "/" + rules.MobileDataLimitMinutes.ToString();
 
                 TimeSpan ts = dataLimitResetTime - DateTime.UtcNow;
-                double t = Math.Round(ts.TotalMinutes, 2);
+                double minutesToReset = Math.Round(ts.TotalMinutes, 2);
 
                 UpdateUI("Mobile : " + SizeSuffix(totalMobile), "Wifi : " + SizeSuffix(totalWifi),
-                         limited ? "Limit Applied " + a : "Unlimited " + a,
-                         limited ? "Reset in : " + t.ToString() + "min" : string.Empty);
+                         limited ? "Limit Applied " + limits : "Unlimited " + limits,
+                         limited ? "Reset in : " + minutesToReset.ToString() + "min" : string.Empty);
             }
         }
 
@@ -211,11 +211,11 @@ namespace ObdeTec.Android
                         // and set again only when the window resets.
                         if (newLimit)
                         {
-                            double mbKb = totalMobile / OneKb;
+                            double mobileKb = totalMobile / OneKb;
                             double wifiKb = totalWifi / OneKb;
 
                             ClientLog.Instance().RecordMetric(AppConstants.MetricDataCapReached,
-                                                                 "{\"mobileKB\":\"" + mbKb.ToString() + "\",\"capKB\":\"" + rules.MobileDataLimitKB.ToString() + "\"}",
+                                                                 "{\"mobileKB\":\"" + mobileKb.ToString() + "\",\"capKB\":\"" + rules.MobileDataLimitKB.ToString() + "\"}",
                                                                   ObdeTec.Data.Metric.eFlags.Buddy |
                                                                   ObdeTec.Data.Metric.eFlags.Console);
 
@@ -237,10 +237,10 @@ namespace ObdeTec.Android
                 {
                     if (rules.MobileDataLimitMinutes != 0)
                     {
-                        double mbKb = totalMobile / OneKb;
+                        double mobileKb = totalMobile / OneKb;
                         double wifiKb = totalWifi / OneKb;
                         ClientLog.Instance().RecordMetric(AppConstants.MetricDataUsage,
-                                                              "{\"mobileKB\":\"" + mbKb.ToString() + "\"" +
+                                                              "{\"mobileKB\":\"" + mobileKb.ToString() + "\"" +
                                                               ",\"wifiKB\":\"" + wifiKb.ToString() + "\"}",
                                                               ObdeTec.Data.Metric.eFlags.Buddy |
                                                               ObdeTec.Data.Metric.eFlags.Console);

@@ -130,11 +130,11 @@ namespace ObdeTec.Android
 
 					// Two-thirds of the goal, truncated. A goal of 30 gives 20 and a goal of 10
 					// gives 6. A goal already reached returned just above.
-					int nearBy = (int)(amount.SwipeGoal * (66.66666666666667f / 100f));
+					int nearEndCount = (int)(amount.SwipeGoal * (66.66666666666667f / 100f));
 
 					// Shown once only. A positive date arms the notice, it appears only after that
 					// date, and -1 disarms it.
-					if (amount.SwipeCount >= nearBy && amount.SwipeCount < amount.SwipeGoal && appData.LockScreenNearEndDate > 0)
+					if (amount.SwipeCount >= nearEndCount && amount.SwipeCount < amount.SwipeGoal && appData.LockScreenNearEndDate > 0)
 					{
 						DateTime d = DateTime.FromFileTimeUtc(appData.LockScreenNearEndDate);
 						if (now >= d)

@@ -18,16 +18,16 @@ namespace ObdeTec.Android
 	{
 		public class CustomTypefaceSpan : TypefaceSpan
 		{
-			private Typeface newtype;
+			private Typeface typeface;
 
 			public CustomTypefaceSpan(string family, Typeface type) : base(family)
 			{
-				newtype = type;
+				typeface = type;
 			}
 
 			public CustomTypefaceSpan(string family, Typeface type, int size, int color) : base(family)
 			{
-				newtype = type;
+				typeface = type;
 			}
 
 			/// <summary>
@@ -36,12 +36,12 @@ namespace ObdeTec.Android
 			/// </summary>
 			public override void UpdateDrawState(TextPaint ds)
 			{
-				applyCustomTypeFace(ds, newtype);
+				applyCustomTypeFace(ds, typeface);
 			}
 
 			public override void UpdateMeasureState(TextPaint paint)
 			{
-				applyCustomTypeFace(paint, newtype);
+				applyCustomTypeFace(paint, typeface);
 			}
 
 			private static void applyCustomTypeFace(Paint paint, Typeface tf)
@@ -148,13 +148,13 @@ namespace ObdeTec.Android
 				Hide();
 			};
 
-			GlobalLayoutListener gll = null;
-			gll = new GlobalLayoutListener(() =>
+			GlobalLayoutListener layoutListener = null;
+			layoutListener = new GlobalLayoutListener(() =>
 			{
 				var container = FindViewById<LinearLayout>(Resource.Id.container);
 				// Removes itself so it runs once. Height is read only after layout, because before
 				// the first pass it is zero.
-				container.ViewTreeObserver.RemoveOnGlobalLayoutListener(gll);
+				container.ViewTreeObserver.RemoveOnGlobalLayoutListener(layoutListener);
 				panelHeight = container.Height;
 				// With the view's top at 0, a parent of 1000 and a panel of 200 give 800, so the
 				// panel's bottom sits on the parent's bottom.
@@ -163,7 +163,7 @@ namespace ObdeTec.Android
 			});
 
 			var panelContainer = FindViewById<LinearLayout>(Resource.Id.container);
-			panelContainer.ViewTreeObserver.AddOnGlobalLayoutListener(gll);
+			panelContainer.ViewTreeObserver.AddOnGlobalLayoutListener(layoutListener);
 
 			Visibility = ViewStates.Visible;
 			// Starts just below the parent so the layout pass can slide it up.
@@ -202,11 +202,11 @@ namespace ObdeTec.Android
 
 			noButton.Visibility = ViewStates.Gone;
 
-			GlobalLayoutListener gll = null;
-			gll = new GlobalLayoutListener(() =>
+			GlobalLayoutListener layoutListener = null;
+			layoutListener = new GlobalLayoutListener(() =>
 			{
 				var container = FindViewById<LinearLayout>(Resource.Id.container);
-				container.ViewTreeObserver.RemoveOnGlobalLayoutListener(gll);
+				container.ViewTreeObserver.RemoveOnGlobalLayoutListener(layoutListener);
 				panelHeight = container.Height;
 				Animate()
 					.TranslationY(this.parentHeight - panelHeight)
@@ -219,7 +219,7 @@ namespace ObdeTec.Android
 			});
 
 			var panelContainer = FindViewById<LinearLayout>(Resource.Id.container);
-			panelContainer.ViewTreeObserver.AddOnGlobalLayoutListener(gll);
+			panelContainer.ViewTreeObserver.AddOnGlobalLayoutListener(layoutListener);
 
 			Visibility = ViewStates.Visible;
 			SetY(this.parentHeight);

@@ -97,11 +97,11 @@ namespace ObdeTec.Android
 
         public override void OnReceive(Context context, Intent intent)
         {
-            TelephonyManager tManager = (TelephonyManager)context.GetSystemService(Context.TelephonyService);
+            TelephonyManager telephonyManager = (TelephonyManager)context.GetSystemService(Context.TelephonyService);
 
             // Only a SIM that reaches Ready triggers a phone number reset; Absent and all other
             // states are ignored.
-            switch (tManager.SimState)
+            switch (telephonyManager.SimState)
             {
                 case SimState.Absent:
       
@@ -134,9 +134,9 @@ namespace ObdeTec.Android
         {
             // The missing extra counts as connected, so the service is started unless the
             // broadcast says there is no connectivity.
-            bool noconn = intent.GetBooleanExtra(global::Android.Net.ConnectivityManager.ExtraNoConnectivity, false);
+            bool noConnectivity = intent.GetBooleanExtra(global::Android.Net.ConnectivityManager.ExtraNoConnectivity, false);
 
-            if (!noconn)
+            if (!noConnectivity)
             {
                 BackgroundTask.StartService(context, null);
             }

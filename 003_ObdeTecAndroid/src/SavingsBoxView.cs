@@ -170,14 +170,14 @@ namespace ObdeTec.Android
 			paint.SetTypeface(tf);
 			paint.Color = global::Android.Graphics.Color.White;
 
-			float pixels = Resources.DisplayMetrics.ScaledDensity;
-			float px1 = 22.0f * pixels;
-			float px2 = 16.0f * pixels;
+			float scaledDensity = Resources.DisplayMetrics.ScaledDensity;
+			float savingsTextSize = 22.0f * scaledDensity;
+			float textTextSize = 16.0f * scaledDensity;
 
-			Rect rect1 = new Rect(cx, cy, rect.Right, cy + (rect.Height() / 2));
-			Rect rect2 = new Rect(cx, rect1.Bottom, rect.Right, rect.Bottom);
-			DrawString (canvas, paint, px1, Savings == null ? string.Empty : Savings, global::Android.Graphics.Color.White, rect1, tf, true);
-			DrawString (canvas, paint, px2, Text == null ? string.Empty : Text, global::Android.Graphics.Color.White, rect2, tf, false);
+			Rect savingsRect = new Rect(cx, cy, rect.Right, cy + (rect.Height() / 2));
+			Rect textRect = new Rect(cx, savingsRect.Bottom, rect.Right, rect.Bottom);
+			DrawString (canvas, paint, savingsTextSize, Savings == null ? string.Empty : Savings, global::Android.Graphics.Color.White, savingsRect, tf, true);
+			DrawString (canvas, paint, textTextSize, Text == null ? string.Empty : Text, global::Android.Graphics.Color.White, textRect, tf, false);
 		}
 	}
 }

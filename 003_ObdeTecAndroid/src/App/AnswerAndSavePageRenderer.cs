@@ -27,7 +27,7 @@ namespace ObdeTec.Android.App
 	{
 		AnswerAndSavePage page;
 		int amountEarnedFromSurvey = 0;
-		Timer aTimer;
+		Timer surveyTimeout;
 		int viewHeight;
 
 		public AnswerAndSavePageRenderer()
@@ -57,9 +57,9 @@ namespace ObdeTec.Android.App
 			// Fifteen-second timeout started by InitPollFish. If no received, not-available or
 			// not-eligible message stops it first, the page is told no survey is available.
 			// Elapsed runs on a thread-pool thread.
-			aTimer = new Timer();
-			aTimer.Elapsed += new ElapsedEventHandler(OnTimedEvent);
-			aTimer.Interval = 15000;
+			surveyTimeout = new Timer();
+			surveyTimeout.Elapsed += new ElapsedEventHandler(OnTimedEvent);
+			surveyTimeout.Interval = 15000;
 
 			InitPollFish();
 		}
@@ -89,7 +89,7 @@ namespace ObdeTec.Android.App
 		private void OnTimedEvent(System.Object source, System.Timers.ElapsedEventArgs e)
 		{
 			// Stopped first so the timeout fires only once.
-			aTimer.Stop();
+			surveyTimeout.Stop();
 			page.PollfishSurveyNotAvailable();
 		}
 
@@ -110,19 +110,19 @@ namespace ObdeTec.Android.App
 
         public void OnSurveyReceived(PollfishHelper obj, int surveyPrice)
         {
-			aTimer.Stop();
+			surveyTimeout.Stop();
 			page.PollfishSurveyReceived(surveyPrice);
         }
 
         public void OnSurveyNotAvailable(PollfishHelper obj)
         {
-			aTimer.Stop();
+			surveyTimeout.Stop();
 			page.PollfishSurveyNotAvailable();
         }
 
         public void OnUserNotEligible(PollfishHelper obj)
         {
-			aTimer.Stop();
+			surveyTimeout.Stop();
 			page.UserNotEligible();
         }
 
@@ -162,7 +162,7 @@ namespace ObdeTec.Android.App
 					Activity activity = Context as Activity;
 					PollFishSDK.Main.PollFish.CustomInit(activity, BuildConfig.PollFishKey, PollFishSDK.Constants.Position.BottomRight, 65);
 					PollFishSDK.Main.PollFish.Hide();
-					aTimer.Start();
+					surveyTimeout.Start();
 				});
 			}
 		}

@@ -39,7 +39,7 @@ namespace ObdeTec.Android.App
 
     {
         DataUsageView dataUsageView;
-        MessageReciever filter;
+        MessageReciever finishReceiver;
 
         /// <summary>
         /// Request code used to match the location permission result.
@@ -92,8 +92,8 @@ namespace ObdeTec.Android.App
             // The receiver listens on the local broadcast bus only and finishes this activity when
             // a broadcast carries Finish=true.
             var intentFilter = new IntentFilter(Intent.ActionSend);
-            filter = new MessageReciever(this);
-            LocalBroadcastManager.GetInstance(this).RegisterReceiver(filter, intentFilter);
+            finishReceiver = new MessageReciever(this);
+            LocalBroadcastManager.GetInstance(this).RegisterReceiver(finishReceiver, intentFilter);
             
             GetLocationCompatAsync();
 
@@ -150,7 +150,7 @@ namespace ObdeTec.Android.App
         {
             base.OnDestroy();
             DataUsageTracker.Instance().UpdateUI -= ShowDataUsage;
-            LocalBroadcastManager.GetInstance(this).UnregisterReceiver(filter);
+            LocalBroadcastManager.GetInstance(this).UnregisterReceiver(finishReceiver);
         }
 
         protected async override void OnResume()
@@ -295,11 +295,11 @@ namespace ObdeTec.Android.App
         /// </summary>
         internal class MessageReciever : BroadcastReceiver
         {
-            private FormsActivity _main;
+            private FormsActivity owner;
 
             public MessageReciever(FormsActivity owner)
             {
-                _main = owner;
+                this.owner = owner;
             }
 
             public override void OnReceive(Context context, Intent intent)
@@ -309,7 +309,7 @@ namespace ObdeTec.Android.App
 
                 if (finish)
                 {
-                    _main.Finish();
+                    owner.Finish();
                 }
             }
         }

@@ -103,8 +103,8 @@ namespace ObdeTec.Android.App
 
 		/// <summary>
 		/// The lock-screen dialog shows only while the stored flag is set and the check box has
-		/// never been ticked. PromptUser2 always runs afterwards, either at once or after the
-		/// dialog closes.
+		/// never been ticked. PromptAdTrackingOrScreenTimeout always runs afterwards, either at once
+		/// or after the dialog closes.
 		/// </summary>
 		void PromptUser()
 		{
@@ -133,10 +133,10 @@ namespace ObdeTec.Android.App
 						activity.StartActivity(new Intent("android.settings.SETTINGS"));
 					}
 					page.canPromptOnResume = true;
-					PromptUser2();
+					PromptAdTrackingOrScreenTimeout();
 
 					// Ticking the check box stops only the lock-screen dialog. The dialogs in
-					// PromptUser2 have their own switches.
+					// PromptAdTrackingOrScreenTimeout have their own switches.
 					if (r.Checked)
 					{
 						editor.PutBoolean(ObdeTecApplication.PrefsIsAllowedToShowLockNonePrompt, false).Commit();
@@ -145,7 +145,7 @@ namespace ObdeTec.Android.App
 			}
 			else
 			{
-				PromptUser2();
+				PromptAdTrackingOrScreenTimeout();
 			}
 		}
 
@@ -154,7 +154,7 @@ namespace ObdeTec.Android.App
 		/// on; otherwise the screen-timeout dialog shows. promptCount drops by one per call, never
 		/// below zero, and is set to 5 when the ad-tracking dialog is shown.
 		/// </summary>
-		async void PromptUser2()
+		async void PromptAdTrackingOrScreenTimeout()
 		{
 			var appData = ObdeTecDatabase.Instance().GetAppData();
 			var prefs = PreferenceManager.GetDefaultSharedPreferences(global::Android.App.Application.Context);

@@ -159,8 +159,8 @@ namespace ObdeTec.Android.App
             var tcs = new TaskCompletionSource<bool>();
            
             LayoutInflater layoutInflater = LayoutInflater.FromContext(this);
-            View onView = layoutInflater.Inflate(Resource.Layout.PromptPhoneNumberDialog, null);
-            var edit = onView.FindViewById<EditText>(Resource.Id.editTextPhoneNumber);
+            View dialogView = layoutInflater.Inflate(Resource.Layout.PromptPhoneNumberDialog, null);
+            var edit = dialogView.FindViewById<EditText>(Resource.Id.editTextPhoneNumber);
             var p = global::Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(global::Android.App.Application.Context);
             long phoneNumber = p.GetLong(ObdeTecApplication.PrefsNumber, 0);
             if (phoneNumber != 0)
@@ -170,7 +170,7 @@ namespace ObdeTec.Android.App
 
             new AlertDialog.Builder(this)
                  .SetMessage("No SIM - Please enter a phone number")
-                 .SetView(onView)
+                 .SetView(dialogView)
                  .SetPositiveButton("Done", (o, e) =>
                  {
                      var s = edit.Text.Trim();
@@ -330,37 +330,37 @@ namespace ObdeTec.Android.App
         // button.
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] global::Android.Content.PM.Permission[] grantResults)
         {
-            int noPermissions = 0;
-            List<String> permissions2 = new List<string>();
+            int grantedCount = 0;
+            List<String> deniedPermissions = new List<string>();
 
             for (int i = 0; i < permissions.Length; i++)
             {
                 if (grantResults[i] == global::Android.Content.PM.Permission.Granted)
                 {
-                    noPermissions++;
+                    grantedCount++;
                 }
                 else
                 {
                     if (permissions[i] == global::Android.Manifest.Permission.AccessFineLocation)
                     {
-                        permissions2.Add("Location : to access your location");
+                        deniedPermissions.Add("Location : to access your location");
                     }
                     else if (permissions[i] == global::Android.Manifest.Permission.ReadPhoneState)
                     {
-                        permissions2.Add("Read Phone State : to read your phone number");
+                        deniedPermissions.Add("Read Phone State : to read your phone number");
                     }
                     else if (permissions[i] == global::Android.Manifest.Permission.WriteExternalStorage)
                     {
-                        permissions2.Add("Write External Storage : to store your savings");
+                        deniedPermissions.Add("Write External Storage : to store your savings");
                     }
                 }
             }
 
-            if (noPermissions < permissions.Length)
+            if (grantedCount < permissions.Length)
             {
-                string permissionsDef = "For ObdeTec to work, you need to grant access to :-\r\n" + permissions2[0];
-                for (int i = 1; i < permissions2.Count; i++)
-                    permissionsDef = permissionsDef + "\r\n" + permissions2[i];
+                string permissionsDef = "For ObdeTec to work, you need to grant access to :-\r\n" + deniedPermissions[0];
+                for (int i = 1; i < deniedPermissions.Count; i++)
+                    permissionsDef = permissionsDef + "\r\n" + deniedPermissions[i];
 
                 AlertDialog.Builder alert = new AlertDialog.Builder(this);
                 alert.SetTitle("Permission Access");
