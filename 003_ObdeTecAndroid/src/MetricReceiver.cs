@@ -50,13 +50,13 @@ namespace ObdeTec.Android
 			int flags = intent.GetIntExtra("Flags", 0);
 			string messageType = string.Empty;
 			switch (type) {
-			case 1:
+			case Sdk.Adenda.Widget.ContentParams.AdendaAdType:
 				messageType = AppConstants.TypeLockScreenAd;
 				break;
-			case 2:
+			case Sdk.Adenda.Widget.ContentParams.HouseAdType:
 				messageType = AppConstants.TypeLockScreenJalvariaAd;
 				break;
-			case 3:
+			case Sdk.Adenda.Widget.ContentParams.CustomContentType:
 				messageType = AppConstants.TypeLockScreenJalvariaMsg;
 				break;
 			}
