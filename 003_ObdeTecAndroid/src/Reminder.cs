@@ -48,14 +48,14 @@ namespace ObdeTec.Android
                     if (appData.TermsCompletionReminderStage == 0)
                     {
                         ++appData.TermsCompletionReminderStage;
-                        days = 7;
+                        days = ObdeTec.App.ReminderTime2;
                         notificationString =
                             AppConstants.StrAppUpdatedNotification;
                     }
                     else if (appData.TermsCompletionReminderStage == 1)
                     {
                         ++appData.TermsCompletionReminderStage;
-                        days = 30;
+                        days = ObdeTec.App.ReminderTime3;
 
                         notificationString =
                              AppConstants.StrAppUpdatedNotification;
@@ -100,18 +100,18 @@ namespace ObdeTec.Android
                     string notificationString = null;
                     string displayString = null;
 
-                    if (appData.ProfileCompletionReminderStage == 0)
+                    if (appData.ProfileCompletionReminderStage == ObdeTec.App.ProfileCompletionReminderNewUser)
                     {
                         notificationString =
                             AppConstants.StrUserProfileReminderNew1;
-                        days = 7;
+                        days = ObdeTec.App.ReminderTime2;
                         appData.ProfileCompletionReminderStage += 1;
                     }
                     else if (appData.ProfileCompletionReminderStage == 1)
                     {
                         notificationString =
                             AppConstants.StrUserProfileReminderNew2;
-                        days = 30;
+                        days = ObdeTec.App.ReminderTime3;
                         appData.ProfileCompletionReminderStage += 1;
                     }
                     else if (appData.ProfileCompletionReminderStage == 2)
@@ -120,11 +120,11 @@ namespace ObdeTec.Android
                             AppConstants.StrUserProfileReminderNew3;
                         appData.ProfileCompletionReminderStage = -1;
                     }
-                    else if (appData.ProfileCompletionReminderStage == 4) // After a new user completes the survey the stage is set afterwards
+                    else if (appData.ProfileCompletionReminderStage == ObdeTec.App.ProfileCompletionReminderExistingUser) // After a new user completes the survey the stage is set afterwards
                     {
                         notificationString =
                             AppConstants.StrUserProfileReminderExisting1;
-                        days = 7;
+                        days = ObdeTec.App.ReminderTime2;
                         appData.ProfileCompletionReminderStage += 1;
 
                         displayString = notificationString;
@@ -133,7 +133,7 @@ namespace ObdeTec.Android
                     {
                         notificationString =
                             AppConstants.StrUserProfileReminderExisting2;
-                        days = 30;
+                        days = ObdeTec.App.ReminderTime3;
                         appData.ProfileCompletionReminderStage += 1;
 
                         displayString = notificationString;
