@@ -302,7 +302,7 @@ namespace ObdeTec.Android
 						{
 							appData.LockScreenTermsReminderCounter = 0;
 							appData.TermsCompletionReminderStage = 0;
-							appData.TermsCompletionReminderDate = DateTime.Now.AddDays(1).ToFileTimeUtc();
+							appData.TermsCompletionReminderDate = DateTime.Now.AddDays(ObdeTec.App.ReminderTime1).ToFileTimeUtc();
 							ObdeTecDatabase.Instance().SaveAppData(appData);
 						}
 					}
