@@ -531,7 +531,7 @@ namespace ObdeTec.Android
 
                     NumberMigrate newMigrate = await NumberMigrate.MigrateNumber(migrate.Id);
 
-                    if (newMigrate != null && newMigrate.State == 1)
+                    if (newMigrate != null && newMigrate.State == NumberMigrate.STATE_COMPLETE)
                     {
                         await ClientLog.Instance().RestoreDataFromServer(true);
 
