@@ -161,8 +161,8 @@ namespace ObdeTec.Android.App
             LayoutInflater layoutInflater = LayoutInflater.FromContext(this);
             View dialogView = layoutInflater.Inflate(Resource.Layout.PromptPhoneNumberDialog, null);
             var edit = dialogView.FindViewById<EditText>(Resource.Id.editTextPhoneNumber);
-            var p = global::Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(global::Android.App.Application.Context);
-            long phoneNumber = p.GetLong(ObdeTecApplication.PrefsNumber, 0);
+            var prefs = global::Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(global::Android.App.Application.Context);
+            long phoneNumber = prefs.GetLong(ObdeTecApplication.PrefsNumber, 0);
             if (phoneNumber != 0)
             {
                 edit.Text = phoneNumber.ToString();
@@ -257,34 +257,34 @@ namespace ObdeTec.Android.App
             }
         }
 
-        // permissionsList collects every ungranted permission. permissions collects a description
+        // permissionsList collects every ungranted permission. rationales collects a description
         // for each permission where the system asks for a rationale. If there is any rationale, an
         // explanation dialog comes first and its OK requests all ungranted permissions. Without a
         // rationale they are requested directly. With nothing missing, the app starts.
         private void CheckPermissionsCompat()
         {
-            List<string> permissions = new List<string>();
+            List<string> rationales = new List<string>();
 
             List<string> permissionsList = new List<string>();
             if (!AddPermission(permissionsList, global::Android.Manifest.Permission.AccessFineLocation))
             {
-                permissions.Add("Location : to access your location");
+                rationales.Add("Location : to access your location");
             }
             if (!AddPermission(permissionsList, global::Android.Manifest.Permission.ReadPhoneState))
             {
-                permissions.Add("Read Phone State : to read you phone number");
+                rationales.Add("Read Phone State : to read you phone number");
             }
             if (!AddPermission(permissionsList, global::Android.Manifest.Permission.WriteExternalStorage))
             {
-                permissions.Add("Write External Storage : to store your savings");
+                rationales.Add("Write External Storage : to store your savings");
             }
             if (permissionsList.Count > 0)
             {
-                if (permissions.Count > 0)
+                if (rationales.Count > 0)
                 {
-                    string permissionsDef = "For ObdeTec to work, you need to grant access to :-\r\n" + permissions[0];
-                    for (int i = 1; i < permissions.Count; i++)
-                        permissionsDef = permissionsDef + "\r\n" + permissions[i];
+                    string permissionsDef = "For ObdeTec to work, you need to grant access to :-\r\n" + rationales[0];
+                    for (int i = 1; i < rationales.Count; i++)
+                        permissionsDef = permissionsDef + "\r\n" + rationales[i];
 
                     AlertDialog.Builder alert = new AlertDialog.Builder(this);
                     alert.SetTitle("Permission Accesss");
