@@ -188,10 +188,10 @@ namespace ObdeTec.Android.App
             var titleView = FindViewById<TextView>(SplashActivity.titleId);
             if (titleView != null)
             {
-                var f = FontManager.Instance().GetTypeFace(AppConstants.FontStagWebMedium);
-                if (f != null)
+                var typeface = FontManager.Instance().GetTypeFace(AppConstants.FontStagWebMedium);
+                if (typeface != null)
                 {
-                    titleView.SetTypeface(f, global::Android.Graphics.TypefaceStyle.Bold);
+                    titleView.SetTypeface(typeface, global::Android.Graphics.TypefaceStyle.Bold);
                 }
             }
             return true;
