@@ -26,8 +26,7 @@ namespace ObdeTec.Android.App
             // Assumes the title view exists; a missing view throws on the next use.
             var titleView = FindViewById<TextView>(SplashActivity.titleId);
 
-            var tf = global::Android.Graphics.Typeface.CreateFromAsset(this.Assets, AppConstants.FontStagWebMedium);
-            titleView.SetTypeface(tf, global::Android.Graphics.TypefaceStyle.Bold);
+            titleView.SetTypeface(global::Android.Graphics.Typeface.CreateFromAsset(this.Assets, AppConstants.FontStagWebMedium), global::Android.Graphics.TypefaceStyle.Bold);
 
             var app = new ObdeTec.App();
 

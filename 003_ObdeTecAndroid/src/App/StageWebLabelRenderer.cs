@@ -33,8 +33,7 @@ namespace ObdeTec.Android.App
 			StageWebLabel label = e.NewElement as StageWebLabel;
 			TextView lblText = base.Control;
 
-			Typeface tf = Typeface.CreateFromAsset (Forms.Context.Assets, AppConstants.FontStagWebMedium);
-			lblText.Typeface = tf;
+			lblText.Typeface = Typeface.CreateFromAsset (Forms.Context.Assets, AppConstants.FontStagWebMedium);
 
 			lblText.TextSize = (float)label.FontSize;
 		}
