@@ -136,8 +136,8 @@ namespace ObdeTec.Android
 					// date, and -1 disarms it.
 					if (amount.SwipeCount >= nearEndCount && amount.SwipeCount < amount.SwipeGoal && appData.LockScreenNearEndDate > 0)
 					{
-						DateTime d = DateTime.FromFileTimeUtc(appData.LockScreenNearEndDate);
-						if (now >= d)
+						DateTime nearEndDate = DateTime.FromFileTimeUtc(appData.LockScreenNearEndDate);
+						if (now >= nearEndDate)
 						{
 							// Arguments are swipes done, swipes left, the day after the earnings
 							// end date in local time, and the credit.
