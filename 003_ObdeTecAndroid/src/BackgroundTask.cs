@@ -229,10 +229,10 @@ namespace ObdeTec.Android
             // restart alarm, and each Reschedule call overwrites the previous one.
             var restartPendingIntent = PendingIntent.GetBroadcast(global::Android.App.Application.Context, BACKGROUNDTASK_SCHEDULE_REQUEST_CODE, restartIntent, PendingIntentFlags.UpdateCurrent);
 
-            var c = Calendar.Instance;
-            c.Add(CalendarField.Second, seconds);
+            var alarmTime = Calendar.Instance;
+            alarmTime.Add(CalendarField.Second, seconds);
 
-            alarmMgr.Set(AlarmType.RtcWakeup, c.TimeInMillis, restartPendingIntent);
+            alarmMgr.Set(AlarmType.RtcWakeup, alarmTime.TimeInMillis, restartPendingIntent);
         }
 
         private async Task RunTask()
@@ -563,9 +563,9 @@ namespace ObdeTec.Android
                 // limited means user opted out to give the advertising id
                 bool isLAT = idInfo.IsLimitAdTrackingEnabled;
 
-                Profile p = ObdeTecDatabase.Instance().GetProfile();
+                Profile profile = ObdeTecDatabase.Instance().GetProfile();
 
-                ObdeTecDatabase.Instance().SaveProfile(p, true);
+                ObdeTecDatabase.Instance().SaveProfile(profile, true);
 
                 return true;
             }
