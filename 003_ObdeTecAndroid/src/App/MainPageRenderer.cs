@@ -171,8 +171,7 @@ namespace ObdeTec.Android.App
 
 			if (appData.AllowAdTrackingPrompt)
 			{
-				var isLimitAdTrackingEnabled = await IsLimitAdTrackingEnabled();
-				if (isLimitAdTrackingEnabled)
+				if (await IsLimitAdTrackingEnabled())
 				{
 					var editor = prefs.Edit();
 
