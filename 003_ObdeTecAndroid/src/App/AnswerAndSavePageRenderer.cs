@@ -80,7 +80,7 @@ namespace ObdeTec.Android.App
 		{
 			base.OnDetachedFromWindow();
 			MessagingCenter.Unsubscribe<PollfishHelper, int>(this, "OnSurveyCompleted");
-			MessagingCenter.Unsubscribe<PollfishHelper, int>(this, "OnSurveyReceived");;
+			MessagingCenter.Unsubscribe<PollfishHelper, int>(this, "OnSurveyReceived");
 			MessagingCenter.Unsubscribe<PollfishHelper>(this, "OnSurveyNotAvailable");
 			MessagingCenter.Unsubscribe<PollfishHelper>(this, "OnUserNotEligible");
 			MessagingCenter.Unsubscribe<PollfishHelper>(this, "OnSurveyClosed");
