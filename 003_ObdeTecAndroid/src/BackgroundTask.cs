@@ -496,11 +496,9 @@ namespace ObdeTec.Android
                     // get app version
                     Version installedVersion = new Version(ObdeTec.App.AppVersion);
 
-                    int compare = serverVersion.CompareTo(installedVersion);
-
                     // A positive result means the server lists a newer client than the installed
                     // one. A malformed version string throws, and the catch below swallows that.
-                    if (compare > 0)
+                    if (serverVersion.CompareTo(installedVersion) > 0)
                     {
                         // more recent release
                         ObdeTec.App.AndroidNotificationToUpdate();
