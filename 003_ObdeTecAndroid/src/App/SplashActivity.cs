@@ -173,13 +173,13 @@ namespace ObdeTec.Android.App
                  .SetView(dialogView)
                  .SetPositiveButton("Done", (o, e) =>
                  {
-                     var s = edit.Text.Trim();
-                     if (s.Length > 0)
+                     var number = edit.Text.Trim();
+                     if (number.Length > 0)
                      {
                          // The background service is stopped before the number changes and started
                          // again afterwards.
                          BackgroundTask.StopService(global::Android.App.Application.Context);
-                         ObdeTec.App.SetPhoneNumber(Convert.ToInt64(s));
+                         ObdeTec.App.SetPhoneNumber(Convert.ToInt64(number));
                          BackgroundTask.StartService(global::Android.App.Application.Context, null);
                          tcs.SetResult(true);
                      }
