@@ -93,9 +93,9 @@ namespace ObdeTec.Android.App
         {
             var activity = this.Context as Activity;
 
-            var tv = activity.FindViewById<TextView>(SplashActivity.titleId);
-            if (tv != null)
-                tv.SetTypeface(ObdeTec.Android.App.FontManager.Instance().GetTypeFace(AppConstants.FontStagWebMedium),TypefaceStyle.Bold);
+            var titleView = activity.FindViewById<TextView>(SplashActivity.titleId);
+            if (titleView != null)
+                titleView.SetTypeface(ObdeTec.Android.App.FontManager.Instance().GetTypeFace(AppConstants.FontStagWebMedium),TypefaceStyle.Bold);
         }
 
         void HandleShowAirPlaneModeSettings()
